@@ -1,0 +1,34 @@
+using JalmeVik.GameState;
+using JalmeVik.Core;
+using JalmeVik.UI;
+using JalmeVik.StageObj;
+
+namespace Brawler2D
+{
+    public class Dialogue_W04_PromJournal_01 : IDialogueObj
+    {
+        #region IDialogueObj Members
+
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.addClouds = true;
+
+            dialogueScreen.ClearAllDialogue();
+
+            //line 1
+            dialogueScreen.SetPortraits("", "", "UI_PromFull_W99_Note_04_Container", "", "", "LOC_ID_NAME_JOURNAL_1");
+            dialogueScreen.AddCentreDialogue("LOC_ID_JOURNAL_PROMJOURNAL_4_1",0f,true);
+            dialogueScreen.AddCentreDialogue("LOC_ID_JOURNAL_PROMJOURNAL_4_2",0f,true);
+            dialogueScreen.AddCentreDialogue("LOC_ID_JOURNAL_PROMJOURNAL_4_3",0f,true);
+            dialogueScreen.AddCentreDialogue("LOC_ID_JOURNAL_PROMJOURNAL_4_5",0f,true);
+            dialogueScreen.AddCentreDialogue("LOC_ID_JOURNAL_PROMJOURNAL_4_7",0f,true);
+
+            game.PlayerManager.SetAllPlayerStageState("Dialogue_W04_PromJournal_01", StageState.Beaten,false,true,true);
+
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+
+        #endregion
+    }
+}

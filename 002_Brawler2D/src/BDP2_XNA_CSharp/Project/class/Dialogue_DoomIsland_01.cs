@@ -1,0 +1,21 @@
+namespace Brawler2D
+{
+    public class Dialogue_DoomIsland_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen diaScreen = game.ScreenManager.getDialogueScreen();
+            diaScreen.ClearAllDialogue();
+
+            //Get Portraits
+            diaScreen.SetPortraits("", "Portrait_GiantBruteMB_Sprite", "", "", "LOC_ID_NAME_GIANTBRUTE_MB_1", "");
+            diaScreen.AddRightDialogue("LOC_ID_CUTSCENE_DOOM_ISLAND_1", 0);
+            diaScreen.SetPortraits("", "Portrait_GiantBruteMB_Sprite", "", "", "LOC_ID_NAME_GIANTBRUTE_MB_1", "");
+            diaScreen.AddRightDialogue("LOC_ID_CUTSCENE_DOOM_ISLAND_2", 0);
+
+            //Set to display screen
+            int hostIndex = hostControllerIndex;
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostIndex);
+        }
+    }
+}

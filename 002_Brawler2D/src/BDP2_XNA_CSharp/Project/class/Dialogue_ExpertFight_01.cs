@@ -1,0 +1,19 @@
+namespace Brawler2D
+{
+    public class Dialogue_ExpertFight_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen diaScreen = game.ScreenManager.getDialogueScreen();
+            diaScreen.ClearAllDialogue();
+
+            //Get Portraits
+            diaScreen.SetPortraits("", "Portrait_BlackmaskMB_Sprite", "", "", "LOC_ID_NAME_BLACKMASK_MB_1", "");
+            diaScreen.AddRightDialogue("LOC_ID_CUTSCENE_EXPERT_FIGHT_2", 0);
+
+            //Set to display screen
+            int hostIndex = hostControllerIndex;
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostIndex);
+        }
+    }
+}

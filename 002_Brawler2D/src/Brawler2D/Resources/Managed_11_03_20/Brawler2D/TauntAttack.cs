@@ -1,0 +1,48 @@
+using Microsoft.Xna.Framework;
+using Tweener;
+using Tweener.Ease;
+using JalmeVik;
+
+namespace Brawler2D
+{
+    public class TauntAttack : BaseAttack
+    {
+        public override bool isComboAttack
+        {
+            get { return false; }
+        }
+        public TauntAttack(PlayerClassObj source)
+            : base(source, "Engineer_Attack")
+        {
+            isMeleeAttack = true;
+        }
+
+        public override void InitializeLogic()
+        {
+            LogicSet.Begin(m_normalAttackLS);
+
+            //prevent input changes to class
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", true), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellA, false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.Attack, false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellY, false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellB, false), SequenceType.WaitForCompletion);
+
+            //lock class state
+            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Attacking), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", true), SequenceType.WaitForCompletion);
+
+            LogicSet.Add(new PlayAnimationAction(this.source, "ReadyStart", "ReadyEnd", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new PlayAnimationAction(this.source, "ReadyLoopStart", "ReadyLoopEnd", true), SequenceType.WaitForCompletion);
+
+            LogicSet.Add(new DelayAction(1), SequenceType.WaitForCompletion);
+
+            //reset after complete
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Idle), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", false), SequenceType.WaitForCompletion);
+
+            LogicSet.End();
+        }
+    }
+}

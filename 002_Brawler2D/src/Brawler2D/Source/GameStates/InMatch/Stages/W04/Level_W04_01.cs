@@ -1,0 +1,11 @@
+namespace Brawler2D
+{
+    internal class Level_W04_01 : StygianArenaScreen
+    {
+        public Level_W04_01(GameController game)
+            : base(game)
+        {
+            m_defaultSongType = SongType.World4_MainB;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Brawler2D
+{
+    internal class Level_W04_02 : StygianArenaScreen
+    {
+        public Level_W04_02(GameController game)
+            : base(game)
+        {
+            m_defaultSongType = SongType.World4_MainA;
+        }
+    }
+}

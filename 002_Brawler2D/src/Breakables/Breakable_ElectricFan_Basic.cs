@@ -1,0 +1,16 @@
+using JalmeVik;
+using Microsoft.Xna.Framework;
+using InputSystem2;
+
+namespace Brawler2D
+{
+    public class Breakable_ElectricFan_Basic : Breakable_Campfire_Basic
+    {
+        public Breakable_ElectricFan_Basic(GameController game)
+            : base(game)
+        {
+            m_objType = (int)GameObjectType.Breakable_ElectricFan_Basic;
+            dropsGold = false;
+        }
+    }
+}

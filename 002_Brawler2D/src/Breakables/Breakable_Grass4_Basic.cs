@@ -1,0 +1,17 @@
+using JalmeVik;
+using Microsoft.Xna.Framework;
+using InputSystem2;
+
+namespace Brawler2D
+{
+    public class Breakable_Grass4_Basic : Breakable_Grass_Basic
+    {
+        public Breakable_Grass4_Basic(GameController game)
+            : base(game)
+        {
+            m_objType = (int)GameObjectType.Breakable_Grass4_Basic;
+            this.ChangeSprite("Grass4_Container");
+            this.PlayAnimation(true, false);
+        }
+    }
+}

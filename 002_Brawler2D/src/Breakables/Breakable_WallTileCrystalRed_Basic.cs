@@ -1,0 +1,22 @@
+using JalmeVik;
+using Microsoft.Xna.Framework;
+using InputSystem2;
+
+namespace Brawler2D
+{
+    public class Breakable_WallTileCrystalRed_Basic : Breakable_WallTileCrystalBlue_Basic
+    {
+        public Breakable_WallTileCrystalRed_Basic(GameController game)
+            : base(game)
+        {
+            m_objType = (int)GameObjectType.Breakable_WallTileCrystalRed_Basic;
+        }
+
+        protected override void InitializeData()
+        {
+            base.InitializeData();
+
+            originalColour = Color.PaleVioletRed;
+        }
+    }
+}

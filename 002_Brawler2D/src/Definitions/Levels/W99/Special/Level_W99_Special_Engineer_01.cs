@@ -1,0 +1,14 @@
+using Microsoft.Xna.Framework;
+
+namespace Brawler2D
+{
+	class Level_W99_Special_Engineer_01 : ChallengeArenaScreen
+	{
+		public Level_W99_Special_Engineer_01(GameController game)
+			: base(game)
+		{
+			m_defaultSongType = SongType.Flex_Challenge;
+			givesMasteryPoints = false;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using JalmeVik.Screens;
+
+namespace Brawler2D
+{
+	public class Dialogue_ToTheFirstGate_01 : IDialogueObj
+	{
+		public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+		{
+			DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+			dialogueScreen.ClearAllDialogue();
+			dialogueScreen.SetPortraits("Portrait_FighterThink_Sprite", "", "", "LOC_ID_NAME_FIGHTER_1", "", "");
+			dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_TO_THE_FIRST_GATE_1", 0, true);
+			dialogueScreen.SetPortraits("Portrait_FighterThink_Sprite", "Portrait_EngineerRead_Sprite", "", "", "LOC_ID_NAME_ENGINEER_1", "");
+			dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_TO_THE_FIRST_GATE_2", 0, true);
+			dialogueScreen.SetPortraits("Portrait_FighterNice_Sprite", "Portrait_EngineerRead_Sprite", "", "LOC_ID_NAME_FIGHTER_1", "", "");
+			dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_TO_THE_FIRST_GATE_3", 0, true);
+			game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+		}
+	}
+}

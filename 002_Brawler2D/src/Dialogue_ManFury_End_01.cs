@@ -1,0 +1,18 @@
+namespace Brawler2D
+{
+    public class Dialogue_ManFury_End_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.ClearAllDialogue();
+            dialogueScreen.SetPortraits("Portrait_TankTalk_Sprite", "Portrait_ShieldKnight_Sprite", "", "LOC_ID_NAME_TANK_1", "", "");
+            dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_MANFURY_END_1");
+
+            dialogueScreen.SetPortraits("Portrait_TankTalk_Sprite", "Portrait_ShieldKnight_Sprite", "", "", "LOC_ID_NAME_MAN_FURIES_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_MANFURY_END_2");
+
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Brawler2D
+{
+    public class Dialogue_Styx_Accord3_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.ClearAllDialogue();
+            dialogueScreen.SetPortraits("", "Portrait_StyxTalk_Sprite", "", "", "LOC_ID_NAME_STYX_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_STYX_ACCORD3_1");
+
+            dialogueScreen.SetPortraits("", "Portrait_StyxAngry_Sprite", "", "", "LOC_ID_NAME_STYX_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_STYX_ACCORD3_2");
+            
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Brawler2D
+{
+    public class Dialogue_W03_PromClue_03 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.ClearAllDialogue();
+            dialogueScreen.SetPortraits("", "", "UI_PromFull_W03_Note_01_Container", "", "", "LOC_ID_NAME_NOTE_1");
+            dialogueScreen.AddCentreDialogue("LOC_ID_PROMNOTE_W03_CLUE_3");
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Audio;
+using Gamestate = Brawler2D.GameController.Gamestate;
+using InputHelper = JalmeVik.Core.InputHelper;
+using JalmeVik.Xna.Content;
+namespace Brawler2D
+{
+    public class Dialogue_BufferMBFight_01 : IDialogueObj
+    {
+
+        public void RunDialogue(GameController game, int hostControllerIndex, String stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.ClearAllDialogue();
+           
+            dialogueScreen.SetPortraits("", "Portrait_BufferMB_Sprite" , "", "", "LOC_ID_NAME_BUFFER_MB_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_BUFFERMB_FIGHT_1");
+            dialogueScreen.SetPortraits("Portrait_SniperShock_Sprite", "Portrait_BufferMB_Sprite", "", "LOC_ID_NAME_SNIPER_1", "", "");
+            dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_BUFFERMB_FIGHT_2");
+       
+
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Audio;
+using Gamestate = Brawler2D.GameController.Gamestate;
+using InputHelper = JalmeVik.Core.InputHelper;
+using JalmeVik.Xna.Content;
+namespace Brawler2D
+{
+    public class Dialogue_KeyGateDetour_01 : IDialogueObj
+    {
+
+        public void RunDialogue(GameController game, int hostControllerIndex, String stageName)
+        {
+            DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+            dialogueScreen.ClearAllDialogue();
+            
+            dialogueScreen.SetPortraits("", "Portrait_SniperAimFlip_Sprite", "", "", "LOC_ID_NAME_SNIPER_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_KEY_GATE_DETOUR_1");
+            dialogueScreen.SetPortraits("Portrait_TankStern_Sprite", "Portrait_SniperAimFlip_Sprite", "", "LOC_ID_NAME_TANK_1", "", "");
+            dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_KEY_GATE_DETOUR_2");
+            dialogueScreen.SetPortraits("Portrait_TankStern_Sprite", "Portrait_SniperBored_Sprite", "", "", "LOC_ID_NAME_SNIPER_1", "");
+            dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_KEY_GATE_DETOUR_3");
+            dialogueScreen.SetPortraits("Portrait_TankSip_Sprite", "Portrait_SniperBored_Sprite", "", "LOC_ID_NAME_TANK_1", "", "");
+            dialogueScreen.AddLeftDialogue("LOC_ID_CUTSCENE_KEY_GATE_DETOUR_4");
+           
+            
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Brawler2D
+{
+    public class Dialogue_LelantosSnipeIntro_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogue = game.ScreenManager.getDialogueScreen();
+            dialogue.ClearAllDialogue();
+            dialogue.SetPortraits("", "Portrait_ScorpionLaugh_Sprite", "", "","LOC_ID_NAME_SCORPION_1","");
+            dialogue.AddRightDialogue("LOC_ID_CUTSCENE_LELANTOS_SNIPE_INTRO_1", 0, true);
+            dialogue.SetPortraits("Portrait_SniperShock_Sprite", "Portrait_ScorpionMad_Sprite", "", "","LOC_ID_NAME_SCORPION_1","");
+            dialogue.AddRightDialogue("LOC_ID_CUTSCENE_LELANTOS_SNIPE_INTRO_2", 0, true);
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Brawler2D
+{
+    public class Dialogue_Tutorial_Attack_01 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen dialogue = game.ScreenManager.getDialogueScreen();
+            dialogue.ClearAllDialogue();
+
+            Level_W01_01 _curArena = game.ScreenManager.arenaScreen as Level_W01_01;
+            if (_curArena != null)
+            {
+                dialogue.SetVideoPortrait(_curArena.basicAttacksVideo, "", "", "UI_BlankText_Container", "", "", "LOC_ID_NAME_TUT_ATTACK_1");
+            }
+            else
+            {
+                dialogue.SetPortraits("", "", "UI_TutorialAttack_Container", "", "", "LOC_ID_NAME_TUT_ATTACK_1");
+            }
+            dialogue.AddCentreDialogue("LOC_ID_TUTORIAL_BASIC_ATTACK_1", 0, true);
+
+            if (_curArena != null)
+            {
+                dialogue.SetVideoPortrait(_curArena.aimingVideo, "", "", "UI_BlankText2_Container", "", "", "LOC_ID_NAME_TUT_ATTACK_1");
+            }
+            else
+            {
+                dialogue.SetPortraits("", "", "UI_Tutorial_Hold_Container", "", "", "LOC_ID_NAME_TUT_ATTACK_1");
+            }
+            dialogue.AddCentreDialogue("LOC_ID_TUTORIAL_BASIC_ATTACK_3", 0, true);
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Cutscene = System.Collections.Generic.IEnumerable<object>;
+using InputSystem;
+using FMOD_;
+
+namespace Brawler2D
+{
+    class Cutscene_Act10_Minotaur : CutsceneActScreen
+    {
+        public Cutscene_Act10_Minotaur(GameController game)
+            : base(game)
+        {
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+
+            SetActText("LOC_ID_ACT_ACT_10_MINOTAUR_TITLE");
+            SetTitleText("LOC_ID_ACT_ACT_10_MINOTAUR_SUBTITLE", null);
+            SetSynopsisText("LOC_ID_ACT_ACT_10_MINOTAUR_DESCRIPTION");
+        }
+
+        public override void EndCutscene()
+        {
+            PlayerObj player = Game.PlayerManager.hostPlayer;
+            Game.ScreenManager.LoadScreen(ScreenType.Credits, "", player != null ? (int)player.controllerIndex : hostControllerIndex);
+            if (player != null)
+            {
+                player.loadLevelFromAct = false;
+            }
+        }
+    }
+}

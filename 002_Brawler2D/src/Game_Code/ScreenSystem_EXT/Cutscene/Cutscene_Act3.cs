@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using Cutscene = System.Collections.Generic.IEnumerable<object>;
+using InputSystem;
+using FMOD_;
+
+namespace Brawler2D
+{
+    class Cutscene_Act3 : CutsceneActScreen
+    {
+        public Cutscene_Act3(GameController game)
+            : base(game)
+        {
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+
+            SetActText("LOC_ID_ACT_ACT_03_TITLE");
+            SetTitleText("LOC_ID_ACT_ACT_03_SUBTITLE", "LOC_UI_ID_ACT_ACT_03_SUBTITLE_FONT_SIZE");
+            SetSynopsisText("LOC_ID_ACT_ACT_03_DESCRIPTION");
+        }
+
+        public override void EndCutscene()
+        {
+            PlayerObj player = Game.PlayerManager.hostPlayer;
+            if (player == null || player.loadLevelFromAct == false)
+            {
+                Game.ScreenManager.LoadScreen("Camp", hostControllerIndex);
+            }
+            else
+            {
+                Game.ScreenManager.LoadScreen("Map_World_02", hostControllerIndex);
+            }
+
+            if (player != null)
+            {
+                player.act3Seen = true;
+                player.loadLevelFromAct = false;
+            }
+        }
+
+        public override void RefreshTextObjs()
+        {
+            SetTitleText("LOC_ID_ACT_ACT_03_SUBTITLE", "LOC_UI_ID_ACT_ACT_03_SUBTITLE_FONT_SIZE");
+            base.RefreshTextObjs();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Brawler2D;
+
+public class Dialogue_DesertHotFight_01: IDialogueObj
+{
+    public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+    {
+        DialogueScreen dialogueScreen = game.ScreenManager.getDialogueScreen();
+
+        dialogueScreen.ClearAllDialogue();
+
+        dialogueScreen.SetPortraits("", "Portrait_ShieldKnight_Sprite", "", "", "LOC_ID_NAME_SHIELDKNIGHT_B_1", "");
+        dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_DESERT_HOTFIGHT_1", 0.0f);
+
+        game.ScreenManager.DisplayScreen( ScreenType.Dialogue, hostControllerIndex );
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using Microsoft.Xna.Framework;
+using JalmeVik;
+
+namespace Brawler2D
+{
+    public class Enemy_Lycaon_Miniboss2 : Enemy_Lycaon_Basic, IGoldDropEnemyObj
+    {
+        private float[] m_goldDropHealthValues = EnemyEV.BOSS_GOLDDROP_HEALTH_VALUES;
+        private float m_goldDropSummonValue = 10f;
+
+        public float[] goldDropHealthValues 
+        { get { return m_goldDropHealthValues; } 
+            set { m_goldDropHealthValues = value; } }
+        public float goldDropSummonValue 
+        { get { return m_goldDropSummonValue; } 
+            set { m_goldDropSummonValue = value; } }
+
+        public Enemy_Lycaon_Miniboss2(GameController game)
+            : base(game) 
+        {
+            Name = "Lycaon_Miniboss2";
+            m_objType = (int)Brawler2D.ObjectType.EnemyLycaonMiniboss2;
+            isBoss = true;
+
+            ChangeSprite("Enemy_Lycaon_Miniboss2");
+        }
+
+        protected override void InitializeData()
+        {
+            base.InitializeData();
+
+            m_attackAnimationSpeed = 30f;
+
+            m_swipeAttackTellDelay = 0.65f;
+            m_swipePushAmount = 55;
+            m_swipeAttackExitDelay = 0.25f;
+
+            m_lungeDelay = 0.45f;
+            m_lungeSpeed = 500f;
+            m_lungeDistance = new Vector2(200f, 550f);
+            m_lungeAmount = 12;
+        }
+        protected override void InitializeLogic()
+        {
+            //Init base logic
+            base.InitializeLogic();
+
+            //Knockdown Logic: Can getup or dodge
+            m_knockdownLB = new LogicBlock(m_rng);
+            m_knockdownLB.AddLogicSet(m_getUpLogic, m_dodgeLogic);
+            SetKnockdownResponseLB(m_knockdownLB, new int[] { 10, 90 });
+
+            //Out of Cooldown Range responses
+            m_cooldownLB = new LogicBlock(m_rng);
+            m_cooldownLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_dodgeLogic, m_attack1Logic, m_attack2Logic, m_attack3Logic, m_lungeAttackLogic);
+            SetCooldownResponseLB(m_cooldownLB, new int[]
+            {
+                0, 10, 10, 35, 0, 0, 0, 45
+            });
+
+            //Wander Logic
+            m_wanderLB = new LogicBlock(m_rng);
+            m_wanderLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_dodgeLogic, m_attack1Logic, m_attack2Logic, m_attack3Logic, m_lungeAttackLogic);
+            SetWanderRangeLogic(m_wanderLB, new int[]
+            {
+                0, 10, 10, 35, 0, 0, 0, 45
+            });
+
+            //Projectile Attack Range Logic
+            m_projectileLB = new LogicBlock(m_rng);
+            m_projectileLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_dodgeLogic, m_attack1Logic, m_attack2Logic, m_attack3Logic, m_lungeAttackLogic);
+            SetProjectileRangeLogic(m_projectileLB, new int[]
+            {
+                0, 5, 5, 25, 0, 0, 0, 65
+            });
+
+            //Melee Attack Range Logic
+            m_meleeLB = new LogicBlock(m_rng);
+            m_meleeLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_dodgeLogic, m_attack1Logic, m_attack2Logic, m_attack3Logic, m_lungeAttackLogic);
+            SetMeleeRangeLogic(m_meleeLB, new int[]
+            {
+                0, 5, 5, 25, 0, 0, 0, 65
+            });
+        }
+    }
+}

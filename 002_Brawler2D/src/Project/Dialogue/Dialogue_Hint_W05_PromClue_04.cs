@@ -1,0 +1,16 @@
+namespace Brawler2D
+{
+    public class Dialogue_Hint_W05_PromClue_04 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, string stageName)
+        {
+            DialogueScreen DS = game.ScreenManager.getDialogueScreen();
+
+            DS.ClearAllDialogue();
+            DS.SetPortraits("", "Portrait_PrometheusThink_Sprite", "", "", "LOC_ID_NAME_PEDDLER_1", "");
+            DS.AddRightDialogue("LOC_ID_CUTSCENE_HINT_W05_CLUE_04_1", 0.0f);
+
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using JalmeVik.Core;
+using JalmeVik;
+using Microsoft.Xna.Framework;
+using FMOD_.Studio;
+
+namespace Brawler2D
+{
+    public class FighterMiniLeap : BaseAttack
+	{
+        private Vector2 m_jumpDirection;
+        private PlayerAction m_playerAction;
+        
+        public FighterMiniLeap(PlayerClassObj source, string name, PlayerAction playerAction) : base(source, name)
+        {
+            m_playerAction = playerAction;
+        }
+
+        public override void InitializeLogic()
+		{
+            LogicSet.Begin(m_normalAttackLS);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.PARALLEL); //Lock all inputs, so player can not affect aiming during the attack
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(source, "PlayVocals", "event:/Vocalizations/Characters/Fighter/Efforts/vox_char_ftr_effort", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "isJumpAttacking", true), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(this, "JumpAttack"), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
+                
+                LogicSet.Add(new PropertyValueReachedAction(source, "isJumpAttacking", Convert.ToSingle(false)), SequenceType.PARALLEL);
+
+                LogicSet.Add(new PlayAnimationAction(source, "StandStart", "StandEnd", true, false, false), SequenceType.SERIES);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
+            LogicSet.End();
+        }
+        
+        public void JumpAttack()
+        {
+            m_jumpDirection = source.leftJoystickDirection;
+
+            if (m_jumpDirection == Vector2.Zero)
+            {
+                if (source.Flip == Microsoft.Xna.Framework.Graphics.SpriteEffects.None)
+                    m_jumpDirection.X = 1;
+                else
+                    m_jumpDirection.X = -1;
+            }
+
+            m_jumpDirection = -m_jumpDirection;
+
+            float m_angle = CDGMath.VectorToAngle(m_jumpDirection);
+
+            double m_thetaRadians = Math.Atan((PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * Math.Tan(m_angle * Math.PI / 180)) / (PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO)));
+            if (m_angle > 90f)
+            {
+                m_thetaRadians += Math.PI;
+            }
+            else if (m_angle < -90f)
+            {
+                m_thetaRadians -= Math.PI;
+            }
+
+            Vector2 m_ellipsePoint = new Vector2((float)(PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * Math.Cos(m_thetaRadians)), (float)(PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO) * Math.Sin(m_thetaRadians)));
+            
+            float m_pointDistance = CDGMath.DistanceBetweenPts(Vector2.Zero, m_ellipsePoint);
+
+            float m_speedPercent = m_pointDistance / PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS;
+
+            source.HeadingX = m_jumpDirection.X;
+            source.HeadingY = m_jumpDirection.Y;
+            source.CurrentSpeed = PlayerEV.DASH_BASESPEED * m_speedPercent;
+            source.jumpDistance = m_pointDistance;
+            GameController.soundManager.PlayEvent("event:/SFX/Characters/Fighter/Dunk/sfx_char_ftr_a_leap_up", source, false, false);
+            source.CalculateFakeAccelerationY();
+            source.UpdateFlipInput();
+
+            DashEffect();
+        }
+        
+        public void DashEffect()
+        {
+            BrawlerSpriteObj m_effect = source.Game.SpriteManager.GetLayeredSprite("Dash_Effect") as BrawlerSpriteObj;
+            m_effect.PlayAnimation(false, false);
+            m_effect.Position = source.shadowPosition;
+            m_effect.AnimationSpeed = .05f;
+            m_effect.Flip = Microsoft.Xna.Framework.Graphics.SpriteEffects.None;
+            if (source.Flip == Microsoft.Xna.Framework.Graphics.SpriteEffects.None)
+                m_effect.Flip = Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipHorizontally;
+            m_effect.Scale = new Vector2(2, 2);
+        }
+
+        public override void CancelAttack()
+        {
+            source.player.inputMap.SetAllLocks(false);
+            source.enableMouseAiming = false;
+            source.targetSpriteDistance = 0;
+            base.CancelAttack();
+        }
+    }
+}

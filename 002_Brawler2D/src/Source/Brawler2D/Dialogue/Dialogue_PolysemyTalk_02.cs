@@ -1,0 +1,23 @@
+using System;
+using DiscInternalTest;
+using InputHelper;
+using DiscInternalTest.Upgrades;
+
+namespace Brawler2D
+{   
+    public class Dialogue_PolysemyTalk_02: IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, String stageName)
+        {
+            DialogueScreen diaScreen = game.ScreenManager.getDialogueScreen();
+            diaScreen.ClearAllDialogue();
+            diaScreen.SetPortraits("Portrait_FighterShock_Sprite", "Portrait_EngineerThumbsUp_Sprite", "", "LOC_ID_NAME_FIGHTER_1");
+            diaScreen.AddLeftDialogue("LOC_ID_CUTSCENE_POLYSEMY_TALK_3", 0, true);
+            diaScreen.SetPortraits("Portrait_FighterShock_Sprite", "Portrait_EngineerPlotting_Sprite", "", "", "LOC_ID_NAME_ENGINEER_1");
+            diaScreen.AddRightDialogue("LOC_ID_CUTSCENE_POLYSEMY_TALK_4", 0, true);
+     
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+
+}

@@ -1,0 +1,20 @@
+using System;
+using DiscInternalTest;
+using InputHelper;
+using DiscInternalTest.Upgrades;
+
+namespace Brawler2D
+{   
+    public class Dialogue_PolysemyTalk_05: IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, String stageName)
+        {
+            DialogueScreen diaScreen = game.ScreenManager.getDialogueScreen();
+            diaScreen.ClearAllDialogue();
+            diaScreen.SetPortraits("Portrait_SniperBored_Sprite", "", "", "LOC_ID_NAME_SNIPER_1");
+            diaScreen.AddLeftDialogue("LOC_ID_CUTSCENE_POLYSEMY_TALK_22", 0, true);
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+
+}

@@ -1,0 +1,43 @@
+using System;
+using DiscInternalTest;
+using InputHelper;
+using DiscInternalTest.Upgrades;
+
+namespace Brawler2D
+{   
+    public class Dialogue_W03_Monolith_04 : IDialogueObj
+    {
+        public void RunDialogue(GameController game, int hostControllerIndex, String stageName)
+        {
+            DialogueScreen diaScreen = game.ScreenManager.getDialogueScreen();
+            diaScreen.addClouds = true;
+            diaScreen.ClearAllDialogue();
+
+            PlayerObj hostPlayer = game.PlayerManager.hostPlayer;
+            if (hostPlayer != null)
+            {
+                switch (stageName)
+                {
+                    case "Clue":
+                    case "Note":
+                    case "All":
+                        diaScreen.SetPortraits("", "", "UI_PromFull_W03_Note_02_Container", "", "", "LOC_ID_NAME_NOTE_1");
+                        diaScreen.AddCentreDialogue("LOC_ID_PROMNOTE_W03_CLUE_4", 0, true);
+                        break;
+                }
+
+                PlayerManager pMan = hostPlayer.game.PlayerManager;
+                int limit = pMan.activePlayerArray_count;
+                for (int i = 0; i < limit; i++)
+                {
+                    PlayerObj p = pMan.activePlayerArray[i];
+                    p.SetSkillLevel(SkillType.W03_PromClue_04, 0);
+                    p.SetSkillLevel(SkillType.W03_PromNote_03, 0);
+                }
+            }
+
+            game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
+        }
+    }
+
+}
