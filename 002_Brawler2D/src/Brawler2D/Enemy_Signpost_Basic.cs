@@ -149,7 +149,7 @@ namespace Brawler2D
             m_isAppearing = true;
 
             m_signSprite.Scale = m_storedSignScale * 1.0f / player.game.Camera.Zoom;
-            ELRORENRect signAbsBounds = m_signSprite.AbsBounds;
+            CDGRect signAbsBounds = m_signSprite.AbsBounds;
 
             m_game.SpriteManager.AddNonResourcePooledObj(SpriteEnum.ContainerFG, m_signSprite);
             m_signSprite.X = X;
@@ -224,7 +224,7 @@ namespace Brawler2D
                 CheckBoundsCollision();
             }
 
-            ELRORENRect signAbsBounds = m_signSprite.AbsBounds;
+            CDGRect signAbsBounds = m_signSprite.AbsBounds;
             m_textObj.Scale = Vector2.One * (m_signSprite.Scale / m_storedSignScale);
             m_textObj.Y = signAbsBounds.Top + 60 * m_signSprite.ScaleX;
             m_signSprite.X = X;
@@ -238,13 +238,13 @@ namespace Brawler2D
             m_signSprite.Opacity = m_signOpacityDefault;
             m_textObj.Opacity = m_signOpacityDefault;
 
-            ELRORENRect signAbsBounds = m_signSprite.AbsBounds;
+            CDGRect signAbsBounds = m_signSprite.AbsBounds;
             //Players
             int count = Net.pm.activePlayerArray_count;
             for (int a = 0; a < count; a++)
             {
                 PlayerObj player = Net.pm.activePlayerArray[a];
-                ELRORENRect playerBounds = player.currentPlayerClass.AbsBounds;
+                CDGRect playerBounds = player.currentPlayerClass.AbsBounds;
                 if (playerBounds.Intersects(signAbsBounds))
                 {
                     m_signSprite.Opacity = m_signOpacityOnBlock;

@@ -24,7 +24,7 @@ namespace JalmeVik
         bool m_useCameraBounds;
         float m_terminalVelocity;
 
-        ELRORENRect m_collisionBounds;
+        CDGRect m_collisionBounds;
 
         Vector2 m_gravity;
 
@@ -38,9 +38,9 @@ namespace JalmeVik
         IPhysicsObj[] m_sortedObjArray;
         int m_sortedObjArray_count;
 
-        // reused rects for the hitbox intersection checks (avoids allocating a ELRORENRect every frame for each object)
-        ELRORENRect m_hb1Rect;
-        ELRORENRect m_hb2Rect;
+        // reused rects for the hitbox intersection checks (avoids allocating a CDGRect every frame for each object)
+        CDGRect m_hb1Rect;
+        CDGRect m_hb2Rect;
 
         // Determines if a physics object is in the list of physics objects
         public bool Contains(IPhysicsObj obj)
@@ -54,7 +54,7 @@ namespace JalmeVik
             return false;
         }
 
-        public ELRORENRect CollisionBounds
+        public CDGRect CollisionBounds
         {
             get { return m_collisionBounds; }
             set 
@@ -92,10 +92,10 @@ namespace JalmeVik
 
         // Uses a target hitbox (specified with a target hitbox type) on an object to determine how much force is needed to move if out of the way of a hitbox type from a another physics object. Useful
         // for overlaying a bunch of objects and "sliding" them away from each other. (Or for moving the overlaid objects away from a terrain tile.)
-        public Vector2 CalculateMTD(ELRORENRect collisionBox, HitboxType hitboxType)
+        public Vector2 CalculateMTD(CDGRect collisionBox, HitboxType hitboxType)
         {
             // this is the target object hitbox that we'll be applying the MTD to
-            ELRORENRect box = collisionBox;
+            CDGRect box = collisionBox;
             for (LinkedListNode<IPhysicsObj> curNode = m_objList.First; curNode != null; curNode = curNode.Next)
             {
                 Hitbox[] hitboxesArray = curNode.Value.HitboxesArray;
@@ -107,8 +107,8 @@ namespace JalmeVik
 
                     if (h2.Type == hitboxType)
                     {
-                        ELRORENRect currentMultHitbox = new ELRORENRect(h2.X, h2.Y, h2.Width, h2.Height);
-                        Vector2 mtd = ELRORENMath.RotatedRectIntersectsMTD(box, 0, Vector2.Zero, currentMultHitbox, 0, Vector2.Zero);
+                        CDGRect currentMultHitbox = new CDGRect(h2.X, h2.Y, h2.Width, h2.Height);
+                        Vector2 mtd = CDGMath.RotatedRectIntersectsMTD(box, 0, Vector2.Zero, currentMultHitbox, 0, Vector2.Zero);
 
                         if (mtd != Vector2.Zero)
                             return mtd;
@@ -183,7 +183,7 @@ namespace JalmeVik
         /// the same quadtree node to each other. From there, query each individual hitbox of each physics object to see if there's any intersecting. In addition, determine the "distance away" that the intersection
         /// is from the hitbox. We use this distance to execute a collision response for each physics object.
         /// </summary>
-        public void Update(float elapsedSeconds, ELRORENRect cameraBounds)
+        public void Update(float elapsedSeconds, CDGRect cameraBounds)
         {
             if (UseCameraBounds)
             {
@@ -269,10 +269,10 @@ namespace JalmeVik
                                             // the "untouch" distance is inverted for whichever sprite is #2. This way, we can use both distances to calculate movement away from each other
                                             // in a more efficient process.
 
-                                            // the altered rect is only used and changed for the RotatedRectIntersectsMTD call. This was done because memory was being allocated for a ELRORENRect every frame for each object.
+                                            // the altered rect is only used and changed for the RotatedRectIntersectsMTD call. This was done because memory was being allocated for a CDGRect every frame for each object.
                                             m_hb1Rect.X = h1.X; m_hb1Rect.Y = h1.Y; m_hb1Rect.Width = h1.Width; m_hb1Rect.Height = h1.Height;
                                             m_hb2Rect.X = h2.X; m_hb2Rect.Y = h2.Y; m_hb2Rect.Width = h2.Width; m_hb2Rect.Height = h2.Height;
-                                            Vector2 mtd = ELRORENMath.RotatedRectIntersectsMTD(m_hb1Rect, h1.Rotation, Vector2.Zero, m_hb2Rect, h2.Rotation, Vector2.Zero);
+                                            Vector2 mtd = CDGMath.RotatedRectIntersectsMTD(m_hb1Rect, h1.Rotation, Vector2.Zero, m_hb2Rect, h2.Rotation, Vector2.Zero);
 
                                             if (mtd != Vector2.Zero)
                                             {
@@ -360,7 +360,7 @@ namespace JalmeVik
                             {
                                 if ((hitboxType != HitboxType.Terrain || obj.terrainCollidable) && (hitboxType != HitboxType.Body || obj.weaponCollidable))
                                 {
-                                    ELRORENRect hitbox = new ELRORENRect(h.X, h.Y, h.Width, h.Height);
+                                    CDGRect hitbox = new CDGRect(h.X, h.Y, h.Width, h.Height);
                                     camera.Draw(texture, hitbox.ToRectangle(), null, color, MathHelper.ToRadians(h.Rotation), Vector2.Zero, SpriteEffects.None, 1f);
                                 }
                             }

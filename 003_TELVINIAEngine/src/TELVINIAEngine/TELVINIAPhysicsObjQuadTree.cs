@@ -36,7 +36,7 @@ namespace JalmeVik
 
         public int GetNodeIndex(IPhysicsObj obj)
         {
-            ELRORENRect objBounds = obj.AbsBounds;
+            CDGRect objBounds = obj.AbsBounds;
 
             int index = -1;
             float verticalMidpoint = m_bounds.X + (m_bounds.Width / 2.0f);
@@ -74,9 +74,9 @@ namespace JalmeVik
             return index;
         }
 
-        public int GetNodeIndex(IPhysicsObj obj, ELRORENRect absBounds)
+        public int GetNodeIndex(IPhysicsObj obj, CDGRect absBounds)
         {
-            ELRORENRect objBounds = absBounds;
+            CDGRect objBounds = absBounds;
 
             int index = -1;
             float verticalMidpoint = m_bounds.X + (m_bounds.Width / 2.0f);
@@ -140,7 +140,7 @@ namespace JalmeVik
          * exceeds the capacity, it will split and add all
          * objects to their corresponding nodes.
          */
-        public void Insert(IPhysicsObj obj, ELRORENRect absBounds)
+        public void Insert(IPhysicsObj obj, CDGRect absBounds)
         {
             if (m_nodes[0] != null)
             {
@@ -164,7 +164,7 @@ namespace JalmeVik
                 int i = 0;
                 while (i < m_objList.Count)
                 {
-                    ELRORENRect objBounds = m_objList[i].AbsBounds;
+                    CDGRect objBounds = m_objList[i].AbsBounds;
                     int index = GetNodeIndex(m_objList[i], objBounds);
 
                     if (index != -1)
@@ -184,7 +184,7 @@ namespace JalmeVik
         /*
          * Return all objects that could collide with the given object
          */
-        public int Retrieve( IPhysicsObj[] dst, IPhysicsObj obj, ELRORENRect absBounds)
+        public int Retrieve( IPhysicsObj[] dst, IPhysicsObj obj, CDGRect absBounds)
         {
             int dstIndex = 0;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using ELRORENCore;
+using CDGCore;
 
 namespace JalmeVik
 {
@@ -105,7 +105,7 @@ namespace JalmeVik
                 index = txt.IndexOf(']', index + 1);
             }
             // ERROR: make sure the number of starting and ending indices are the same
-            ELRORENDebug.Assert(startIndices.Count == endIndices.Count, "ERROR in SpriteTextObj: Found starting index but could not find ending index. " +
+            CDGDebug.Assert(startIndices.Count == endIndices.Count, "ERROR in SpriteTextObj: Found starting index but could not find ending index. " +
                     "Make sure every '[' ends with a ']'.");
 
 
@@ -391,7 +391,7 @@ namespace JalmeVik
                     if (Rotation == 0.0f)
                         s.Position = AbsPosition + m_spritePosOffset[i] - Anchor * internalFontScale * AbsScale;
                     else
-                        s.Position = AbsPosition + ELRORENMath.RotatedPoint(m_spritePosOffset[i] - Anchor * internalFontScale * AbsScale, Rotation);
+                        s.Position = AbsPosition + CDGMath.RotatedPoint(m_spritePosOffset[i] - Anchor * internalFontScale * AbsScale, Rotation);
 
                     // if the sprite isn't supposed to be visible yet, don't make it visible.
                     if (isTypewriting)

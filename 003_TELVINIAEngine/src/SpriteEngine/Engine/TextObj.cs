@@ -56,7 +56,7 @@ namespace JalmeVik
 
         private Vector2 m_storedAbsSpriteBoundsScale = Vector2.Zero;
         private float m_storedAbsSpriteBoundsRotation = 0;
-        private ELRORENRect m_cachedAbsSpriteBounds;
+        private CDGRect m_cachedAbsSpriteBounds;
 
         private bool m_useCachedAnchor = false;
         private Vector2 m_cachedAnchor;
@@ -270,15 +270,15 @@ namespace JalmeVik
         public Vector2 internalFontScale { get { return m_internalFontScale; } }
 
         //Returns the bounds adjust for the sprite position (so text inside the TextObj will have a bounding box with left [and upper]-most edges starting at 0,0)
-        public override ELRORENRect SpriteBounds
+        public override CDGRect SpriteBounds
         {
             get
             {
-                ELRORENRect bounds = AbsSpriteBounds;
-                return new ELRORENRect(bounds.X - AbsX, bounds.Y - AbsY, bounds.Width, bounds.Height);
+                CDGRect bounds = AbsSpriteBounds;
+                return new CDGRect(bounds.X - AbsX, bounds.Y - AbsY, bounds.Width, bounds.Height);
             }
         }
-        public override ELRORENRect AbsSpriteBounds
+        public override CDGRect AbsSpriteBounds
         {
             get
             {
@@ -292,25 +292,25 @@ namespace JalmeVik
                     m_useCachedAnchor = false;
                     if (AbsRotation == 0)
                     {
-                        m_cachedAbsSpriteBounds = new ELRORENRect(AbsX - (AnchorX * m_internalFontScale.X * AbsScaleX), AbsY - (AnchorY * m_internalFontScale.Y * AbsScaleY), AbsWidth, AbsHeight);
+                        m_cachedAbsSpriteBounds = new CDGRect(AbsX - (AnchorX * m_internalFontScale.X * AbsScaleX), AbsY - (AnchorY * m_internalFontScale.Y * AbsScaleY), AbsWidth, AbsHeight);
                     }
                     else
                     {
                         //Find the top-left-most rotated point and set it to the 'x' of this 'spriteboundsrect
-                        Vector2 tempVec = ELRORENMath.RotatedPoint(new Vector2(-(AnchorX * AbsScaleX * m_internalFontScale.X), -(AnchorY * AbsScaleY * m_internalFontScale.Y)), AbsRotation);
-                        ELRORENRect tempRect = new ELRORENRect(AbsX + tempVec.X, AbsY + tempVec.Y, AbsWidth, AbsHeight);
+                        Vector2 tempVec = CDGMath.RotatedPoint(new Vector2(-(AnchorX * AbsScaleX * m_internalFontScale.X), -(AnchorY * AbsScaleY * m_internalFontScale.Y)), AbsRotation);
+                        CDGRect tempRect = new CDGRect(AbsX + tempVec.X, AbsY + tempVec.Y, AbsWidth, AbsHeight);
 
-                        Vector2 OLT = ELRORENMath.UpperLeftCorner(tempRect, AbsRotation);
-                        Vector2 OUR = ELRORENMath.UpperRightCorner(tempRect, AbsRotation);
-                        Vector2 OLB = ELRORENMath.LowerLeftCorner(tempRect, AbsRotation);
-                        Vector2 OLR = ELRORENMath.LowerRightCorner(tempRect, AbsRotation);
+                        Vector2 OLT = CDGMath.UpperLeftCorner(tempRect, AbsRotation);
+                        Vector2 OUR = CDGMath.UpperRightCorner(tempRect, AbsRotation);
+                        Vector2 OLB = CDGMath.LowerLeftCorner(tempRect, AbsRotation);
+                        Vector2 OLR = CDGMath.LowerRightCorner(tempRect, AbsRotation);
 
-                        float x = ELRORENMath.GetSmallestFloat(new float[4] { OLT.X, OUR.X, OLR.X, OLB.X });
-                        float x2 = ELRORENMath.GetLargestFloat(new float[4] { OLT.X, OUR.X, OLR.X, OLB.X });
-                        float y = ELRORENMath.GetSmallestFloat(new float[4] { OLT.Y, OUR.Y, OLR.Y, OLB.Y });
-                        float y2 = ELRORENMath.GetLargestFloat(new float[4] { OLT.Y, OUR.Y, OLR.Y, OLB.Y });
+                        float x = CDGMath.GetSmallestFloat(new float[4] { OLT.X, OUR.X, OLR.X, OLB.X });
+                        float x2 = CDGMath.GetLargestFloat(new float[4] { OLT.X, OUR.X, OLR.X, OLB.X });
+                        float y = CDGMath.GetSmallestFloat(new float[4] { OLT.Y, OUR.Y, OLR.Y, OLB.Y });
+                        float y2 = CDGMath.GetLargestFloat(new float[4] { OLT.Y, OUR.Y, OLR.Y, OLB.Y });
 
-                        m_cachedAbsSpriteBounds = new ELRORENRect(x, y, x2 - x, y2 - y);
+                        m_cachedAbsSpriteBounds = new CDGRect(x, y, x2 - x, y2 - y);
                     }
                 }
                 return m_cachedAbsSpriteBounds;
@@ -318,14 +318,14 @@ namespace JalmeVik
         }
 
         //Will rotate based on rotation
-        public override ELRORENRect AbsBounds
+        public override CDGRect AbsBounds
         {
             get
             {
                 return AbsSpriteBounds;
             }
         }
-        public override ELRORENRect Bounds
+        public override CDGRect Bounds
         {
             get
             {
@@ -462,7 +462,7 @@ namespace JalmeVik
                     Vector2 posOffset = structData.posOffset;
                     if (AbsRotation != 0)
                     {
-                        posOffset = ELRORENMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
+                        posOffset = CDGMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
                     }
                     if (forceWholeMovements)
                     {
@@ -512,7 +512,7 @@ namespace JalmeVik
 
                 if (AbsRotation != 0)
                 {
-                    posOffset = ELRORENMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
+                    posOffset = CDGMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
                 }
                 camera.DrawString(Font, structData.text, AbsPosition + posOffset, m_dropShadowColour * opacity, MathHelper.ToRadians(AbsRotation), Anchor, AbsScale * m_internalFontScale, Flip, Layer);
 
@@ -546,7 +546,7 @@ namespace JalmeVik
 
                     if (AbsRotation != 0)
                     {
-                        posOffset = ELRORENMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
+                        posOffset = CDGMath.RotatedPoint(posOffset, Vector2.Zero, AbsRotation);
                     }
                     camera.DrawString(Font, structData.text, AbsPosition + posOffset, m_outlineColour * opacity, MathHelper.ToRadians(AbsRotation), Anchor, AbsScale * m_internalFontScale, Flip, Layer);
 

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Blit;
 using Tweener;
-using ELRORENCore;
+using CDGCore;
 
 namespace JalmeVik
 {
@@ -30,7 +30,7 @@ namespace JalmeVik
         private bool m_isTweening;
 
         private Texture2D m_sprite;
-        private ELRORENRect m_spritesheetRect;
+        private CDGRect m_spritesheetRect;
 
         // This is only stored to create clones
         private string m_spritesheetPath;
@@ -43,12 +43,12 @@ namespace JalmeVik
         protected int m_staticHitboxArray_count;
 
         private bool m_useCachedSpriteBounds;
-        private ELRORENRect m_cachedSpriteBounds;
-        private ELRORENRect m_cachedAbsSpriteBounds;
+        private CDGRect m_cachedSpriteBounds;
+        private CDGRect m_cachedAbsSpriteBounds;
 
         private bool m_useCachedBounds;
-        private ELRORENRect m_cachedBounds;
-        private ELRORENRect m_cachedAbsBounds;
+        private CDGRect m_cachedBounds;
+        private CDGRect m_cachedAbsBounds;
         private float m_elapsedFrameTime;
         private float m_storedElapsedTime;
 
@@ -115,7 +115,7 @@ namespace JalmeVik
             get { return m_sprite; }
         }
 
-        public ELRORENRect SpritesheetRect
+        public CDGRect SpritesheetRect
         {
             get { return m_spritesheetRect; }
         }
@@ -130,7 +130,7 @@ namespace JalmeVik
             get { return m_currentLabel; }
         }
 
-        public override ELRORENRect SpriteBounds
+        public override CDGRect SpriteBounds
         {
             get
             {
@@ -158,34 +158,34 @@ namespace JalmeVik
 
                     if (theRotation == 0f)
                     {
-                        m_cachedSpriteBounds = new ELRORENRect(-(SSAnchor.X * AbsScaleX), -(SSAnchor.Y * AbsScaleY),
+                        m_cachedSpriteBounds = new CDGRect(-(SSAnchor.X * AbsScaleX), -(SSAnchor.Y * AbsScaleY),
                                               SSWidth, SSHeight);
                     }
                     else
                     {
                         // Bounding box of the unrotated sprite
-                        ELRORENRect boundUnrotated = new ELRORENRect(-(SSAnchor.X * AbsScaleX),
+                        CDGRect boundUnrotated = new CDGRect(-(SSAnchor.X * AbsScaleX),
                             -(SSAnchor.Y * AbsScaleY),
                                                   SSWidth,
                                                   SSHeight);
 
                         // Update the Point of the upper left corner of the bounding box
                         // That means, rotating it around the origin of the object
-                        Vector2 newPoint = ELRORENMath.RotatedPoint(new Vector2(boundUnrotated.X, boundUnrotated.Y), AbsRotation);
+                        Vector2 newPoint = CDGMath.RotatedPoint(new Vector2(boundUnrotated.X, boundUnrotated.Y), AbsRotation);
                         boundUnrotated.X = newPoint.X;
                         boundUnrotated.Y = newPoint.Y;
 
                         // Calculate the new bounding box, considering the sprite's rotation
                         // Get the rotated corners of the bounding box
-                        Vector2 pul = ELRORENMath.UpperLeftCorner(boundUnrotated, theRotation, parentPosition);
-                        Vector2 pur = ELRORENMath.UpperRightCorner(boundUnrotated, theRotation, parentPosition);
-                        Vector2 pll = ELRORENMath.LowerLeftCorner(boundUnrotated, theRotation, parentPosition);
-                        Vector2 plr = ELRORENMath.LowerRightCorner(boundUnrotated, theRotation, parentPosition);
-                        float minX = ELRORENMath.GetSmallestFloat(new float[] { pul.X, pur.X, plr.X, pll.X });
-                        float maxX = ELRORENMath.GetLargestFloat(new float[] { pul.X, pur.X, plr.X, pll.X });
-                        float minY = ELRORENMath.GetSmallestFloat(new float[] { pul.Y, pur.Y, plr.Y, pll.Y });
-                        float maxY = ELRORENMath.GetLargestFloat(new float[] { pul.Y, pur.Y, plr.Y, pll.Y });
-                        m_cachedSpriteBounds = new ELRORENRect(minX, minY, maxX - minX, maxY - minY);
+                        Vector2 pul = CDGMath.UpperLeftCorner(boundUnrotated, theRotation, parentPosition);
+                        Vector2 pur = CDGMath.UpperRightCorner(boundUnrotated, theRotation, parentPosition);
+                        Vector2 pll = CDGMath.LowerLeftCorner(boundUnrotated, theRotation, parentPosition);
+                        Vector2 plr = CDGMath.LowerRightCorner(boundUnrotated, theRotation, parentPosition);
+                        float minX = CDGMath.GetSmallestFloat(new float[] { pul.X, pur.X, plr.X, pll.X });
+                        float maxX = CDGMath.GetLargestFloat(new float[] { pul.X, pur.X, plr.X, pll.X });
+                        float minY = CDGMath.GetSmallestFloat(new float[] { pul.Y, pur.Y, plr.Y, pll.Y });
+                        float maxY = CDGMath.GetLargestFloat(new float[] { pul.Y, pur.Y, plr.Y, pll.Y });
+                        m_cachedSpriteBounds = new CDGRect(minX, minY, maxX - minX, maxY - minY);
                     }
 
                     // prevent NaNs from breaking the game
@@ -198,21 +198,21 @@ namespace JalmeVik
             }
         }
 
-        public override ELRORENRect AbsSpriteBounds
+        public override CDGRect AbsSpriteBounds
         {
             get
             {
                 if (!m_useCachedAbsSpriteBounds || !m_useCachedSpriteBounds || (Parent != null && Parent.cachedSpriteBoundsID != cachedSpriteBoundsID))
                 {
                     m_useCachedAbsSpriteBounds = true;
-                    ELRORENRect rel = SpriteBounds;
-                    m_cachedAbsSpriteBounds = new ELRORENRect(AbsX + rel.X, AbsY + rel.Y, rel.Width, rel.Height);
+                    CDGRect rel = SpriteBounds;
+                    m_cachedAbsSpriteBounds = new CDGRect(AbsX + rel.X, AbsY + rel.Y, rel.Width, rel.Height);
                 }
                 return m_cachedAbsSpriteBounds;
             }
         }
 
-        public override ELRORENRect Bounds
+        public override CDGRect Bounds
         {
             get
             {
@@ -248,7 +248,7 @@ namespace JalmeVik
 
                     if (theRotation == 0f)
                     {
-                        m_cachedBounds = new ELRORENRect(m_calculatedBoundingBox.X * absScaleX,
+                        m_cachedBounds = new CDGRect(m_calculatedBoundingBox.X * absScaleX,
                                               m_calculatedBoundingBox.Y * absScaleY,
                                               m_calculatedBoundingBox.Width * absScaleX,
                                               m_calculatedBoundingBox.Height * absScaleY);
@@ -256,14 +256,14 @@ namespace JalmeVik
                     else
                     {
                         // Bounding box of the unrotated sprite
-                        ELRORENRect boundUnrotated = new ELRORENRect(m_calculatedBoundingBox.X * absScaleX,
+                        CDGRect boundUnrotated = new CDGRect(m_calculatedBoundingBox.X * absScaleX,
                                                   m_calculatedBoundingBox.Y * absScaleY,
                                                   m_calculatedBoundingBox.Width * absScaleX,
                                                   m_calculatedBoundingBox.Height * absScaleY);
 
                         // Update the Point of the upper left corner of the bounding box
                         // That means, rotating it around the origin of the object
-                        Vector2 newPoint = ELRORENMath.RotatedPoint(new Vector2(boundUnrotated.X, boundUnrotated.Y), theRotation);
+                        Vector2 newPoint = CDGMath.RotatedPoint(new Vector2(boundUnrotated.X, boundUnrotated.Y), theRotation);
                         boundUnrotated.X = newPoint.X;
                         boundUnrotated.Y = newPoint.Y;
 
@@ -273,13 +273,13 @@ namespace JalmeVik
                         // Get the rotated corners of the bounding box
 
                         Vector2 p1 = default(Vector2), p2 = default(Vector2), p3 = default(Vector2), p4 = default(Vector2);
-                        ELRORENMath.CalcCorners(ref p1, ref p2, ref p3, ref p4, boundUnrotated, theRotation, parentPosition);
+                        CDGMath.CalcCorners(ref p1, ref p2, ref p3, ref p4, boundUnrotated, theRotation, parentPosition);
 
                         float minX = (float)Math.Min(p1.X, Math.Min(p2.X, Math.Min(p4.X, p3.X)));
                         float maxX = (float)Math.Max(p1.X, Math.Max(p2.X, Math.Max(p4.X, p3.X)));
                         float minY = (float)Math.Min(p1.Y, Math.Min(p2.Y, Math.Min(p4.Y, p3.Y)));
                         float maxY = (float)Math.Max(p1.Y, Math.Max(p2.Y, Math.Max(p4.Y, p3.Y)));
-                        m_cachedBounds = new ELRORENRect(minX, minY, maxX - minX, maxY - minY);
+                        m_cachedBounds = new CDGRect(minX, minY, maxX - minX, maxY - minY);
                     }
 
                     // prevent NaNs from breaking the game
@@ -292,15 +292,15 @@ namespace JalmeVik
             }
         }
 
-        public override ELRORENRect AbsBounds
+        public override CDGRect AbsBounds
         {
             get
             {
                 if (!m_useCachedAbsBounds || !m_useCachedBounds || Parent != null)
                 {
                     m_useCachedAbsBounds = true;
-                    ELRORENRect rel = Bounds;
-                    m_cachedAbsBounds = new ELRORENRect(rel.X + AbsX, rel.Y + AbsY, rel.Width, rel.Height);
+                    CDGRect rel = Bounds;
+                    m_cachedAbsBounds = new CDGRect(rel.X + AbsX, rel.Y + AbsY, rel.Width, rel.Height);
                 }
                 return m_cachedAbsBounds;
             }
@@ -659,7 +659,7 @@ namespace JalmeVik
 
             SpriteData data = m_spriteDataArray[m_currentFrame - 1];
 
-            m_spritesheetRect = new ELRORENRect(data.SSX, data.SSY, data.SSWidth, data.SSHeight);
+            m_spritesheetRect = new CDGRect(data.SSX, data.SSY, data.SSWidth, data.SSHeight);
 
             SSAnchor = new Vector2(data.AnchorX, data.AnchorY);
             m_currentLabel = data.Label;
@@ -1041,7 +1041,7 @@ namespace JalmeVik
 
                 if (theRotation != 0 && !DisableHitboxRotation)
                 {
-                    m_hitboxVectorHelper = ELRORENMath.RotatedPoint(m_hitboxVectorHelper, theRotation);
+                    m_hitboxVectorHelper = CDGMath.RotatedPoint(m_hitboxVectorHelper, theRotation);
                 }
 
                 m_hitboxHelper.X = m_hitboxVectorHelper.X * absScaleX + absX;
@@ -1096,7 +1096,7 @@ namespace JalmeVik
 
                 if (theRotation != 0 && !DisableHitboxRotation)
                 {
-                    m_hitboxVectorHelper = ELRORENMath.RotatedPoint(m_hitboxVectorHelper, theRotation);
+                    m_hitboxVectorHelper = CDGMath.RotatedPoint(m_hitboxVectorHelper, theRotation);
                 }
 
                 m_hitboxHelper.X = m_hitboxVectorHelper.X * absScaleX + absX;
