@@ -1,0 +1,10 @@
+namespace SpriteSystem2
+{
+    public enum HitboxType
+    {
+        Terrain,
+        Weapon,
+        Body,
+        Bounds,
+    }
+}
