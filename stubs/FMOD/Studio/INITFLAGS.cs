@@ -1,0 +1,12 @@
+// Stand-in for FMOD Studio's INITFLAGS (fmod_studio.cs): LIVEUPDATE opens the profiler connection in real FMOD.
+using System;
+
+namespace FMOD_.Studio
+{
+    [Flags]
+    public enum INITFLAGS
+    {
+        NORMAL = 0x00000000,
+        LIVEUPDATE = 0x00000001,
+    }
+}

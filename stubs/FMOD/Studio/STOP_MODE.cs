@@ -1,0 +1,9 @@
+// Stand-in for FMOD Studio's STOP_MODE (fmod_studio.cs).
+namespace FMOD_.Studio
+{
+    public enum STOP_MODE
+    {
+        ALLOWFADEOUT,
+        IMMEDIATE,
+    }
+}
