@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using JalmeVik;
 using SpriteSystem2;
 using Microsoft.Xna.Framework;
-using System.Windows.Forms;
 
 namespace Brawler2D
 {
@@ -181,7 +180,7 @@ namespace Brawler2D
                     for (int k = 0; k < obj.HitboxesCount; k++)
                     {
                         Hitbox objHitbox = objHitboxes[k];
-                        if (objHitbox.Type == HitboxType.Physics)
+                        if (objHitbox.Type == HitboxType.Terrain)
                         {
                             if (objHitbox.X < minX)
                             {
@@ -265,7 +264,7 @@ namespace Brawler2D
                 for (int i = 0; i < closestCollisionObj.HitboxesCount; i++)
                 {
                     Hitbox hitbox2 = hitboxes[i];
-                    if (hitbox2.Type == HitboxType.Physics)
+                    if (hitbox2.Type == HitboxType.Terrain)
                     {
                         if (hitbox2.X < minX)
                         {
@@ -311,7 +310,7 @@ namespace Brawler2D
                             for (int k = 0; k < obj.HitboxesCount; k++)
                             {
                                 Hitbox objHitbox = objHitboxes[k];
-                                if (objHitbox.Type == HitboxType.Physics)
+                                if (objHitbox.Type == HitboxType.Terrain)
                                 {
                                     Vector2 testPos = new Vector2(corners[i].X, corners[i].Y);
                                     if (objHitbox.Rotation != 0)
@@ -376,7 +375,7 @@ namespace Brawler2D
                         for (int k = 0; k < obj.HitboxesCount; k++)
                         {
                             Hitbox objHitbox = objHitboxes[k];
-                            if (objHitbox.Type == HitboxType.Physics)
+                            if (objHitbox.Type == HitboxType.Terrain)
                             {
                                 Vector2 testPos = new Vector2(corners[i].X, corners[i].Y);
                                 if (objHitbox.Rotation != 0)

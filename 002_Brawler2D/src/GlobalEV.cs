@@ -1,9 +1,5 @@
 using System;
 
-using JalmeVik.Animation;
-using JalmeVik.Core;
-using JalmeVik.Generic;
-using JalmeVik.Global;
 
 using Microsoft.Xna.Framework;
 

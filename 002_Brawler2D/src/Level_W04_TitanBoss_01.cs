@@ -63,7 +63,7 @@ namespace Brawler2D
             for (int i = 0; i < currentAndGlobalEnemyArray_count; i++)
             {
                 EnemyObj enemyObj = currentAndGlobalEnemyArray[i];
-                if (enemyObj.objType == (int)ObjType.EnemyBoss_Charon)
+                if (enemyObj.objType == (int)EnemyType.Boss_Charon)
                 {
                     m_boss = enemyObj;
                     break;

@@ -1,7 +1,7 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

@@ -11,7 +11,7 @@ namespace Brawler2D
             : base(game) 
         {
             Name = "Lycaon_Advanced";
-            m_objType = (int)Brawler2D.ObjectType.EnemyLycaonAdvanced;
+            m_objType = (int)EnemyType.Enemy_Lycaon_Advanced;
 
             ChangeSprite("Enemy_Lycaon_Advanced");
         }

@@ -12,7 +12,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Minotaur_Advanced";
-            m_objType = ObjectType.Boss_Minotaur_Advanced;
+            m_objType = (int)EnemyType.Boss_Minotaur_Advanced;
         }
 
         protected override void InitializeData()

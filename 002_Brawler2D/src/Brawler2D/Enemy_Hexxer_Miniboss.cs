@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 using Tweener;
 using SpriteSystem2;
 using System.Timers;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -34,7 +34,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Hexxer_Miniboss";
-            m_objType = ObjectType.Enemy_Hexxer_Miniboss_Advanced;
+            m_objType = (int)EnemyType.Enemy_Hexxer_Miniboss;
             ChangeSprite("Enemy_Hexxer_Miniboss");
             isBoss = true;
         }

@@ -15,7 +15,7 @@ namespace Brawler2D
         public Enemy_Homing_Bomb(GameController game) : base(game, "Enemy_HomingBomb_Character")
         {
             Name = "Homing_Bomb";
-            m_objType = ObjectType.Enemy_Homing_Bomb;
+            m_objType = (int)EnemyType.Enemy_Homing_Bomb;
             armorSFXStrength = 2;
             landSize = 2;
         }

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using System.Collections.Generic;
 using Tweener;
-using BlitNet;
+using static BlitNet;
 using SpriteSystem2;
 using cs.Blit;
 
@@ -42,7 +42,7 @@ namespace Brawler2D
         public Enemy_Landmine_Basic(GameController game) : base(game, "Projectile_Mine_Container")
         {
             Name = "Landmine_Basic";
-            m_objType = ObjectType.Enemy_Landmine_Basic;
+            m_objType = (int)EnemyType.Enemy_Landmine_Basic;
 
             showHealthBar = false;
             rigidBody = true;

@@ -10,7 +10,7 @@ namespace Brawler2D
         public Enemy_Landmine_Minotaur(GameController game) : base(game)
         {
             Name = "Landmine_Basic";
-            m_objType = ObjectType.Enemy_Landmine_Minotaur_Basic;
+            m_objType = (int)EnemyType.Enemy_Landmine_Minotaur;
             
             jumpable = true;
             killCountable = false;

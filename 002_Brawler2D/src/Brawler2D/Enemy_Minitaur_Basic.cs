@@ -283,7 +283,7 @@ namespace Brawler2D
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "stunDefense", this.m_dashStunDefense), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", this.m_dashKnockdownDefense), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.03333334f), JalmeVik.SequenceType.Parallel);
-            JalmeVik.LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false, false), JalmeVik.SequenceType.Sequential);
+            JalmeVik.LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false, false), JalmeVik.SequenceType.Serial);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", this.m_attackMoveSpeed), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 0.935f), JalmeVik.SequenceType.Parallel);
@@ -320,7 +320,7 @@ namespace Brawler2D
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "stunDefense", this.m_dashStunDefense), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", this.m_dashKnockdownDefense), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.03333334f), JalmeVik.SequenceType.Parallel);
-            JalmeVik.LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false, false), JalmeVik.SequenceType.Sequential);
+            JalmeVik.LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false, false), JalmeVik.SequenceType.Serial);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", this.m_rageAttackMoveSpeed), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), JalmeVik.SequenceType.Parallel);
             JalmeVik.LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 0.935f), JalmeVik.SequenceType.Parallel);

@@ -29,7 +29,7 @@ namespace Brawler2D
           : base(game, "Sign_Character")
         {
             Name = "Signpost_Basic";
-            m_objType = ObjectType.SignpostBasic;
+            m_objType = (int)EnemyType.Enemy_Signpost_Basic;
             killCountable = false;
             isNotEnemy = true;
             showHealthBar = false;
@@ -298,7 +298,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Signpost_Tiny";
-            m_objType = ObjectType.SignpostTiny;
+            m_objType = (int)EnemyType.Enemy_Signpost_Tiny;
             killCountable = false;
             isNotEnemy = true;
             spawnLimitCountable = false;

@@ -1,4 +1,3 @@
-using BlitGui;
 using JalmeVik;
 using InputSystem2;
 

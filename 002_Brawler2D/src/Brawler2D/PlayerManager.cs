@@ -1,4 +1,4 @@
-using BlitNet;
+using static BlitNet;
 using CDGCore;
 using JalmeVik;
 using Microsoft.Xna.Framework;

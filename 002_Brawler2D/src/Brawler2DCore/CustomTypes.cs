@@ -3,7 +3,7 @@ using System.Linq;
 using JalmeVik;
 using System.IO;
 using SpriteSystem2;
-using BlitNet;
+using static BlitNet;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D

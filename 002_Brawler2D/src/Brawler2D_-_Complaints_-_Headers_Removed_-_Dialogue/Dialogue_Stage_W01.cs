@@ -1,11 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using InputHelper = InputSystem.InputHelper;
-using SpriteSystem;
-using InputSystem;
-using Cutscenes;
-using Dungeons;
+using SpriteSystem2;
+using InputSystem2;
 namespace Brawler2D
 {
     #region HINT_W01_01

@@ -33,62 +33,62 @@ namespace Brawler2D
             //Start the LogicSet
             JalmeVik.LogicSet.Begin(m_normalAttackLS);
 
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellA, false), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellB, false), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "ResetJoystickDirection"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", 0.055555556f), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellA, false), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellB, false), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "ResetJoystickDirection"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", 0.055555556f), SequenceType.Serial);
 
             //Animation stuff
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", false), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "isAiming", true), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", true), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectAimAnimation"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "SetSniperLaserColour"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", true), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", false), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "isAiming", true), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", true), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectAimAnimation"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "SetSniperLaserColour"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", true), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new CheckButtonReleasedAction(source.player, PlayerAction.Attack), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new CheckButtonReleasedAction(source.player, PlayerAction.Attack), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new DelayAction(0.00001f), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new DelayAction(0.00001f), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", false), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", false), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "FindObjectToHit"), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "FindObjectToHit"), SequenceType.Serial);
 
             //Fire the shot
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "isAiming", false), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "ResetTimeSlowdown", false), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectFireAnimation"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "isAiming", false), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source, "ResetTimeSlowdown", false), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectFireAnimation"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "DropBulletShell"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "DropBulletShell"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Entity);
-            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+            JalmeVik.LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
 
-            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.Entity);
+            JalmeVik.LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.Serial);
 
             JalmeVik.LogicSet.End();
         }

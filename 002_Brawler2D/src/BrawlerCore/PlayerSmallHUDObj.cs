@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 
-using BlitNet.Core;
 using JalmeVik;
 
 using Tweener;

@@ -7,7 +7,7 @@ using JalmeVik;
 using Tweener;
 using SpriteSystem2;
 using FMOD_.Studio;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -67,10 +67,10 @@ namespace Brawler2D
 			m_filmDustList = new List<Dust_ParticleObj>();
 			for (int i = 0; i < 5; i++)
 			{
-				dustNum = _RNG.RandomInt("ENGINE", 1, 7);
+				dustNum = cs.Blit.RNG.get(1060).RandomInt(1, 7);
 				Dust_ParticleObj newDust = new Dust_ParticleObj("Title_Dust0" + dustNum.ToString() + "_Sprite", 1);
 				newDust.forceDraw = true;
-				newDust.position = new Vector2(_RNG.RandomInt("ENGINE", 0, GameController.BASE_GAME_WIDTH), _RNG.RandomInt("ENGINE", 0, GameController.BASE_GAME_HEIGHT));
+				newDust.position = new Vector2(cs.Blit.RNG.get(1061).RandomInt(0, GameController.BASE_GAME_WIDTH), cs.Blit.RNG.get(1062).RandomInt(0, GameController.BASE_GAME_HEIGHT));
 				m_filmDustList.Add(newDust);
 			}
 
@@ -703,14 +703,14 @@ namespace Brawler2D
 			{
 				if (m_dustLineSprite.Visible)
 				{
-					m_dustLineCounter = _RNG.RandomFloat("ENGINE", 0.1f, 2f);
+					m_dustLineCounter = cs.Blit.RNG.get(1063).RandomFloat(0.1f, 2f);
 					m_dustLineSprite.Visible = false;
 				}
 				else
 				{
-					m_dustLineSprite.Position = new Vector2(_RNG.RandomInt("ENGINE", 30, 930), 0);
+					m_dustLineSprite.Position = new Vector2(cs.Blit.RNG.get(1064).RandomInt(30, 930), 0);
 					m_dustLineSprite.Visible = true;
-					m_dustLineCounter = _RNG.RandomFloat("ENGINE", 0.2f, 0.6f);
+					m_dustLineCounter = cs.Blit.RNG.get(1065).RandomFloat(0.2f, 0.6f);
 				}
 			}
 			

@@ -45,7 +45,7 @@ namespace Brawler2D
             CDGRect absBounds = this.AbsSpriteBounds;
             for (int i = 1; i <= 10; i++)
             {
-                BrawlerSpriteObj debris = Game.SpriteManager.GetLayeredSprite("Debris_Piece" + ((Blit.RNG.get(455)).RandomInt(1, 6)).ToString());
+                BrawlerSpriteObj debris = Game.SpriteManager.GetLayeredSprite("Debris_Piece" + ((cs.Blit.RNG.get(455)).RandomInt(1, 6)).ToString());
                 debris.Scale = new Vector2(2);
                 debris.applyBounce = true;
                 debris.Layer = this.AbsLayer + 0.0001f;
@@ -53,19 +53,19 @@ namespace Brawler2D
 
                 debris.disableAutoKill = true;
 
-                debris.AccelerationY = (Blit.RNG.get(456)).RandomInt(-150, -100);
-                debris.AccelerationX = (Blit.RNG.get(457)).RandomInt(-70, 70);
+                debris.AccelerationY = (cs.Blit.RNG.get(456)).RandomInt(-150, -100);
+                debris.AccelerationX = (cs.Blit.RNG.get(457)).RandomInt(-70, 70);
 
                 debris.bounciness = 0.2f;
 
-                debris.Position = new Vector2((Blit.RNG.get(458)).RandomFloat(absBounds.Left, absBounds.Right), (Blit.RNG.get(459)).RandomFloat(absBounds.Top, absBounds.Bottom));
-                debris.rotationSpeed = (Blit.RNG.get(460)).RandomInt(100, 200);
+                debris.Position = new Vector2((cs.Blit.RNG.get(458)).RandomFloat(absBounds.Left, absBounds.Right), (cs.Blit.RNG.get(459)).RandomFloat(absBounds.Top, absBounds.Bottom));
+                debris.rotationSpeed = (cs.Blit.RNG.get(460)).RandomInt(100, 200);
                 if (debris.Flip == SpriteEffects.None)
                 {
                     debris.rotationSpeed = -debris.rotationSpeed;
                     debris.AccelerationX = -debris.AccelerationX;
                 }
-                debris.groundLevel = (Blit.RNG.get(461)).RandomFloat(absBounds.Top, absBounds.Bottom);
+                debris.groundLevel = (cs.Blit.RNG.get(461)).RandomFloat(absBounds.Top, absBounds.Bottom);
 
                 Tween.To(debris, 0.25f, Tween.EaseNone, "delay", 1, "Opacity", 0);
                 Tween.AddEndHandlerToLastTween(Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, debris);

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_BalloonGreen_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_BalloonGreen_Basic;
+            m_objType = (int)EnemyType.Breakable_BalloonGreen_Basic;
             this.ChangeSprite("BalloonGreen_Container");
         }
     }

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_BalloonRed_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_BalloonRed_Basic;
+            m_objType = (int)EnemyType.Breakable_BalloonRed_Basic;
             this.ChangeSprite("BalloonRed_Container");
         }
     }

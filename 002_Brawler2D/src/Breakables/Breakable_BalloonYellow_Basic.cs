@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_BalloonYellow_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_BalloonYellow_Basic;
+            m_objType = (int)EnemyType.Breakable_BalloonYellow_Basic;
             this.ChangeSprite("BalloonYellow_Container");
         }
     }

@@ -15,7 +15,7 @@ namespace Brawler2D
             : base(game, "Prop_Campfire_Container")
         {
             this.Name = "CampFire_Basic";
-            m_objType = (int)GameObjectType.Breakable_Campfire_Basic;
+            m_objType = (int)EnemyType.Breakable_Campfire_Basic;
 
             this.ellipseCollidable = false;
             this.collidesWithCharacterTerrainBox = true;

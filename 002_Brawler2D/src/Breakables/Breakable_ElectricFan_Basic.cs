@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_ElectricFan_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_ElectricFan_Basic;
+            m_objType = (int)EnemyType.Breakable_ElectricFan_Basic;
             dropsGold = false;
         }
     }

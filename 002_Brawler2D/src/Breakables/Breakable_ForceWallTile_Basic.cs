@@ -10,7 +10,7 @@ namespace Brawler2D
             : base(game)
         {
             this.Name = "ForceWallTile_Basic";
-            m_objType = (int)GameObjectType.Breakable_ForceWallTile_Basic;
+            m_objType = (int)EnemyType.Breakable_ForceWallTile_Basic;
             this.dropsGold = false;
             this.ChangeSprite("ForceWallTile_Container");
         }
@@ -27,7 +27,7 @@ namespace Brawler2D
             this.AnimationSpeed = 0.2f;
             hasShadow = false;
 
-            this.GoToFrame(Blit.RNG.get(487).RandomInt(1, this.TotalFrames));
+            this.GoToFrame(cs.Blit.RNG.get(487).RandomInt(1, this.TotalFrames));
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_Grass2_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_Grass2_Basic;
+            m_objType = (int)EnemyType.Breakable_Grass2_Basic;
             this.ChangeSprite("Grass2_Container");
             this.PlayAnimation(true, false);
         }

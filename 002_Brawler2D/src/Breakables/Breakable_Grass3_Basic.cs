@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_Grass3_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_Grass3_Basic;
+            m_objType = (int)EnemyType.Breakable_Grass3_Basic;
             this.ChangeSprite("Grass3_Container");
             this.PlayAnimation(true, false);
         }

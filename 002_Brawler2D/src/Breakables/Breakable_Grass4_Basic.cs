@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_Grass4_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_Grass4_Basic;
+            m_objType = (int)EnemyType.Breakable_Grass4_Basic;
             this.ChangeSprite("Grass4_Container");
             this.PlayAnimation(true, false);
         }

@@ -13,7 +13,7 @@ namespace Brawler2D
             : base(game, "Grass_Container")
         {
             this.Name = "Grass_Basic";
-            m_objType = (int)GameObjectType.Breakable_Grass_Basic;
+            m_objType = (int)EnemyType.Breakable_Grass_Basic;
 
             this.pierceThrough = true;
         }
@@ -30,7 +30,7 @@ namespace Brawler2D
             this.AnimationSpeed = 0.2f;
             hasShadow = false;
 
-            this.GoToFrame(Blit.RNG.get(488).RandomInt(1, this.TotalFrames));
+            this.GoToFrame(cs.Blit.RNG.get(488).RandomInt(1, this.TotalFrames));
         }
 
         public override void RunShatterAnimation()
@@ -38,7 +38,7 @@ namespace Brawler2D
             CDGRect absBounds = this.AbsSpriteBounds;
             for (int i = 1; i <= 10; i++)
             {
-                BrawlerSpriteObj debris = Game.SpriteManager.GetLayeredSprite("Grass_Piece" + ((Blit.RNG.get(489)).RandomInt(1, 5)).ToString());
+                BrawlerSpriteObj debris = Game.SpriteManager.GetLayeredSprite("Grass_Piece" + ((cs.Blit.RNG.get(489)).RandomInt(1, 5)).ToString());
                 debris.Scale = new Vector2(2);
                 debris.applyBounce = true;
                 debris.Layer = this.AbsLayer + 0.0001f;
@@ -47,19 +47,19 @@ namespace Brawler2D
                 debris.lockLayer = true;
                 debris.lockLayer = true;
 
-                debris.AccelerationY = (Blit.RNG.get(490)).RandomInt(-350, -300);
-                debris.AccelerationX = (Blit.RNG.get(491)).RandomInt(-70, 70);
+                debris.AccelerationY = (cs.Blit.RNG.get(490)).RandomInt(-350, -300);
+                debris.AccelerationX = (cs.Blit.RNG.get(491)).RandomInt(-70, 70);
 
                 debris.bounciness = 0.2f;
 
-                debris.Position = new Vector2((Blit.RNG.get(492)).RandomFloat(absBounds.Left, absBounds.Right), (Blit.RNG.get(493)).RandomFloat(absBounds.Bottom - 10, absBounds.Bottom));
-                debris.rotationSpeed = (Blit.RNG.get(494)).RandomInt(100, 200);
+                debris.Position = new Vector2((cs.Blit.RNG.get(492)).RandomFloat(absBounds.Left, absBounds.Right), (cs.Blit.RNG.get(493)).RandomFloat(absBounds.Bottom - 10, absBounds.Bottom));
+                debris.rotationSpeed = (cs.Blit.RNG.get(494)).RandomInt(100, 200);
                 if (debris.Flip == SpriteEffects.None)
                 {
                     debris.rotationSpeed = -debris.rotationSpeed;
                     debris.AccelerationX = -debris.AccelerationX;
                 }
-                debris.groundLevel = (Blit.RNG.get(495)).RandomFloat(absBounds.Top, absBounds.Bottom);
+                debris.groundLevel = (cs.Blit.RNG.get(495)).RandomFloat(absBounds.Top, absBounds.Bottom);
 
                 Tween.To(debris, 0.25f, Tween.EaseNone, "delay", 0.1f, "Opacity", 0);
                 Tween.AddEndHandlerToLastTween(Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, debris);

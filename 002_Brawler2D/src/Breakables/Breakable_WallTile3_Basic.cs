@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTile3_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTile3_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTile3_Basic;
             this.ChangeSprite("WallTile3_Container");
         }
     }

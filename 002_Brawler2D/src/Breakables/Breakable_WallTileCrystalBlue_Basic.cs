@@ -10,7 +10,7 @@ namespace Brawler2D
             : base(game)
         {
             this.Name = "CrystalWallTile_Basic";
-            m_objType = (int)GameObjectType.Breakable_WallTileCrystalBlue_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileCrystalBlue_Basic;
             this.ChangeSprite("WallTileCrystal_Container");
         }
 
@@ -20,7 +20,7 @@ namespace Brawler2D
 
             originalColour = Color.LightBlue;
             this.PlayAnimation(true, false);
-            this.GoToFrame(Blit.RNG.get(511).RandomInt(1, this.TotalFrames));
+            this.GoToFrame(cs.Blit.RNG.get(511).RandomInt(1, this.TotalFrames));
         }
 
     }

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileCrystalGreen_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileCrystalGreen_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileCrystalGreen_Basic;
         }
 
         protected override void InitializeData()

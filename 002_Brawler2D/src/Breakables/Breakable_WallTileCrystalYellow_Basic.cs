@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileCrystalYellow_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileCrystalYellow_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileCrystalYellow_Basic;
         }
 
         protected override void InitializeData()

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileDesert2_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileDesert2_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileDesert2_Basic;
             this.ChangeSprite("WallTileDesert2_Container");
         }
     }

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileDesert_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileDesert_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileDesert_Basic;
             this.ChangeSprite("WallTileDesert_Container");
         }
     }

@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileForest2_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileForest2_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileForest2_Basic;
             this.ChangeSprite("WallTileForest2_Container");
         }
     }

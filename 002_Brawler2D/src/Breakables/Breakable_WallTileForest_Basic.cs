@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileForest_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileForest_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileForest_Basic;
             this.ChangeSprite("WallTileForest_Container");
         }
     }

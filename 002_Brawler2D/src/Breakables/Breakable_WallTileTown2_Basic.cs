@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileTown2_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)GameObjectType.Breakable_WallTileTown2_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileTown2_Basic;
             this.ChangeSprite("WallTileTown2_Container");
         }
     }

@@ -12,7 +12,7 @@ namespace Brawler2D
             : base(game, "WallTile_Container")
         {
             this.Name = "WallTile_Basic";
-            m_objType = (int)GameObjectType.Breakable_WallTile_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTile_Basic;
             this.dropsGold = false;
 
             this.jumpable = false;
@@ -31,7 +31,7 @@ namespace Brawler2D
             this.AnimationSpeed = 0.2f; 
             hasShadow = false;
 
-            this.GoToFrame(Blit.RNG.get(512).RandomInt(1, this.TotalFrames));
+            this.GoToFrame(cs.Blit.RNG.get(512).RandomInt(1, this.TotalFrames));
         }
 
         protected override void InitializeLogic()

@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using cs.Blit;
 using SpriteSystem2;
-using BlitNet;
+using static BlitNet;
 using Tweener;
 
 namespace Brawler2D
@@ -140,7 +140,7 @@ namespace Brawler2D
             : base(game, "Enemy_Minotaur_Character")
         {
             Name = "Minotaur";
-            m_objType = ObjectType.Boss_Minotaur_Basic;
+            m_objType = (int)EnemyType.Boss_Minotaur;
 
             isBoss = true;
 
@@ -955,7 +955,7 @@ namespace Brawler2D
 
         public override void CollisionResponse(GameObj otherObj, Vector2 mtd, Hitbox thisBox, Hitbox otherBox)
         {
-            if (inAir == true && otherBox.Type == HitboxType.Hurt)
+            if (inAir == true && otherBox.Type == HitboxType.Terrain)
                 return;
             else
                 base.CollisionResponse(otherObj, mtd, thisBox, otherBox);

@@ -1,4 +1,3 @@
-using JalmeVik.Screens;
 
 namespace Brawler2D
 {

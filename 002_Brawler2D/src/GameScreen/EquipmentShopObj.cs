@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 using JalmeVik;
-using cs.Goliath;
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
 using Microsoft.Xna.Framework.Graphics;
 using System;
 using System.Linq;
-using InputSystem;
-using BlitNet;
+using InputSystem2;
+using static BlitNet;
 using System.Linq.Expressions;
 using System.Globalization;
 using cs.Blit;

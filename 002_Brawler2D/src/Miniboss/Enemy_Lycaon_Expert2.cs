@@ -9,7 +9,7 @@ namespace Brawler2D
             : base(game) 
         {
             Name = "Lycaon_Expert";
-            m_objType = (int)Brawler2D.ObjectType.EnemyLycaonExpert;
+            m_objType = (int)EnemyType.Enemy_Lycaon_Expert;
 
             m_lungeAmount = 3;
             m_lungeSpeed = 500f;

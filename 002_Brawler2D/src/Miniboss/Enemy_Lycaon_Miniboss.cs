@@ -25,7 +25,7 @@ namespace Brawler2D
             : base(game) 
         {
             Name = "Lycaon_Miniboss";
-            m_objType = (int)Brawler2D.ObjectType.EnemyLycaonMiniboss;
+            m_objType = (int)EnemyType.Enemy_Lycaon_Miniboss;
             isBoss = true;
 
             ChangeSprite("Enemy_Lycaon_Miniboss");

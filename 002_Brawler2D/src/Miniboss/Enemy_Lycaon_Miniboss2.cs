@@ -20,7 +20,7 @@ namespace Brawler2D
             : base(game) 
         {
             Name = "Lycaon_Miniboss2";
-            m_objType = (int)Brawler2D.ObjectType.EnemyLycaonMiniboss2;
+            m_objType = (int)EnemyType.Enemy_Lycaon_Miniboss2;
             isBoss = true;
 
             ChangeSprite("Enemy_Lycaon_Miniboss2");

@@ -4,11 +4,9 @@ using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
-using SpriteSystem;
+using SpriteSystem2;
 using Blit;
-using BuildSystem;
 using FMOD_;
-using GarteTor;
 
 namespace Brawler2D
 {

@@ -2,7 +2,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using SpriteSystem;
+using SpriteSystem2;
 using System;
 using System.Collections.Generic;
 using Tweener;

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

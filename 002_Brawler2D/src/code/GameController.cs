@@ -20,7 +20,7 @@ using SpriteSystem2;
 using Steamworks;
 using JalmeVik;
 using CDGCore;
-using BlitNet;
+using static BlitNet;
 using Brawler2D.Resources;
 #endregion
 

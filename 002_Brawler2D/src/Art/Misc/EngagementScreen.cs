@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using JalmeVik;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
-using InputSystems;
-using JalmeVik.Sound;
+using InputSystem2;
+using cs.Blit;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Brawler2D
@@ -62,12 +62,12 @@ namespace Brawler2D
 
             for (int i = 0; i < 15; i++)
             {
-                  BrawlerSpriteObj ember = new BrawlerSpriteObj("BlurEmber_0" + RNG.Instance.RandomInt(1, 7));
+                  BrawlerSpriteObj ember = new BrawlerSpriteObj("BlurEmber_0" + RNG.get(1000).RandomInt(1, 7));
                   ember.forceDraw = true;
-                  ember.Position = new Vector2(RNG.Instance.RandomFloat(-100, 960 + 100), RNG.Instance.RandomFloat(200, 440));
-                  ember.AccelerationX = RNG.Instance.RandomFloat(10, 20);
-                  ember.Rotation = RNG.Instance.RandomFloat(0, 340);
-                  ember.rotationSpeed = RNG.Instance.RandomFloat(0, 20);
+                  ember.Position = new Vector2(RNG.get(1001).RandomFloat(-100, 960 + 100), RNG.get(1002).RandomFloat(200, 440));
+                  ember.AccelerationX = RNG.get(1003).RandomFloat(10, 20);
+                  ember.Rotation = RNG.get(1004).RandomFloat(0, 340);
+                  ember.rotationSpeed = RNG.get(1005).RandomFloat(0, 20);
                   ember.Opacity = 0.5f;
 
                   m_bgEmbersList.Add(ember);
@@ -75,12 +75,12 @@ namespace Brawler2D
 
             for (int i = 0; i < 30; i++)
             {
-                BrawlerSpriteObj ember = new BrawlerSpriteObj("Ember_0" + RNG.Instance.RandomInt(1, 7));
+                BrawlerSpriteObj ember = new BrawlerSpriteObj("Ember_0" + RNG.get(1006).RandomInt(1, 7));
                 ember.forceDraw = true;
-                ember.Position = new Vector2(RNG.Instance.RandomFloat(-100, 960 + 100), RNG.Instance.RandomFloat(250, 500));
-                ember.AccelerationX = RNG.Instance.RandomFloat(30, 60);
-                ember.Rotation = RNG.Instance.RandomFloat(0, 340);
-                ember.rotationSpeed = RNG.Instance.RandomFloat(0, 40);
+                ember.Position = new Vector2(RNG.get(1007).RandomFloat(-100, 960 + 100), RNG.get(1008).RandomFloat(250, 500));
+                ember.AccelerationX = RNG.get(1009).RandomFloat(30, 60);
+                ember.Rotation = RNG.get(1010).RandomFloat(0, 340);
+                ember.rotationSpeed = RNG.get(1011).RandomFloat(0, 40);
 
                 m_fgEmbersList.Add(ember);
             }
@@ -122,9 +122,9 @@ namespace Brawler2D
                 if (ember.X > 960 + 100)
                 {
                     ember.X = -100;
-                    ember.Y = RNG.Instance.RandomFloat(200, 440);
-                    ember.AccelerationX = RNG.Instance.RandomFloat(10, 20);
-                    ember.Rotation = RNG.Instance.RandomFloat(0, 360);
+                    ember.Y = RNG.get(1012).RandomFloat(200, 440);
+                    ember.AccelerationX = RNG.get(1013).RandomFloat(10, 20);
+                    ember.Rotation = RNG.get(1014).RandomFloat(0, 360);
                 }
             }
 
@@ -137,9 +137,9 @@ namespace Brawler2D
                 if (ember.X > 960 + 100)
                 {
                     ember.X = -100;
-                    ember.Y = RNG.Instance.RandomFloat(250, 500);
-                    ember.AccelerationX = RNG.Instance.RandomFloat(30, 60);
-                    ember.Rotation = RNG.Instance.RandomFloat(0, 360);
+                    ember.Y = RNG.get(1015).RandomFloat(250, 500);
+                    ember.AccelerationX = RNG.get(1016).RandomFloat(30, 60);
+                    ember.Rotation = RNG.get(1017).RandomFloat(0, 360);
                 }
             }
 

@@ -1,7 +1,7 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using InputSystem;
+using InputSystem2;
 using FMOD_;
 using System;
 using System.Collections.Generic;
@@ -331,7 +331,7 @@ namespace Brawler2D
         {
             this.Name = "Cronus";
 
-            m_objType = ObjectType.Boss_Cronus;
+            m_objType = (int)EnemyType.Boss_Cronus;
             showHealthBar = false;
             spawnAnimType = EnemySpawnAnimType.None;
             LockFlip = true;
@@ -586,7 +586,7 @@ namespace Brawler2D
             m_sunAttackLS.Add(new RunFunctionAction(this, "PlaySunCastSFX"));
             m_sunAttackLS.Add(new DelayAction(2));
             m_sunAttackLS.Add(new RunFunctionAction(this, "SetSunDirection", Boss_Cronus.SpellDirection.Random));
-            m_sunAttackLS.Add(new RunFunctionAction(this, "SummonSun"), SequenceType.SEQUENTIAL_SAME_FRAME);
+            m_sunAttackLS.Add(new RunFunctionAction(this, "SummonSun"), SequenceType.Parallel);
             m_sunAttackLS.Add(new DelayAction(m_sunMovementDuration + 2));
             m_sunAttackLS.Add(new DelayAction(m_generalSpellExitDelay));
             m_sunAttackLS.Add(new AddLSCooldownAction(this, m_sunMoveCD, m_sunAttackLS));
@@ -1787,7 +1787,7 @@ namespace Brawler2D
                     for (int j = 0; j < hitBoxesCount; j++)
                     {
                         Hitbox h = hitBoxesArray[j];
-                        if (h.Type == HitboxType.Opponent)
+                        if (h.Type == HitboxType.Body)
                         {
                             Rectangle hRect = h.ToRect();
                             if (m_innerRingEllipse.Intersects(hRect) && !m_innerRingEllipse.Contains(hRect))

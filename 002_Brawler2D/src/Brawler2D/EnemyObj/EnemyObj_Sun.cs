@@ -139,7 +139,7 @@ namespace Brawler2D
             hitbox.Y = 0;
             hitbox.Width = Bounds.Width;
             hitbox.Height = Bounds.Height;
-            hitbox.Type = HitboxType.Hit;
+            hitbox.Type = HitboxType.Body;
 
             Hitbox weapHitbox = new Hitbox();
             weapHitbox.X = -1;

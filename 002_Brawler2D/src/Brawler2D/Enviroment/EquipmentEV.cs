@@ -1,14 +1,6 @@
 using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
-using SPG;
-using SPG.Animation;
-using SPG.Particles;
-using SPG.Input;
-using CDGE;
-using CDGE.Utils;
-using CDGE.Graph;
-using CDGE.Physics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using FMOD_.Studio;
 #endregion
 
@@ -389,7 +389,7 @@ namespace Brawler2D
             : base(game, player, "PlayerSniper_Character")
         {
             this.Name = "Player_Sniper";
-            m_objType = (int)ObjectType.PlayerClassObj;
+            m_objType = 4;
             m_classType = ClassType.Sniper;
 
             m_hitboxList = new List<CDGRect>();
@@ -978,7 +978,7 @@ namespace Brawler2D
                         for (int i = 0; i < enemyHBCount; ++i)
                         {
                             SpriteSystem2.Hitbox hb = enemyHBArray[i];
-                            if (hb.Type == SpriteSystem2.HitboxType.Hurt)
+                            if (hb.Type == SpriteSystem2.HitboxType.Body)
                             {
                                 r = new CDGRect(hb.X, hb.Y, hb.Width, hb.Height);
                                 if (isAimingGroundTarget == true && enemy.inAir == true)
@@ -1044,7 +1044,7 @@ namespace Brawler2D
                             for (int i = 0; i < woodHBCount; ++i)
                             {
                                 SpriteSystem2.Hitbox hb = woodHBArray[i];
-                                if (hb.Type == SpriteSystem2.HitboxType.Normal)
+                                if (hb.Type == SpriteSystem2.HitboxType.Terrain)
                                 {
                                     CDGRect r = new CDGRect(hb.X, hb.Y, hb.Width, hb.Height - 20);
 

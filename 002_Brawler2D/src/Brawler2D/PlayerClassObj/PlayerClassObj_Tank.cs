@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using JalmeVik;
-using JalmeVik.Core;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
@@ -1339,7 +1338,7 @@ namespace Brawler2D
                     stopRunning = true;
                 }
 
-                if(otherBox.Type == HitboxType.Item)
+                if(otherBox.Type == HitboxType.Weapon)
                 {
                     stopRunning = true;
                 }

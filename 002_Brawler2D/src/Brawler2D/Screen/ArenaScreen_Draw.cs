@@ -5,7 +5,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Tweener = Tweener.Tween;
+using Tweener;
 using Tweener.Ease;
 using Microsoft.Xna.Framework.Audio;
 using System.IO;
@@ -268,13 +268,13 @@ namespace Brawler2D
                 m_checkpointText.Opacity = 1;
                 m_checkpointAnimating = true;
                 m_checkpointText.StartTypewriting(40);
-                Tweener.RunFunction(1.5f, this, "CheckpointAnimationComplete");
+                Tween.RunFunction(1.5f, this, "CheckpointAnimationComplete");
             }
         }
 
         public void CheckpointAnimationComplete()
         {
-            Tweener.To(m_checkpointText, 0.25f, Tweener.EaseNone, "Opacity", 0);
+            Tween.To(m_checkpointText, 0.25f, Tween.EaseNone, "Opacity", 0);
             m_checkpointAnimating = false;
         }
 

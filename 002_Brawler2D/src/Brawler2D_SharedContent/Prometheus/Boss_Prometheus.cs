@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using SpriteSystem2;

@@ -44,7 +44,7 @@ namespace Brawler2D
 
         protected override void Execute()
         {
-            sequenceType = SequenceType.ActionUpdate;
+            sequenceType = SequenceType.Serial;
 
             if (!m_delayModified)
             {

@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 
 namespace Brawler2D
 {
@@ -9,7 +9,7 @@ namespace Brawler2D
         public Enemy_GiantBrute_Advanced(GameController game) : base(game)
         {
             Name = "GiantBrute_Advanced";
-            m_objType = ObjectType.Enemy_GiantBrute_Advanced;
+            m_objType = (int)EnemyType.Enemy_GiantBrute_Advanced;
             ChangeSprite("Enemy_GiantBrute_Advanced");
         }
 

@@ -5,7 +5,7 @@ namespace Brawler2D
         public Enemy_GiantBrute_Expert(GameController game) : base(game)
         {
             Name = "GiantBrute_Expert";
-            m_objType = ObjectType.Enemy_GiantBrute_Expert;
+            m_objType = (int)EnemyType.Enemy_GiantBrute_Expert;
             ChangeSprite("Enemy_GiantBrute_Expert");
         }
 

@@ -13,7 +13,7 @@ namespace Brawler2D
         public Enemy_GiantBrute_Miniboss(GameController game) : base(game)
         {
             Name = "GiantBrute_Miniboss";
-            m_objType = ObjectType.Enemy_GiantBrute_Miniboss;
+            m_objType = (int)EnemyType.Enemy_GiantBrute_Miniboss;
             isBoss = true;
             ChangeSprite("Enemy_GiantBrute_Miniboss");
         }

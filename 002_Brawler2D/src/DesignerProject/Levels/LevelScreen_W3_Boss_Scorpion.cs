@@ -73,10 +73,10 @@ namespace Brawler2D
             {
                 EnemyObj enemy = currentAndGlobalEnemyArray[i];
 
-                if (enemy.objType == (int)ObjectType.Boss_ScorpionBasicSetPiece)
+                if (enemy.objType == (int)EnemyType.Boss_Scorpion)
                     m_boss = enemy;
 
-                if (enemy.objType == (int)ObjectType.Boss_ScorpionAdvancedSetPiece)
+                if (enemy.objType == (int)EnemyType.Boss_Scorpion_Advanced)
                     m_boss2 = enemy;
 
                 if (enemy is Chest_Basic)

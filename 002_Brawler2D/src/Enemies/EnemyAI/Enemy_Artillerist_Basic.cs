@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using cs;
-using FMOD_ = FMOD;
 
 namespace Brawler2D
 {
@@ -347,7 +346,7 @@ namespace Brawler2D
 
         public virtual void Dodge(Vector2? heading)
         {
-            Vector2 dodgeHeading = new Vector2(Blit.RNG.get(331).RandomFloat(-1, 1), Blit.RNG.get(332).RandomFloat(-1, 1));
+            Vector2 dodgeHeading = new Vector2(cs.Blit.RNG.get(331).RandomFloat(-1, 1), cs.Blit.RNG.get(332).RandomFloat(-1, 1));
             this.Collidable = true;
             if (heading.HasValue)
             {
@@ -572,22 +571,22 @@ namespace Brawler2D
             int i;
             for (i = 1; i <= 6; i++)
             {
-                BrawlerSpriteObj debrisObj = this.Game.SpriteManager.GetLayeredSprite("Debris_Piece" + Blit.RNG.get(333).RandomInt(1, 6));
+                BrawlerSpriteObj debrisObj = this.Game.SpriteManager.GetLayeredSprite("Debris_Piece" + cs.Blit.RNG.get(333).RandomInt(1, 6));
                 debrisObj.Scale = new Vector2(1);
                 debrisObj.applyBounce = true;
                 debrisObj.Layer = this.AbsLayer + 0.0001f;
                 debrisObj.disableAutoKill = true;
-                debrisObj.AccelerationY = Blit.RNG.get(334).RandomInt(-625, -450);
-                debrisObj.AccelerationX = Blit.RNG.get(335).RandomInt(-115, 115);
+                debrisObj.AccelerationY = cs.Blit.RNG.get(334).RandomInt(-625, -450);
+                debrisObj.AccelerationX = cs.Blit.RNG.get(335).RandomInt(-115, 115);
                 debrisObj.bounciness = 0.35f;
-                debrisObj.Position = new Vector2(Blit.RNG.get(336).RandomFloat(bound.Left, bound.Right), Blit.RNG.get(337).RandomFloat(bound.Top, bound.Bottom));
-                debrisObj.rotationSpeed = Blit.RNG.get(338).RandomInt(100, 200);
+                debrisObj.Position = new Vector2(cs.Blit.RNG.get(336).RandomFloat(bound.Left, bound.Right), cs.Blit.RNG.get(337).RandomFloat(bound.Top, bound.Bottom));
+                debrisObj.rotationSpeed = cs.Blit.RNG.get(338).RandomInt(100, 200);
                 if (debrisObj.Flip == SpriteEffects.None)
                 {
                     debrisObj.rotationSpeed = -debrisObj.rotationSpeed;
                     debrisObj.AccelerationX = -debrisObj.AccelerationX;
                 }
-                debrisObj.groundLevel = Blit.RNG.get(339).RandomFloat(bound.Top, bound.Bottom);
+                debrisObj.groundLevel = cs.Blit.RNG.get(339).RandomFloat(bound.Top, bound.Bottom);
                 Tween.To(debrisObj, 0.25f, Tween.EaseNone, "delay", 1, "Opacity", 0);
                 Tween.AddEndHandlerToLastTween(this.Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, debrisObj);
             }

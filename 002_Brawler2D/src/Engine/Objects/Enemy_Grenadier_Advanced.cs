@@ -11,7 +11,7 @@ namespace Brawler2D
             : base(game)
         {
             this.Name = "Grenadier_Advanced";
-            m_objType = ObjectType.Enemy_Grenadier_Advanced;
+            m_objType = (int)EnemyType.Enemy_Grenadier_Advanced;
             ChangeSprite("Enemy_Grenadier_Advanced");
         }
 

@@ -11,7 +11,7 @@ namespace Brawler2D
             : base(game)
         {
             this.Name = "Grenadier_Expert";
-            m_objType = ObjectType.Enemy_Grenadier_Expert;
+            m_objType = (int)EnemyType.Enemy_Grenadier_Expert;
             ChangeSprite("Enemy_Grenadier_Expert");
         }
 

@@ -17,7 +17,7 @@ namespace Brawler2D
             : base(game)
         {
             this.Name = "Grenadier_Miniboss";
-            m_objType = ObjectType.Enemy_Grenadier_Miniboss;
+            m_objType = (int)EnemyType.Enemy_Grenadier_Miniboss;
             ChangeSprite("Enemy_Grenadier_Miniboss");
             isBoss = true;
         }

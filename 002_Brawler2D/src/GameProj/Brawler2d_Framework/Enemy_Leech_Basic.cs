@@ -14,7 +14,7 @@ namespace Brawler2D
         protected LogicBlock m_meleeLB, m_projectileLB, m_wanderLB;
         protected LogicSet m_attackLogic;
 
-        private Studio.EventInstance m_attackEvent;
+        private FMOD_.Studio.EventInstance m_attackEvent;
 
         protected Vector2 m_attackStartDelay = new Vector2(0, 0.1f);
         protected float m_attackTellDelay = 0.5f;
@@ -67,35 +67,35 @@ namespace Brawler2D
 
             m_attackLogic = new LogicSet(GetType() + ":m_attackLogic");
             LogicSet.Begin(m_attackLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.05f), SequenceType.Merged);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.05f), SequenceType.Serial);
 
             //start attack
-            LogicSet.Add(new DelayAction(m_attackStartDelay), SequenceType.Merged);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd", false, false), SequenceType.Merged);
-            LogicSet.Add(new DelayAction(m_attackTellDelay), SequenceType.Merged);
-            LogicSet.Add(new RunFunctionAction(this, "PlayAttackEvent"), SequenceType.Merged);
-            LogicSet.Add(new FaceDirectionAction(this), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.05f * 0.6666667f), SequenceType.Merged);
+            LogicSet.Add(new DelayAction(m_attackStartDelay), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd", false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackTellDelay), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayAttackEvent"), SequenceType.Serial);
+            LogicSet.Add(new FaceDirectionAction(this), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.05f * 0.6666667f), SequenceType.Serial);
             LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false), SequenceType.Parallel);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", m_AttackMoveSpeed), SequenceType.Merged);
-            LogicSet.Add(new DelayAction(m_AttackMoveDistance / m_AttackMoveSpeed), SequenceType.Merged);
-            LogicSet.Add(new RunFunctionAction(this, "StopAttackEvent", Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Merged);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", m_AttackMoveSpeed), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_AttackMoveDistance / m_AttackMoveSpeed), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "StopAttackEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
 
             //exit attack
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Merged);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd"), SequenceType.Merged);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Merged);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd"), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
 
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Merged);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false), SequenceType.Merged);
-            LogicSet.Add(new DelayAction(m_attackExitDelay), SequenceType.Merged);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Merged);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackExitDelay), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             var cooldownLB = new LogicBlock(m_rng);
@@ -179,7 +179,7 @@ namespace Brawler2D
             StopAttackEvent();
             m_attackEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Leeches/sfx_enemy_leech_attack", this, true, false);
         }
-        public void StopAttackEvent(Studio.STOP_MODE stopMode = Studio.STOP_MODE.IMMEDIATE)
+        public void StopAttackEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.IMMEDIATE)
         {
             GameController.soundManager.StopEvent(m_attackEvent, stopMode);
         }

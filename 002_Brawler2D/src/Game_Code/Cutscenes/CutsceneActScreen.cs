@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Input;
 using System.Collections;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
-using InputSystem;
+using InputSystem2;
 using SpriteSystem2;
 using Tweener;
 

@@ -81,8 +81,8 @@ namespace Brawler2D
             m_boat1.RemoveChild(boat1MastBase);
             RotateSway_SpriteObj rotateSwayObj1 = new RotateSway_SpriteObj(boat1MastBase.spriteName);
             rotateSwayObj1.Position = boat1MastBase.Position;
-            rotateSwayObj1.swayAmount = RNG.instance.RandomFloat(8, 12);
-            rotateSwayObj1.swaySpeed = RNG.instance.RandomFloat(1, 2);
+            rotateSwayObj1.swayAmount = RNG.get(1102).RandomFloat(8, 12);
+            rotateSwayObj1.swaySpeed = RNG.get(1103).RandomFloat(1, 2);
             m_boat1.AddChildAt(1, rotateSwayObj1);
 
             SpriteObj boat1Flag = m_boat1.GetChildAt(2) as SpriteObj;
@@ -90,7 +90,7 @@ namespace Brawler2D
             Glow_SpriteObj glowObj1 = new Glow_SpriteObj(boat1Flag.spriteName);
             glowObj1.Position = boat1Flag.Position;
             glowObj1.Y -= 8f;
-            glowObj1.glowSpeed = RNG.instance.RandomFloat(1, 2);
+            glowObj1.glowSpeed = RNG.get(1104).RandomFloat(1, 2);
             m_boat1.AddChild(glowObj1);
 
             m_boat2 = GetObjByName("Boat2") as BrawlerContainerObj;
@@ -100,8 +100,8 @@ namespace Brawler2D
             m_boat2.RemoveChild(boat2MastBase);
             RotateSway_SpriteObj rotateSwayObj2 = new RotateSway_SpriteObj(boat2MastBase.spriteName);
             rotateSwayObj2.Position = boat2MastBase.Position;
-            rotateSwayObj2.swayAmount = RNG.instance.RandomFloat(8, 12);
-            rotateSwayObj2.swaySpeed = RNG.instance.RandomFloat(1, 2);
+            rotateSwayObj2.swayAmount = RNG.get(1105).RandomFloat(8, 12);
+            rotateSwayObj2.swaySpeed = RNG.get(1106).RandomFloat(1, 2);
             m_boat2.AddChildAt(1, rotateSwayObj2);
 
             SpriteObj boat2Flag = m_boat2.GetChildAt(2) as SpriteObj;
@@ -109,7 +109,7 @@ namespace Brawler2D
             Glow_SpriteObj glowObj2 = new Glow_SpriteObj(boat2Flag.spriteName);
             glowObj2.Position = boat2Flag.Position;
             glowObj2.Y -= 8f;
-            glowObj2.glowSpeed = RNG.instance.RandomFloat(1, 2);
+            glowObj2.glowSpeed = RNG.get(1107).RandomFloat(1, 2);
             m_boat2.AddChild(glowObj2);
 
             base.Initialize();
@@ -120,10 +120,10 @@ namespace Brawler2D
             m_shakeTimer -= elapsedSeconds;
             if (m_shakeTimer <= 0)
             {
-                m_shakeTimer = RNG.instance.RandomFloat(4, 8);
+                m_shakeTimer = RNG.get(1108).RandomFloat(4, 8);
                 if (Game.ScreenManager.CurrentScreen == this)
                 {
-                    ShakeScreenNoRumble(RNG.instance.RandomFloat(1, 2), Vector2.One);
+                    ShakeScreenNoRumble(RNG.get(1109).RandomFloat(1, 2), Vector2.One);
                 }
             }
 

@@ -32,7 +32,7 @@ namespace Brawler2D
 
             for (int i = 0; i < m_totalElapsedTimeArray.Length; i++)
             {
-                m_totalElapsedTimeArray[i] = RNG.instance.RandomFloat(-5, 5);
+                m_totalElapsedTimeArray[i] = RNG.get(1110).RandomFloat(-5, 5);
             }
         }
 
@@ -50,10 +50,10 @@ namespace Brawler2D
                     {
                         GameObj gameObj = layerList.values[j];
                         gameObj.Orientation = gameObj.Y;
-                        gameObj.AccelerationX = RNG.instance.RandomFloat(5, 10);
-                        gameObj.AccelerationY = RNG.instance.RandomFloat(1, 5);
-                        gameObj.HeadingX = (float)RNG.instance.RandomInt(0, m_totalElapsedTimeArray.Length - 1);
-                        gameObj.HeadingY = (float)RNG.instance.RandomInt(0, m_totalElapsedTimeArray.Length - 1);
+                        gameObj.AccelerationX = RNG.get(1111).RandomFloat(5, 10);
+                        gameObj.AccelerationY = RNG.get(1112).RandomFloat(1, 5);
+                        gameObj.HeadingX = (float)RNG.get(1113).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
+                        gameObj.HeadingY = (float)RNG.get(1114).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
 
                         m_floatingObjList.Add(gameObj);
                     }

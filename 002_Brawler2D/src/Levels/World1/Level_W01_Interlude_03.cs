@@ -27,10 +27,10 @@ namespace Brawler2D
             PlayerManager playerManager = Game.PlayerManager;
             for (int i = playerManager.activePlayerArray_count, j = 0; j < i; j++)
             {
-                Player player = playerManager.activePlayerArray[j];
+                PlayerObj player = playerManager.activePlayerArray[j];
 
-                float xPos = markerPos.X + RNG.instance.RandomFloat(-10, 10);
-                float yPos = markerPos.Y + RNG.instance.RandomFloat(-50, 50);
+                float xPos = markerPos.X + RNG.get(1115).RandomFloat(-10, 10);
+                float yPos = markerPos.Y + RNG.get(1116).RandomFloat(-50, 50);
 
                 player.currentPlayerClass.Position = new Vector2(xPos, yPos);
             }

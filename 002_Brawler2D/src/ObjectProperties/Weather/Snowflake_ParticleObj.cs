@@ -44,7 +44,7 @@ namespace Brawler2D
                 if (x < zoneRect.Left - 200 ||
                     y > zoneRect.Bottom + 200)
                 {
-                    if (cs.Blit.RNG.@get(119).RandomBool())
+                    if (cs.Blit.RNG.@get(119).RandomPlusMinus() > 0)
                     {
                         // Reset new position from the top
                         x = cs.Blit.RNG.@get(120).RandomFloat(zoneRect.Left, zoneRect.Right + 200);

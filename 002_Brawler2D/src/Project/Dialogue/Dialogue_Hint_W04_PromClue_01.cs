@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 
-using JalmeVik.Interfaces;
 
 namespace Brawler2D
 {

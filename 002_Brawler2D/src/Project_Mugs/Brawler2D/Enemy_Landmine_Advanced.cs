@@ -1,9 +1,9 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 using SpriteSystem2;
 
 namespace Brawler2D

@@ -1,9 +1,9 @@
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 using SpriteSystem2;
 
 namespace Brawler2D

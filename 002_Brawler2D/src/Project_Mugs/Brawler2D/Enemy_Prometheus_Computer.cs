@@ -1,8 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using SpriteSystem2;
 using Tweener;
 using Tweener.Ease;

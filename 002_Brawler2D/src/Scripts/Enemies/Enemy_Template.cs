@@ -14,7 +14,7 @@ namespace Brawler2D
             : base(game, "Sprite name goes here")
         {
             this.Name = "Sprite EV Data name goes here.";
-            m_objType = (int)EnemyType.Enemy_Template;
+            m_objType = (int)EnemyType.None;
         }
 
         //Loads important enemy EV data and other generalities into the enemy

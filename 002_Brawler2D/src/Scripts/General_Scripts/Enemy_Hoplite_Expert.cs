@@ -11,7 +11,7 @@ namespace Brawler2D
         public Enemy_Hoplite_Expert(GameController game) : base(game)
         {
             Name = "Hoplite_Expert";
-            m_objType = (int) EnemyType.Hopl_Expert;
+            m_objType = (int) EnemyType.Enemy_Hoplite_Expert;
 
             ChangeSprite("Enemy_Hoplite_Expert");
         }

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 
 namespace Brawler2D
 {

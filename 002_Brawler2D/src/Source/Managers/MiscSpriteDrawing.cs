@@ -1,5 +1,4 @@
 using JalmeVik;
-using SpriteSystemXNA;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -16,7 +15,7 @@ namespace Brawler2D
         public Ember_ParticleObj(string spriteName, int frameIndex = 1)
             : base(spriteName, frameIndex)
         {
-            m_minSpeed = cs.Blit.RNG[81].RandomFloat(5, 20);
+            m_minSpeed = cs.Blit.RNG.get(81).RandomFloat(5, 20);
         }
 
         public override void Draw(Camera2D camera, float elapsedSeconds)
@@ -67,7 +66,7 @@ namespace Brawler2D
         public RollingCloud_SpriteObj(string spriteName)
             : base(spriteName)
         {
-            m_elapsedTime = cs.Blit.RNG[94].RandomFloat(1, 2);
+            m_elapsedTime = cs.Blit.RNG.get(94).RandomFloat(1, 2);
             m_phaseTime = m_elapsedTime - 1;
             m_phaseTime2 = m_elapsedTime - 2;
         }
@@ -162,7 +161,7 @@ namespace Brawler2D
         public Dust_ParticleObj(string spriteName, int frameIndex = 1)
             : base(spriteName, frameIndex)
         {
-            m_elapsedLimit = cs.Blit.RNG[78].RandomFloat(0, 0.05f);
+            m_elapsedLimit = cs.Blit.RNG.get(78).RandomFloat(0, 0.05f);
         }
 
         public override void Draw(Camera2D camera, float elapsedSeconds)
@@ -170,7 +169,7 @@ namespace Brawler2D
             m_elapsedTime += elapsedSeconds;
             if (m_elapsedTime > m_elapsedLimit)
             {
-                position = new Vector2(cs.Blit.RNG[79].RandomInt(0, 960), cs.Blit.RNG[80].RandomInt(0, 540));
+                position = new Vector2(cs.Blit.RNG.get(79).RandomInt(0, 960), cs.Blit.RNG.get(80).RandomInt(0, 540));
                 m_elapsedTime = 0;
             }
 

@@ -1,12 +1,12 @@
 using JalmeVik;
 using FMOD_;
 using FMOD_.Studio;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using SpriteSystem;
+using SpriteSystem2;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -16,7 +16,7 @@ namespace Brawler2D
         public Enemy_BlackMask_Miniboss(GameController game) : base(game)
         {
             Name = "BlackMask_Miniboss";
-            m_objType = (int)Globals.ObjectTypes.Enemy_BlackMask_Miniboss;
+            m_objType = (int)EnemyType.Enemy_BlackMask_Miniboss;
             isBoss = true;
             ChangeSprite("Enemy_BlackMask_Miniboss");
         }

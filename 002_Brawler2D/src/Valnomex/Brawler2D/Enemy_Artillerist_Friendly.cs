@@ -13,7 +13,7 @@ namespace Brawler2D
         {
             // Main
             this.Name = "Artillerist_Basic";
-            m_objType = GameObjectType.Enemy_Artillerist_Friendly;
+            m_objType = (int)EnemyType.Enemy_Artillerist_Friendly;
 
             // Other
             this.isNotEnemy = true;

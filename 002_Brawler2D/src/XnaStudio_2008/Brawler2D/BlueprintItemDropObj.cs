@@ -48,7 +48,7 @@ namespace Brawler2D
                 Y = spriteBounds.Y,
                 Width = spriteBounds.Width,
                 Height = spriteBounds.Height,
-                Type = HitboxType.Interactable,
+                Type = HitboxType.Terrain,
             };
             this.AddStaticHitbox(interactableHitbox);
 
@@ -59,7 +59,7 @@ namespace Brawler2D
                 Y = spriteBounds.Y,
                 Width = spriteBounds.Width,
                 Height = spriteBounds.Height,
-                Type = HitboxType.Environment,
+                Type = HitboxType.Terrain,
             };
             this.AddStaticHitbox(environmentHitbox);
         }
@@ -212,7 +212,7 @@ namespace Brawler2D
             base.CollisionResponse(otherObj, mtd, thisBox, otherBox);
 
             PlayerClassObj player = otherObj as PlayerClassObj;
-            if (inAir == false && otherBox.Type == HitboxType.Interactable)
+            if (inAir == false && otherBox.Type == HitboxType.Terrain)
             {
                 if (player != null)
                 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
 using cs.Blit;
 using Microsoft.Xna.Framework;

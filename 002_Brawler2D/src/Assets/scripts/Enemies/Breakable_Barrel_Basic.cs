@@ -1,7 +1,7 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -10,7 +10,7 @@ namespace Brawler2D
         public Breakable_Barrel_Basic(GameController game) : base(game, "Barrel_Character")
         {
             Name = "Barrel_Basic";
-            m_objType = (int)ObjType.Enemy_Barrel;
+            m_objType = (int)EnemyType.Breakable_Barrel_Basic;
             m_killEvent = "event:/SFX/Props/Other/sfx_prop_barrel_destroy";
         }
 

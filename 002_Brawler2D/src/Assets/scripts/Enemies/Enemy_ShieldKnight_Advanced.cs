@@ -1,7 +1,7 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BlitNet;
+using static BlitNet;
 using FMOD_;
 
 namespace Brawler2D
@@ -11,7 +11,7 @@ namespace Brawler2D
         public Enemy_ShieldKnight_Advanced(GameController game) : base(game)
         {
             Name = "ShieldKnight_Advanced";
-            m_objType = (int)ObjType.Enemy_ShieldKnight_Advanced;
+            m_objType = (int)EnemyType.Enemy_ShieldKnight_Advanced;
             ChangeSprite("Enemy_ShieldKnight_Advanced");
         }
 

@@ -2,7 +2,6 @@
 using ApplicationView = Windows.UI.ViewManagement.ApplicationView;
 using Windows.Xbox.System;
 #else
-using ApplicationView = System.Object;
 #endif
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using JalmeVik;
 using Tweener;
-using Tweener.Transitions;
 using Microsoft.Xna.Framework
 ;using cs.Blit;
 using Microsoft.Xna.Framework.Graphics;
@@ -43,11 +42,11 @@ namespace Brawler2D
         public override void InitializeLogic()
         {
             LogicSet.Begin(m_normalAttackLS);
-            LogicSet.Add(new RunFunctionAction(this, "ApplyHaste", new Object[] {}), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(this, "ApplyHaste", new Object[] {}), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(source, "StartReloadCounter", new Object[] { }),
-                SequenceType.WaitOne);
+                SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(this, "DropAmmoClip", new Object[] { }),
-                SequenceType.WaitOne);
+                SequenceType.Serial);
             LogicSet.End();
         }
 

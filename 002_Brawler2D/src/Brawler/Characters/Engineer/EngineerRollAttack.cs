@@ -18,25 +18,25 @@ namespace Brawler2D
             LogicSet.Add(new ChangePropertyAction(source, "knockdownSpeedMod", 0.175f));
             LogicSet.Add(new ChangePropertyAction(source, "knockdownDistanceMod", -0.25f));
             LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { true }),
-                SequenceType.WaitOne);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpecialR, false }), SequenceType.WaitOne);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellY, false }), SequenceType.WaitOne);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellB, false }), SequenceType.WaitOne);
+                SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpecialR, false }), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellY, false }), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellB, false }), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(source, "OrientMousePosToLeftStick", new Object[] {}),
-            SequenceType.WaitOne);
+            SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 450f));
             LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", 1.0f / 30.0f));
-            LogicSet.Add(new RunFunctionAction(this, "SetDodgeSpeed", new Object[] {}), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(this, "SetDodgeSpeed", new Object[] {}), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(source, "PlayVocals", new Object[] { "event:/Vocalizations/Characters/Engineer/Efforts/vox_char_eng_effort", false }),
-                SequenceType.WaitOne);
+                SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Dodging));
             LogicSet.Add(new ChangePropertyAction(source, "dodging", true));
             LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true));
             LogicSet.Add(new PlayAnimationAction(source, "DodgeStart", "DodgeEnd", true, false, false));
-            LogicSet.Add(new RunFunctionAction(this, "DashEffect", new Object[] { }), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(this, "DashEffect", new Object[] { }), SequenceType.Serial);
             // Wait until not dodging, then end the routine
             LogicSet.Add(new PropertyValueReachedAction(source, "dodging", Convert.ToSingle(false)));
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { false }), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { false }), SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed));
             LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle));
             LogicSet.Add(new ChangePropertyAction(source, "knockdownSpeedMod", 1));

@@ -21,8 +21,8 @@ namespace Brawler2D
         {
             LogicSet.Begin(m_normalAttackLS);
             LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { true }), 
-                SequenceType.WaitOne);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellA, false }), SequenceType.WaitOne);
+                SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new Object[] { PlayerAction.SpellA, false }), SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0));
             LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking));
             LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed));
@@ -31,12 +31,12 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Spell2TellStart") + 1, source.GetFrameFromLabel("Spell2TellEnd") - 1, true, false, false));
             LogicSet.Add(new CheckButtonReleasedAction(source.player, m_playerAction));
             LogicSet.Add(new ChangePropertyAction(source, "targetSpriteDistance", 0));
-            LogicSet.Add(new RunFunctionAction(this, "SpawnMedpack", new Object[] {}), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(this, "SpawnMedpack", new Object[] {}), SequenceType.Serial);
             LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Spell2TellEnd"), source.GetFrameFromLabel("Spell2ExitEnd"), false, false, false));
             LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed));
             LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle));
             LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false));
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { false }), SequenceType.WaitOne);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", new Object[] { false }), SequenceType.Serial);
             LogicSet.End();
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using Tweener;
 using Tweener.Ease;
 using Microsoft.Xna.Framework.Input;

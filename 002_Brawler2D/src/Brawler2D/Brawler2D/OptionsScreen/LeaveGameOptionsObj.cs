@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using cs;
-using BlitNet;
+using static BlitNet;
 
 
 namespace Brawler2D
@@ -53,7 +53,7 @@ namespace Brawler2D
                 PlayerObj plr = Net.pm.playerArray[0];
                 if (GlobalEV.RANDOMIZE_ONEPLAYER_SWAPPING)
                 {
-                    int c = Blit.RNG.get(22).RandomInt(1, 3);
+                    int c = cs.Blit.RNG.get(22).RandomInt(1, 3);
                     if (c >= (int)plr.firstSwappableClassType)
                         c++;
                     plr.secondSwappableClassType = (ClassType)c;

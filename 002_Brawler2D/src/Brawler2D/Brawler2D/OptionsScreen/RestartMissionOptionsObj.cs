@@ -4,7 +4,7 @@ using Tweener.Ease;
 using cs;
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

@@ -1,6 +1,4 @@
 using JalmeVik;
-using JalmeVik.Controllers;
-using JalmeVik.Core;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;

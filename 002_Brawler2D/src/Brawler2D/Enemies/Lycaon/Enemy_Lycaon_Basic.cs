@@ -92,143 +92,143 @@ namespace Brawler2D
             }
             m_dodgeLogic = new LogicSet(this.GetType().ToString() + ":m_dodgeLogic");
             LogicSet.Begin(m_dodgeLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_dodgeAnimationSpeed)), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_dodge", this as IPositionalObj, false), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "Dodge"), SequenceType.ACTIVE);
-            LogicSet.Add(new PropertyValueReachedAction(this, "isDodging", Convert.ToSingle(false)), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0f), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_dodgeAnimationSpeed)), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_dodge", this as IPositionalObj, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Dodge"), SequenceType.Serial);
+            LogicSet.Add(new PropertyValueReachedAction(this, "isDodging", Convert.ToSingle(false)), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0f), SequenceType.Serial);
             LogicSet.End();
 
             //swipe attack
             m_swipeAttack1 = new LogicSet(this.GetType().ToString() + ":m_swipeAttack1");
             LogicSet.Begin(m_swipeAttack1);
-            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PushTowardsTarget", m_swipePushAmount), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PlaySlashSFX", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash1"), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionStart"), GetFrameFromLabel("Attack1ActionEnd") - 2), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PushTowardsTarget", m_swipePushAmount), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlaySlashSFX", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash1"), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionStart"), GetFrameFromLabel("Attack1ActionEnd") - 2), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
             m_swipeAttack2 = new LogicSet(this.GetType().ToString() + ":m_swipeAttack2");
             LogicSet.Begin(m_swipeAttack2);
-            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PushTowardsTarget", m_swipePushAmount), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PlaySlashSFX", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash2"), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack2ActionStart"), GetFrameFromLabel("Attack2ActionEnd")), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PushTowardsTarget", m_swipePushAmount), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlaySlashSFX", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash2"), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack2ActionStart"), GetFrameFromLabel("Attack2ActionEnd")), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
 
             m_attack1Logic = new LogicSet(this.GetType().ToString() + ":m_attack1Logic");
             LogicSet.Begin(m_attack1Logic);
-            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.ACTIVE); // 1.0f / gets actual speed attack
-            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", this as IPositionalObj, false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.ACTIVE);
+            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.Serial); // 1.0f / gets actual speed attack
+            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", this as IPositionalObj, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.Serial);
             for (int i = 0; i < m_swipeAttackAmount.X; i++)
             {
-                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.ACTIVE);
-                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.ACTIVE);
+                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.Serial);
+                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.Serial);
             }
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.ACTIVE);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             m_attack2Logic = new LogicSet(this.GetType().ToString() + ":m_attack2Logic");
             LogicSet.Begin(m_attack2Logic);
-            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.ACTIVE); // 1.0f / gets actual speed attack
-            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", this as IPositionalObj, false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.ACTIVE);
+            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.Serial); // 1.0f / gets actual speed attack
+            LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", this as IPositionalObj, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.Serial);
             for (int i = 0; i < m_swipeAttackAmount.Y; i++)
             {
-                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.ACTIVE);
-                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.ACTIVE);
+                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.Serial);
+                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.Serial);
             }
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.ACTIVE);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             m_attack3Logic = new LogicSet(this.GetType().ToString() + ":m_attack3Logic");
             LogicSet.Begin(m_attack3Logic);
-            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.ACTIVE); // 1.0f / gets actual speed attack
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.ACTIVE);
+            LogicSet.Add(new RunLogicSetAction(m_walkToMeleeLogic), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1.0f / m_attackAnimationSpeed)), SequenceType.Serial); // 1.0f / gets actual speed attack
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_slash_prep", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackTellDelay), SequenceType.Serial);
             for (int i = 0; i < m_swipeAttackAmount.Z; i++)
             {
-                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.ACTIVE);
-                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.ACTIVE);
+                if (i % 2 == 0) LogicSet.Add(new RunLogicSetAction(m_swipeAttack1), SequenceType.Serial);
+                else LogicSet.Add(new RunLogicSetAction(m_swipeAttack2), SequenceType.Serial);
             }
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.ACTIVE);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_swipeAttackExitDelay), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             //jump attack
             m_lungeAttackLogic = new LogicSet(this.GetType().ToString() + ":m_lungeAttackLogic");
             LogicSet.Begin(m_lungeAttackLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.ACTIVE);
-            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.ACTIVE);
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap_prep", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "LeapTellLoopStart", "LeapTellLoopEnd", true), SequenceType.ACTIVE);
-            LogicSet.Add(new DelayAction(m_lungeDelay), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap_prep", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "LeapTellLoopStart", "LeapTellLoopEnd", true), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_lungeDelay), SequenceType.Serial);
             for (int i = 0; i < m_lungeAmount; i++)
             {
                 if (m_lungeRetarget) //face current target
                 {
-                    LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
-                    LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.ACTIVE);
-                    LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.ACTIVE);
+                    LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+                    LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
+                    LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
                 }
-                LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.ACTIVE);
-                LogicSet.Add(new RunFunctionAction(this, "LungeAttack"), SequenceType.ACTIVE);
-                LogicSet.Add(new NetSyncAction(), SequenceType.ACTIVE);
-                LogicSet.Add(new RunFunctionAction(this, "StartClientLungeAttack"), SequenceType.ACTIVE);
-                LogicSet.Add(new PropertyValueReachedAction(this, "isLunging", Convert.ToSingle(false)), SequenceType.ACTIVE);
-                LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_land", (this as IPositionalObj), false), SequenceType.ACTIVE);
-                LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.ACTIVE);
+                LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_leap", false), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "LungeAttack"), SequenceType.Serial);
+                LogicSet.Add(new NetSyncAction(), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "StartClientLungeAttack"), SequenceType.Serial);
+                LogicSet.Add(new PropertyValueReachedAction(this, "isLunging", Convert.ToSingle(false)), SequenceType.Serial);
+                LogicSet.Add(new PlayEventAction(Brawler2D.GameController.soundManager, "event:/SFX/Enemies/Mobs/Lycaon/sfx_enemy_lyca_land", (this as IPositionalObj), false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
             }
-            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.ACTIVE);
-            LogicSet.Add(new PlayAnimationAction(this, "LeapLandStart", "LeapExitEnd", false), SequenceType.ACTIVE);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "LeapLandStart", "LeapExitEnd", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
             m_lungeAttackLogic.Tag = "Tag_CD_Lunge_UNBREAKABLE";
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.ACTIVE);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
             #region Behaviour Flow
 

@@ -105,7 +105,7 @@ namespace Brawler2D
             : base(game, "Enemy_Sniper_Basic")
         {
             Name = "Sniper_Basic";
-            m_objType = (int)GameObjectType.Enemy_Sniper_Basic;
+            m_objType = (int)EnemyType.Enemy_Sniper_Basic;
             m_playersToHit = new List<PlayerClassObj>();
             m_reticleNumber = 1;
             m_reticleColour = Color.White;

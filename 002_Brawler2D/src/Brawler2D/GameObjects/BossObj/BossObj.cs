@@ -124,7 +124,7 @@ namespace Brawler2D
             LogicSet.Add(new DelayAction(m_explodeStartDelay));
             LogicSet.Add(new PlayAnimationAction(this, "ExplodeAttackIntroStart", "ExplodeAttackIntroEnd"));
             LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_effort", false));
-            LogicSet.Add(new RunFunctionAction(this, "Explode"), SequenceType.PARALLEL);
+            LogicSet.Add(new RunFunctionAction(this, "Explode"), SequenceType.Parallel);
             LogicSet.Add(new PlayAnimationAction(this, "ExplodeAttackLoopStart", "ExplodeAttackLoopEnd", true));
             LogicSet.Add(new DelayAction(m_explodeDuration));
             LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_storedStunDef));
@@ -593,7 +593,7 @@ namespace Brawler2D
             LogicSet.Begin(m_castSpellSpreadLogic);
             
             LogicSet.Add(new RunLogicSetAction(m_castSpellTellLogic));
-            LogicSet.Add(new PlayAnimationAction(this, "ChannelTellStart", "ChannelTellEnd"), SequenceType.PARALLEL);
+            LogicSet.Add(new PlayAnimationAction(this, "ChannelTellStart", "ChannelTellEnd"), SequenceType.Parallel);
             LogicSet.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEndORIGINAL", true));
 
             LogicSet.Add(new RunFunctionAction(this, "PlayFireballLoop", 1.6500001f));

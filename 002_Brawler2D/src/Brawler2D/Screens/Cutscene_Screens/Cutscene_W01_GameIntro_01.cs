@@ -10,7 +10,7 @@ using Tweener;
 using System.Xml.Linq;
 using Tweener.Ease;
 using SpriteSystem2;
-using BlitNet;
+using static BlitNet;
 using FMOD_.Studio;
 
 namespace Brawler2D

@@ -11,7 +11,7 @@ namespace Brawler2D
         public Enemy_Hoplite_Advanced(GameController game) : base(game)
         {
             Name = "Hoplite_Advanced";
-            m_objType = (int) EnemyType.Hopl_Advanced;
+            m_objType = (int) EnemyType.Enemy_Hoplite_Advanced;
             ChangeSprite("Enemy_Hoplite_Advanced");
         }
 

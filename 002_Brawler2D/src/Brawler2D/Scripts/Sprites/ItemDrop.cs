@@ -254,7 +254,7 @@ namespace Brawler2D
             EnemyObj enemyObj = otherObj as EnemyObj;
             if (!inAir && playerObj == null && enemyObj == null) { return; }
             
-            if (!inAir && otherBox.Type == HitboxType.Collidable) // Collidable Hitbox required (player)
+            if (!inAir && otherBox.Type == HitboxType.Terrain) // Collidable Hitbox required (player)
             {
                 if (playerObj != null || enemyObj != null)
                 {
@@ -270,7 +270,7 @@ namespace Brawler2D
                 }
             }
 
-            if (otherBox.Type == HitboxType.Collidable)
+            if (otherBox.Type == HitboxType.Terrain)
                 Position += mtd;
 		}
         public virtual void Collect(CharacterObj collector)

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using SpriteSystem;
+using SpriteSystem2;
 using Tweener;
 using Tweener.Ease;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using FMOD_;
 using FMOD_.Studio;
 using cs.Blit;
@@ -897,7 +897,7 @@ namespace Brawler2D
 
 				if (!m_transitioning && !animatingStatsObjs)
 				{
-					if (player != null && (player.inputMap.JustPressed(PlayerAction.Menu_Confirm, InputSystem.BrawlerMap.Locking.LOCK_IGNORE) || (player.useKeyboard && player.IsLocal() && Game.InputManager.MouseLeftJustPressed())))
+					if (player != null && (player.inputMap.JustPressed(PlayerAction.Menu_Confirm, BrawlerMap.Locking.LOCK_IGNORE) || (player.useKeyboard && player.IsLocal() && Game.InputManager.MouseLeftJustPressed())))
 					{
 						NextScreen();
 					}

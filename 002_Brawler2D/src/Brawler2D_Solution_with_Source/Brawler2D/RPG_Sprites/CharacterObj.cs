@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 using JalmeVik;
 using SpriteSystem2;
 using Microsoft.Xna.Framework.Graphics;
-using InputSystem;
+using InputSystem2;
 using CDGCore;
 using Tweener;
 using Tweener.Ease;
@@ -1029,7 +1029,7 @@ namespace Brawler2D
                 }
             }
 
-            if (otherBox.Type == HitboxType.SolidBox)
+            if (otherBox.Type == HitboxType.Terrain)
             {
                 if (otherBox.Rotation != 0)
                 {

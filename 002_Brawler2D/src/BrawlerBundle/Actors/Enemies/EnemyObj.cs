@@ -7,10 +7,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
-using BlitNet;
+using static BlitNet;
 using cs.Blit;
 using System.Collections;
-using CustomTypes;
 using Steamworks;
 using FMOD_;
 
@@ -1191,7 +1190,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false));
             LogicSet.Add(new DelayAction(0.75f));
             LogicSet.Add(new RunFunctionAction(this, "Blink", 0.2f, 1.5f, 0.05f));
-            LogicSet.Add(new TweenPropertyAction(m_enemyHUD, 0.15f, Ease.Back.EaseIn, true, "ScaleX", 0), SequenceType.Simultaneous);
+            LogicSet.Add(new TweenPropertyAction(m_enemyHUD, 0.15f, Ease.Back.EaseIn, true, "ScaleX", 0), SequenceType.Parallel);
             LogicSet.Add(new DelayAction(0.65f));
             LogicSet.Add(new RunFunctionAction(this, "DropItems", true));
             LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this));
@@ -2530,7 +2529,7 @@ namespace Brawler2D
             }
 
             IJumpOverObj jumpOverObj = otherObj as IJumpOverObj;
-            if(inAir && otherBox.Type == HitboxType.Collidable && jumpOverObj != null && jumpOverObj.jumpable && landingSpotClear)
+            if(inAir && otherBox.Type == HitboxType.Terrain && jumpOverObj != null && jumpOverObj.jumpable && landingSpotClear)
             {
                 return;
             }
@@ -2538,12 +2537,12 @@ namespace Brawler2D
             PlayerClassObj_Engineer engiClassObj = otherObj as PlayerClassObj_Engineer;
             if(engiClassObj != null && !(this is IHazardObj))
             {
-                if (otherBox.Type == HitboxType.Bounding && engiClassObj.State != CharacterState.Dodging)
+                if (otherBox.Type == HitboxType.Weapon && engiClassObj.State != CharacterState.Dodging)
                 {
                     return;
                 }
                 //if enemy is hitting an engineer rolling with the slow roll equipment
-                else if (otherBox.Type == HitboxType.Bounding && engiClassObj.State == CharacterState.Dodging && engiClassObj.HasEquippedEquipment(EquipmentType.ENG_SlowRoll))
+                else if (otherBox.Type == HitboxType.Weapon && engiClassObj.State == CharacterState.Dodging && engiClassObj.HasEquippedEquipment(EquipmentType.ENG_SlowRoll))
                 {
                     float float0 = engiClassObj.Intelligence * 0.6f;
                     HitCharacter(engiClassObj, this.Position, float0, true, false);
@@ -2551,7 +2550,7 @@ namespace Brawler2D
             }
 
 
-            if ((otherObj is CharacterObj && otherBox.Type == HitboxType.Collidable)
+            if ((otherObj is CharacterObj && otherBox.Type == HitboxType.Terrain)
                 && otherObj.rigidBody == false)
             {
                   return;
@@ -2570,7 +2569,7 @@ namespace Brawler2D
                     return;
                 }
 
-                if(checkedProj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Bounding)
+                if(checkedProj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Weapon)
                 {
                     //Not hitting terrain box so well just ignore collision of that for now.
                     return;
@@ -2581,7 +2580,7 @@ namespace Brawler2D
                     return;
                 }
 
-                if(checkedProj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Collidable && checkedProj.SourceObj is PlayerClassObj)
+                if(checkedProj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Terrain && checkedProj.SourceObj is PlayerClassObj)
                 {
                     var rect0 = thisBox.ToRect();
                     var rect1 = otherBox.ToRect();
@@ -2596,14 +2595,14 @@ namespace Brawler2D
                     HitCharacter(checkedProj, impactPt);
                 }
 
-                if(otherBox.Type == HitboxType.Collidable)
+                if(otherBox.Type == HitboxType.Terrain)
                 {
                     return;
                 }
             }
 
 
-            if (!isSpawning && otherBox.Type == HitboxType.Bounding)
+            if (!isSpawning && otherBox.Type == HitboxType.Weapon)
             {
 
                 PlayerClassObj otherClass = otherObj as PlayerClassObj;
@@ -2634,7 +2633,7 @@ namespace Brawler2D
 
             base.CollisionResponse(otherObj, mtd, thisBox, otherBox);
 
-            if (State == CharacterState.KnockedDown && otherBox.Type == HitboxType.Collidable && alreadyRebounded == false)
+            if (State == CharacterState.KnockedDown && otherBox.Type == HitboxType.Terrain && alreadyRebounded == false)
             {
                 float projectionLength = 0;
                 if (mtd.X != 0)
@@ -3320,7 +3319,7 @@ namespace Brawler2D
                                     playerClassObj.player.totalEnemiesDefeated += 1;
                                 }
 
-                                if (enemy.m_objType < (int)EnemyObjType.Num_EnemyObjTypes)
+                                if (enemy.m_objType < (int)EnemyType.ENEMY_COUNTABLE_INDEX_1)
                                 {
                                     //Kill count achievements
                                     PlayerObj[] heroPlayerObjArray = StatsHelper.HeroPlayer();
@@ -3603,7 +3602,7 @@ namespace Brawler2D
                                 playerClassObj.player.totalEnemiesDefeated += 1;
                             }
 
-                            if (enemy.m_objType < (int)EnemyObjType.Num_EnemyObjTypes)
+                            if (enemy.m_objType < (int)EnemyType.ENEMY_COUNTABLE_INDEX_1)
                             {
                                 if (!enemy.isBoss)
                                 {
@@ -3685,10 +3684,10 @@ namespace Brawler2D
 
             switch(m_objType)
             {
-                case (int)EnemyObjType.Dominion_Shieldknight_Basic:
-                case (int)EnemyObjType.Clockwork_Shieldknight_Basic:
-                case (int)EnemyObjType.Archaic_Shieldknight_Basic:
-                case (int)EnemyObjType.Archaic_Shieldknight_Elite:
+                case (int)EnemyType.Enemy_ShieldKnight_Basic:
+                case (int)EnemyType.Enemy_ShieldKnight_Advanced:
+                case (int)EnemyType.Enemy_ShieldKnight_Expert:
+                case (int)EnemyType.Enemy_ShieldKnight_Miniboss:
                     Enemy_ShieldKnight_Basic shieldknight = (Enemy_ShieldKnight_Basic)this;
 
                     if(shieldknight.isBlocking)
@@ -3725,7 +3724,7 @@ namespace Brawler2D
                     }
                     RemoveStatusEffect(StatusEffect.Haste);
                     break;
-                case (int)EnemyObjType.Dominion_Prometheus_Computer:
+                case (int)EnemyType.Enemy_Prometheus_Computer:
                     if (!((Enemy_Prometheus_Computer)this).computerActive)
                     {
                         if (projObj != null && projObj.destroysOnCollision)
@@ -4391,7 +4390,7 @@ namespace Brawler2D
             }
 
 
-            if(base.objType == (int)EnemyObjType.Clockwork_Teleporter_Basic)
+            if(base.objType == (int)EnemyType.Enemy_Hexxer_Advanced)
             {
                 CurrentSpeed = 750;
                 jumpDistance = 1250;

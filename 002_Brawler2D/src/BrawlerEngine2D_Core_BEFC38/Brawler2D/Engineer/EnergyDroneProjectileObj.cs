@@ -251,7 +251,7 @@ namespace Brawler2D
         public override void CollisionResponse(JalmeVik.GameObj otherObj, Vector2 mtd, SpriteSystem2.Hitbox thisBox, SpriteSystem2.Hitbox otherBox)
         {
             BrawlerCollHullObj collHullObj = otherObj as BrawlerCollHullObj;
-            if (thisBox.Type == SpriteSystem2.HitboxType.Normal && collHullObj != null)
+            if (thisBox.Type == SpriteSystem2.HitboxType.Terrain && collHullObj != null)
             {
                 if (collHullObj.jumpable == false || (collHullObj.jumpable == true && inAir == false))
                 {

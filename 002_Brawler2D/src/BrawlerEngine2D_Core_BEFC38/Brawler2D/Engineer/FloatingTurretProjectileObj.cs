@@ -331,8 +331,8 @@ namespace Brawler2D
                             for (int j = 0; j < obj.HitboxesCount; j++)
                             {
                                 SpriteSystem2.Hitbox theBox = arr[j];
-                                if (theBox.Type == SpriteSystem2.HitboxType.Normal
-                                    || (theBox.Type == SpriteSystem2.HitboxType.Feet && (timeBomb != null || obj.objType == (int)CharacterType.Boss_SprintBully)))
+                                if (theBox.Type == SpriteSystem2.HitboxType.Body
+                                    || (theBox.Type == SpriteSystem2.HitboxType.Terrain && (timeBomb != null || obj.objType == (int)EnemyType.Boss_Minotaur)))
                                 {
                                     Rectangle hitRect = theBox.ToRect();
                                     if (this.attackEllipse.Intersects(hitRect))
@@ -462,7 +462,7 @@ namespace Brawler2D
         public override void CollisionResponse(JalmeVik.GameObj otherObj, Vector2 mtd, SpriteSystem2.Hitbox thisBox, SpriteSystem2.Hitbox otherBox)
         {
             BrawlerCollHullObj collHullObj = otherObj as BrawlerCollHullObj;
-            if (thisBox.Type == SpriteSystem2.HitboxType.Normal && collHullObj != null)
+            if (thisBox.Type == SpriteSystem2.HitboxType.Terrain && collHullObj != null)
             {
                 if (collHullObj.jumpable == false || (collHullObj.jumpable == true && inAir == false))
                 {

@@ -406,7 +406,7 @@ namespace Brawler2D
         {
             this.Name = "Player_Hammer";
 
-            objType = (int)GameObjectType.Character;
+            objType = 4;
 
             m_classType = ClassType.Fighter;
 

@@ -3,8 +3,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using JalmeVik;
-using BlitNet;
-using InputSystem;
+using static BlitNet;
+using InputSystem2;
 using Tweener;
 
 namespace Brawler2D

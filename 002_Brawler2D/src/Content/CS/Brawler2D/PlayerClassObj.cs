@@ -1278,7 +1278,7 @@ namespace Brawler2D
 
             this.PlayAnimation("StandStart", "StandEnd", true, false);
             m_continueCombo = false;
-            m_flavourCounter = RNG.call().RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
+            m_flavourCounter = RNG.get(1066).RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
             m_maxRevive = 100;
             m_nextComboAttackNum = 0;
             m_nextAttackQueued = false;
@@ -1304,12 +1304,12 @@ namespace Brawler2D
             smoke.lockLayer = true;
             smoke.Layer = Layer + 0.001f;
             smoke.disableAutoKill = true;
-            smoke.Scale = new Vector2(RNG.call().RandomFloat(0.25f, 0.5f));
+            smoke.Scale = new Vector2(RNG.get(1067).RandomFloat(0.25f, 0.5f));
             smoke.Opacity = 0;
             smoke.Position = shadowPosition;
 
             Tween.To(smoke, 0.25f, Tween.EaseNone, "Opacity", 1);
-            Tween.By(smoke, 1.5f, Quad.EaseOut, "Rotation", RNG.call().RandomFloat(-200, 200), "Y", RNG.call().RandomFloat(-10, -30), "X", RNG.call().RandomFloat(-20, 0), "ScaleX", 0.5f, "ScaleY", 0.5f);
+            Tween.By(smoke, 1.5f, Quad.EaseOut, "Rotation", RNG.get(1068).RandomFloat(-200, 200), "Y", RNG.get(1069).RandomFloat(-10, -30), "X", RNG.get(1070).RandomFloat(-20, 0), "ScaleX", 0.5f, "ScaleY", 0.5f);
             Tween.To(smoke, 0.5f, Tween.EaseNone, "delay", 1f, "Opacity", 0);
 
             Tween.AddEndHandlerToLastTween(Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, smoke);
@@ -1521,10 +1521,10 @@ namespace Brawler2D
             m_deathAnimationLS = new LogicSet(GetType().ToString() + ":m_deathAnimationLS");
             LogicSet.Begin(m_deathAnimationLS);
 
-            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false), SequenceType.TOGETHER);
-            LogicSet.Add(new RunFunctionAction(this, "Blink", new object[] { 0.2f, 1.0f, 0.05f }), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new RunFunctionAction(this, "ActivateDoppleGanger", new object[] { }), SequenceType.LEFT_TO_RIGHT);
+            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "Blink", new object[] { 0.2f, 1.0f, 0.05f }), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ActivateDoppleGanger", new object[] { }), SequenceType.Serial);
 
             LogicSet.End(); //m_deathAnimationLS
 
@@ -1535,12 +1535,12 @@ namespace Brawler2D
             m_knockdownLS = new LogicSet(GetType().ToString() + ":m_knockdownLS");
             LogicSet.Begin(m_knockdownLS);
 
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.KnockedDown), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new PlayAnimationAction(this, "KODownStart", "KODownEnd", false, false, false), SequenceType.TOGETHER);
-            LogicSet.Add(new DelayAction(0.375f), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new RunFunctionAction(this, "SetInvincible", new object[] { 2.5f, true }), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.LEFT_TO_RIGHT);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.KnockedDown), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "KODownStart", "KODownEnd", false, false, false), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.375f), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SetInvincible", new object[] { 2.5f, true }), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
 
             LogicSet.End(); //m_knockdownLS
 
@@ -1551,13 +1551,13 @@ namespace Brawler2D
             m_stunLS = new LogicSet(GetType().ToString() + ":m_stunLS");
             LogicSet.Begin(m_stunLS);
 
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Stunned), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new RunFunctionAction(this, "ChangeColour", new object[] { Color.Red, 0.2f, 0.025f }), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new RunFunctionAction(this, "SetInvincible", new object[] { 2.5f, true }), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new RunFunctionAction(this, "StartStunSanityCheckCounter", new object[] { 0.6f }), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new PlayAnimationAction(this, "StunStart", "StunEnd", false, false, false), SequenceType.TOGETHER);
-            LogicSet.Add(new DelayAction(0.6f), SequenceType.LEFT_TO_RIGHT);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.LEFT_TO_RIGHT);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Stunned), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ChangeColour", new object[] { Color.Red, 0.2f, 0.025f }), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SetInvincible", new object[] { 2.5f, true }), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "StartStunSanityCheckCounter", new object[] { 0.6f }), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StunStart", "StunEnd", false, false, false), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.6f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
 
             LogicSet.End();//m_stunLS
 
@@ -2082,7 +2082,7 @@ namespace Brawler2D
 
                         if (m_regenHealthEffectCounter < 0)
                         {
-                            m_regenHealthEffectCounter = RNG.call().RandomFloat(0.5f, 0.75f);
+                            m_regenHealthEffectCounter = RNG.get(1071).RandomFloat(0.5f, 0.75f);
                             HealthEffect();
                         }
                     }
@@ -2093,7 +2093,7 @@ namespace Brawler2D
 
                     if (m_regenHealthEffectCounter < 0)
                     {
-                        m_regenHealthEffectCounter = RNG.call().RandomFloat(0.5f, 0.75f);
+                        m_regenHealthEffectCounter = RNG.get(1072).RandomFloat(0.5f, 0.75f);
                         HealthEffect();
                     }
                 }
@@ -2110,8 +2110,8 @@ namespace Brawler2D
             healthSprite.disableAutoKill = true;
             healthSprite.Layer = Layer + 0.001f;
             healthSprite.lockLayer = true;
-            healthSprite.targetOffset = new Vector2(RNG.call().RandomFloat(-20, 20), RNG.call().RandomFloat(0, -20));
-            float size = RNG.call().RandomFloat(0.5f, 1.0f);
+            healthSprite.targetOffset = new Vector2(RNG.get(1073).RandomFloat(-20, 20), RNG.get(1074).RandomFloat(0, -20));
+            float size = RNG.get(1075).RandomFloat(0.5f, 1.0f);
             Tween.To(healthSprite, 1.0f, Ease.Back.EaseOutLarge, "ScaleX", size, "ScaleY", size);
             Tween.By(healthSprite, 1.0f, Ease.Quad.EaseOut, "targetOffsetY", -30);
             Tween.To(healthSprite, 0.5f, Tween.EaseNone, "delay", 0.5f, "Opacity", 0);
@@ -2760,16 +2760,16 @@ namespace Brawler2D
 
         protected void PlayNoteAnimation()
         {
-            BrawlerSpriteObj note = Game.SpriteManager.GetLayeredSprite("Projectile_Note_0" + RNG.call().RandomInt(1, 3));
+            BrawlerSpriteObj note = Game.SpriteManager.GetLayeredSprite("Projectile_Note_0" + RNG.get(1076).RandomInt(1, 3));
             note.AnimationSpeed = 0.1f;
             note.Scale = new Vector2(2.0f);
             note.PlayAnimation("AttackLoopStart", "AttackLoopEnd", true, false);
             note.disableAutoKill = false;
             note.Layer = Layer + 0.001f;
             note.lockLayer = true;
-            note.Position = Position + new Vector2(RNG.call().RandomFloat(-20, 20), -shadowYOffset);
+            note.Position = Position + new Vector2(RNG.get(1077).RandomFloat(-20, 20), -shadowYOffset);
 
-            Tween.By(note, 2.0f, Quad.EaseOut, "X", RNG.call().RandomFloat(-40, 40), "Y", RNG.call().RandomFloat(-50, -70));
+            Tween.By(note, 2.0f, Quad.EaseOut, "X", RNG.get(1078).RandomFloat(-40, 40), "Y", RNG.get(1079).RandomFloat(-50, -70));
             Tween.RunFunction(1.0f, note, "PlayAnimation", "BreakStart", "BreakEnd", false, false);
         }
 
@@ -3056,7 +3056,7 @@ namespace Brawler2D
             {
                 GameController.soundManager.StopEvent(m_flavourSFX);
                 m_flavourSFX = null;
-                m_flavourCounter = RNG.call().RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
+                m_flavourCounter = RNG.get(1080).RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
             }
 
             switch (State)
@@ -3091,7 +3091,7 @@ namespace Brawler2D
                         }
                         else
                         {
-                            m_flavourCounter = RNG.call().RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
+                            m_flavourCounter = RNG.get(1081).RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
                             PlayAnimation("FlavourStart", "FlavourEnd", false, false);
 
                             switch (classType)
@@ -3208,18 +3208,18 @@ namespace Brawler2D
                 return;
             }
 
-            if (inAir && otherBox.Type == HitboxType.TERRAIN && otherObj is IJumpOverObj && ((IJumpOverObj)otherObj).jumpable && landingSpotClear)
+            if (inAir && otherBox.Type == HitboxType.Terrain && otherObj is IJumpOverObj && ((IJumpOverObj)otherObj).jumpable && landingSpotClear)
             {
                 return;
             }
 
-            if (otherObj is CharacterObj && otherBox.Type == HitboxType.TERRAIN && !((CharacterObj)otherObj).collidesWithCharacterTerrainBox)
+            if (otherObj is CharacterObj && otherBox.Type == HitboxType.Terrain && !((CharacterObj)otherObj).collidesWithCharacterTerrainBox)
             {
                 return;
             }
 
             IHazardObj hazard = otherObj as IHazardObj;
-            if (hazard != null && otherBox.Type == HitboxType.TERRAIN && hazard.collidesWithCharacterTerrainBox)
+            if (hazard != null && otherBox.Type == HitboxType.Terrain && hazard.collidesWithCharacterTerrainBox)
             {
                 var rect1 = thisBox.ToRect();
                 var rect2 = otherBox.ToRect();
@@ -3259,17 +3259,17 @@ namespace Brawler2D
                     }
                 }
 
-                if (proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.WALL)
+                if (proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Weapon)
                 {
                     return;
                 }
 
-                if (!proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.TERRAIN)
+                if (!proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Terrain)
                 {
                     return;
                 }
 
-                if (proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.TERRAIN)
+                if (proj.collidesWithCharacterTerrainBox && otherBox.Type == HitboxType.Terrain)
                 {
                     var rect1 = thisBox.ToRect();
                     var rect2 = otherBox.ToRect();
@@ -3287,14 +3287,14 @@ namespace Brawler2D
                     HitCharacter(proj, iImpactPt, -1, false);
                 }
 
-                if (otherBox.Type == HitboxType.TERRAIN && !proj.canPush)
+                if (otherBox.Type == HitboxType.Terrain && !proj.canPush)
                 {
                     return;
                 }
             }
 
             IDamageObj dmgObj = otherObj as IDamageObj;
-            if (dmgObj != null && thisBox.Type == HitboxType.NIGHT_BLADE && otherBox.Type == HitboxType.WALL)
+            if (dmgObj != null && thisBox.Type == HitboxType.Body && otherBox.Type == HitboxType.Weapon)
             {
                 var rect1 = thisBox.ToRect();
                 var rect2 = otherBox.ToRect();
@@ -3425,7 +3425,7 @@ namespace Brawler2D
 
             if (br.get<B>(B.Invincible))
             {
-                var block = Game.SpriteManager.GetLayeredSprite("Effect_Block" + RNG.call().RandomInt(1, 2));
+                var block = Game.SpriteManager.GetLayeredSprite("Effect_Block" + RNG.get(1082).RandomInt(1, 2));
                 block.Position = impactPt;
                 block.Layer = Layer + 0.001f;
                 block.lockLayer = true;
@@ -4130,8 +4130,8 @@ namespace Brawler2D
             jumpOutText.outlineColour = Color.Black;
             jumpOutText.outlineWidth = 1;
             jumpOutText.Scale = Vector2.Zero;
-            Vector2 destination = new Vector2(RNG.call().RandomInt(80, 120) * RNG.call().RandomPlusMinus(), RNG.call().RandomInt(10, 50));
-            Vector2 control = new Vector2(destination.X / 2, RNG.call().RandomInt(-150, -50));
+            Vector2 destination = new Vector2(RNG.get(1083).RandomInt(80, 120) * RNG.get(1084).RandomPlusMinus(), RNG.get(1085).RandomInt(10, 50));
+            Vector2 control = new Vector2(destination.X / 2, RNG.get(1086).RandomInt(-150, -50));
             Tween.BezierBy(jumpOutText, 0.5f, false, control, destination);
             Tween.To(jumpOutText, 0.05f, Tween.EaseNone, "ScaleX", 1, "ScaleY", 1);
             Tween.To(jumpOutText, 0.1f, Tween.EaseNone, "delay", 0.6f, "Opacity", 0f);
@@ -4149,8 +4149,8 @@ namespace Brawler2D
             jumpOutText.outlineColour = Color.Black;
             jumpOutText.outlineWidth = 1;
             jumpOutText.Scale = Vector2.Zero;
-            Vector2 destination = new Vector2(RNG.call().RandomInt(80, 120) * RNG.call().RandomPlusMinus(), RNG.call().RandomInt(10, 50));
-            Vector2 control = new Vector2(destination.X / 2, RNG.call().RandomInt(-150, -50));
+            Vector2 destination = new Vector2(RNG.get(1087).RandomInt(80, 120) * RNG.get(1088).RandomPlusMinus(), RNG.get(1089).RandomInt(10, 50));
+            Vector2 control = new Vector2(destination.X / 2, RNG.get(1090).RandomInt(-150, -50));
             Tween.BezierBy(jumpOutText, 0.5f, false, control, destination);
             Tween.To(jumpOutText, 0.05f, Tween.EaseNone, "ScaleX", 1, "ScaleY", 1);
             Tween.To(jumpOutText, 0.1f, Tween.EaseNone, "delay", 0.6f, "Opacity", 0f);
@@ -4168,8 +4168,8 @@ namespace Brawler2D
             jumpOutText.outlineColour = Color.Black;
             jumpOutText.outlineWidth = 1;
             jumpOutText.Scale = Vector2.Zero;
-            Vector2 destination = new Vector2(RNG.call().RandomInt(80, 120) * RNG.call().RandomPlusMinus(), RNG.call().RandomInt(10, 50));
-            Vector2 control = new Vector2(destination.X / 2, RNG.call().RandomInt(-150, -50));
+            Vector2 destination = new Vector2(RNG.get(1091).RandomInt(80, 120) * RNG.get(1092).RandomPlusMinus(), RNG.get(1093).RandomInt(10, 50));
+            Vector2 control = new Vector2(destination.X / 2, RNG.get(1094).RandomInt(-150, -50));
             Tween.BezierBy(jumpOutText, 0.5f, false, control, destination);
             Tween.To(jumpOutText, 0.05f, Tween.EaseNone, "ScaleX", 1, "ScaleY", 1);
             Tween.To(jumpOutText, 0.1f, Tween.EaseNone, "delay", 0.6f, "Opacity", 0f);
@@ -4189,8 +4189,8 @@ namespace Brawler2D
             damageTextObj.Y -= 20;
             damageTextObj.Scale = Vector2.Zero;
 
-            Vector2 destination = new Vector2(RNG.call().RandomInt(40, 50) * RNG.call().RandomPlusMinus(), RNG.call().RandomInt(20, 40));
-            Vector2 control = new Vector2(destination.X / 2, RNG.call().RandomInt(-50, -40));
+            Vector2 destination = new Vector2(RNG.get(1095).RandomInt(40, 50) * RNG.get(1096).RandomPlusMinus(), RNG.get(1097).RandomInt(20, 40));
+            Vector2 control = new Vector2(destination.X / 2, RNG.get(1098).RandomInt(-50, -40));
             Tween.BezierBy(damageTextObj, 0.7f, false, control, destination);
             Tween.To(damageTextObj, 0.1f, Tween.EaseNone, "ScaleX", 1, "ScaleY", 1);
             Tween.To(damageTextObj, 0.1f, Tween.EaseNone, "delay", 0.6f, "Opacity", 0f);
@@ -4726,7 +4726,7 @@ namespace Brawler2D
         {
             m_smallHUD.RefreshRegenLine();
             StopAllActions();
-            m_flavourCounter = RNG.call().RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
+            m_flavourCounter = RNG.get(1099).RandomFloat(PlayerEV.PLAYER_FLAVOUR_DELAY.X, PlayerEV.PLAYER_FLAVOUR_DELAY.Y);
             ResetPreviousAnimationState();
             m_comboResetDurationCounter = 0;
             m_invincibilityCounter = 0;

@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework.Audio;
-using SpriteSystem;
+using SpriteSystem2;
 
 namespace Brawler2D
 {

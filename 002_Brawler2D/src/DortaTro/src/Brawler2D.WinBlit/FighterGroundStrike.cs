@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

@@ -1,13 +1,9 @@
 using System;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
-using Gamestate = Brawler2D.GameController.Gamestate;
-using InputHelper = JalmeVik.Core.InputHelper;
-using JalmeVik.Xna.Content;
 namespace Brawler2D
 {
     public class Dialogue_StyxKeyGate1_01 : IDialogueObj

@@ -1,6 +1,5 @@
 using System;
 using System.Timers;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

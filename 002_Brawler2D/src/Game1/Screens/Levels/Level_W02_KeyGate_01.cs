@@ -1,7 +1,7 @@
 using JalmeVik;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using SpriteSystem;
+using SpriteSystem2;
 
 namespace Brawler2D
 {

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BlitNet;
+using static BlitNet;
 
 using JalmeVik;
 

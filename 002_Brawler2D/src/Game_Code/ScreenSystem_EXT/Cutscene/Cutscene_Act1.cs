@@ -1,7 +1,6 @@
-using InputSystem;
+using InputSystem2;
 using System.Collections.Generic;
 using FMOD_;
-using Cutscene = System.Collections.Generic.IEnumerable<object>;
 
 namespace Brawler2D
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using Cutscene = System.Collections.Generic.IEnumerable<object>;
-using InputSystem;
+using InputSystem2;
 using FMOD_;
 
 namespace Brawler2D

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CDGE2._3.Entities.Character;
 using Microsoft.Xna.Framework;
 using JalmeVik;
 using Steamworks;
@@ -8,8 +7,7 @@ using Brawler2D;
 using Microsoft.Xna.Framework.Graphics;
 using cs.Blit;
 using FMOD_.Studio;
-using InputSystem;
-using BlitRNG;
+using InputSystem2;
 using System.Collections;
 
 namespace Brawler2D
@@ -110,7 +108,7 @@ namespace Brawler2D
             : base(game, "Enemy_MGTurret_Basic")
         {
             Name = "MGTurret_Basic";
-            m_objType = (int)GameObjectType.Enemy_MGTurret_Basic;
+            m_objType = (int)EnemyType.Enemy_MGTurret_Basic;
             m_hitEvent = "event:/SFX/Enemies/Mobs/Turret/sfx_enemy_turret_hit";
             m_killEvent = "event:/SFX/Enemies/Mobs/Turret/sfx_enemy_turret_death";
             m_turretOpenEvent = new FrameSound(this, 23, "event:/SFX/Enemies/Mobs/Turret/sfx_enemy_turret_open", false);

@@ -3,7 +3,6 @@ using System.IO.Compression;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
@@ -11,10 +10,10 @@ using Tweener;
 using Tweener.Ease;
 
 using JalmeVik;
-using InputSystem;
-using CDGUtility;
+using cs.Blit;
+using InputSystem2;
 
-using SpriteSystem;
+using SpriteSystem2;
 using Microsoft.Xna.Framework.Graphics;
 
 #if PC_VERSION
@@ -84,7 +83,7 @@ namespace Brawler2D
 
         public void StopMusic()
         {
-            (Game.ScreenManager.CurrentScreen as BrawlerScreen).StopMusic(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+            (Game.ScreenManager.CurrentScreen as BrawlerScreen).StopMusic(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
         }
 
         public virtual void RunExplosion()
@@ -99,7 +98,7 @@ namespace Brawler2D
 
             explosion.AnimationSpeed = 0.1f;
             explosion.PlayAnimation(false, false);
-            explosion.Position = new Vector2(RNG.Instance.RandomFloat(bounds.Left, bounds.Right), RNG.Instance.RandomFloat(bounds.Top, bounds.Bottom));
+            explosion.Position = new Vector2(RNG.get(1117).RandomFloat(bounds.Left, bounds.Right), RNG.get(1118).RandomFloat(bounds.Top, bounds.Bottom));
         }
 
         public void ExecuteExternalResumeCall()

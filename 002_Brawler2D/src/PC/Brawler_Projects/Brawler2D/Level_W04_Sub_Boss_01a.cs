@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JalmeVik;
+using cs.Blit;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D
@@ -123,8 +124,8 @@ namespace Brawler2D
 
             if (m_shakeTimer <= 0)
             {
-                m_shakeTimer = RNG.Instance.RandomFloat(4, 8);
-                ShakeScreen(RNG.Instance.RandomFloat(1, 2), Vector2.One);
+                m_shakeTimer = RNG.get(1119).RandomFloat(4, 8);
+                ShakeScreen(RNG.get(1120).RandomFloat(1, 2), Vector2.One);
             }
 
             foreach (ContainerObj chainObj in m_chainList)

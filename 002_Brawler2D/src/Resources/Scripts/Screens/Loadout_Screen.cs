@@ -4,11 +4,10 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
 using CDGCore;
 using Tweener;
-using Fake;
 using FMOD_.Studio;
 
 namespace Brawler2D

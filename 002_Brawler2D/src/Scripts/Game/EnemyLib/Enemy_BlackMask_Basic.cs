@@ -76,7 +76,7 @@ namespace Brawler2D
             : base(game, "Enemy_BlackMask_Basic")
         {
             Name = "BlackMask_Basic";
-            m_objType = (int)GameObjectType.Enemy_BlackMask_Basic;
+            m_objType = (int)EnemyType.Enemy_BlackMask_Basic;
 
             m_hitEvent = "event:/SFX/Enemies/Mobs/Blackmask/sfx_enemy_blackmask_hit";
             m_killEvent = "event:/SFX/Enemies/Mobs/Blackmask/sfx_enemy_blackmask_death";

@@ -16,7 +16,6 @@ using CDGCore;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
-using CDGParticles;
 
 namespace Brawler2D
 {

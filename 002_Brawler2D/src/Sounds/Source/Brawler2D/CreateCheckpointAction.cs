@@ -1,5 +1,5 @@
 using System;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

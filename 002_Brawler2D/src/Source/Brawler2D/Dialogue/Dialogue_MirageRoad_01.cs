@@ -1,7 +1,4 @@
 using System;
-using DiscInternalTest;
-using InputHelper;
-using DiscInternalTest.Upgrades;
 
 namespace Brawler2D
 {  

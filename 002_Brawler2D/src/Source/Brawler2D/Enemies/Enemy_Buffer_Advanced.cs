@@ -12,7 +12,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Buffer_Advanced";
-            m_objType = Obj_Type.Enemy_Buffer_Advanced;
+            m_objType = (int)EnemyType.Enemy_Buffer_Advanced;
             ChangeSprite("Enemy_Buffer_Advanced");
         }
 

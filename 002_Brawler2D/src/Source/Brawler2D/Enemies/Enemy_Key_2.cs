@@ -12,7 +12,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_2";
-            m_objType = Obj_Type.Enemy_Key_2;
+            m_objType = (int)EnemyType.Enemy_Key_2;
             ChangeSprite("Enemy_Key_2");
             ENEMY_MAX_SUMMON_AMOUNT = 6; // Allows support summoning in bosses
         }

@@ -13,7 +13,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_3";
-            m_objType = Obj_Type.Enemy_Key_3;
+            m_objType = (int)EnemyType.Enemy_Key_3;
             ChangeSprite("Enemy_Key_3");
         }
 

@@ -15,7 +15,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_Small_Leech";
-            m_objType = Obj_Type.Enemy_Key_Small_Leech;
+            m_objType = (int)EnemyType.Enemy_Key_Small_Leech;
             isBoss = false;
         }
 
@@ -41,7 +41,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_Small_Minitaur";
-            m_objType = Obj_Type.Enemy_Key_Small_Minitaur;
+            m_objType = (int)EnemyType.Enemy_Key_Small_Minitaur;
             isBoss = false;
         }
 
@@ -70,7 +70,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_Small_Sparker";
-            m_objType = Obj_Type.Enemy_Key_Small_Sparker;
+            m_objType = (int)EnemyType.Enemy_Key_Small_Sparker;
             isBoss = false;
         }
 
@@ -96,7 +96,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Key_Small_Artillerist";
-            m_objType = Obj_Type.Enemy_Key_Small_Artillerist;
+            m_objType = (int)EnemyType.Enemy_Key_Small_Artillerist;
             isBoss = false;
         }
 

@@ -12,7 +12,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "TimeBomb_Advanced";
-            m_objType = Obj_Type.Enemy_TimeBomb_Advanced;
+            m_objType = (int)EnemyType.Enemy_TimeBomb_Advanced;
             ChangeSprite("Enemy_TimeBomb_Advanced");
         }
 

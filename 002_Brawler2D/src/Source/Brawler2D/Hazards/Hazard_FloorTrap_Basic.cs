@@ -32,7 +32,7 @@ namespace Brawler2D
         public Hazard_FloorTrap_Basic(GameController game) : base(game, "Enemy_SpikeTrap_Character")
         {
             Name = "Hazard_SpikeTrap_Floor";
-            m_objType = Obj_Type.Hazard_SpikeTrap_Floor;
+            m_objType = (int)EnemyType.Hazard_SpikeTrap_Floor;
             killCountable = false;
             isNotEnemy = true;
             collidesWithCharacterTerrainBox = true;

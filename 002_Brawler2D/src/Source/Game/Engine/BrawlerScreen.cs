@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 using Steamworks;
 using System;
 using System.Collections.Generic;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Tweener.Ease;

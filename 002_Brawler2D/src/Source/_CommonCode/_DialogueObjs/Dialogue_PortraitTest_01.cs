@@ -1,5 +1,4 @@
 using System;
-using InputHelper;
 
 namespace Brawler2D
 {

@@ -1,5 +1,4 @@
-using InputSystem;
-using EntityComponent;
+using InputSystem2;
 
 namespace Brawler2D
 {

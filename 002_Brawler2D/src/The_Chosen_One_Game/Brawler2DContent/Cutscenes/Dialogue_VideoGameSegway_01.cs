@@ -1,4 +1,4 @@
-using InputSystem;
+using InputSystem2;
 
 namespace Brawler2D
 {

@@ -1,7 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using RteListener;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
+using cs.Blit;
 using Tweener;
 #endregion
 
@@ -112,7 +112,7 @@ namespace Brawler2D
             : base(game, "Enemy_Spinner_Basic") 
         {
             Name = "Spinner_Basic";
-            m_objType = GameObjectType.Spinner_Basic;
+            m_objType = (int)EnemyType.Enemy_Spinner_Basic;
 
             // Setup hit/kill sound events:
             m_hitEvent = "event:/Vocalizations/Enemies/Mobs/Hoplite/vox_enemy_hoplite_hit";
@@ -475,7 +475,7 @@ namespace Brawler2D
             data.Scale = new Vector2(m_projectileScale, m_projectileScale);
             data.SourceAnchor = new Vector2(0, 0);
             data.Speed = new Vector2(speed, speed);
-            data.AngleOffset = m_playerPosition + RNG.m_Instance.RandomInt(-angle, angle);
+            data.AngleOffset = m_playerPosition + RNG.get(1128).RandomInt(-angle, angle);
             data.SpriteName = "Projectile_Minitaur_Bullet";
             data.canStun = true;
             data.hasShadow = true;
@@ -495,7 +495,7 @@ namespace Brawler2D
 
         public sbyte RunMoustacheCheck()
         {
-            int rng = RNG.m_Instance.RandomInt(0, 100);
+            int rng = RNG.get(1129).RandomInt(0, 100);
 
             if (rng <= 90)
                 return 0;

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
 using SpriteSystem2;
-using BlitNet;
+using static BlitNet;
 using System.Linq;
 using Tweener;
 using Tweener.Ease;

@@ -4,12 +4,10 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
 
 using SpriteSystem2;
 using JalmeVik;
-using Brawler2D.Tweening;
 using Tweener;
 using cs.Blit;
 

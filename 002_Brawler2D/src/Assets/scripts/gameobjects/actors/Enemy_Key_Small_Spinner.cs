@@ -17,7 +17,7 @@ namespace Brawler2D
         {
             Name = "Key_Small_Spinner";
 
-            m_objType = (int)enumObjType.KEY_SMALL_SPINNER;
+            m_objType = (int)EnemyType.Enemy_Key_Small_Spinner;
 
             isBoss = false;
         }

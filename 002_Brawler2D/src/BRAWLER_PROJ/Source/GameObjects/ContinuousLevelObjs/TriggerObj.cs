@@ -1,8 +1,7 @@
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Steamworks;
-using SteamworksTransporter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

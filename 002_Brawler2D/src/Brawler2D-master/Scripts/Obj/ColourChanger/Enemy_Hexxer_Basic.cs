@@ -104,7 +104,7 @@ namespace Brawler2D
             : base(game, "Enemy_Hexxer_Basic")
         {
             Name = "Hexxer_Basic";
-            m_objType = (int)ObjectType.Enemy_Hexxer_Basic;
+            m_objType = (int)EnemyType.Enemy_Hexxer_Basic;
 
             m_hitEvent = "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_hit";
             m_killEvent = "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_death";

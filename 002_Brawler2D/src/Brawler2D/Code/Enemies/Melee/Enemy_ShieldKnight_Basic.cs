@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using Tweener;
 using Tweener.Ease;
 namespace Brawler2D
@@ -113,7 +113,7 @@ namespace Brawler2D
             : base(game, "Enemy_ShieldKnight_Basic")
         {
             this.Name = "ShieldKnight_Basic";
-            m_objType = GameObjectType.Enemy_ShieldKnight_Basic;
+            m_objType = (int)EnemyType.Enemy_ShieldKnight_Basic;
             m_shieldOffset = new Vector2(35, -10);
             m_counterAttackLB = new LogicBlock(m_rng);
 

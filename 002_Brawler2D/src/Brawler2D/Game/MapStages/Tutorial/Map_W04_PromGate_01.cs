@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using JalmeVik.Billing;
 
-using Brawler2D.UI;
 
 namespace Brawler2D
 {

@@ -1,9 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using JalmeVik.Billing;
 
-using Brawler2D.UI;
 
 namespace Brawler2D
 {

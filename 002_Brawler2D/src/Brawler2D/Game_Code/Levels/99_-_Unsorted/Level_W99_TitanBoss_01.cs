@@ -7,7 +7,7 @@ using Tweener.Ease;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -244,7 +244,7 @@ namespace Brawler2D
             for (int i = 0; i < currentAndGlobalEnemyArray_count; i++)
             {
                 EnemyObj enemy = currentAndGlobalEnemyArray[i];
-                if (enemy.objType == Types.EnemyType.Titan_Boss)
+                if (enemy.objType == (int)EnemyType.Boss_Prometheus)
                 {
                     m_boss = enemy;
                     break;

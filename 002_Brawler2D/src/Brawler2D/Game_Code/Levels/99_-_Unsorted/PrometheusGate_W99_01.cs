@@ -1,6 +1,4 @@
 using JalmeVik;
-using Rectangle = Microsoft.Xna.Framework.Rectangle;
-using Types;
 
 namespace Brawler2D
 {

@@ -1,7 +1,7 @@
 using JalmeVik;
 using System;
 using System.Collections.Generic;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D

@@ -1,5 +1,5 @@
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -1,6 +1,6 @@
 using JalmeVik;
 using System.Collections.Generic;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D

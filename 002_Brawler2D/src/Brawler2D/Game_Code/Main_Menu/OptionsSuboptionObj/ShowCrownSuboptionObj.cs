@@ -1,5 +1,5 @@
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 
 namespace Brawler2D
 {

@@ -21,40 +21,40 @@ namespace Brawler2D
             LogicSet.Begin(m_normalAttackLS);
 
             //mark the player's context object as active
-            LogicSet.Add(new ChangePropertyAction(this.source.player, "contextObjActive", true), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source.player, "contextObjActive", true), SequenceType.Serial);
 
             //run any prework
-            LogicSet.Add(new RunFunctionAction(this, "RunMethod1"), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this, "RunMethod1"), SequenceType.Serial);
 
             //prevent input changes to class
-            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", true), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, true), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, true), SequenceType.Serial);
 
             //lock class currentAction
-            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Attacking), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(this.source, "CurrentSpeed", 0), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", animSpeed), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", true), SequenceType.WaitForCompletion);//stop movement so we cant orient change us
-            LogicSet.Add(new PlayAnimationAction(this.source, "UseStart", "UseEnd", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this.source, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", true), SequenceType.Serial);//stop movement so we cant orient change us
+            LogicSet.Add(new PlayAnimationAction(this.source, "UseStart", "UseEnd", false), SequenceType.Serial);
 
-            LogicSet.Add(new RunFunctionAction(this, "SetDelayTimers"), SequenceType.WaitForCompletion);
-            LogicSet.Add(m_introDelay, SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this, "SetDelayTimers"), SequenceType.Serial);
+            LogicSet.Add(m_introDelay, SequenceType.Serial);
 
-            LogicSet.Add(new RunFunctionAction(this, "RunMethod2"), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this, "RunMethod2"), SequenceType.Serial);
 
-            LogicSet.Add(m_outtroDelay, SequenceType.WaitForCompletion);
+            LogicSet.Add(m_outtroDelay, SequenceType.Serial);
 
-            LogicSet.Add(new PlayAnimationAction(this.source, "UseEnd", "UseStart", false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.WaitForCompletion);
+            LogicSet.Add(new PlayAnimationAction(this.source, "UseEnd", "UseStart", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
 
             //reset after complete
-            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Idle), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", false), SequenceType.Serial);
 
-            LogicSet.Add(new ChangePropertyAction(this.source.player, "contextObjActive", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new ChangePropertyAction(this.source.player, "contextObjActive", false), SequenceType.Serial);
 
-            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, false), SequenceType.Serial);
 
 
             LogicSet.End();

@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using Brawler2D;
 using JalmeVik;
-using BrawlerSound2;
 using FMOD_;
 using FMOD_.Studio;
 using InputSystem2;
 using Microsoft.Xna.Framework;
 using SpriteSystem2;
 using Steamworks;
-using Tweener2;
-using Tweener2.Tween;
+using Tweener;
 
 namespace Brawler2D
 {

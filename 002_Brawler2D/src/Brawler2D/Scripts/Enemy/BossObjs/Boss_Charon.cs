@@ -9,7 +9,7 @@ using cs.Blit;
 using System.Collections.Generic;
 using System.Linq;
 using FMOD_.Studio;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

@@ -13,7 +13,6 @@ namespace Brawler2D
     using System.Security;
     using Tweener;
     using Tweener.Ease;
-    using XnaInput = Microsoft.Xna.Framework.Input;
 
     public partial class ArenaScreen : BrawlerGameScreen
     {

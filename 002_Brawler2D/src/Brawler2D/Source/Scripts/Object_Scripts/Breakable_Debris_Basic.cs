@@ -1,4 +1,5 @@
 using JalmeVik;
+using cs.Blit;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D
@@ -23,7 +24,7 @@ namespace Brawler2D
 
             hasShadow = false;
 
-            GoToFrame(RNG.Instance.RandomInt(1, TotalFrames));
+            GoToFrame(RNG.get(1041).RandomInt(1, TotalFrames));
         }
     }
 }

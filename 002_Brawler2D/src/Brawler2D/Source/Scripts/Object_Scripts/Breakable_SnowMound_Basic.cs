@@ -1,4 +1,5 @@
 using JalmeVik;
+using cs.Blit;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D
@@ -23,7 +24,7 @@ namespace Brawler2D
 
             hasShadow = false;
 
-            GoToFrame(RNG.Instance.RandomInt(1, TotalFrames));
+            GoToFrame(RNG.get(1042).RandomInt(1, TotalFrames));
         }
 
         public override void RunShatterAnimation()
@@ -33,24 +34,24 @@ namespace Brawler2D
 
             for (int i = 1; i <= 20; i++)
             {
-                BrawlerSpriteObj part = Game.SpriteManager.GetLayeredSprite("SnowMound_Piece" + RNG.Instance.RandomInt(1, 5));
+                BrawlerSpriteObj part = Game.SpriteManager.GetLayeredSprite("SnowMound_Piece" + RNG.get(1043).RandomInt(1, 5));
                 part.Scale = new Vector2(4f);
                 part.applyBounce = true;
                 part.Layer = AbsLayer + 0.0001f;
                 part.disableAutoKill = true;
                 part.lockLayer = true;
-                part.AccelerationY = RNG.Instance.RandomInt(-350, -200);
-                part.AccelerationX = RNG.Instance.RandomInt(-70, 70);
+                part.AccelerationY = RNG.get(1044).RandomInt(-350, -200);
+                part.AccelerationX = RNG.get(1045).RandomInt(-70, 70);
                 part.bounciness = 0.2f;
                 part.Opacity = 0.7f;
-                part.Position = new Vector2(RNG.Instance.RandomFloat(bounds.Left, bounds.Right), RNG.Instance.RandomFloat(bounds.Bottom - 10, bounds.Bottom));
-                part.rotationSpeed = RNG.Instance.RandomInt(100, 200);
+                part.Position = new Vector2(RNG.get(1046).RandomFloat(bounds.Left, bounds.Right), RNG.get(1047).RandomFloat(bounds.Bottom - 10, bounds.Bottom));
+                part.rotationSpeed = RNG.get(1048).RandomInt(100, 200);
                 if (part.Flip == FlipStyle.None)
                 {
                     part.rotationSpeed = -part.rotationSpeed;
                     part.AccelerationX = -part.AccelerationX;
                 }
-                part.groundLevel = RNG.Instance.RandomFloat(bounds.Top, bounds.Bottom);
+                part.groundLevel = RNG.get(1049).RandomFloat(bounds.Top, bounds.Bottom);
 
                 Tweener.Tween.To(part, .25f, Tweener.Tween.EaseNone, "Opacity", 0);
                 Tweener.Tween.AddEndHandlerToLastTween(Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, part);

@@ -2,6 +2,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using System;
 using Tweener;
+using cs.Blit;
 
 namespace Brawler2D
 {
@@ -65,14 +66,14 @@ namespace Brawler2D
             // Logic used for the animation when the chest is opened.
             LogicSet ls = new LogicSet(GetType().ToString() + ":deathAnimationLS");
             LogicSet.Begin(ls);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Props/Other/sfx_prop_chest_open", this, false, false), SequenceType.SequenceStart);
-            LogicSet.Add(new PlayAnimationAction(this, "OpenStart", "OpenEnd", false, false, false), SequenceType.ParallelStart);
-            LogicSet.Add(new RunFunctionAction(this, "DropItems", false), SequenceType.SequenceStart);
-            LogicSet.Add(new PropertyValueReachedAction(this, "expelledCoins", Convert.ToSingle(true)), SequenceType.SequenceStart);
-            LogicSet.Add(new DelayAction(1.0f), SequenceType.SequenceStart);
-            LogicSet.Add(new RunFunctionAction(this, "Blink", 0.2f, 1.5f, 0.05f), SequenceType.SequenceStart);
-            LogicSet.Add(new DelayAction(0.65f), SequenceType.SequenceStart);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.SequenceStart);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Props/Other/sfx_prop_chest_open", this, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "OpenStart", "OpenEnd", false, false, false), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "DropItems", false), SequenceType.Serial);
+            LogicSet.Add(new PropertyValueReachedAction(this, "expelledCoins", Convert.ToSingle(true)), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1.0f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Blink", 0.2f, 1.5f, 0.05f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.65f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.Serial);
             LogicSet.End();
 
             m_deathAnimationLB = new LogicBlock(m_rng);
@@ -266,7 +267,7 @@ namespace Brawler2D
 
             for (int i = 0; i < 20; i++)
             {
-                Tween.RunFunction(RNG.Instance.RandomFloat(0, .25f), this, "CastSparkle");
+                Tween.RunFunction(RNG.get(1050).RandomFloat(0, .25f), this, "CastSparkle");
             }
 
             BrawlerSpriteObj blueprint = Game.SpriteManager.GetFGSprite("Prop_Blueprint_Sprite");
@@ -301,7 +302,7 @@ namespace Brawler2D
 
             for (int i = 0; i < 20; i++)
             {
-                Tween.RunFunction(RNG.Instance.RandomFloat(0, .25f), this, "CastSparkle");
+                Tween.RunFunction(RNG.get(1051).RandomFloat(0, .25f), this, "CastSparkle");
             }
 
             BrawlerSpriteObj trophy = Game.SpriteManager.GetFGSprite("Prop_Trophy_Sprite");
@@ -365,13 +366,13 @@ namespace Brawler2D
         public void CastSparkle()
         {
             BrawlerSpriteObj sparkle = Game.SpriteManager.GetFGSprite("SFX_EnergyGain_Sprite");
-            sparkle.Scale = new Vector2(RNG.Instance.RandomFloat(1, 2));
-            sparkle.Position = Position + new Vector2(RNG.Instance.RandomFloat(-30, 30), RNG.Instance.RandomFloat(-20, -20));
+            sparkle.Scale = new Vector2(RNG.get(1052).RandomFloat(1, 2));
+            sparkle.Position = Position + new Vector2(RNG.get(1053).RandomFloat(-30, 30), RNG.get(1054).RandomFloat(-20, -20));
             sparkle.AnimationSpeed = 0.05f;
-            sparkle.Rotation = RNG.Instance.RandomFloat(-180, 180);
+            sparkle.Rotation = RNG.get(1055).RandomFloat(-180, 180);
             sparkle.PlayAnimation();
 
-            Tween.By(sparkle, RNG.Instance.RandomFloat(0.5f, 0.5f), Ease.Quad.EaseOut, "X", RNG.Instance.RandomFloat(-30, 30), "Y", RNG.Instance.RandomFloat(-20, -40), "Rotation", RNG.Instance.RandomFloat(-180, 180));
+            Tween.By(sparkle, RNG.get(1056).RandomFloat(0.5f, 0.5f), Ease.Quad.EaseOut, "X", RNG.get(1057).RandomFloat(-30, 30), "Y", RNG.get(1058).RandomFloat(-20, -40), "Rotation", RNG.get(1059).RandomFloat(-180, 180));
         }
 
         public void RunGetEquipmentAnimation(EquipmentType chosenEquipment, PlayerObj player)

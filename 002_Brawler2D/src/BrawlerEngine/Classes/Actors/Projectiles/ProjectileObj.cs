@@ -282,7 +282,7 @@ namespace Brawler2D
                             for (int j = 0; j < this.HitboxesCount; j++)
                             {
                                 Hitbox projectileHitbox = projectileHitboxes[j];
-                                if (projectileHitbox.Type == HitboxType.Attack)
+                                if (projectileHitbox.Type == HitboxType.Weapon)
                                 {
                                     Rectangle enemyRect = enemyHitboxRect.ToRectangle();
                                     Rectangle projectileHitboxRect = projectileHitbox.ToRect();

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using InputSystem;
+using InputSystem2;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -89,7 +89,7 @@ namespace Brawler2D
             : base(game, "Enemy_Buffer_Basic")
         {
             Name = "Buffer_Basic";
-            m_objType = (int)ObjectType.Enemy_Buffer_Basic;
+            m_objType = (int)EnemyType.Enemy_Buffer_Basic;
 
             m_targetList = new List<EnemyObj>();
             m_hitEvent = "event:/SFX/Enemies/Mobs/Buffer/sfx_enemy_buffer_hit";

@@ -1,9 +1,5 @@
-using JalmeVik.Core;
-using JalmeVik.UI;
-using SpriteSystem;
-using InputHandler;
+using SpriteSystem2;
 using Microsoft.Xna.Framework;
-using JalmeVik.Managers;
 
 namespace Brawler2D
 {
@@ -12,7 +8,7 @@ namespace Brawler2D
         public Boss_Scorpion_Advanced(GameController game) : base(game)
         {
             Name = "Scorpion_Advanced";
-            m_objType = GameType.Boss_Scorpion_Advanced;
+            m_objType = (int)EnemyType.Boss_Scorpion_Advanced;
         }
 
         protected override void InitializeData()

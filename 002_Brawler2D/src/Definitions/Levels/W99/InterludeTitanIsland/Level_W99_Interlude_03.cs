@@ -9,17 +9,12 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using InputSystem2;
 using Tweener;
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
-using CDGMath;
 using Steamworks;
 using SpriteSystem2;
-using HUD2;
 
-using FMOD_ = FMOD;
 
-using GameCommand_ = JalmeVik.GameCommand<Brawler2D.GameController>;
-using PlayerList_ = System.Collections.Generic.List<Brawler2D.PlayerObj>;
 
 namespace Brawler2D
 {

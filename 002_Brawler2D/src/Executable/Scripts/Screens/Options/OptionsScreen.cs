@@ -5,7 +5,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
 using FMOD_.Studio;
-using InputSystem;
+using InputSystem2;
 
 namespace Brawler2D
 {

@@ -1171,7 +1171,7 @@ namespace Brawler2D
                 streamWriter.WriteLine("HostIp=" + configFile.hostIp);
                 streamWriter.WriteLine();
 
-                if (configFile.showCrown != CrownType.None)
+                if (configFile.showCrown != CrownType.Hidden)
                     streamWriter.WriteLine("ShowCrown=" + (byte)configFile.showCrown);
 
                 streamWriter.Close();

@@ -35,7 +35,7 @@ namespace Brawler2D
 
         public override void CollisionResponse(GameObj otherObj, Vector2 mtd, Hitbox thisBox, Hitbox otherBox)
         {
-            if (otherBox.Type == HitboxType.FreezeBlock)
+            if (otherBox.Type == HitboxType.Terrain)
             {
                 Position += mtd;
             }

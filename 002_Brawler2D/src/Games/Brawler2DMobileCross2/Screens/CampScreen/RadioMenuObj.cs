@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using SpriteSystem2;
 using Tweener.Ease;
 using Tweener;
-using FMOD_ = FMOD;
 
 namespace Brawler2D
 {

@@ -3,7 +3,6 @@ using System.IO.Compression;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
@@ -11,10 +10,9 @@ using Tweener;
 using Tweener.Ease;
 
 using JalmeVik;
-using InputSystem;
-using CDGUtility;
+using InputSystem2;
 
-using SpriteSystem;
+using SpriteSystem2;
 using Microsoft.Xna.Framework.Graphics;
 
 #if PC_VERSION
@@ -37,7 +35,7 @@ namespace Brawler2D
         public Boss_Charon_Clone(GameController game) : base(game)
         {
             this.Name = "Charon_Clone";
-            m_objType = (int)ObjectType.CharonClone;
+            m_objType = (int)EnemyType.Boss_Charon_Clone;
             hasShadow = true;
             showHealthBar = false;
             isBoss = false;

@@ -1,5 +1,4 @@
 using JalmeVik;
-using CDGUtility;
 
 using Microsoft.Xna.Framework;
 
@@ -10,7 +9,7 @@ namespace Brawler2D
         public Boss_Charon_Dementia(GameController game) : base(game)
         {
             this.Name = "Charon_Dementia";
-            m_objType = (int)ObjectType.CharonDementia;
+            m_objType = (int)EnemyType.Boss_Charon_Dementia;
             hasShadow = true;
             showHealthBar = false;
             isBoss = false;

@@ -152,7 +152,7 @@ namespace Brawler2D
         public Enemy_Key_1(GameController game) : base(game, "Enemy_Key_1")
         {
             Name = "Key_1";
-            m_objType = (int)ObjectType.BossEnemyObj;
+            m_objType = (int)EnemyType.Enemy_Key_1;
             showHealthBar = false;
             LockFlip = true;
             isBoss = true;

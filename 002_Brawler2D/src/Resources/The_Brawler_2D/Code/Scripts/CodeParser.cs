@@ -7,7 +7,7 @@ using FMOD_;
 using FMOD_.Studio;
 
 using Microsoft.Xna.Framework;
-using BlitNet;
+using static BlitNet;
 using cs;
 
 namespace Brawler2D

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using JalmeVik;
+using cs.Blit;
 
 namespace Brawler2D
 {
@@ -37,7 +38,7 @@ namespace Brawler2D
 
             for (int i = 0; i < m_totalElapsedTimeArray.Length; i++)
             {
-                m_totalElapsedTimeArray[i] = RNG.m.RandomFloat(-5f, 5f);
+                m_totalElapsedTimeArray[i] = RNG.get(1123).RandomFloat(-5f, 5f);
             }
         }
 
@@ -54,10 +55,10 @@ namespace Brawler2D
                     {
                         GameObj obj = theLayer.values[j];
                         obj.Orientation = obj.Y;
-                        obj.AccelerationX = RNG.m.RandomFloat(5f, 10f); // floating magnitude
-                        obj.AccelerationY = RNG.m.RandomFloat(1f, 5f); // rotation magnitude
-                        obj.HeadingX = RNG.m.RandomInt(0, m_totalElapsedTimeArray.Length - 1); // starting point
-                        obj.HeadingY = RNG.m.RandomInt(0, m_totalElapsedTimeArray.Length - 1);
+                        obj.AccelerationX = RNG.get(1124).RandomFloat(5f, 10f); // floating magnitude
+                        obj.AccelerationY = RNG.get(1125).RandomFloat(1f, 5f); // rotation magnitude
+                        obj.HeadingX = RNG.get(1126).RandomInt(0, m_totalElapsedTimeArray.Length - 1); // starting point
+                        obj.HeadingY = RNG.get(1127).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
                         m_floatingObjList.Add(obj);
                     }
                 }

@@ -1,10 +1,7 @@
-using InputSystem;
-using JalmeVik.Core;
-using JalmeVik.Managers;
+using InputSystem2;
 using Tweener;
 using Tweener.Ease;
 using JalmeVik;
-using Direct3D = Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -17,7 +14,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "TimeBomb_Expert";
-            m_objType = (int)ObjTypes.ENEMY_EXPERT_TIMEBOMB;
+            m_objType = (int)EnemyType.Enemy_TimeBomb_Expert;
 
             ChangeSprite("Enemy_TimeBomb_Expert");
         }

@@ -1,10 +1,7 @@
 using System;
-using JalmeVik.Core;
-using JalmeVik.Managers;
 using Tweener;
 using Tweener.Ease;
 using JalmeVik;
-using Direct3D = Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System.Globalization;
@@ -59,7 +56,7 @@ namespace Brawler2D
             : base(game, "Enemy_WallCannon_Basic")
         {
             Name = "WallCannon_Basic";
-            m_objType = (int)ObjTypes.ENEMY_WALL_CANNON_BASIC;
+            m_objType = (int)EnemyType.Enemy_WallCannon_Basic;
 
             displayArrowIndicator = false;
             dropsGold = false;

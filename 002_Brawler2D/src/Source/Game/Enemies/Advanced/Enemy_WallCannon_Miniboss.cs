@@ -1,9 +1,6 @@
-using JalmeVik.Core;
-using JalmeVik.Managers;
 using Tweener;
 using Tweener.Ease;
 using JalmeVik;
-using Direct3D = Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -16,7 +13,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "WallCannon_Miniboss";
-            m_objType = (int)ObjTypes.ENEMY_WALL_CANNON_MINIBOSS;
+            m_objType = (int)EnemyType.Enemy_WallCannon_Miniboss;
 
             ChangeSprite("Enemy_WallCannon_Miniboss");
         }

@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -30,7 +30,7 @@ namespace Brawler2D
         {
             Name = "Hoplite_Miniboss";
 
-            m_objType = GameObjectType.MinibossHoplite;
+            m_objType = (int)EnemyType.Enemy_Hoplite_Miniboss;
 
             ChangeSprite("Enemy_Hoplite_Miniboss");
 

@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -30,7 +30,7 @@ namespace Brawler2D
         {
             Name = "Hoplite_Miniboss2";
 
-            m_objType = GameObjectType.MinibossHoplite2;
+            m_objType = (int)EnemyType.Enemy_Hoplite_Miniboss2;
 
             ChangeSprite("Enemy_Hoplite_Miniboss");
 

@@ -7,9 +7,8 @@ using System.Xml.Serialization;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
-using BlitNet;
+using static BlitNet;
 using System.Linq;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework.Media;
 
 namespace Brawler2D

@@ -1,7 +1,3 @@
-using JalmeVik.GameState;
-using JalmeVik.Core;
-using JalmeVik.UI;
-using JalmeVik.StageObj;
 
 namespace Brawler2D
 {

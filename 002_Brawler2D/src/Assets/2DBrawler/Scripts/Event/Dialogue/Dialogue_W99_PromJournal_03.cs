@@ -1,6 +1,3 @@
-using JalmeVik.GameState;
-using JalmeVik.Core;
-using JalmeVik.UI;
 
 namespace Brawler2D
 {

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 using SpriteSystem2;
 using JalmeVik;
 using Tweener;
 
-using Brawler2D.UI;
 
 namespace Brawler2D
 {

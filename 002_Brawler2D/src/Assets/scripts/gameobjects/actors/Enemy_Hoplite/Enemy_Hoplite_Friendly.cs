@@ -16,7 +16,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Hoplite_Basic";
-            m_objType = (int)enumObjType.ENEMY_HOPLITE_FRIENDLY;
+            m_objType = (int)EnemyType.Enemy_Hoplite_Friendly;
             isNotEnemy = true;
             weaponCollidable = false;
 
@@ -83,7 +83,7 @@ namespace Brawler2D
 
         public override void OnSpawn()
         {
-            int currRooster = BlitGame.RNG.RandomInt(0, 3);
+            int currRooster = cs.Blit.RNG.get(1018).RandomInt(0, 3);
 
             switch (currRooster)
             {

@@ -10,14 +10,6 @@ namespace Brawler2D
     using SpriteSystem2;
     using Tweener;
 
-    public enum CrownType
-    {
-        NoCrown,
-        OneCrownOn,
-        TwoCrownsOn,
-        Invalid
-    };
-
     class TitleScreen : BrawlerScreen
     {
         #region Constants
@@ -308,9 +300,9 @@ namespace Brawler2D
 
             for (int i = 0; i < 5; i++)
             {
-                Dust_ParticleObj dustObj = new Dust_ParticleObj("Title_Dust0" + RNG.m.RandomInt(1, 7).ToString() + "_Sprite");
+                Dust_ParticleObj dustObj = new Dust_ParticleObj("Title_Dust0" + RNG.get(1019).RandomInt(1, 7).ToString() + "_Sprite");
                 dustObj.forceDraw = true;
-                dustObj.position = new Vector2(RNG.m.RandomInt(0, 960), RNG.m.RandomInt(0, 540));
+                dustObj.position = new Vector2(RNG.get(1020).RandomInt(0, 960), RNG.get(1021).RandomInt(0, 540));
                 m_filmDustList.Add(dustObj);
             }
 
@@ -322,8 +314,8 @@ namespace Brawler2D
 
             for (int i = 0; i < 15; i++)
             {
-                float rotation = RNG.m.RandomFloat(-40, 0);
-                Ember_ParticleObj emberObj = new Ember_ParticleObj("Title_Ember0" + RNG.m.RandomInt(1, 8).ToString() + "_Sprite");
+                float rotation = RNG.get(1022).RandomFloat(-40, 0);
+                Ember_ParticleObj emberObj = new Ember_ParticleObj("Title_Ember0" + RNG.get(1023).RandomInt(1, 8).ToString() + "_Sprite");
                 emberObj.forceDraw = true;
                 emberObj.position = new Vector2(260, 380);
                 emberObj.heading = CDGMath.AngleToVector(rotation);
@@ -334,8 +326,8 @@ namespace Brawler2D
 
             for (int i = 0; i < 10; i++)
             {
-                float rotation = RNG.m.RandomFloat(-170, -130);
-                Ember_ParticleObj emberObj = new Ember_ParticleObj("Title_Ember0" + RNG.m.RandomInt(1, 8).ToString() + "_Sprite");
+                float rotation = RNG.get(1024).RandomFloat(-170, -130);
+                Ember_ParticleObj emberObj = new Ember_ParticleObj("Title_Ember0" + RNG.get(1025).RandomInt(1, 8).ToString() + "_Sprite");
                 emberObj.forceDraw = true;
                 emberObj.position = new Vector2(260, 380);
                 emberObj.heading = CDGMath.AngleToVector(rotation);
@@ -664,7 +656,7 @@ namespace Brawler2D
             foreach (var item in m_emberListRight)
             {
                 item.animate = true;
-                float speed = RNG.m.RandomFloat(100, 1000);
+                float speed = RNG.get(1026).RandomFloat(100, 1000);
                 item.slowdown = 800;
                 Tween.To(item, 0, Tween.EaseNone, "speed", speed);
             }
@@ -672,7 +664,7 @@ namespace Brawler2D
             foreach (var item in m_emberListLeft)
             {
                 item.animate = true;
-                float speed = RNG.m.RandomFloat(100, 700);
+                float speed = RNG.get(1027).RandomFloat(100, 700);
                 item.slowdown = 800;
                 Tween.To(item, 0, Tween.EaseNone, "speed", speed);
             }
@@ -1189,14 +1181,14 @@ namespace Brawler2D
             {
                 if (m_dustLineSprite.Visible)
                 {
-                    m_dustLineCounter = RNG.m.RandomFloat(.1f, 2f);
+                    m_dustLineCounter = RNG.get(1028).RandomFloat(.1f, 2f);
                     m_dustLineSprite.Visible = false;
                 }
                 else
                 {
-                    m_dustLineSprite.Position = new Vector2(RNG.m.RandomInt(30, 930), 0);
+                    m_dustLineSprite.Position = new Vector2(RNG.get(1029).RandomInt(30, 930), 0);
                     m_dustLineSprite.Visible = true;
-                    m_dustLineCounter = RNG.m.RandomFloat(.2f, .6f);
+                    m_dustLineCounter = RNG.get(1030).RandomFloat(.2f, .6f);
                 }
             }
 

@@ -1,4 +1,4 @@
-using BlitNet;
+using static BlitNet;
 using JalmeVik;
 using cs;
 using Microsoft.Xna.Framework;
@@ -230,11 +230,11 @@ namespace Brawler2D
                 trophyCoin.Scale = new Vector2(1.5f);
                 trophyCoin.PlayAnimation(true, false);
                 trophyCoin.forceDraw = true;
-                float Xval = Blit.RNG.get(527).RandomPlusMinus() * Blit.RNG.get(528).RandomFloat(10, 80);
-                float Yval = Blit.RNG.get(529).RandomFloat(-30, -80);
+                float Xval = cs.Blit.RNG.get(527).RandomPlusMinus() * cs.Blit.RNG.get(528).RandomFloat(10, 80);
+                float Yval = cs.Blit.RNG.get(529).RandomFloat(-30, -80);
                 trophyCoin.Position = this.Position + m_player.game.Camera.RelTopLeftCorner + new Vector2(0, -90);
-                Tween.BezierBy(trophyCoin, .75f, false, "delay", Blit.RNG.get(530).RandomFloat(0, .15f), new Vector2(Xval / 2, Yval * 2), new Vector2(Xval, Yval));
-                Tween.To(trophyCoin, .2f, Tween.EaseNone, "delay", Blit.RNG.get(531).RandomFloat(.35f, .55f), "Opacity", 0);
+                Tween.BezierBy(trophyCoin, .75f, false, "delay", cs.Blit.RNG.get(530).RandomFloat(0, .15f), new Vector2(Xval / 2, Yval * 2), new Vector2(Xval, Yval));
+                Tween.To(trophyCoin, .2f, Tween.EaseNone, "delay", cs.Blit.RNG.get(531).RandomFloat(.35f, .55f), "Opacity", 0);
                 Tween.AddEndHandlerToLastTween(m_player.game.SpriteManager, "DestroyObj", SpriteEnum.SpriteFG, trophyCoin);
             }
             Tween.RunFunction(.5f, this, "SkillBoughtAnimationInComplete");

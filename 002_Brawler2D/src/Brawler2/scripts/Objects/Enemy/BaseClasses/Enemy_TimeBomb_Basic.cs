@@ -119,13 +119,13 @@ namespace Brawler2D
             : base(game, "Enemy_TimeBomb_Basic")
         {
             Name = "TimeBomb_Basic";
-            m_objType = (int)GameTypes.EnemyType_TimeBomb_Basic;
+            m_objType = (int)EnemyType.Enemy_TimeBomb_Basic;
 
             SpriteSystem2.Hitbox[] hitboxes = HitboxesArray;
             for (int hitboxCount = HitboxesCount, i = 0; i < hitboxCount; i++)
             {
                 SpriteSystem2.Hitbox otherHitbox = hitboxes[i];
-                if (otherHitbox.Type == SpriteSystem2.HitboxType.Terrainbox)
+                if (otherHitbox.Type == SpriteSystem2.HitboxType.Terrain)
                 {
                     m_terrainBox = new CDGRect(otherHitbox.Left, otherHitbox.Right, otherHitbox.Width, otherHitbox.Height);
                 }
@@ -400,7 +400,7 @@ namespace Brawler2D
                 return;
             }
 
-            if (otherBox.Type == SpriteSystem2.HitboxType.Terrainbox)
+            if (otherBox.Type == SpriteSystem2.HitboxType.Terrain)
             {
                 if (CurrentHealth > 0)
                 {

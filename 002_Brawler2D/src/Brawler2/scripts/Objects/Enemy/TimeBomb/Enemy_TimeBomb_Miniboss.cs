@@ -8,7 +8,7 @@ namespace Brawler2D
         public Enemy_TimeBomb_Miniboss(GameController game) : base(game)
         {
             Name = "TimeBomb_Miniboss";
-            m_objType = (int)GameTypes.EnemyType_TimeBomb_Miniboss;
+            m_objType = (int)EnemyType.Enemy_TimeBomb_Miniboss;
 
             dropsGold = false;
             ChangeSprite("Enemy_TimeBomb_Miniboss");

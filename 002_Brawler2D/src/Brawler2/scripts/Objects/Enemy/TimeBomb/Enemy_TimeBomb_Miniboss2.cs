@@ -9,7 +9,7 @@ namespace Brawler2D
             : base(game)
         {
             Name = "TimeBomb_Miniboss2";
-            m_objType = (int)GameTypes.EnemyType_TimeBomb_Miniboss2;
+            m_objType = (int)EnemyType.Enemy_TimeBomb_Miniboss2;
 
             dropsGold = false;
             ChangeSprite("Enemy_TimeBomb_Miniboss2");

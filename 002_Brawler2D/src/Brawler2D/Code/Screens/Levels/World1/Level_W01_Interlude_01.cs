@@ -1,5 +1,4 @@
 using JalmeVik;
-using JalmeVik.Core;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JalmeVik;
-using JalmeVik.Core;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using cs.Blit;

@@ -1,6 +1,4 @@
 using JalmeVik;
-using JalmeVik.Core;
-using JalmeVik.Utils;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;

@@ -1,5 +1,4 @@
 using JalmeVik;
-using JalmeVik.Core;
 using Tweener;
 using Tweener.Ease;
 using Microsoft.Xna.Framework;

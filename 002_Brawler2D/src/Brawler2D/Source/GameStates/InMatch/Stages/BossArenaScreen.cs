@@ -1,4 +1,4 @@
-using FMOD.Studio;
+using FMOD_.Studio;
 
 namespace Brawler2D
 {

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using JalmeVik;
 using SpriteSystem2;
-using Blit;
+using cs.Blit;
 
 namespace Brawler2D
 {
@@ -370,12 +370,12 @@ namespace Brawler2D
                 Vector2 startingPos = new Vector2(130, 80);
                 for (int i = 0; i < 30; i++)
                 {
-                    RollingCloud_SpriteObj cloud = new RollingCloud_SpriteObj("OW01_RollingCloud_0" + RNG.m_customRNG.RandomInt(1, 4));
+                    RollingCloud_SpriteObj cloud = new RollingCloud_SpriteObj("OW01_RollingCloud_0" + RNG.get(1034).RandomInt(1, 4));
                     cloud.forceDraw = true;
                     cloud.Scale = new Vector2(3);
                     cloud.Position = startingPos + new Vector2(xCounter * cloudBuffer, yCounter * (cloudBuffer - 110));
                     cloud.Visible = false;
-                    if (RNG.m_customRNG.RandomBool())
+                    if (RNG.get(1035).RandomPlusMinus() > 0)
                     {
                         cloud.Flip = SpriteEffects.FlipHorizontally;
                     }
@@ -540,7 +540,7 @@ namespace Brawler2D
                             {
                                 crystalContainer.AnimationSpeed = .1f;
                                 crystalContainer.PlayAnimation();
-                                crystalContainer.GoToFrame(RNG.m_customRNG.RandomInt(1, crystalContainer.TotalFrames));
+                                crystalContainer.GoToFrame(RNG.get(1036).RandomInt(1, crystalContainer.TotalFrames));
                                 crystalContainer.TextureColor = objColour;
                                 crystalContainer.isPixelSprite = true;
                             }
@@ -1406,7 +1406,7 @@ namespace Brawler2D
             int standStartFrame = playerIcon.GetFrameFromLabel("StandStart");
             int standEndFrame = playerIcon.GetFrameFromLabel("StandEnd");
             playerIcon.PlayAnimation("StandStart", "StandEnd");
-            playerIcon.GoToFrame(RNG.m_customRNG.RandomInt(standStartFrame, standEndFrame));
+            playerIcon.GoToFrame(RNG.get(1037).RandomInt(standStartFrame, standEndFrame));
             playerIcon.shadowYOffset = 14 - m_heightOffset;
             playerIcon.Position = m_currentMapZone.zoneRect.Center + GetPlayerMapIconOffset(index);
         }
@@ -2004,7 +2004,7 @@ namespace Brawler2D
             int standStartFrame = playerIcon.GetFrameFromLabel("StandStart");
             int standEndFrame = playerIcon.GetFrameFromLabel("StandEnd");
             playerIcon.PlayAnimation("StandStart", "StandEnd");
-            playerIcon.GoToFrame(RNG.m_customRNG.RandomInt(standStartFrame, standEndFrame));
+            playerIcon.GoToFrame(RNG.get(1038).RandomInt(standStartFrame, standEndFrame));
 
             if (playerIndex == Game.PlayerManager.activePlayerArray_count - 1)
             {
@@ -2764,7 +2764,7 @@ namespace Brawler2D
             Easing easeIn = new Easing(Ease.Quad.EaseInOut);
             foreach (RollingCloud_SpriteObj cloud in m_cloudList)
             {
-                float delay = RNG.m_customRNG.RandomFloat(0, .25f);
+                float delay = RNG.get(1039).RandomFloat(0, .25f);
 
                 float xDist = cloud.X - Camera.X;
                 float yDist = cloud.Y - Camera.Y;
@@ -2784,7 +2784,7 @@ namespace Brawler2D
             Easing easeIn = new Easing(Ease.Quad.EaseInOut);
             foreach (RollingCloud_SpriteObj cloud in m_cloudList)
             {
-                float delay = .1f + RNG.m_customRNG.RandomFloat(0, .25f);
+                float delay = .1f + RNG.get(1040).RandomFloat(0, .25f);
 
                 float xDist = cloud.X - Camera.X;
                 float yDist = cloud.Y - Camera.Y;

@@ -2,10 +2,10 @@
 
 using JalmeVik;
 using Tweener;
-using InputSystem;
+using InputSystem2;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using SpriteSystem;
+using SpriteSystem2;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 #endregion

@@ -8,9 +8,9 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Tweener;
 using Tweener.Ease;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework.Media;
-using BlitNet; 
+using static BlitNet; 
 
 namespace Brawler2D
 {

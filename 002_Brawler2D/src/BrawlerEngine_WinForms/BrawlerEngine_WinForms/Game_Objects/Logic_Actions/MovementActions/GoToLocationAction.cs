@@ -340,7 +340,7 @@ namespace Brawler2D
                                         for (int j = 0; j < count; j++)
                                         {
                                             Hitbox hbox = hitboxes[j];
-                                            if (hbox.Type == HitboxType.Rectangle)
+                                            if (hbox.Type == HitboxType.Terrain)
                                             {
                                                 Vector2 newV2 = newWaypoint;
                                                 if (hbox.Rotation != 0)

@@ -197,7 +197,7 @@ namespace Brawler2D
         #region Constructor
         public Boss_Scorpion(GameController game) : base(game, "Enemy_Scorpion_Character") {
             this.Name = "Scorpion";
-            m_objType = ObjectType.Scorpion;
+            m_objType = (int)EnemyType.Boss_Scorpion;
             m_playersToHit = new List<PlayerClassObj>();
             showHealthBar = false;
             spawnAnimType = EnemySpawnAnimType.None;
@@ -278,328 +278,328 @@ namespace Brawler2D
             // Whip HSC
             m_attackWhipLogic = new LogicSet(this.GetType().ToString() + ":m_attackWhipLogic");
             LogicSet.Begin(m_attackWhipLogic);
-            LogicSet.Add(new RunLogicSetAction(m_enterAttackRange), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Sequential);
-            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_whip_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack3TellStart", "Attack3TellEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_attackSwipeKnockdownSpeedMod), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_attackSwipeKnockdownDistanceMod), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSwipeTellDelay - 0.3f), SequenceType.Sequential);
-            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(0.1f), SequenceType.Sequential);
-            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(0.1f), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_attackSwipeAnimationSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_whip", this), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack3ActionStart"), this.GetFrameFromLabel("Attack3ActionEnd") - 4, false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "CastSwipeAttack"), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack3ActionEnd") - 3, this.GetFrameFromLabel("Attack3ActionEnd"), false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new RunLogicSetAction(m_enterAttackRange), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_whip_prep", this), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack3TellStart", "Attack3TellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_attackSwipeKnockdownSpeedMod), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_attackSwipeKnockdownDistanceMod), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSwipeTellDelay - 0.3f), SequenceType.Serial);
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_attackSwipeAnimationSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_whip", this), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack3ActionStart"), this.GetFrameFromLabel("Attack3ActionEnd") - 4, false, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "CastSwipeAttack"), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack3ActionEnd") - 3, this.GetFrameFromLabel("Attack3ActionEnd"), false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             // Attack Spread Shot general tell
             m_attackSpreadShotGeneralTell = new LogicSet(this.GetType().ToString() + ":m_attackSpreadShotGeneralTell");
             LogicSet.Begin(m_attackSpreadShotGeneralTell);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Sequential);
-            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "reticleColour", Color.Blue), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "reticleFollowPlayer", true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "SetRifleRotationToPlayer"), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "DisplayLaserLine", m_attackSpreadShotAimDuration + m_attackSpreadShotDelayDuration), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotAimDuration), SequenceType.Sequential);
-            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "reticleFollowPlayer", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "reticleColour", Color.Red), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotDelayDuration), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_attackSpreadShotAnimationSpeed), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_rifleKnockdownSpeedeMod), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_rifleKnockdownDistanceMod), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "reticleColour", Color.Blue), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "reticleFollowPlayer", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SetRifleRotationToPlayer"), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "DisplayLaserLine", m_attackSpreadShotAimDuration + m_attackSpreadShotDelayDuration), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotAimDuration), SequenceType.Serial);
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "reticleFollowPlayer", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "reticleColour", Color.Red), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotDelayDuration), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_attackSpreadShotAnimationSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_rifleKnockdownSpeedeMod), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_rifleKnockdownDistanceMod), SequenceType.Serial);
             LogicSet.End();
 
             // Attack Spread Shot general exit
             m_attackSpreadShotGeneralExit = new LogicSet(this.GetType().ToString() + ":m_attackSpreadShotGeneralExit");
             LogicSet.Begin(m_attackSpreadShotGeneralExit);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack1ActionStart") + 1, this.GetFrameFromLabel("Attack1ActionEnd"), true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotExitRest), SequenceType.Sequential);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, this.GetFrameFromLabel("Attack1ActionStart") + 1, this.GetFrameFromLabel("Attack1ActionEnd"), true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotExitDelay), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotExitRest), SequenceType.Serial);
             LogicSet.End();
 
             // Attack Spread Action specific
             m_attackSpreadShotAction = new LogicSet(this.GetType().ToString() + ":m_attackSpreadShotAction");
             LogicSet.Begin(m_attackSpreadShotAction);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot", this), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "FireBullet", 0), SequenceType.Sequential);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot", this), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "FireBullet", 0), SequenceType.Serial);
             for (int i = 1; i < (int)(m_attackSpreadShotBulletAmount / 2f); i++) {
-                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleAimRotationOffset), SequenceType.Sequential);
-                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleAimRotationOffset * -1), SequenceType.Sequential);
+                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleAimRotationOffset), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleAimRotationOffset * -1), SequenceType.Serial);
             }
             LogicSet.End();
 
             // Attack Spread Action specific
             m_attackMegaSpreadShotAction = new LogicSet(this.GetType().ToString() + ":m_attackMegaSpreadShotAction");
             LogicSet.Begin(m_attackMegaSpreadShotAction);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot", this), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "FireBullet", 0), SequenceType.Sequential);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot", this), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "FireBullet", 0), SequenceType.Serial);
             for (int i = 1; i < (int)(m_attackMegaSpreadShotBulletAmount / 2f); i++) {
-                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleMegaAimRotationOffset), SequenceType.Sequential);
-                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleMegaAimRotationOffset * -1), SequenceType.Sequential);
+                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleMegaAimRotationOffset), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "FireBullet", i * m_rifleMegaAimRotationOffset * -1), SequenceType.Serial);
             }
             LogicSet.End();
 
             // Attack Spread Shot logic
             m_attackSpreadShotLogic = new LogicSet(this.GetType().ToString() + ":m_attackSpreadShotLogic");
             LogicSet.Begin(m_attackSpreadShotLogic);
-            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleTurnSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackSpreadShotBulletAmount), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleAimRotationOffset), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleTurnSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot_prep", this), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackSpreadShotBulletAmount), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleAimRotationOffset), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             // Attack Spread Shot logic
             m_attackMegaSpreadShotLogic = new LogicSet(this.GetType().ToString() + ":m_attackMegaSpreadShotLogic");
             LogicSet.Begin(m_attackMegaSpreadShotLogic);
-            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleMegaTurnSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackMegaSpreadShotBulletAmount), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleMegaAimRotationOffset), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackMegaSpreadShotAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleMegaTurnSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot_prep", this), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackMegaSpreadShotBulletAmount), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleMegaAimRotationOffset), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackMegaSpreadShotAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
 
             // Attack Spread Shot NO CD
             m_attackSpreadShotNoCDLogic = new LogicSet(this.GetType().ToString() + ":m_attackSpreadShotNoCDLogic");
             LogicSet.Begin(m_attackSpreadShotNoCDLogic);
-            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleTurnSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackSpreadShotBulletAmount), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleAimRotationOffset), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotNoCDDelay), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleTurnSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_shot_prep", this), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackSpreadShotBulletAmount), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleAimRotationOffset), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotNoCDDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Attack Spread Shot mega NO CD
             m_attackMegaSpreadShotNoCDLogic = new LogicSet(this.GetType().ToString() + ":m_attackMegaSpreadShotNoCDLogic");
             LogicSet.Begin(m_attackMegaSpreadShotNoCDLogic);
-            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleMegaTurnSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackMegaSpreadShotBulletAmount), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleMegaAimRotationOffset), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackMegaSpreadShotAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpreadShotNoCDDelay), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(m_rifleSprite, "TurnSpeed", m_rifleMegaTurnSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_multishot_prep", this), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "numRifleShots", m_attackMegaSpreadShotBulletAmount), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "rifleRotationOffset", m_rifleMegaAimRotationOffset), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackMegaSpreadShotAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpreadShotGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpreadShotNoCDDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Spike Attack general tell
             m_attackSpikeGeneralTell = new LogicSet(this.GetType().ToString() + ":m_attackSpikeGeneralTell");
             LogicSet.Begin(m_attackSpikeGeneralTell);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "ResetSpikePositionRect"), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_spikeKnockdownSpeedMod), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_spikeKnockdownDistanceMod), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellStart", "Attack2TellLoopStart", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopStart", "Attack2TellLoopEnd", true, false, false), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ResetSpikePositionRect"), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownSpeedMod", 1.1f * 0.85f * m_spikeKnockdownSpeedMod), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDistanceMod", 1.1f * m_spikeKnockdownDistanceMod), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellStart", "Attack2TellLoopStart", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopStart", "Attack2TellLoopEnd", true, false, false), SequenceType.Serial);
             LogicSet.End();
 
             // Spike Attack general exit
             m_attackSpikeGeneralExit = new LogicSet(this.GetType().ToString() + ":m_attackSpikeGeneralExit");
             LogicSet.Begin(m_attackSpikeGeneralExit);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep_finish", this), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2ExitStart", "Attack2ExitEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep_finish", this), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2ExitStart", "Attack2ExitEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
             LogicSet.End();
 
             // Spike Attack specific
             m_attackSpikeAction = new LogicSet(this.GetType().ToString() + ":m_attackSpikeAction");
             LogicSet.Begin(m_attackSpikeAction);
-            LogicSet.Add(new DelayAction(m_attackSpikeTellLoopDelay), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "PlayRumbleSingleEvent"), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopEnd", "Attack2TellEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2LoopStart", "Attack2LoopEnd", true, false, false), SequenceType.Sequential);
+            LogicSet.Add(new DelayAction(m_attackSpikeTellLoopDelay), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayRumbleSingleEvent"), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep", this), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopEnd", "Attack2TellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2LoopStart", "Attack2LoopEnd", true, false, false), SequenceType.Serial);
             m_storedAttackSpikeStrikeAmount = m_attackSpikeStrikeAmountArray[playerAmount - 1];
             for (int i = 0; i < m_storedAttackSpikeStrikeAmount; i++) {
                 if (i == 0) {
-                    LogicSet.Add(new RunFunctionAction(this, "RunSingleSpikeSmokeEffect"), SequenceType.Sequential);
-                    LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_attackSpikeTellDelay + m_attackSpikeDelayBetweenStrikes + m_attackSpikeStrikeDelay, true, true), SequenceType.Sequential);
+                    LogicSet.Add(new RunFunctionAction(this, "RunSingleSpikeSmokeEffect"), SequenceType.Serial);
+                    LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_attackSpikeTellDelay + m_attackSpikeDelayBetweenStrikes + m_attackSpikeStrikeDelay, true, true), SequenceType.Serial);
                 } else {
-                    LogicSet.Add(new DelayAction(m_attackSpikeDelayBetweenStrikes), SequenceType.Sequential);
-                    LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_attackSpikeStrikeDelay, true, true), SequenceType.Sequential);
+                    LogicSet.Add(new DelayAction(m_attackSpikeDelayBetweenStrikes), SequenceType.Serial);
+                    LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_attackSpikeStrikeDelay, true, true), SequenceType.Serial);
                 }
             }
-            LogicSet.Add(new DelayAction(m_attackSpikeWithdrawDelay), SequenceType.Sequential);
+            LogicSet.Add(new DelayAction(m_attackSpikeWithdrawDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Forest Spike Attack specific (FS)
             m_forestSpikeAction = new LogicSet(this.GetType().ToString() + ":m_forestSpikeAction");
             LogicSet.Begin(m_forestSpikeAction);
-            LogicSet.Add(new DelayAction(m_forestSpikeTellLoopDelay), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "PlayRumbleMultiEvent"), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep", this), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopEnd", "Attack2TellEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2LoopStart", "Attack2LoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_forestSpikeTellDelay), SequenceType.Sequential);
+            LogicSet.Add(new DelayAction(m_forestSpikeTellLoopDelay), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayRumbleMultiEvent"), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_prep", this), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2TellLoopEnd", "Attack2TellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2LoopStart", "Attack2LoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_forestSpikeTellDelay), SequenceType.Serial);
             m_storedForestSpikeStrikeAmount = m_forestSpikeStrikeAmountArray[playerAmount - 1];
             for (int i = 0; i < m_storedForestSpikeStrikeAmount; i++) {
-                LogicSet.Add(new DelayAction(m_forestSpikeDelayBetweenStrikes), SequenceType.Sequential);
-                LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_forestSpikeStrikeDelay, false, false), SequenceType.Sequential);
+                LogicSet.Add(new DelayAction(m_forestSpikeDelayBetweenStrikes), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "CastSpike", m_forestSpikeStrikeDelay, false, false), SequenceType.Serial);
             }
-            LogicSet.Add(new DelayAction(m_forestSpikeWithdrawDelay), SequenceType.Sequential);
+            LogicSet.Add(new DelayAction(m_forestSpikeWithdrawDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Spike Attack logic
             m_attackSpikeLogic = new LogicSet(this.GetType().ToString() + ":m_attackSpikeLogic");
             LogicSet.Begin(m_attackSpikeLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "numSpikesUp", 0), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpikeExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new AddLSCooldownAction(this, m_attackSpikeCD, m_attackSpikeLogic), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "numSpikesUp", 0), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpikeExitDelay), SequenceType.Serial);
+            LogicSet.Add(new AddLSCooldownAction(this, m_attackSpikeCD, m_attackSpikeLogic), SequenceType.Serial);
             m_attackSpikeLogic.Tag = "Tag_CD_SpikeAttack";
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             // Forest Spike Attack logic (FS)
             m_forestSpikeLogic = new LogicSet(this.GetType().ToString() + ":m_forestSpikeLogic");
             LogicSet.Begin(m_forestSpikeLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "numMultiSpikesUp", 0), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_forestSpikeAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_forestSpikeExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new AddLSCooldownAction(this, m_forestSpikeCD, m_forestSpikeLogic), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "numMultiSpikesUp", 0), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_forestSpikeAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_forestSpikeExitDelay), SequenceType.Serial);
+            LogicSet.Add(new AddLSCooldownAction(this, m_forestSpikeCD, m_forestSpikeLogic), SequenceType.Serial);
             m_forestSpikeLogic.Tag = "Tag_CD_SpikeAttack";
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
 
             // Spike Attack NO CD
             m_attackSpikeNoCDLogic = new LogicSet(this.GetType().ToString() + ":m_attackSpikeNoCDLogic");
             LogicSet.Begin(m_attackSpikeNoCDLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "numSpikesUp", 0), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_attackSpikeExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new AddLSCooldownAction(this, m_attackSpikeCD, m_attackSpikeLogic), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "numSpikesUp", 0), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_attackSpikeExitDelay), SequenceType.Serial);
+            LogicSet.Add(new AddLSCooldownAction(this, m_attackSpikeCD, m_attackSpikeLogic), SequenceType.Serial);
             m_attackSpikeNoCDLogic.Tag = "Tag_CD_SpikeAttack";
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_spikeAttackNoCDDelay), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_spikeAttackNoCDDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Forest Spike Attack NO CD (FS)
             m_forestSpikeNoCDLogic = new LogicSet(this.GetType().ToString() + ":m_forestSpikeNoCDLogic");
             LogicSet.Begin(m_forestSpikeNoCDLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "numMultiSpikesUp", 0), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_forestSpikeAction), SequenceType.Sequential);
-            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_forestSpikeExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new AddLSCooldownAction(this, m_forestSpikeCD, m_forestSpikeLogic), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "numMultiSpikesUp", 0), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralTell), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_forestSpikeAction), SequenceType.Serial);
+            LogicSet.Add(new RunLogicSetAction(m_attackSpikeGeneralExit), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_forestSpikeExitDelay), SequenceType.Serial);
+            LogicSet.Add(new AddLSCooldownAction(this, m_forestSpikeCD, m_forestSpikeLogic), SequenceType.Serial);
             m_forestSpikeNoCDLogic.Tag = "Tag_CD_SpikeAttack";
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_spikeAttackNoCDDelay), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_spikeAttackNoCDDelay), SequenceType.Serial);
             LogicSet.End();
 
             // Dig logic - This only needs to be ran ONCE
             m_digLogic = new LogicSet(this.GetType().ToString() + ":m_digLogic");
             LogicSet.Begin(m_digLogic);
-            LogicSet.Add(new ChangePropertyAction(this, "enteredArena", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "dontUpdateEnteredArena", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_laugh", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "LaughLoopStart", "LaughLoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_digLaughDelay), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_digAnimationSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_dig", this), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "RunFullSmokeEffect", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DigInStart", "DigInEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DigLoopStart", "DigLoopEnd", true, false, true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "SummonMinions", SQUAD_SUMMONAMT_TELEPORT, true), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_digLoopDelay), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DigDropStart", "DigDropEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "hasShadow", false), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "Teleport"), SequenceType.Sequential);
-            LogicSet.Add(new NetSyncAction(), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "consumeTeleportInfo"), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "Collidable", false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_digTeleportDelay), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "Collidable", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "hasShadow", true), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_appear", this), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "RunFullSmokeEffect", true), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DigOutStart", "DigOutEnd", false, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "enteredArena", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "dontUpdateEnteredArena", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_laugh", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "LaughLoopStart", "LaughLoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_digLaughDelay), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_digAnimationSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_dig", this), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "RunFullSmokeEffect", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DigInStart", "DigInEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DigLoopStart", "DigLoopEnd", true, false, true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SummonMinions", SQUAD_SUMMONAMT_TELEPORT, true), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_digLoopDelay), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DigDropStart", "DigDropEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "hasShadow", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Teleport"), SequenceType.Serial);
+            LogicSet.Add(new NetSyncAction(), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "consumeTeleportInfo"), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "Collidable", false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_digTeleportDelay), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "Collidable", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "hasShadow", true), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_appear", this), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "RunFullSmokeEffect", true), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DigOutStart", "DigOutEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), SequenceType.Serial);
             LogicSet.End();
             
             // Summon support - This only needs to be ran ONCE
             m_summonSupport = new LogicSet(this.GetType().ToString() + ":m_summonSupport");
             LogicSet.Begin(m_summonSupport);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_summonAnimationSpeed), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_laugh", false), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "LaughLoopStart", "LaughLoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_summonTellDelay), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "SummonMinions", SQUAD_SUMMONAMT_LAUGH, false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(m_summonExitDelay), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Sequential);
-            LogicSet.Add(new AddLSCooldownAction(this, m_summonMoveCD, m_summonSupport), SequenceType.Sequential);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_summonAnimationSpeed), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_laugh", false), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "LaughLoopStart", "LaughLoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_summonTellDelay), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SummonMinions", SQUAD_SUMMONAMT_LAUGH, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(m_summonExitDelay), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new AddLSCooldownAction(this, m_summonMoveCD, m_summonSupport), SequenceType.Serial);
             m_summonSupport.Tag = "Tag_CD_Summon_UNBREAKABLE";
-            LogicSet.Add(new CallCooldownAction(this), SequenceType.Sequential);
+            LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             LogicSet.End();
             #endregion
 
@@ -636,50 +636,50 @@ namespace Brawler2D
         public void InitializeDeathAnimationLogic() {
             LogicSet deathAnimationLS = new LogicSet(this.GetType().ToString() + ":deathAnimationLS");
             LogicSet.Begin(deathAnimationLS);
-            LogicSet.Add(new RunFunctionAction(this, "StopAllLoopEvents"), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaughListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaugh2ListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonTeleportListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DeathLoopStart", "DeathLoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "DropGold", true, 0, true), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this), SequenceType.Sequential);
+            LogicSet.Add(new RunFunctionAction(this, "StopAllLoopEvents"), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaughListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaugh2ListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonTeleportListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DeathLoopStart", "DeathLoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "DropGold", true, 0, true), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this), SequenceType.Serial);
             LogicSet.Add(new TweenPropertyAction(this.shadowSprite, 6f, Tween.EaseNone, true, "Opacity", 0), SequenceType.Parallel);
-            LogicSet.Add(new TweenPropertyAction(this, 6f, Tween.EaseNone, true, "Opacity", 0), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(1), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.Sequential);
+            LogicSet.Add(new TweenPropertyAction(this, 6f, Tween.EaseNone, true, "Opacity", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.Serial);
             LogicSet.End();
 
             LogicSet deathAnimationFinalLS = new LogicSet(this.GetType().ToString() + ":deathAnimation2LS");
             LogicSet.Begin(deathAnimationFinalLS);
-            LogicSet.Add(new RunFunctionAction(this, "StopAllLoopEvents"), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllEnemies", false), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaughListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaugh2ListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonTeleportListIndex, m_summonedEnemyLevelDifference), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "StopMusic"), SequenceType.Sequential);
-            LogicSet.Add(new PlayAnimationAction(this, "DeathLoopStart", "DeathLoopEnd", true, false, false), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", true), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "DropGold", true, 0, true), SequenceType.Sequential);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(4f), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "FadeToWhite"), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(2), SequenceType.Sequential);
-            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", false), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(1.5f), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "ExecuteExternalResumeCall"), SequenceType.Sequential);
-            LogicSet.Add(new DelayAction(1), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(this, "FadeFromWhite"), SequenceType.Sequential);
-            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.Sequential);
+            LogicSet.Add(new RunFunctionAction(this, "StopAllLoopEvents"), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllEnemies", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaughListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonLaugh2ListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonTeleportListIndex, m_summonedEnemyLevelDifference), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "StopMusic"), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "DeathLoopStart", "DeathLoopEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "DropGold", true, 0, true), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(4f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "FadeToWhite"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(2), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "ExecuteExternalResumeCall"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "FadeFromWhite"), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this), SequenceType.Serial);
             LogicSet.End();
 
             m_deathAnimationLB.Dispose();
@@ -785,7 +785,7 @@ namespace Brawler2D
             for (int i = 0; i < pm.activePlayerArray_count; i++) {
                 PlayerObj player = pm.activePlayerArray[i];
                 PlayerClassObj pco = player.currentPlayerClass;
-                if (BrawlerHelper.RaytraceCollision(projectilePath, m_rifleAimRotation + angleOffset, projectileCenter, pco, HitboxType.Classic) != Vector2.Zero && !m_playersToHit.Contains(pco)) {
+                if (BrawlerHelper.RaytraceCollision(projectilePath, m_rifleAimRotation + angleOffset, projectileCenter, pco, HitboxType.Body) != Vector2.Zero && !m_playersToHit.Contains(pco)) {
                     m_playersToHit.Add(pco);
                 }
             }

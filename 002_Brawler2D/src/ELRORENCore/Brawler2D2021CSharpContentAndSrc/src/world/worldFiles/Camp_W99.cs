@@ -1,4 +1,4 @@
-using BlitNet;
+using static BlitNet;
 using System.Collections.Generic;
 
 namespace Brawler2D

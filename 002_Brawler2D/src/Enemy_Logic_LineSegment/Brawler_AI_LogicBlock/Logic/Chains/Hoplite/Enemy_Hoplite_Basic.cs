@@ -93,7 +93,7 @@ namespace Brawler2D
         public Enemy_Hoplite_Basic(GameController game) : base(game, "Enemy_Hoplite_Basic")
         {
             this.Name = "Hoplite_Basic";
-            m_objType = (byte)ObjectType.Enemy_Melee; // STEP 1) Assigns melee type
+            m_objType = (byte)EnemyType.Enemy_Hoplite_Basic; // STEP 1) Assigns melee type
             m_killEvent = "event:/Vocalizations/Enemies/Mobs/Hoplite/vox_enemy_hoplite_killed";
             m_hitEvent = "event:/Vocalizations/Enemies/Mobs/Hoplite/vox_enemy_hoplite_hit";
         }
@@ -182,7 +182,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
 
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", m_attackSpeed));
-            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionEnd") - 2, GetFrameFromLabel("Attack1ActionEnd"), false, false, false), SequenceType.SEQUENTIAL, 1);
+            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionEnd") - 2, GetFrameFromLabel("Attack1ActionEnd"), false, false, false), SequenceType.Parallel, 1);
             LogicSet.Add(new DelayAction(m_attackDistance / m_attackSpeed));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
 
@@ -217,7 +217,7 @@ namespace Brawler2D
             {
                 LogicSet.Add(new RunFunctionAction(this, "FireArrow", m_spellAngle));
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 20f)));
-                LogicSet.Add(new PlayAnimationAction(this, "Attack3ActionStart", "Attack3ActionEnd", false, false, true), SequenceType.SEQUENTIAL, 1);
+                LogicSet.Add(new PlayAnimationAction(this, "Attack3ActionStart", "Attack3ActionEnd", false, false, true), SequenceType.Parallel, 1);
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
                 LogicSet.Add(new DelayAction(0.1f));
             }
@@ -262,7 +262,7 @@ namespace Brawler2D
             LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_dashStunDefense));
             LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_dashKnockdownDefense));
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.SEQUENTIAL, 1);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel, 1);
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing_dash", this));
 
@@ -331,7 +331,7 @@ namespace Brawler2D
                 LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_dashStunDefense));
                 LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_dashKnockdownDefense));
 
-                LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.SEQUENTIAL, 1);
+                LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel, 1);
                 LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
                 LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing_dash", this));
 
@@ -458,7 +458,7 @@ namespace Brawler2D
         }
         public virtual void Dodge(Nullable<Vector2> heading)
         {
-            Vector2 direction = new Vector2(GlobalRandom.RNG.RandomFloat(-1f, 1f), GlobalRandom.RNG.RandomFloat(-1f, 1f));
+            Vector2 direction = new Vector2(cs.Blit.RNG.get(1100).RandomFloat(-1f, 1f), cs.Blit.RNG.get(1101).RandomFloat(-1f, 1f));
 
             Collidable = true;
 

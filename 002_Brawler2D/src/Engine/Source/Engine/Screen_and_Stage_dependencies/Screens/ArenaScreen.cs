@@ -1,8 +1,8 @@
 using JalmeVik;
-using BlitNet;
+using static BlitNet;
 using cs.Blit;
 using Microsoft.Xna.Framework;
-using InputSystem;
+using InputSystem2;
 using Tweener;
 using Tweener.Ease;
 using Microsoft.Xna.Framework.Graphics;

@@ -17,20 +17,20 @@ namespace Brawler2D
         public override void InitializeLogic()
         {
             LogicSet.Begin(m_normalAttackLS);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellA, false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.Attack, false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(this, "DisplayEmptyText"), SequenceType.WaitForCompletion);
-            LogicSet.Add(new PlayAnimationAction(source, "Attack1Start", "Attack1Start", true, false, false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new DelayAction(0.25f), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.WaitForCompletion);
-            LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.WaitForCompletion);
-            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.WaitForCompletion);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.SpellA, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", PlayerAction.Attack, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "DisplayEmptyText"), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(source, "Attack1Start", "Attack1Start", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.25f), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.Serial);
             LogicSet.End();
             return;
         }

@@ -270,7 +270,7 @@ namespace Brawler2D
                 for (int j = 0; j < hitBoxesCount; j++)
                 {
                     SpriteSystem2.Hitbox hitBox = hitboxes[j];
-                    if (hitBox.Type == SpriteSystem2.HitboxType.Enemy)
+                    if (hitBox.Type == SpriteSystem2.HitboxType.Body)
                     {
                         bool consider = true;
 

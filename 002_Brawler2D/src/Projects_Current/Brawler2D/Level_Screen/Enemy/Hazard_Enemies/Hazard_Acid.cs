@@ -28,7 +28,7 @@ namespace Brawler2D
             : base(game, "Enemy_Acid_Character")
         {
             Name = "Hazard_Acid";
-            m_objType = GameType.Hazard_Acid;
+            m_objType = (int)EnemyType.Hazard_Acid;
             killCountable = false;
             isNotEnemy = true;
             collidesWithCharacterTerrainBox = true;

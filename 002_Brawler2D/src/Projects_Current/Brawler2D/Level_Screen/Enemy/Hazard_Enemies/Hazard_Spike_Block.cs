@@ -20,7 +20,7 @@ namespace Brawler2D
             : base(game, "Enemy_BlockSpike_Character")
         {
             Name = "Hazard_Spike_Block";
-            m_objType = GameType.Hazard_Spike_Block;
+            m_objType = (int)EnemyType.Hazard_Spike_Block;
             killCountable = false;
             isNotEnemy = true;
             collidesWithCharacterTerrainBox = true;

@@ -19,7 +19,7 @@ namespace Brawler2D
             : base(game, "Enemy_FloorSpike_Character")
         {
             Name = "Hazard_Spike_Floor";
-            m_objType = GameType.Hazard_Spike_Floor;
+            m_objType = (int)EnemyType.Hazard_Spike_Floor;
             killCountable = false;
             isNotEnemy = true;
             collidesWithCharacterTerrainBox = true;

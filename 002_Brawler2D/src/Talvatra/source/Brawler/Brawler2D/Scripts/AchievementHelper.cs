@@ -1,5 +1,4 @@
 using System;
-using JalmeVik.Core;
 
 namespace Brawler2D
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalmeVik.Core;
 using Microsoft.Xna.Framework;
 
 namespace Brawler2D

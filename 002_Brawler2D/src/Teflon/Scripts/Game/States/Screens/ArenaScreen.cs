@@ -2,10 +2,10 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
-using InputSystem;
+using InputSystem2;
 using Tweener;
 using FMOD_;
-using BlitNet;
+using static BlitNet;
 using Steamworks;
 
 namespace Brawler2D

@@ -13,7 +13,7 @@ namespace Brawler2D
         {
             this.Name = "BlackMask_Advanced";
 
-            m_objType = (int)EnemyType.BlkMsk_Adv;
+            m_objType = (int)EnemyType.Enemy_BlackMask_Advanced;
 
             this.ChangeSprite("Enemy_BlackMask_Advanced");
         }
@@ -40,7 +40,7 @@ namespace Brawler2D
         {
             this.Name = "BlackMask_Expert";
 
-            m_objType = (int)EnemyType.BlkMsk_Expt;
+            m_objType = (int)EnemyType.Enemy_BlackMask_Expert;
 
             this.ChangeSprite("Enemy_BlackMask_Expert");
         }

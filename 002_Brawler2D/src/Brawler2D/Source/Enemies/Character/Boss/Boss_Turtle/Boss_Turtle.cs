@@ -6,8 +6,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
-using Brawler2D.Source;
-using BlitNet;
+using static BlitNet;
 using cs.Blit;
 
 namespace Brawler2D
@@ -252,7 +251,7 @@ namespace Brawler2D
         public Boss_Turtle(GameController game) : base(game, "Enemy_Turtle_Character")
         {
             this.Name = "Turtle";
-            m_objType = (int)GameObjectType.Character_Boss_Turtle;
+            m_objType = (int)EnemyType.Boss_Turtle;
 
             showHealthBar = false;
             spawnAnimType = EnemySpawnAnimType.None;
@@ -1513,7 +1512,7 @@ namespace Brawler2D
                 layeredSprite.AccelerationY = m_rng.RandomInt(-625, -450);
                 layeredSprite.AccelerationX = m_rng.RandomInt(-115, 115);
                 layeredSprite.bounciness = 0.35f;
-                layeredSprite.Position = new Vector2(cs.Blit.RNG.Get(1).RandomFloat(targetBounds.Left, targetBounds.Right), cs.Blit.RNG.Get(1).RandomFloat(targetBounds.Top, targetBounds.Bottom));
+                layeredSprite.Position = new Vector2(cs.Blit.RNG.get(1031).RandomFloat(targetBounds.Left, targetBounds.Right), cs.Blit.RNG.get(1032).RandomFloat(targetBounds.Top, targetBounds.Bottom));
                 layeredSprite.rotationSpeed = m_rng.RandomInt(100, 200);
 
                 if (layeredSprite.Flip == SpriteEffects.None)
@@ -1521,7 +1520,7 @@ namespace Brawler2D
                     layeredSprite.rotationSpeed = -layeredSprite.rotationSpeed;
                     layeredSprite.AccelerationX = -layeredSprite.AccelerationX;
                 }
-                layeredSprite.groundLevel = cs.Blit.RNG.Get(1).RandomFloat(targetBounds.Top, targetBounds.Bottom);
+                layeredSprite.groundLevel = cs.Blit.RNG.get(1033).RandomFloat(targetBounds.Top, targetBounds.Bottom);
                 // Fade out debris
                 Tween.To(layeredSprite, 0.25f, Tween.EaseNone, "delay", 1, "Opacity", 0);
                 Tween.AddEndHandlerToLastTween(Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteLayered, layeredSprite);

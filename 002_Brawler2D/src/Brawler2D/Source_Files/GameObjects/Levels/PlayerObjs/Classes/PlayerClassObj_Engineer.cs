@@ -408,7 +408,7 @@ namespace Brawler2D
             base(game, player, "PlayerEngineer_Character")
         {
             this.Name = "Player_Medic";
-            m_objType = (int)ObjectType.Player;
+            m_objType = 4;
             m_classType = ClassType.Engineer;
 
             dodging = false;

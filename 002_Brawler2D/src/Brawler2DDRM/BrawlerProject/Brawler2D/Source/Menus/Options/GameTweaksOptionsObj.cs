@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using SpriteSystem;
+using SpriteSystem2;
 using Microsoft.Xna.Framework.Input;
-using InputSystem;
+using InputSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;

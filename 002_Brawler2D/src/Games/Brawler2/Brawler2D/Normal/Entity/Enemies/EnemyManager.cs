@@ -10,7 +10,7 @@ using Blit;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using BlitNet;
+using static BlitNet;
 
 namespace Brawler2D
 {

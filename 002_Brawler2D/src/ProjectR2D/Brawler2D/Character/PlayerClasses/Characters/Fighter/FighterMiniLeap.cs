@@ -1,5 +1,4 @@
 using System;
-using JalmeVik.Core;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using FMOD_.Studio;
@@ -19,22 +18,22 @@ namespace Brawler2D
         public override void InitializeLogic()
 		{
             LogicSet.Begin(m_normalAttackLS);
-                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.PARALLEL); //Lock all inputs, so player can not affect aiming during the attack
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "PlayVocals", "event:/Vocalizations/Characters/Fighter/Efforts/vox_char_ftr_effort", false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "isJumpAttacking", true), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "JumpAttack"), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.Serial); //Lock all inputs, so player can not affect aiming during the attack
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "PlayVocals", "event:/Vocalizations/Characters/Fighter/Efforts/vox_char_ftr_effort", false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "isJumpAttacking", true), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "JumpAttack"), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
                 
-                LogicSet.Add(new PropertyValueReachedAction(source, "isJumpAttacking", Convert.ToSingle(false)), SequenceType.PARALLEL);
+                LogicSet.Add(new PropertyValueReachedAction(source, "isJumpAttacking", Convert.ToSingle(false)), SequenceType.Serial);
 
-                LogicSet.Add(new PlayAnimationAction(source, "StandStart", "StandEnd", true, false, false), SequenceType.SERIES);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
+                LogicSet.Add(new PlayAnimationAction(source, "StandStart", "StandEnd", true, false, false), SequenceType.Parallel);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
             LogicSet.End();
         }
         

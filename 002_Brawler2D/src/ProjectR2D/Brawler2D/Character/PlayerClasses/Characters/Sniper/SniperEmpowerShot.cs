@@ -1,4 +1,3 @@
-using JalmeVik.Core;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using FMOD_.Studio;
@@ -17,49 +16,49 @@ namespace Brawler2D
         public override void InitializeLogic()
 		{
             LogicSet.Begin(m_normalAttackLS);
-                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new object[] { PlayerAction.SpellA, false }), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ResetJoystickDirection"), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "isAiming", true), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", true), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "PlayEmpowerSound"), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "isEmpowered", true), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", true), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetLock", new object[] { PlayerAction.SpellA, false }), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ResetJoystickDirection"), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "CurrentSpeed", 0), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "isAiming", true), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", true), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "PlayEmpowerSound"), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "isEmpowered", true), SequenceType.Serial);
 
-                LogicSet.Add(new RunFunctionAction(this, "RunCorrectEmpowerAnimation"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "SetSniperLaserColour"), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(this, "RunCorrectEmpowerAnimation"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "SetSniperLaserColour"), SequenceType.Serial);
 
-                LogicSet.Add(new DelayAction(0.15f), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", true), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "StopEmpowerSound", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "StartTimeSlowdown"), SequenceType.PARALLEL);
+                LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", true), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "StopEmpowerSound", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "StartTimeSlowdown"), SequenceType.Serial);
                 
-                LogicSet.Add(new CheckButtonReleasedAction(source.player, PlayerAction.SpellB), SequenceType.PARALLEL);
-                LogicSet.Add(new DelayAction(0.0001f), SequenceType.PARALLEL);//this is A hack to ensure the SpellArrow button release is polled before we set all button locks to false below
-                LogicSet.Add(new ChangePropertyAction(source, "isAiming", false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", false), SequenceType.PARALLEL);
+                LogicSet.Add(new CheckButtonReleasedAction(source.player, PlayerAction.SpellB), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(0.0001f), SequenceType.Serial);//this is A hack to ensure the SpellArrow button release is polled before we set all button locks to false below
+                LogicSet.Add(new ChangePropertyAction(source, "isAiming", false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", false), SequenceType.Serial);
 
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "StartSpellBCoolDown"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "FindObjectToHit"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ResetTimeSlowdown", true), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "StartSpellBCoolDown"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "FindObjectToHit"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ResetTimeSlowdown", true), SequenceType.Serial);
                 
-                LogicSet.Add(new RunFunctionAction(this, "RunCorrectFireAnimation"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "DropBulletShell"), SequenceType.PARALLEL);
+                LogicSet.Add(new RunFunctionAction(this, "RunCorrectFireAnimation"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "DropBulletShell"), SequenceType.Serial);
 
-                LogicSet.Add(new DelayAction(0.15f), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.PARALLEL);
+                LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "RunCorrectReloadAnimation"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionUntilTrueAction(this, "WaitUntilAnimationComplete"), SequenceType.Serial);
                 
-                LogicSet.Add(new DelayAction(0.1f), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.PARALLEL);
+                LogicSet.Add(new DelayAction(0.1f), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source.player.inputMap, "SetAllLocks", false), SequenceType.Serial);
             LogicSet.End();
         }
         

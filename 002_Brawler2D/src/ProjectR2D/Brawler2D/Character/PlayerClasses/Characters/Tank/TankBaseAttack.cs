@@ -18,27 +18,27 @@ namespace Brawler2D
         public override void InitializeLogic()
 		{
             LogicSet.Begin(m_normalAttackLS);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "PlayAttackSound"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel(animFrameStartLabel), source.GetFrameFromLabel(animFrameEndLabel), false, false, false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "PlayAttackSound"), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel(animFrameStartLabel), source.GetFrameFromLabel(animFrameEndLabel), false, false, false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
 
             LogicSet.Begin(m_fastAttackLS);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "PlayAttackSound"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, AbsAnimFrameComboStartPt, source.GetFrameFromLabel(animFrameEndLabel), false, false, false), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "PlayAttackSound"), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, AbsAnimFrameComboStartPt, source.GetFrameFromLabel(animFrameEndLabel), false, false, false), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
         }
 

@@ -1,6 +1,5 @@
 using JalmeVik;
 using FMOD_.Studio;
-using JalmeVik.Core;
 
 namespace Brawler2D
 {
@@ -16,31 +15,31 @@ namespace Brawler2D
         public override void InitializeLogic()
 		{
             LogicSet.Begin(m_normalAttackLS);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Attacks/sfx_char_tank_x_attack_3_spin", source, false, false), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStart"), source.GetFrameFromLabel("Attack4TellStartOld") + 2), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "CreateSpinExplosion"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStartOld") + 3, source.GetFrameFromLabel("Attack4ExitEnd")), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.Serial);
+                LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Attacks/sfx_char_tank_x_attack_3_spin", source, false, false), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStart"), source.GetFrameFromLabel("Attack4TellStartOld") + 2), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "CreateSpinExplosion"), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStartOld") + 3, source.GetFrameFromLabel("Attack4ExitEnd")), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
 
             LogicSet.Begin(m_fastAttackLS);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Attacks/sfx_char_tank_x_attack_3_spin", source, false, false), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStart"), source.GetFrameFromLabel("Attack4TellStartOld") + 2), SequenceType.PARALLEL);
-                LogicSet.Add(new RunFunctionAction(this, "CreateSpinExplosion"), SequenceType.PARALLEL);
-                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStartOld") + 3, source.GetFrameFromLabel("Attack4ExitEnd")), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.PARALLEL);                
-                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.PARALLEL);
-                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.PARALLEL);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", true), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Attacking), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", animSpeed), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(source, "ConePushTowardClosestEnemy"), SequenceType.Serial);
+                LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Attacks/sfx_char_tank_x_attack_3_spin", source, false, false), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStart"), source.GetFrameFromLabel("Attack4TellStartOld") + 2), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "CreateSpinExplosion"), SequenceType.Serial);
+                LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Attack4TellStartOld") + 3, source.GetFrameFromLabel("Attack4ExitEnd")), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "AnimationSpeed", m_sourceAnimationSpeed), SequenceType.Serial);                
+                LogicSet.Add(new ChangePropertyAction(source, "State", CharacterState.Idle), SequenceType.Serial);
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false), SequenceType.Serial);
             LogicSet.End();
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
+using cs.Blit;
 using Tweener;
 using Tweener.Ease;
 
@@ -120,7 +121,7 @@ namespace Brawler2D
             orb.lockLayer = true;
             orb.AnimationSpeed = .1f;
             orb.PlayAnimation(false);
-            orb.Position = new Vector2(RNG.@get(RNGConsumer.Decoration).RandomFloat(bounds.Left, bounds.Right), RNG.@get(RNGConsumer.DecorationY).RandomFloat(bounds.Top, bounds.Bottom));
+            orb.Position = new Vector2(RNG.@get(1121).RandomFloat(bounds.Left, bounds.Right), RNG.@get(1122).RandomFloat(bounds.Top, bounds.Bottom));
 
             GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Artillerist/sfx_enemy_artill_strike", orb);
         }

@@ -2,14 +2,13 @@ using System;
 using Microsoft.Xna.Framework;
 
 using JalmeVik;
-using JalmeVik.Core;
 using FMOD_;
 using FMOD_.Studio;
 using Tweener;
 using Microsoft.Xna.Framework.Graphics;
 
-using InputSystem;
-using BlitNet;
+using InputSystem2;
+using static BlitNet;
 
 namespace Brawler2D
 {
@@ -72,7 +71,7 @@ namespace Brawler2D
         {
             this.Name = "GiantBrute_Basic";
 
-            m_objType = (int)ObjectType.Enemy_GiantBrute_Basic;
+            m_objType = (int)EnemyType.Enemy_GiantBrute_Basic;
 
             //SFX Events
             m_hitEvent = "event:/Vocalizations/Enemies/Mobs/GiantBrute/vox_enemy_brute_hit";

@@ -1,7 +1,7 @@
 using System.Runtime;
 using JalmeVik;
-using InputSystem;
-using BlitNet;
+using InputSystem2;
+using static BlitNet;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;

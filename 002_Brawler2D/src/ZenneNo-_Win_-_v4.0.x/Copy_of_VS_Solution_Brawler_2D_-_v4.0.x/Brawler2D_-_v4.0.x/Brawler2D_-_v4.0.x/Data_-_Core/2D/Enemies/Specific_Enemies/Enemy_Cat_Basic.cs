@@ -110,7 +110,7 @@ public class Enemy_Cat_Basic : EnemyObj, IPettableObj
 			
             m_attackLogic.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionStart" ), GetFrameFromLabel( "Attack1ActionEnd" ) - 3 ) );
             m_attackLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", m_attackSpeed ) );
-            m_attackLogic.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionEnd" ) - 2, GetFrameFromLabel( "Attack1ActionEnd" ), false, false, false ), SequenceType.AsyncWithPrevious );
+            m_attackLogic.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionEnd" ) - 2, GetFrameFromLabel( "Attack1ActionEnd" ), false, false, false ), SequenceType.Parallel );
 			
 			m_attackLogic.Add( new DelayAction( m_attackDistance / m_attackSpeed ) );
             m_attackLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
