@@ -78,7 +78,7 @@ namespace Tests.BlitNetTests
     public class RNGTests
     {
         [Fact]
-        public void DrawsStayWithinBoundsAndRepeatAfterTheSeedIsRestored()
+        public void DrawsStayWithinBoundsAndRepeatAfterTheSeedIsRestoredAlsoForOwnedGenerators()
         {
             RNG.srand(1234, 7);
             RNG.Seed saved = RNG.seed;
@@ -95,11 +95,14 @@ namespace Tests.BlitNetTests
             }
             Assert.Contains(3, first);
             Assert.Contains(-3, first);
+            RNG owned = RNG.get(4).New();
+            int ownedDraw = owned.RandomInt(0, 1000000);
 
             RNG.srand(saved.state, saved.delta);
 
             for (int i = 0; i < first.Length; i++)
                 Assert.Equal(first[i], RNG.get(1).RandomInt(-3, 3));
+            Assert.Equal(ownedDraw, RNG.get(4).New().RandomInt(0, 1000000));
         }
     }
 }

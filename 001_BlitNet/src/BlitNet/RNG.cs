@@ -18,9 +18,9 @@ namespace cs.Blit
 
         private uint m_state;
 
-        private RNG(int id)
+        private RNG(uint state)
         {
-            m_state = ((uint)seed.state << 16 | seed.delta) ^ ((uint)id * 2654435761u);
+            m_state = state;
         }
 
         public static RNG get(int id)
@@ -29,7 +29,7 @@ namespace cs.Blit
 
             if (!m_generators.TryGetValue(id, out generator))
             {
-                generator = new RNG(id);
+                generator = new RNG(((uint)seed.state << 16 | seed.delta) ^ ((uint)id * 2654435761u));
                 m_generators.Add(id, generator);
             }
 
@@ -51,6 +51,12 @@ namespace cs.Blit
             return (m_state >> 8) / 16777216.0;
         }
 
+        // A generator of its own for an object, seeded from this stream, so that peers give it the same numbers.
+        public RNG New()
+        {
+            return new RNG((uint)(NextDouble() * uint.MaxValue));
+        }
+
         // A whole number from min to max, both included.
         public int RandomInt(int min, int max)
         {
@@ -60,6 +66,11 @@ namespace cs.Blit
         public float RandomFloat(float min, float max)
         {
             return min + (float)NextDouble() * (max - min);
+        }
+
+        public byte RandomByte()
+        {
+            return (byte)RandomInt(0, 255);
         }
 
         public int RandomPlusMinus()
