@@ -3,6 +3,7 @@ using JalmeVik;
 using cs.Blit;
 using Microsoft.Xna.Framework;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -190,7 +190,7 @@ namespace Brawler2D
             this.FireBullet(cs.Blit.RNG.get(0x1ad).RandomInt((int) (randAngleOffset * -1), randAngleOffset), speed, false);
         }
 
-        public override System.Collections.Generic.IEnumerable<object> LoadContent()
+        public override IEnumerable<object> LoadContent()
         {
             this.m_waterFrameSound = new FrameSound(this, new int[] { 0x12, 0x16 }, "event:/SFX/Characters/Generic/Movement/sfx_char_gen_move_run_wet", false);
             this.m_waterFrameFunction = new FrameFunction(this, new int[] { 0x12, 0x16, 0x2f, 0x30 }, this, "RunWaterRippleEffect", new object[0]);

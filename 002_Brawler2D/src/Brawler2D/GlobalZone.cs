@@ -11,6 +11,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using FMOD_;
 using Tweener;
+using Ease = Tweener.Ease;
 using SpriteSystem2;
 
 namespace Brawler2D
@@ -1592,7 +1593,7 @@ namespace Brawler2D
 
                 chunk.Position = new Vector2(cs.Blit.RNG.get(34).RandomFloat(parentRect.Left, parentRect.Right), cs.Blit.RNG.get(35).RandomFloat(parentRect.Top, parentRect.Bottom));
                 chunk.rotationSpeed = cs.Blit.RNG.get(36).RandomInt(100, 200);
-                if (chunk.Flip == SpriteSystem2.SpriteEffects.None)
+                if (chunk.Flip == SpriteEffects.None)
                 {
                     chunk.rotationSpeed = -chunk.rotationSpeed;
                     chunk.AccelerationX = -chunk.AccelerationX;

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 namespace Brawler2D
 {
 	class Cutscene_W99_End_01 : CutsceneScreen

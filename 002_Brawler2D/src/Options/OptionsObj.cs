@@ -5,6 +5,7 @@ namespace Brawler2D
     using System;
     using System.Collections.Generic;
     using Tweener;
+    using Ease = Tweener.Ease;
 
     public abstract class OptionsObj : ContainerObj
     {

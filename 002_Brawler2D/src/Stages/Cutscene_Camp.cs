@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using FMOD_;
 using FMOD_.Studio;
 

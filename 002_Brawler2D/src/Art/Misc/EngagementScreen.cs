@@ -107,7 +107,7 @@ namespace Brawler2D
         {
             GamePadState currState = GamePad.GetState(PlayerIndex.One);
 
-            if (currState.Buttons.A == ButtonState.Pressed || InputManager.Instance.KeyJustPressed(Keys.Enter))
+            if (currState.Buttons.A == ButtonState.Pressed || Game.InputManager.KeyJustPressed(Keys.Enter))
             {
                 this.Game.ScreenManager.LoadScreen(ScreenType.Title, "", 0);
             }

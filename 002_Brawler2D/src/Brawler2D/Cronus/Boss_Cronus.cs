@@ -7,6 +7,8 @@ using System;
 using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
+using SpriteSystem2;
 
 namespace Brawler2D
 {

@@ -2,6 +2,7 @@ using System;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Tweener;
+using Ease = Tweener.Ease;
 using cs;
 using cs.Blit;
 using System.Globalization;

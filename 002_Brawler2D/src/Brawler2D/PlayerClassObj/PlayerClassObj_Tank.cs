@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
 using Steamworks;
 using Tweener;
+using Ease = Tweener.Ease;
 
 
 namespace Brawler2D

@@ -1,6 +1,7 @@
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using InputSystem2;
 using Microsoft.Xna.Framework;
 

@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using InputSystem2;
 using SpriteSystem2;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using InputSystem2;
 using JalmeVik;
 using static BlitNet;

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using InputSystem2;
 

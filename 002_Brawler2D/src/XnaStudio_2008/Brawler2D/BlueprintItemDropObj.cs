@@ -3,6 +3,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using SpriteSystem2;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -5,6 +5,7 @@ using cs.Blit;
 using InputSystem2;
 using SpriteSystem2;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -72,6 +72,8 @@ namespace Brawler2D
         {
             if (!SteamManager.Initialized)
                 return;
+
+            SteamAPI.RunCallbacks();
         }
     }
 }

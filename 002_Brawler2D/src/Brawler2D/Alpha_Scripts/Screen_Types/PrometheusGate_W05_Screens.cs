@@ -5,6 +5,7 @@ using JalmeVik;
 using InputSystem2;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using FMOD_.Studio;

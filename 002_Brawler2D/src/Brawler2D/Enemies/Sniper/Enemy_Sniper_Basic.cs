@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
+using SpriteSystem2;
 
 namespace Brawler2D
 {

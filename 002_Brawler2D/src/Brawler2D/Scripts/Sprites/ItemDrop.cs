@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
 using Tweener;
+using Ease = Tweener.Ease;
 using CDGMath = JalmeVik.CDGMath;
 
 

@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using InputSystem2;
 using FMOD_;

@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JalmeVik;
+using CDGCore;
 using SpriteSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using static BlitNet;
 using cs.Blit;
 using System.Collections;
@@ -5185,7 +5187,7 @@ namespace Brawler2D
         private CharacterObj n_previousTarget;
         private SpriteEffects n_previousFlip;
         
-        public override void ToGameObjState(ref CDGCore.GameObjState state)
+        public override void ToGameObjState(ref GameObjState state)
         {
             base.ToGameObjState(ref state);
             if (m_active)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using SpriteSystem2;
 using InputSystem2;

@@ -5,9 +5,11 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using FMOD_.Studio;
 using cs.Blit;
+using SpriteSystem2;
 
 namespace Brawler2D
 {

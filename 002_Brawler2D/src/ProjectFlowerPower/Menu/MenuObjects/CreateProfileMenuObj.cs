@@ -8,6 +8,7 @@ using Tweener;
 using Microsoft.Xna.Framework;
 using InputSystem2;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework.Input;
 using FMOD_;
 using FMOD_.Studio;

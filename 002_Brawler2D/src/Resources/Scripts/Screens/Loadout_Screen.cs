@@ -8,6 +8,7 @@ using InputSystem2;
 using JalmeVik;
 using CDGCore;
 using Tweener;
+using Ease = Tweener.Ease;
 using FMOD_.Studio;
 
 namespace Brawler2D

@@ -19,15 +19,15 @@ namespace Brawler2D
 
         public override void Initialize()
         {
-            CVarSystem.GetCVar("display_enemy_radii", "0", CVarFlags.EngineCVar | CVarFlags.CheatCVar, "Toggles detection radii of all enemies");
-            CVarSystem.GetCVar("force_num_players", "0", CVarFlags.GameCVar | CVarFlags.CheatCVar, "Forces the number of players if greater than available players");
-            CVarSystem.GetCVar("set_str_int_max", "0", CVarFlags.EngineCVar | CVarFlags.CheatCVar, "Sets player strength and intelligence to 99999");
-            CVarSystem.GetCVar("toggle_invincible", "0", CVarFlags.EngineCVar | CVarFlags.CheatCVar, "Makes players invincible");
-            CVarSystem.GetCVar("display_enemy_target_pos", "0", CVarFlags.EngineCVar | CVarFlags.CheatCVar, "Displays where an enemy is going to move to.");
-            CVarSystem.GetCVar("disable_layer", "-1", CVarFlags.GameCVar | CVarFlags.CheatCVar, "Disables a layer visibility.");
-            CVarSystem.GetCVar("enable_layer", "-1", CVarFlags.GameCVar | CVarFlags.CheatCVar, "Enables a layer visibility.");
-            CVarSystem.GetCVar("display_prints", "0", CVarFlags.EngineCVar | CVarFlags.CheatCVar, "Toggles display of debug prints.");
-            CVarSystem.GetCVar("enemy_spawn_limit_mod", "0", CVarFlags.FloatCVar | CVarFlags.CheatCVar, "Modifies the enemy spawn limit");
+            CVarSystem.GetCVar("display_enemy_radii", "0", cvar_flags.CVAR_SYSTEM | cvar_flags.CVAR_CHEAT, "Toggles detection radii of all enemies");
+            CVarSystem.GetCVar("force_num_players", "0", cvar_flags.CVAR_GAME | cvar_flags.CVAR_CHEAT, "Forces the number of players if greater than available players");
+            CVarSystem.GetCVar("set_str_int_max", "0", cvar_flags.CVAR_SYSTEM | cvar_flags.CVAR_CHEAT, "Sets player strength and intelligence to 99999");
+            CVarSystem.GetCVar("toggle_invincible", "0", cvar_flags.CVAR_SYSTEM | cvar_flags.CVAR_CHEAT, "Makes players invincible");
+            CVarSystem.GetCVar("display_enemy_target_pos", "0", cvar_flags.CVAR_SYSTEM | cvar_flags.CVAR_CHEAT, "Displays where an enemy is going to move to.");
+            CVarSystem.GetCVar("disable_layer", "-1", cvar_flags.CVAR_GAME | cvar_flags.CVAR_CHEAT, "Disables a layer visibility.");
+            CVarSystem.GetCVar("enable_layer", "-1", cvar_flags.CVAR_GAME | cvar_flags.CVAR_CHEAT, "Enables a layer visibility.");
+            CVarSystem.GetCVar("display_prints", "0", cvar_flags.CVAR_SYSTEM | cvar_flags.CVAR_CHEAT, "Toggles display of debug prints.");
+            CVarSystem.GetCVar("enemy_spawn_limit_mod", "0", cvar_flags.CVAR_FLOAT | cvar_flags.CVAR_CHEAT, "Modifies the enemy spawn limit");
             base.Initialize();
         }
 

@@ -16,6 +16,7 @@ using CDGCore;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

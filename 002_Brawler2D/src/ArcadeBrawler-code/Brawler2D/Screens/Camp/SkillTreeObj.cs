@@ -9,6 +9,7 @@ using static BlitNet;
 using System.Linq;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using InputSystem2;
 
 namespace Brawler2D

@@ -8,6 +8,7 @@ using JalmeVik;
 using InputSystem2;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 namespace Brawler2D
 {
     public class Enemy_ShieldKnight_Basic : EnemyObj

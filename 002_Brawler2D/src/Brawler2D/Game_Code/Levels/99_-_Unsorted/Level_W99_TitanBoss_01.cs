@@ -4,6 +4,7 @@ using System.Linq;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using cs.Blit;
 using System.Collections.Generic;
 using System.Linq;

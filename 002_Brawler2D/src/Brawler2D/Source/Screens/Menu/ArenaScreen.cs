@@ -13,6 +13,7 @@ namespace Brawler2D
     using System.Security;
     using Tweener;
     using Tweener.Ease;
+    using Ease = Tweener.Ease;
 
     public partial class ArenaScreen : BrawlerGameScreen
     {

@@ -2,6 +2,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using System;
 using Tweener;
+using Ease = Tweener.Ease;
 using cs.Blit;
 
 namespace Brawler2D

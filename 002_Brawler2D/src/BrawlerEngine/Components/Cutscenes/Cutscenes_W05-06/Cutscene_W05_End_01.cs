@@ -3,6 +3,7 @@ using InputSystem2;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using cs.Blit;

@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;

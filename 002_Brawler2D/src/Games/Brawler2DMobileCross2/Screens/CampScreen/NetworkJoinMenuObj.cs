@@ -5,6 +5,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Tweener.Ease;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -10,6 +10,7 @@ using Microsoft.Xna.Framework.Media;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using InputSystem2;
 
 

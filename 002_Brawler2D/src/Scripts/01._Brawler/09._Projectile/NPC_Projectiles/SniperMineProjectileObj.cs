@@ -13,6 +13,7 @@ using SpriteSystem2;
 using cs.Blit;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D {
     public class SniperMineProjectileObj : ProjectileObj {

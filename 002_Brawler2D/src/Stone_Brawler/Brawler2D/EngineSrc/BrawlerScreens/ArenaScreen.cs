@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using JalmeVik;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 using static BlitNet;
 using System.Linq;
 using Microsoft.Xna.Framework.Media;

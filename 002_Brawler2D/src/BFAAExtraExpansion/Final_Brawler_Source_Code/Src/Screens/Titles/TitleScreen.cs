@@ -9,6 +9,7 @@ namespace Brawler2D
     using Microsoft.Xna.Framework.Input;
     using SpriteSystem2;
     using Tweener;
+    using Ease = Tweener.Ease;
 
     class TitleScreen : BrawlerScreen
     {

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using System;
 using System.Collections.Generic;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

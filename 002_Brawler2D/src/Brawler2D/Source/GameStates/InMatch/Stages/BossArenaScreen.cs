@@ -18,7 +18,7 @@ namespace Brawler2D
         {
             base.OnEnter();
             StopMusic(STOP_MODE.IMMEDIATE);
-            m_bossSnapshot = GameController.soundManager.PlayEvent("snapshot:/boss_fight", loop: false);
+            m_bossSnapshot = GameController.soundManager.PlayEvent("snapshot:/boss_fight");
         }
 
         public override void OnExit()

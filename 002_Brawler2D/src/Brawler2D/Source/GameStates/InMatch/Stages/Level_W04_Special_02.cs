@@ -3,6 +3,7 @@ using cs.Blit;
 using Microsoft.Xna.Framework;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

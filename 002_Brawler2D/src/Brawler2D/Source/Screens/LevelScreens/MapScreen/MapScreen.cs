@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Tweener;
+using Ease = Tweener.Ease;
 using JalmeVik;
 using SpriteSystem2;
 using cs.Blit;

@@ -2,6 +2,7 @@
 
 using JalmeVik;
 using Tweener;
+using Ease = Tweener.Ease;
 using InputSystem2;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;

@@ -163,14 +163,14 @@ namespace Brawler2D
                             case EquipmentType.ENG_BasicDrone:
                                 continue;
                         }
-                        if (player.GetEquipmentState((EquipmentType)i) >= EquipmentState.Max)
+                        if (player.GetEquipmentState((EquipmentType)i) >= EquipmentState.Mastered)
                             return true;
                     }
                     return false;
                 case AchievementType.EQUIPMENT_ALL:
                     for (int i = 1; i < 65; ++i)
                     {
-                        if (player.GetEquipmentState((EquipmentType)i) < EquipmentState.Max)
+                        if (player.GetEquipmentState((EquipmentType)i) < EquipmentState.Mastered)
                             return false;
                     }
                     return true;

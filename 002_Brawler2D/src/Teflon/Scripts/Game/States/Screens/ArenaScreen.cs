@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
 using InputSystem2;
 using Tweener;
+using Ease = Tweener.Ease;
 using FMOD_;
 using static BlitNet;
 using Steamworks;

@@ -1,5 +1,6 @@
 using JalmeVik;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

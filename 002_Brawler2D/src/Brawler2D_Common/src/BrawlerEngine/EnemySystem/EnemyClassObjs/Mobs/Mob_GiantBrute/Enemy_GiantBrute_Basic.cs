@@ -433,7 +433,7 @@ namespace Brawler2D
                 playbackState = PLAYBACK_STATE.PLAYING;
                 if (m_moveEvent != null)
                 {
-                    m_moveEvent.getPlaybackState(ref playbackState);
+                    m_moveEvent.getPlaybackState(out playbackState);
                 }
                 if (m_moveEvent == null || (playbackState != PLAYBACK_STATE.PLAYING && playbackState != PLAYBACK_STATE.STARTING))
                 {
@@ -446,7 +446,7 @@ namespace Brawler2D
 
                 if (m_moveEvent != null)
                 {
-                    m_moveEvent.getPlaybackState(ref playbackState);
+                    m_moveEvent.getPlaybackState(out playbackState);
                 }
                 if (m_moveEvent != null)
                 {

@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Tweener;
+using Ease = Tweener.Ease;
 
 namespace Brawler2D
 {

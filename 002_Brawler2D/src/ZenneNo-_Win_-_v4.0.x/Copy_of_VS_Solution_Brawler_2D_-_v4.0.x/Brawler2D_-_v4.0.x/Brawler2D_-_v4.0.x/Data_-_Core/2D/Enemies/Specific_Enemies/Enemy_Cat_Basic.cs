@@ -6,6 +6,7 @@ using System.Linq;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using static BlitNet;
 
 public class Enemy_Cat_Basic : EnemyObj, IPettableObj
 {   

@@ -3,6 +3,7 @@ namespace Brawler2D
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using static BlitNet;
 
 public class Enemy_Cat_Flying : EnemyObj
 {
