@@ -660,16 +660,16 @@ namespace Brawler2D
         {
             this.m_survivedLS = new LogicSet(base.GetType().ToString() + ":m_survivedLS");
             LogicSet.Begin(this.m_survivedLS);
-            LogicSet.Add(new ChangePropertyAction(this, "fakeDead", true), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(this, "fakeDead", true), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false), SequenceType.Parallel);
             LogicSet.Add(new RunFunctionAction(this, "Blink", new object[]
             {
                     0.2f,
                     1f,
                     0.05f
-            }), SequenceType.Parallel);
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "RunSurvivedAnimation"), SequenceType.Parallel);
+            }), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "RunSurvivedAnimation"), SequenceType.Serial);
             LogicSet.End();
             base.InitializeLogic();
         }

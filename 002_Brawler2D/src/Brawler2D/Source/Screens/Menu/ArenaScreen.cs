@@ -397,13 +397,13 @@ namespace Brawler2D
                 this.InitializeNonScriptedEnemies();
                 this.m_missionFailedLS = new LogicSet(base.GetType().ToString() + ":m_missionFailedLS");
                 LogicSet.Begin(this.m_missionFailedLS);
-                LogicSet.Add(new RunFunctionAction(this.Game.ItemDropManager, "PickUpAllItemDrops", new object[] { true }), SequenceType.Parallel);
-                LogicSet.Add(new DelayAction(2f), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "DisplayWrapUpScreen", new object[0]), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this.Game.ItemDropManager, "PickUpAllItemDrops", new object[] { true }), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(2f), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "DisplayWrapUpScreen", new object[0]), SequenceType.Serial);
                 LogicSet.End();
                 this.m_missionCompleteLS = new LogicSet(base.GetType().ToString() + ":m_missionCompleteLS");
                 LogicSet.Begin(this.m_missionCompleteLS);
-                LogicSet.Add(new RunFunctionAction(this, "DisplayWrapUpScreen", new object[0]), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this, "DisplayWrapUpScreen", new object[0]), SequenceType.Serial);
                 LogicSet.End();
                 for (int i = 0; i < this.gameLayerIndex; i++)
                 {
@@ -480,25 +480,25 @@ namespace Brawler2D
             {
                 this.m_zoneTransitionLS = new LogicSet(base.GetType().ToString() + ":m_zoneTransitionLS");
                 LogicSet.Begin(this.m_zoneTransitionLS);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionPlayersOut", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new DelayAction(0.55f), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionCameraIn", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "FadeScreen", new object[] { 0.4f, 0, 1f }), SequenceType.Parallel);
-                LogicSet.Add(new DelayAction(0.65f), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "ResetAllActiveNonScriptedEnemies", new object[0]), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionPlayersOut", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(0.55f), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionCameraIn", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "FadeScreen", new object[] { 0.4f, 0, 1f }), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(0.65f), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "ResetAllActiveNonScriptedEnemies", new object[0]), SequenceType.Serial);
                
-                LogicSet.Add(new RunFunctionAction(this.Game.ProjectileManager, "DestroyAllProjectiles", new object[0]), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this.Game.ProjectileManager, "DestroyAllProjectiles", new object[0]), SequenceType.Serial);
              
-                LogicSet.Add(new RunFunctionAction(this, "HideMessageText2", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionCamera", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionCameraOut", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "FadeScreen", new object[] { 0.4f, 1, 0f }), SequenceType.Parallel);
-                LogicSet.Add(new DelayAction(0.65f), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionPlayersIn", new object[0]), SequenceType.Parallel);
-                LogicSet.Add(new DelayAction(ARENA_TRIGGER_DELAY), SequenceType.Parallel);
-                LogicSet.Add(new RunFunctionAction(this, "TransitionComplete", new object[0]), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this, "HideMessageText2", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionCamera", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionCameraOut", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "FadeScreen", new object[] { 0.4f, 1, 0f }), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(0.65f), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionPlayersIn", new object[0]), SequenceType.Serial);
+                LogicSet.Add(new DelayAction(ARENA_TRIGGER_DELAY), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "TransitionComplete", new object[0]), SequenceType.Serial);
 
-                LogicSet.Add(new RunFunctionAction(this.Game.ItemDropManager, "PickUpAllItemDrops", new object[] { true }), SequenceType.Parallel);
+                LogicSet.Add(new RunFunctionAction(this.Game.ItemDropManager, "PickUpAllItemDrops", new object[] { true }), SequenceType.Serial);
                 LogicSet.End();
             }
         }

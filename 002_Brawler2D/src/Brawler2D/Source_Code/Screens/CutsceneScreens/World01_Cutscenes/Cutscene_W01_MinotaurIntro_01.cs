@@ -125,63 +125,63 @@ namespace Brawler2D
             LogicSet.Begin(m_cutsceneLS);
 
             //Add logic for moving the characters to their start positions.
-            LogicSet.Add(new RunFunctionAction(this, "Run", m_tank, 800f, 2.5f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "Run", m_engineer, 800f, 2.6f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "Run", m_fighter, 800f, 2.7f), SequenceType.Parallel);
-            LogicSet.Add(new DelayAction(1.5f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "Run", m_sniper, 800f, 2f), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_tank, 800f, 2.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_engineer, 800f, 2.6f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_fighter, 800f, 2.7f), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_sniper, 800f, 2f), SequenceType.Serial);
 
-            LogicSet.Add(new TweenPropertyAction(Camera, 2f, Quad.EaseInOut, false, "X", 200f), SequenceType.Parallel);
+            LogicSet.Add(new TweenPropertyAction(Camera, 2f, Quad.EaseInOut, false, "X", 200f), SequenceType.Serial);
 
             //Add logic for the first set of diaLogue.
-            LogicSet.Add(new DelayAction(1.0f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "Dialogue1"), SequenceType.Parallel);
-            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(1.0f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue1"), SequenceType.Serial);
+            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Serial);
 
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Sniper/Rifle/Aim/sfx_char_sni_x_rifle_aim", m_sniper), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_sniper, "Attack1ForwardTellStart", "Attack1ForwardTellEnd", false, false, false), SequenceType.Parallel);
-            LogicSet.Add(new DelayAction(1.0f), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Sniper/Rifle/Aim/sfx_char_sni_x_rifle_aim", m_sniper), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_sniper, "Attack1ForwardTellStart", "Attack1ForwardTellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1.0f), SequenceType.Serial);
 
             //Add logic for the second set of diaLogue.
-            LogicSet.Add(new RunFunctionAction(this, "Dialogue2"), SequenceType.Parallel);
-            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue2"), SequenceType.Serial);
+            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Serial);
 
             //Minotaur jumps in.
-            LogicSet.Add(new RunFunctionAction(this, "MinotaurJumpIn"), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "MinotaurJumpIn"), SequenceType.Serial);
 
             //Sniper runs away.
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "SniperRun"), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "SniperRun"), SequenceType.Serial);
 
             //Wait for sniper to run at least a bit off screen, then shake, move engineer and tank, fighter hits the ground.
-            LogicSet.Add(new DelayAction(0.35f), SequenceType.Parallel);
-            LogicSet.Add(new TweenPropertyAction(Camera, 1f, Quad.EaseInOut, false, "X", -150), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.35f), SequenceType.Serial);
+            LogicSet.Add(new TweenPropertyAction(Camera, 1f, Quad.EaseInOut, false, "X", -150), SequenceType.Parallel);
 
-            LogicSet.Add(new RunFunctionAction(this, "EngineerDodge"), SequenceType.Parallel);
-            LogicSet.Add(new DelayAction(0.15f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "FighterHit"), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "TankBlock"), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "EngineerDodge"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "FighterHit"), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "TankBlock"), SequenceType.Serial);
 
-            LogicSet.Add(new RunFunctionAction(this, "ShakeScreen", 0.45f, new Vector2(2f, 2f)), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "ShakeScreen", 0.45f, new Vector2(2f, 2f)), SequenceType.Serial);
 
             //Add logic for the third set of dialogue.
-            LogicSet.Add(new DelayAction(2f), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "Dialogue3"), SequenceType.Parallel);
-            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(2f), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue3"), SequenceType.Serial);
+            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Serial);
 
             //Add minotaur jump back off screen logic.
-            LogicSet.Add(new DelayAction(0.5f), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_minotaur, "JumpTellStart", "JumpTellEnd", false, false, false), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "MinotaurJumpOut"), SequenceType.Parallel);
-            LogicSet.Add(new DelayAction(1.0f), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.5f), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_minotaur, "JumpTellStart", "JumpTellEnd", false, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "MinotaurJumpOut"), SequenceType.Serial);
+            LogicSet.Add(new DelayAction(1.0f), SequenceType.Serial);
 
             //Add logic for the fourth set of dialogue.
-            LogicSet.Add(new RunFunctionAction(this, "Dialogue4"), SequenceType.Parallel);
-            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue4"), SequenceType.Serial);
+            LogicSet.Add(new CheckDialogueCompleteAction(Game), SequenceType.Serial);
 
             //Close cutscene.
-            LogicSet.Add(new RunFunctionAction(this, "EndCutscene"), SequenceType.Parallel);
+            LogicSet.Add(new RunFunctionAction(this, "EndCutscene"), SequenceType.Serial);
 
             LogicSet.End();
 
@@ -189,11 +189,11 @@ namespace Brawler2D
             m_sniperRun = new LogicSet(GetType().ToString() + ":m_sniperRun");
             LogicSet.Begin(m_sniperRun);
 
-            LogicSet.Add(new ChangePropertyAction(m_sniper, "Flip", SpriteEffects.FlipHorizontally), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_sniper, "RunStart", "RunEnd", true, false, false), SequenceType.Parallel);
-            LogicSet.Add(new TweenPropertyAction(m_sniper, 0.5f, Tween.EaseNone, false, "X", -150), SequenceType.Parallel);
-            LogicSet.Add(new ChangePropertyAction(m_sniper, "Flip", SpriteEffects.None), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_sniper, "StandStart", "StandEnd", true, false, false), SequenceType.Parallel);
+            LogicSet.Add(new ChangePropertyAction(m_sniper, "Flip", SpriteEffects.FlipHorizontally), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_sniper, "RunStart", "RunEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new TweenPropertyAction(m_sniper, 0.5f, Tween.EaseNone, false, "X", -150), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(m_sniper, "Flip", SpriteEffects.None), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_sniper, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
 
             LogicSet.End();
 
@@ -201,13 +201,13 @@ namespace Brawler2D
             m_engineerDodge = new LogicSet(GetType().ToString() + ":m_engineerDodge");
             LogicSet.Begin(m_engineerDodge);
 
-            LogicSet.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.FlipHorizontally), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Engineer/Roll/sfx_char_eng_a_roll_normal", m_engineer), SequenceType.Parallel);
+            LogicSet.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.FlipHorizontally), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Engineer/Roll/sfx_char_eng_a_roll_normal", m_engineer), SequenceType.Serial);
 
-            LogicSet.Add(new PlayAnimationAction(m_engineer, "DodgeStart", "DodgeEnd", true, false, false), SequenceType.Parallel);
-            LogicSet.Add(new TweenPropertyAction(m_engineer, 0.25f, Tween.EaseNone, false, "X", -150), SequenceType.Parallel);
-            LogicSet.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.None), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_engineer, "StandStart", "StandEnd", true, false, false), SequenceType.Parallel);
+            LogicSet.Add(new PlayAnimationAction(m_engineer, "DodgeStart", "DodgeEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new TweenPropertyAction(m_engineer, 0.25f, Tween.EaseNone, false, "X", -150), SequenceType.Serial);
+            LogicSet.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.None), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_engineer, "StandStart", "StandEnd", true, false, false), SequenceType.Serial);
 
             LogicSet.End();
             
@@ -215,12 +215,12 @@ namespace Brawler2D
             m_tankBlock = new LogicSet(GetType().ToString() + ":m_tankBlock");
             LogicSet.Begin(m_tankBlock);
 
-            LogicSet.Add(new PlayAnimationAction(m_tank, "StandShieldStart", "StandShieldEnd", true, false, false), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Blocking/sfx_char_tank_y_shield_up", m_tank), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Blocking/sfx_char_tank_y_shield_block", m_tank), SequenceType.Parallel);
+            LogicSet.Add(new PlayAnimationAction(m_tank, "StandShieldStart", "StandShieldEnd", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Blocking/sfx_char_tank_y_shield_up", m_tank), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Tank/Shield/Blocking/sfx_char_tank_y_shield_block", m_tank), SequenceType.Serial);
 
-            LogicSet.Add(new TweenPropertyAction(m_tank, 0.25f, Tween.EaseNone, false, "X", -150), SequenceType.Serial);
-            LogicSet.Add(new PlayAnimationAction(m_tank, "StandShieldStart", "StandShieldEnd", true, false, false), SequenceType.Parallel);
+            LogicSet.Add(new TweenPropertyAction(m_tank, 0.25f, Tween.EaseNone, false, "X", -150), SequenceType.Parallel);
+            LogicSet.Add(new PlayAnimationAction(m_tank, "StandShieldStart", "StandShieldEnd", true, false, false), SequenceType.Serial);
 
             LogicSet.End();
 
@@ -228,20 +228,20 @@ namespace Brawler2D
             m_fighterHit = new LogicSet(GetType().ToString() + ":m_fighterHit");
             LogicSet.Begin(m_fighterHit);
 
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_melee_1", m_fighter), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/Vocalizations/Characters/Fighter/Efforts/vox_char_ftr_hit", m_fighter), SequenceType.Parallel);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_melee_1", m_fighter), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/Vocalizations/Characters/Fighter/Efforts/vox_char_ftr_hit", m_fighter), SequenceType.Serial);
 
-            LogicSet.Add(new PlayAnimationAction(m_fighter, "KORisingStart", "KORisingStart", true, false, false), SequenceType.Parallel);
-            LogicSet.Add(new RunFunctionAction(this, "KnockdownFighter", 225f, 283.33334f), SequenceType.Parallel);
+            LogicSet.Add(new PlayAnimationAction(m_fighter, "KORisingStart", "KORisingStart", true, false, false), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "KnockdownFighter", 225f, 283.33334f), SequenceType.Serial);
 
             //6 / 17 second.
-            LogicSet.Add(new DelayAction(0.3529412f), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_fighter, "KOFallingStart", "KOFallingEnd", true, false, false), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.3529412f), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_fighter, "KOFallingStart", "KOFallingEnd", true, false, false), SequenceType.Serial);
 
             //Contact once again.
-            LogicSet.Add(new DelayAction(0.3529412f), SequenceType.Parallel);
-            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land", m_fighter), SequenceType.Parallel);
-            LogicSet.Add(new PlayAnimationAction(m_fighter, "KODownStart", "KODownEnd", true, false, false), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(0.3529412f), SequenceType.Serial);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land", m_fighter), SequenceType.Serial);
+            LogicSet.Add(new PlayAnimationAction(m_fighter, "KODownStart", "KODownEnd", true, false, false), SequenceType.Serial);
 
             LogicSet.End();
 
