@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 using SpriteSystem2;
+using CDGCore;
 
 namespace JalmeVik
 {

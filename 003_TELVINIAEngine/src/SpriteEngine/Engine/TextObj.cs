@@ -4,6 +4,7 @@ using System.Linq;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using SpriteSystem2;
 
 namespace JalmeVik
 {
@@ -196,7 +197,7 @@ namespace JalmeVik
                             case WidthAlign.Left:
                                 anchor = new Vector2(base.Anchor.X, anchor.Y);
                                 break;
-                            case WidthAlign.Centre:
+                            case WidthAlign.Center:
                                 anchor = new Vector2(base.Anchor.X + (this.Width/2.0f), anchor.Y);
                                 break;
                             case WidthAlign.Right:
@@ -220,7 +221,7 @@ namespace JalmeVik
                             case HeightAlign.Top:
                                 anchor = new Vector2(anchor.X, base.Anchor.Y);
                                 break;
-                            case HeightAlign.Centre:
+                            case HeightAlign.Center:
                                 anchor = new Vector2(anchor.X, base.Anchor.Y + (this.Height / 2.0f));
                                 break;
                             case HeightAlign.Bottom:

@@ -999,7 +999,7 @@ namespace JalmeVik
         // - otherBox: The hitbox of the object that "this" collided with.
         public override void CollisionResponse(GameObj otherObj, Vector2 mtd, Hitbox thisBox, Hitbox otherBox)
         {
-            if (Weighted == true && thisBox.Type == HitboxType.Physical)
+            if (Weighted == true && thisBox.Type == HitboxType.Terrain)
             {
                 if (mtd.Y < 0)
                 {

@@ -1,0 +1,10 @@
+namespace JalmeVik
+{
+    public enum HeightAlign
+    {
+        None,
+        Top,
+        Center,
+        Bottom,
+    }
+}

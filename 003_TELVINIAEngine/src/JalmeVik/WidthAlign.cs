@@ -1,0 +1,10 @@
+namespace JalmeVik
+{
+    public enum WidthAlign
+    {
+        None,
+        Left,
+        Center,
+        Right,
+    }
+}
