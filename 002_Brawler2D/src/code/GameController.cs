@@ -677,7 +677,7 @@ namespace Brawler2D
           
         }
 
-        protected override void OnExiting(object sender, EventArgs args)
+        protected override void OnExiting(object sender, ExitingEventArgs args)
         {
             Recording.CleanUp();
             uP2P.libuP2P_liaison_exit();
