@@ -72,87 +72,87 @@ namespace Brawler2D
             base.InitializeLogic();
 
             m_projectileLogic = new LogicSet(this.GetType().ToString() + ":m_projectileLogic");
-            m_projectileLogic.Begin();
-            m_projectileLogic.Add(new ChangePropertyAction(this, "pulseIndicator", true));
-            m_projectileLogic.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
-            m_projectileLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
-            m_projectileLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_projectileLogic.Add(new RunFunctionAction(this, "EnableSparks"));
-            m_projectileLogic.Add(new DelayAction(m_projectileTellDelay - 0.1f));
-            m_projectileLogic.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
-            m_projectileLogic.Add(new DelayAction(m_projectileDelay));
-            m_projectileLogic.Add(new RunFunctionAction(this, "DisableSparks"));
-            m_projectileLogic.Add(new RunFunctionAction(this, "PlayPrepComplete"));
+            LogicSet.Begin(m_projectileLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new RunFunctionAction(this, "EnableSparks"));
+            LogicSet.Add(new DelayAction(m_projectileTellDelay - 0.1f));
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
+            LogicSet.Add(new DelayAction(m_projectileDelay));
+            LogicSet.Add(new RunFunctionAction(this, "DisableSparks"));
+            LogicSet.Add(new RunFunctionAction(this, "PlayPrepComplete"));
             for (int i = 0; i < this.m_projectileLoop; i++)
             {
-                m_projectileLogic.Add(new RunFunctionAction(this, "FireProjectile", 0));
-                m_projectileLogic.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
-                m_projectileLogic.Add(new DelayAction(m_projectileLoopDelay));
+                LogicSet.Add(new RunFunctionAction(this, "FireProjectile", 0));
+                LogicSet.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
+                LogicSet.Add(new DelayAction(m_projectileLoopDelay));
             }
-            m_projectileLogic.Add(new ChangePropertyAction(this, "pulseIndicator", false));
-            m_projectileLogic.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
-            m_projectileLogic.Add(new DelayAction(m_projectileExitDelay));
-            m_projectileLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_projectileLogic.Add(new CallCooldownAction(this));
-            m_projectileLogic.End();
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
+            LogicSet.Add(new DelayAction(m_projectileExitDelay));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_projectileSpreadLogic = new LogicSet(this.GetType().ToString() + ":m_projectileSpreadLogic");
-            m_projectileSpreadLogic.Begin();
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "pulseIndicator", true));
-            m_projectileSpreadLogic.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_projectileSpreadLogic.Add(new RunFunctionAction(this, "EnableSparks"));
-            m_projectileSpreadLogic.Add(new DelayAction(m_projectileTellDelay - 0.1f));
-            m_projectileSpreadLogic.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
-            m_projectileSpreadLogic.Add(new DelayAction(m_projectileDelay));
-            m_projectileSpreadLogic.Add(new RunFunctionAction(this, "DisableSparks"));
-            m_projectileSpreadLogic.Add(new RunFunctionAction(this, "PlayPrepComplete"));
+            LogicSet.Begin(m_projectileSpreadLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new RunFunctionAction(this, "EnableSparks"));
+            LogicSet.Add(new DelayAction(m_projectileTellDelay - 0.1f));
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
+            LogicSet.Add(new DelayAction(m_projectileDelay));
+            LogicSet.Add(new RunFunctionAction(this, "DisableSparks"));
+            LogicSet.Add(new RunFunctionAction(this, "PlayPrepComplete"));
             for (int i = 0; i < this.m_projectileLoop; i++)
             {
-                m_projectileSpreadLogic.Add(new RunFunctionAction(this, "FireProjectile", 0));
-                m_projectileSpreadLogic.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle));
-                m_projectileSpreadLogic.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle * 2));
-                m_projectileSpreadLogic.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle * 3));
-                m_projectileSpreadLogic.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
-                m_projectileSpreadLogic.Add(new DelayAction(m_projectileLoopDelay));
+                LogicSet.Add(new RunFunctionAction(this, "FireProjectile", 0));
+                LogicSet.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle));
+                LogicSet.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle * 2));
+                LogicSet.Add(new RunFunctionAction(this, "FireProjectile", m_projectileAngle * 3));
+                LogicSet.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
+                LogicSet.Add(new DelayAction(m_projectileLoopDelay));
             }
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "pulseIndicator", false));
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
-            m_projectileSpreadLogic.Add(new DelayAction(m_projectileExitDelay));
-            m_projectileSpreadLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_projectileSpreadLogic.Add(new CallCooldownAction(this));
-            m_projectileSpreadLogic.End();
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
+            LogicSet.Add(new DelayAction(m_projectileExitDelay));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_projectilePatternLogic = new LogicSet(this.GetType().ToString() + ":m_projectilePatternLogic");
-            m_projectilePatternLogic.Begin();
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "pulseIndicator", true));
-            m_projectilePatternLogic.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_projectilePatternLogic.Add(new RunFunctionAction(this, "EnableSparks"));
-            m_projectilePatternLogic.Add(new DelayAction(m_projectileTellDelay - 0.1f));
-            m_projectilePatternLogic.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
-            m_projectilePatternLogic.Add(new DelayAction(m_projectileDelay));
-            m_projectilePatternLogic.Add(new RunFunctionAction(this, "DisableSparks"));
-            m_projectilePatternLogic.Add(new RunFunctionAction(this, "PlayPrepComplete"));
-            m_projectilePatternLogic.Add(new RunFunctionAction(this, "UpdateDummyTarget"));
+            LogicSet.Begin(m_projectilePatternLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new RunFunctionAction(this, "EnableSparks"));
+            LogicSet.Add(new DelayAction(m_projectileTellDelay - 0.1f));
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1));
+            LogicSet.Add(new DelayAction(m_projectileDelay));
+            LogicSet.Add(new RunFunctionAction(this, "DisableSparks"));
+            LogicSet.Add(new RunFunctionAction(this, "PlayPrepComplete"));
+            LogicSet.Add(new RunFunctionAction(this, "UpdateDummyTarget"));
             for (int i = 0; i < this.m_projectileLoop; i++)
             {
                 int angleOffset = 360 / m_patternTotalBullets;
                 for (int j = 0; j < m_patternTotalBullets; j++)
                 {
-                    m_projectilePatternLogic.Add(new RunFunctionAction(this, "FirePatternProjectile", angleOffset * j));
+                    LogicSet.Add(new RunFunctionAction(this, "FirePatternProjectile", angleOffset * j));
                 }
-                m_projectilePatternLogic.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
-                m_projectilePatternLogic.Add(new DelayAction(m_projectileLoopDelay));
+                LogicSet.Add(new RunFunctionAction(this, "PlaySparkShotSFX"));
+                LogicSet.Add(new DelayAction(m_projectileLoopDelay));
             }
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "pulseIndicator", false));
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
-            m_projectilePatternLogic.Add(new DelayAction(m_projectileExitDelay));
-            m_projectilePatternLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_projectilePatternLogic.Add(new CallCooldownAction(this));
-            m_projectilePatternLogic.End();
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", false));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
+            LogicSet.Add(new DelayAction(m_projectileExitDelay));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             //Cooldown logic
             m_cooldownLB = new LogicBlock(m_rng);

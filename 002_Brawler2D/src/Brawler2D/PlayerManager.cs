@@ -432,7 +432,7 @@ namespace Brawler2D
             loopPCO.Rotation = state.rotation;
             loopPCO.Flip = (SpriteEffects)state.flip;
             loopPCO.ChangeSprite(state.sprite);
-            loopPCO.GoToFrameAndAdvance(state.frame);
+            loopPCO.GoToFrameAndAdvance(state.frame, 0);
             loopPCO.State = (CharacterState)state.state;
             loopPCO.CurrentHealth = state.health;
             loopPCO.Speed = state.speed;

@@ -1931,7 +1931,7 @@ namespace Brawler2D
                 for (int j = 0; j < SkillEV.SkillData.Count; j++) // Controlling player's class
                 {
                     SkillData skillData = SkillEV.SkillData[j];
-                    if (skillData.classType == ClassType.NoClass && !iconAdded)
+                    if (skillData.classType == ClassType.None && !iconAdded)
                     {
                         int currentSkillLevel = hostPlayer.GetSkillLevel((SkillType)j);
 

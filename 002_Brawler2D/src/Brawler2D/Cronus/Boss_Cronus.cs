@@ -419,194 +419,194 @@ namespace Brawler2D
 
             // Summon enemies
             m_summonEnemiesLS = new LogicSet(GetType().ToString() + ":m_summonEnemiesLS");
-            m_summonEnemiesLS.Begin();
-            m_summonEnemiesLS.Add(new RunFunctionAction(this, "SummonMinions"));
-            m_summonEnemiesLS.End();
+            LogicSet.Begin(m_summonEnemiesLS);
+            LogicSet.Add(new RunFunctionAction(this, "SummonMinions"));
+            LogicSet.End();
 
             // Wind push
             m_windPushLS = new LogicSet(GetType().ToString() + ":m_windPushLS");
-            m_windPushLS.Begin();
-            m_windPushLS.Add(new RunFunctionAction(this, "SetWindDirection", Boss_Cronus.SpellDirection.Random));
-            m_windPushLS.Add(new RunFunctionAction(this, "DisplayWindDirectionText", m_textDisplayDuration));
-            m_windPushLS.Add(new DelayAction(1));
-            m_windPushLS.Add(new RunFunctionAction(this, "StartWindEffect", m_windPushDuration));
-            m_windPushLS.Add(new DelayAction(1));
-            m_windPushLS.Add(new RunFunctionAction(this, "PushAllPlayers", m_windPushDuration));
-            m_windPushLS.Add(new DelayAction(m_generalSpellExitDelay));
-            m_windPushLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_windPushLS));
+            LogicSet.Begin(m_windPushLS);
+            LogicSet.Add(new RunFunctionAction(this, "SetWindDirection", Boss_Cronus.SpellDirection.Random));
+            LogicSet.Add(new RunFunctionAction(this, "DisplayWindDirectionText", m_textDisplayDuration));
+            LogicSet.Add(new DelayAction(1));
+            LogicSet.Add(new RunFunctionAction(this, "StartWindEffect", m_windPushDuration));
+            LogicSet.Add(new DelayAction(1));
+            LogicSet.Add(new RunFunctionAction(this, "PushAllPlayers", m_windPushDuration));
+            LogicSet.Add(new DelayAction(m_generalSpellExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_windPushLS));
             m_windPushLS.Tag = "Tag_CD_windPush";
-            m_windPushLS.Add(new CallCooldownAction(this));
-            m_windPushLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_groundAttackLS = new LogicSet(GetType().ToString() + ":m_groundAttackLS");
-            m_groundAttackLS.Begin();
-            m_groundAttackLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_rise", this));
-            m_groundAttackLS.Add(new TweenPropertyAction(this, m_groundAttackTellDelay, Ease.Quad.EaseInOut, false,
+            LogicSet.Begin(m_groundAttackLS);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_rise", this));
+            LogicSet.Add(new TweenPropertyAction(this, m_groundAttackTellDelay, Ease.Quad.EaseInOut, false,
                 "jumpAnchorOffsetY", 100));
-            m_groundAttackLS.Add(new ChangeColourAction(this, Color.Red, m_generalSpellExitDelay));
-            m_groundAttackLS.Add(new TweenPropertyAction(this, m_generalSpellExitDelay, Ease.Quad.EaseIn, false,
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, m_generalSpellExitDelay));
+            LogicSet.Add(new TweenPropertyAction(this, m_generalSpellExitDelay, Ease.Quad.EaseIn, false,
                 "jumpAnchorOffsetY", -100));
-            m_groundAttackLS.Add(new RunFunctionAction(this, "CreateCrater", m_attackCraterScale, Vector2.Zero, true));
-            m_groundAttackLS.Add(new DelayAction(m_groundAttackExitDelay));
-            m_groundAttackLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_groundAttackLS));
+            LogicSet.Add(new RunFunctionAction(this, "CreateCrater", m_attackCraterScale, Vector2.Zero, true));
+            LogicSet.Add(new DelayAction(m_groundAttackExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_groundAttackLS));
             m_groundAttackLS.Tag = "Tag_CD_groundAttack";
-            m_groundAttackLS.Add(new CallCooldownAction(this));
-            m_groundAttackLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_groundAttackSlowLS = new LogicSet(GetType().ToString() + ":m_groundAttackSlowLS");
-            m_groundAttackSlowLS.Begin();
-            m_groundAttackSlowLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_rise", this));
-            m_groundAttackSlowLS.Add(new TweenPropertyAction(this, m_groundAttackSlowTellDelay, Ease.Quad.EaseInOut, false,
+            LogicSet.Begin(m_groundAttackSlowLS);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_rise", this));
+            LogicSet.Add(new TweenPropertyAction(this, m_groundAttackSlowTellDelay, Ease.Quad.EaseInOut, false,
                 "jumpAnchorOffsetY", 100));
-            m_groundAttackSlowLS.Add(new ChangeColourAction(this, Color.Red, m_generalSpellExitDelay));
-            m_groundAttackSlowLS.Add(new TweenPropertyAction(this, m_generalSpellExitDelay, Ease.Quad.EaseIn, false,
+            LogicSet.Add(new ChangeColourAction(this, Color.Red, m_generalSpellExitDelay));
+            LogicSet.Add(new TweenPropertyAction(this, m_generalSpellExitDelay, Ease.Quad.EaseIn, false,
                 "jumpAnchorOffsetY", -100));
-            m_groundAttackSlowLS.Add(new RunFunctionAction(this, "CreateCrater", m_attackCraterScale, Vector2.Zero, true));
-            m_groundAttackSlowLS.Add(new DelayAction(m_groundAttackExitDelay));
-            m_groundAttackSlowLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_groundAttackLS));
+            LogicSet.Add(new RunFunctionAction(this, "CreateCrater", m_attackCraterScale, Vector2.Zero, true));
+            LogicSet.Add(new DelayAction(m_groundAttackExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_groundAttackLS));
             m_groundAttackSlowLS.Tag = "Tag_CD_groundAttack";
-            m_groundAttackSlowLS.Add(new CallCooldownAction(this));
-            m_groundAttackSlowLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             // Explosions
             m_explosionAttackLS = new LogicSet(GetType().ToString() + ":m_explosionAttackLS");
-            m_explosionAttackLS.Begin();
+            LogicSet.Begin(m_explosionAttackLS);
             if (m_explodeTargetAll)
             {
-                m_explosionAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_EXPLOSION", m_textDisplayDuration));
-                m_explosionAttackLS.Add(new DelayAction(m_textDisplayDuration - .5f));
-                m_explosionAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_3", m_textDisplayDuration));
-                m_explosionAttackLS.Add(new DelayAction(1));
-                m_explosionAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_2", m_textDisplayDuration));
-                m_explosionAttackLS.Add(new DelayAction(1));
-                m_explosionAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_1", 1));
-                m_explosionAttackLS.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_EXPLOSION", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(m_textDisplayDuration - .5f));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_3", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_2", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_1", 1));
+                LogicSet.Add(new DelayAction(1));
             }
-            m_explosionAttackLS.Add(new DelayAction(m_explosionAttackTellDelay));
-            m_explosionAttackLS.Add(new RunFunctionAction(this, "StartExplosion", m_explosionAttackWarningDelay));
-            m_explosionAttackLS.Add(new DelayAction(m_explosionAttackExitDelay));
-            m_explosionAttackLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_explosionAttackLS));
+            LogicSet.Add(new DelayAction(m_explosionAttackTellDelay));
+            LogicSet.Add(new RunFunctionAction(this, "StartExplosion", m_explosionAttackWarningDelay));
+            LogicSet.Add(new DelayAction(m_explosionAttackExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_explosionAttackLS));
             m_explosionAttackLS.Tag = "Tag_CD_explosionAttack";
-            m_explosionAttackLS.Add(new CallCooldownAction(this));
-            m_explosionAttackLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_explosionAttackSlowLS = new LogicSet(GetType().ToString() + ":m_explosionAttackSlowLS");
-            m_explosionAttackSlowLS.Begin();
+            LogicSet.Begin(m_explosionAttackSlowLS);
             if (m_explodeTargetAll)
             {
-                m_explosionAttackSlowLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_EXPLOSION", m_textDisplayDuration));
-                m_explosionAttackSlowLS.Add(new DelayAction(m_textDisplayDuration - .5f));
-                m_explosionAttackSlowLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_3", m_textDisplayDuration));
-                m_explosionAttackSlowLS.Add(new DelayAction(1));
-                m_explosionAttackSlowLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_2", m_textDisplayDuration));
-                m_explosionAttackSlowLS.Add(new DelayAction(1));
-                m_explosionAttackSlowLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_1", 1));
-                m_explosionAttackSlowLS.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_EXPLOSION", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(m_textDisplayDuration - .5f));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_3", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_2", m_textDisplayDuration));
+                LogicSet.Add(new DelayAction(1));
+                LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_1", 1));
+                LogicSet.Add(new DelayAction(1));
             }
-            m_explosionAttackSlowLS.Add(new DelayAction(m_explosionAttackTellDelay));
-            m_explosionAttackSlowLS.Add(new RunFunctionAction(this, "StartExplosion", m_explosionAttackWarningDelaySlow));
-            m_explosionAttackSlowLS.Add(new DelayAction(m_explosionAttackExitDelaySlow));
-            m_explosionAttackSlowLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_explosionAttackSlowLS));
+            LogicSet.Add(new DelayAction(m_explosionAttackTellDelay));
+            LogicSet.Add(new RunFunctionAction(this, "StartExplosion", m_explosionAttackWarningDelaySlow));
+            LogicSet.Add(new DelayAction(m_explosionAttackExitDelaySlow));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_explosionAttackSlowLS));
             m_explosionAttackSlowLS.Tag = "Tag_CD_explosionAttackSlow";
-            m_explosionAttackSlowLS.Add(new CallCooldownAction(this));
-            m_explosionAttackSlowLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_lightningStrikeLS = new LogicSet(GetType().ToString() + ":m_lightningStrikeLS");
-            m_lightningStrikeLS.Begin();
+            LogicSet.Begin(m_lightningStrikeLS);
 
-            m_lightningStrikeLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/Lightning/sfx_boss_planet_lightning_prep", this));
-                m_lightningStrikeLS.Add(new DelayAction(m_lightningStrikeTellDelay));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Planet/Lightning/sfx_boss_planet_lightning_prep", this));
+                LogicSet.Add(new DelayAction(m_lightningStrikeTellDelay));
                 for (int j = 0; j < m_lightningStrikesLoop; j++)
                 {
                     for (int i = 0; i < m_lightningStrikesPerLoop; i++)
                     {
-                        m_lightningStrikeLS.Add(new DelayAction(m_rng.RandomFloat(m_lightningStrikesDelay.X, m_lightningStrikesDelay.Y)));
-                        m_lightningStrikeLS.Add(new RunFunctionAction(this, "StartLightningStrike", m_lightningStrikeWarningDelay, m_lightningRandDistance));
+                        LogicSet.Add(new DelayAction(m_rng.RandomFloat(m_lightningStrikesDelay.X, m_lightningStrikesDelay.Y)));
+                        LogicSet.Add(new RunFunctionAction(this, "StartLightningStrike", m_lightningStrikeWarningDelay, m_lightningRandDistance));
                     }
-                    m_lightningStrikeLS.Add(new DelayAction(m_lightningStrikeDelayPerLoop));
+                    LogicSet.Add(new DelayAction(m_lightningStrikeDelayPerLoop));
                 }
 
-            m_lightningStrikeLS.Add(new DelayAction(m_lightningStrikeExitDelay));
-            m_lightningStrikeLS.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_lightningStrikeLS));
+            LogicSet.Add(new DelayAction(m_lightningStrikeExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_smallDreamSkillCD, m_lightningStrikeLS));
             m_lightningStrikeLS.Tag = "Tag_CD_lightningStrike";
-            m_lightningStrikeLS.Add(new CallCooldownAction(this));
-            m_lightningStrikeLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_lightningStormLS = new LogicSet(GetType().ToString() + ":m_lightningStormLS");
-            m_lightningStormLS.Begin();
+            LogicSet.Begin(m_lightningStormLS);
 
-            m_lightningStormLS.Add(new DelayAction(m_lightningStrikeTellDelay));
+            LogicSet.Add(new DelayAction(m_lightningStrikeTellDelay));
             for (int j = 0; j < m_lightningStormLoop; j++)
             {
                 for (int i = 0; i < m_lightningStormStrikesPerLoop; i++)
                 {
-                    m_lightningStormLS.Add(new DelayAction(m_rng.RandomFloat(m_lightningStormDelay.X, m_lightningStormDelay.Y)));
-                    m_lightningStormLS.Add(new RunFunctionAction(this, "StartLightningStrike", m_lightningStormWarningDelay, m_lightningStormRandDistance));
+                    LogicSet.Add(new DelayAction(m_rng.RandomFloat(m_lightningStormDelay.X, m_lightningStormDelay.Y)));
+                    LogicSet.Add(new RunFunctionAction(this, "StartLightningStrike", m_lightningStormWarningDelay, m_lightningStormRandDistance));
                 }
-                m_lightningStormLS.Add(new DelayAction(m_lightningStormDelayPerLoop));
+                LogicSet.Add(new DelayAction(m_lightningStormDelayPerLoop));
             }
-            m_lightningStormLS.Add(new DelayAction(m_lightningStormeExitDelay));
-            m_lightningStormLS.End();
+            LogicSet.Add(new DelayAction(m_lightningStormeExitDelay));
+            LogicSet.End();
 
             // Slow effect
             m_slowEffectLS = new LogicSet(GetType().ToString() + ":m_slowEffectLS");
-            m_slowEffectLS.Begin();
-            m_slowEffectLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_SLOW", m_textDisplayDuration));
-            m_slowEffectLS.Add(new RunFunctionAction(this, "FlashScreen"));
-            m_slowEffectLS.End();
+            LogicSet.Begin(m_slowEffectLS);
+            LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_SLOW", m_textDisplayDuration));
+            LogicSet.Add(new RunFunctionAction(this, "FlashScreen"));
+            LogicSet.End();
 
             // Empower enemies
             m_empowerEnemiesLS = new LogicSet(GetType().ToString() + ":m_empowerEnemiesLS");
-            m_empowerEnemiesLS.Begin();
-            m_empowerEnemiesLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_LIGHTNING", m_textDisplayDuration));
-            m_empowerEnemiesLS.Add(new RunFunctionAction(this, "FlashScreen"));
-            m_empowerEnemiesLS.End();
+            LogicSet.Begin(m_empowerEnemiesLS);
+            LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_LIGHTNING", m_textDisplayDuration));
+            LogicSet.Add(new RunFunctionAction(this, "FlashScreen"));
+            LogicSet.End();
 
             m_silenceEffectLS = new LogicSet(GetType().ToString() + ":m_silenceEffectLS");
-            m_silenceEffectLS.Begin();
-            m_silenceEffectLS.Add(new RunFunctionAction(this, "SilenceAllPlayers", m_silenceDuration));
-            m_silenceEffectLS.Add(new DelayAction(m_generalSpellExitDelay));
-            m_silenceEffectLS.Add(new AddLSCooldownAction(this, m_mediumDreamGlobalCD, m_silenceEffectLS));
+            LogicSet.Begin(m_silenceEffectLS);
+            LogicSet.Add(new RunFunctionAction(this, "SilenceAllPlayers", m_silenceDuration));
+            LogicSet.Add(new DelayAction(m_generalSpellExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_mediumDreamGlobalCD, m_silenceEffectLS));
             m_silenceEffectLS.Tag = "Tag_CD_mediumDream";
-            m_silenceEffectLS.Add(new CallCooldownAction(this));
-            m_silenceEffectLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_ringShrinkLS = new LogicSet(GetType().ToString() + ":m_ringShrinkLS");
-            m_ringShrinkLS.Begin();
-            m_ringShrinkLS.Add(new RunFunctionAction(this, "Shrink", m_ringShrinkAmount, m_ringShrinkSpeed));
-            m_ringShrinkLS.Add(new DelayAction(m_ringShrinkSpeed + 1));
-            m_ringShrinkLS.Add(new DelayAction(m_ringShrinkExitDelay));
-            m_ringShrinkLS.Add(new AddLSCooldownAction(this, m_mediumDreamGlobalCD, m_ringShrinkLS));
+            LogicSet.Begin(m_ringShrinkLS);
+            LogicSet.Add(new RunFunctionAction(this, "Shrink", m_ringShrinkAmount, m_ringShrinkSpeed));
+            LogicSet.Add(new DelayAction(m_ringShrinkSpeed + 1));
+            LogicSet.Add(new DelayAction(m_ringShrinkExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_mediumDreamGlobalCD, m_ringShrinkLS));
             m_ringShrinkLS.Tag = "Tag_CD_mediumDream";
-            m_ringShrinkLS.Add(new CallCooldownAction(this));
-            m_ringShrinkLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_sunAttackLS = new LogicSet(GetType().ToString() + ":m_sunAttackLS");
-            m_sunAttackLS.Begin();
-            m_sunAttackLS.Add(new RunFunctionAction(this, "FlashScreen"));
-            m_sunAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_SUN", m_textDisplayDuration));
-            m_sunAttackLS.Add(new RunFunctionAction(this, "PlaySunCastSFX"));
-            m_sunAttackLS.Add(new DelayAction(2));
-            m_sunAttackLS.Add(new RunFunctionAction(this, "SetSunDirection", Boss_Cronus.SpellDirection.Random));
-            m_sunAttackLS.Add(new RunFunctionAction(this, "SummonSun"), SequenceType.Parallel);
-            m_sunAttackLS.Add(new DelayAction(m_sunMovementDuration + 2));
-            m_sunAttackLS.Add(new DelayAction(m_generalSpellExitDelay));
-            m_sunAttackLS.Add(new AddLSCooldownAction(this, m_sunMoveCD, m_sunAttackLS));
+            LogicSet.Begin(m_sunAttackLS);
+            LogicSet.Add(new RunFunctionAction(this, "FlashScreen"));
+            LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_SUN", m_textDisplayDuration));
+            LogicSet.Add(new RunFunctionAction(this, "PlaySunCastSFX"));
+            LogicSet.Add(new DelayAction(2));
+            LogicSet.Add(new RunFunctionAction(this, "SetSunDirection", Boss_Cronus.SpellDirection.Random));
+            LogicSet.Add(new RunFunctionAction(this, "SummonSun"), SequenceType.Parallel);
+            LogicSet.Add(new DelayAction(m_sunMovementDuration + 2));
+            LogicSet.Add(new DelayAction(m_generalSpellExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_sunMoveCD, m_sunAttackLS));
             m_sunAttackLS.Tag = "Tag_CD_sunAttackk_UNBREAKABLE";
-            m_sunAttackLS.Add(new CallCooldownAction(this));
-            m_sunAttackLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_crossFireAttackLS = new LogicSet(GetType().ToString() + ":m_crossFireAttackLS");
-            m_crossFireAttackLS.Begin();
-            m_crossFireAttackLS.Add(new RunFunctionAction(this, "FlashScreen"));
-            m_crossFireAttackLS.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_CROSS", m_textDisplayDuration));
-            m_crossFireAttackLS.Add(new DelayAction(2));
-            m_crossFireAttackLS.Add(new RunFunctionAction(this, "ActivateCrossFireAttack"));
-            m_crossFireAttackLS.Add(new DelayAction(m_generalSpellExitDelay));
-            m_crossFireAttackLS.Add(new AddLSCooldownAction(this, m_crossAttackMoveCD, m_crossFireAttackLS));
+            LogicSet.Begin(m_crossFireAttackLS);
+            LogicSet.Add(new RunFunctionAction(this, "FlashScreen"));
+            LogicSet.Add(new RunFunctionAction(this, "DisplayArenaText", "LOC_ID_MISC_DREAM_CROSS", m_textDisplayDuration));
+            LogicSet.Add(new DelayAction(2));
+            LogicSet.Add(new RunFunctionAction(this, "ActivateCrossFireAttack"));
+            LogicSet.Add(new DelayAction(m_generalSpellExitDelay));
+            LogicSet.Add(new AddLSCooldownAction(this, m_crossAttackMoveCD, m_crossFireAttackLS));
             m_crossFireAttackLS.Tag = "Tag_CD_crossFireAttack_UNBREAKABLE";
-            m_crossFireAttackLS.Add(new CallCooldownAction(this));
-            m_crossFireAttackLS.End();
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_cooldownLB = new LogicBlock(m_rng);
             m_cooldownLB.AddLogicSet(m_idleLogic);
@@ -762,41 +762,41 @@ namespace Brawler2D
 
             LogicSet deathAnimationLS = new LogicSet(this.GetType().ToString() + ":deathAnimationLS");
 
-            deathAnimationLS.Begin();
+            LogicSet.Begin(deathAnimationLS);
 
-            deathAnimationLS.Add(new TriggerAchievementAction(AchievementType.BOSS_CRONUS));
-            deathAnimationLS.Add(new RunFunctionAction(this, "SetCredits"));
-            deathAnimationLS.Add(new RunFunctionAction(this, "KillSun"));
-            deathAnimationLS.Add(new RunFunctionAction(Game.EnemyManager, "KillAllEnemies", false));
-            deathAnimationLS.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonListIndex, m_summonLevelDifference));
-            deathAnimationLS.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonListIndex2, m_summonLevelDifference));
-            deathAnimationLS.Add(new ChangePropertyAction(this, "State", CharacterState.Dying));
-            deathAnimationLS.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            deathAnimationLS.Add(new RunFunctionAction(this, "StopMusic"));
-            deathAnimationLS.Add(new DelayAction(1));
-            deathAnimationLS.Add(new RunFunctionAction(this, "DropRing"));
-            deathAnimationLS.Add(new DelayAction(2));
-            deathAnimationLS.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f));
-            deathAnimationLS.Add(new ChangePropertyAction(this, "runDeathExplosions", true));
-            deathAnimationLS.Add(new RunFunctionAction(this, "DropGold", true, 0, true));
-            deathAnimationLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false));
-            deathAnimationLS.Add(new DelayAction(4));
-            deathAnimationLS.Add(new RunFunctionAction(this, "FadeToWhite"));
-            deathAnimationLS.Add(new DelayAction(2));
-            deathAnimationLS.Add(new ChangePropertyAction(this, "runDeathExplosions", false));
+            LogicSet.Add(new TriggerAchievementAction(AchievementType.BOSS_CRONUS));
+            LogicSet.Add(new RunFunctionAction(this, "SetCredits"));
+            LogicSet.Add(new RunFunctionAction(this, "KillSun"));
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllEnemies", false));
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonListIndex, m_summonLevelDifference));
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", m_summonListIndex2, m_summonLevelDifference));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new RunFunctionAction(this, "StopMusic"));
+            LogicSet.Add(new DelayAction(1));
+            LogicSet.Add(new RunFunctionAction(this, "DropRing"));
+            LogicSet.Add(new DelayAction(2));
+            LogicSet.Add(new RunFunctionAction(this, "ScreamShake", 5.5f, 2f));
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", true));
+            LogicSet.Add(new RunFunctionAction(this, "DropGold", true, 0, true));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false));
+            LogicSet.Add(new DelayAction(4));
+            LogicSet.Add(new RunFunctionAction(this, "FadeToWhite"));
+            LogicSet.Add(new DelayAction(2));
+            LogicSet.Add(new ChangePropertyAction(this, "runDeathExplosions", false));
 
-            deathAnimationLS.Add(new DelayAction(1.5f));
+            LogicSet.Add(new DelayAction(1.5f));
             // Execute Kill properly
-            deathAnimationLS.Add(new RunFunctionAction(this, "ExecuteExternalResumeCall"));
+            LogicSet.Add(new RunFunctionAction(this, "ExecuteExternalResumeCall"));
             // Kill sun flares here to avoid errors
-            deathAnimationLS.Add(new RunFunctionAction(this, "KillAllSunFlares", false, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
-            deathAnimationLS.Add(new DelayAction(1));
+            LogicSet.Add(new RunFunctionAction(this, "KillAllSunFlares", false, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new DelayAction(1));
 
-            deathAnimationLS.Add(new RunFunctionAction(this, "FadeFromWhite"));
-            deathAnimationLS.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this));
+            LogicSet.Add(new RunFunctionAction(this, "FadeFromWhite"));
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this));
             
 
-            deathAnimationLS.End();
+            LogicSet.End();
             
             m_deathAnimationLB.Dispose(); // Get rid of any old logic that we ain't using anymore.
             m_deathAnimationLB = new LogicBlock(m_rng);

@@ -56,23 +56,23 @@ namespace Brawler2D
 		{
 			LogicSet deathAnimationLS = new LogicSet(this.GetType().ToString() + ":deathAnimationLS");
 
-			deathAnimationLS.Begin();
+			LogicSet.Begin(deathAnimationLS);
 
-			deathAnimationLS.Add(new ChangePropertyAction(this, "State", CharacterState.Dying));
-			deathAnimationLS.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            deathAnimationLS.Add(new RunFunctionAction(this, "DisplayExplosionEllipse"));
+			LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Dying));
+			LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new RunFunctionAction(this, "DisplayExplosionEllipse"));
 
-			deathAnimationLS.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false));
-			deathAnimationLS.Add(new DelayAction(0.75f));
-            deathAnimationLS.Add(new RunFunctionAction(this, "Blink", 0.2f, 1.5f, 0.05f));
-            deathAnimationLS.Add(new TweenPropertyAction(m_enemyHUD, 0.15f, Tweener.Ease.Back.EaseIn, true, "ScaleX", 0), LogicSet.SequenceType.Parallel);
-			deathAnimationLS.Add(new DelayAction(0.65f));
+			LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false));
+			LogicSet.Add(new DelayAction(0.75f));
+            LogicSet.Add(new RunFunctionAction(this, "Blink", 0.2f, 1.5f, 0.05f));
+            LogicSet.Add(new TweenPropertyAction(m_enemyHUD, 0.15f, Tweener.Ease.Back.EaseIn, true, "ScaleX", 0), SequenceType.Parallel);
+			LogicSet.Add(new DelayAction(0.65f));
 
-            deathAnimationLS.Add(new RunFunctionAction(this, "DropItems", false));
-            deathAnimationLS.Add(new RunFunctionAction(this, "ExplodeOnDeath"));
-            deathAnimationLS.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this));
+            LogicSet.Add(new RunFunctionAction(this, "DropItems", false));
+            LogicSet.Add(new RunFunctionAction(this, "ExplodeOnDeath"));
+            LogicSet.Add(new RunFunctionAction(Game.EnemyManager, "KillEnemy", this));
 
-			deathAnimationLS.End();
+			LogicSet.End();
 
 			m_deathAnimationLB.Dispose();
 			m_deathAnimationLB = new LogicBlock(m_rng);

@@ -101,28 +101,28 @@ namespace Brawler2D {
          } else if (player.act9Seen) {
             player.act9Seen = true;
             Net.sm.LoadScreen("Cutscene_Act9", player.controllerIndex);
-         } else if (player.act8Seen || player.GetStageState("Level_W05_TitanBoss_01") >= StageStat.Complete) {
+         } else if (player.act8Seen || player.GetStageState("Level_W05_TitanBoss_01") >= StageEV.COMPLETE_4_STAR) {
             player.act8Seen = true;
             Net.sm.LoadScreen("Cutscene_Act8", player.controllerIndex);
          }else if (player.act7Seen) {
             player.act7Seen = true;
             Net.sm.LoadScreen("Cutscene_Act7", player.controllerIndex);
-         }else if (player.act6Seen || player.GetStageState("Level_W03_TitanBoss_01") >= StageStat.Complete) {
+         }else if (player.act6Seen || player.GetStageState("Level_W03_TitanBoss_01") >= StageEV.COMPLETE_4_STAR) {
             player.act6Seen = true;
             Net.sm.LoadScreen("Cutscene_Act6", player.controllerIndex);
-         }else if (player.act5Seen || player.GetStageState("Level_W03_01") >= StageStat.Complete) {
+         }else if (player.act5Seen || player.GetStageState("Level_W03_01") >= StageEV.COMPLETE_4_STAR) {
             player.act5Seen = true;
             Net.sm.LoadScreen("Cutscene_Act5", player.controllerIndex);
-         }else if (player.act4Seen || player.GetStageState("Level_W04_KeyGate_01") >= StageStat.Complete) {
+         }else if (player.act4Seen || player.GetStageState("Level_W04_KeyGate_01") >= StageEV.COMPLETE_4_STAR) {
             player.act4Seen = true;
             Net.sm.LoadScreen("Cutscene_Act4", player.controllerIndex);
-         } else if (player.act3Seen || player.GetStageState("Level_W02_interlude_02") >= StageStat.Complete) {
+         } else if (player.act3Seen || player.GetStageState("Level_W02_interlude_02") >= StageEV.COMPLETE_4_STAR) {
             player.act3Seen = true;
             Net.sm.LoadScreen("Cutscene_Act3", player.controllerIndex);
-         }else if (player.act2Seen || player.GetStageState("Cutscene_W02_LocationIntel_01") >= StageStat.Complete) {
+         }else if (player.act2Seen || player.GetStageState("Cutscene_W02_LocationIntel_01") >= StageEV.COMPLETE_4_STAR) {
             player.act2Seen = true;
             Net.sm.LoadScreen("Cutscene_Act2", player.controllerIndex);
-         }else if (player.act1Seen || player.GetStageState("Level_W01_02") >= StageStat.Complete) {
+         }else if (player.act1Seen || player.GetStageState("Level_W01_02") >= StageEV.COMPLETE_4_STAR) {
             player.act1Seen = true;
             Net.sm.LoadScreen("Cutscene_Act1", player.controllerIndex);
          } else {

@@ -97,54 +97,54 @@ namespace Brawler2D
             m_dialogueScreen = Game.ScreenManager.getDialogueScreen() as DialogueScreen;
 
 
-            m_cutsceneLS.Begin();
+            LogicSet.Begin(m_cutsceneLS);
 
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Run", m_tank, 800.0f, 2.5f)); 
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Run", m_engineer, 800.0f, 2.6f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Run", m_fighter, 800.0f, 2.7f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Run", m_sniper, 800.0f, 2.5f));
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_tank, 800.0f, 2.5f)); 
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_engineer, 800.0f, 2.6f));
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_fighter, 800.0f, 2.7f));
+            LogicSet.Add(new RunFunctionAction(this, "Run", m_sniper, 800.0f, 2.5f));
 
             //  while letting them run off, move the camera to the right a bit, so Turtle pops into the "left" of the screen
-            m_cutsceneLS.Add(new TweenPropertyAction(Camera, 2.0f, Ease.Quad.EaseInOut, false, "X", 200.0f));
+            LogicSet.Add(new TweenPropertyAction(Camera, 2.0f, Ease.Quad.EaseInOut, false, "X", 200.0f));
 
             //  make sure we are in place
-            m_cutsceneLS.Add(new DelayAction(1.0f));
+            LogicSet.Add(new DelayAction(1.0f));
 
             //  launch into the exposition dialogue...
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Dialogue1"));
-            m_cutsceneLS.Add(new CheckDialogueCompleteAction(Game));
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue1"));
+            LogicSet.Add(new CheckDialogueCompleteAction(Game));
 
             //  play a little breather before we play the walkie-talkie animation and sound...
-            m_cutsceneLS.Add(new DelayAction(0.25f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "PlayRadioLoop"));
+            LogicSet.Add(new DelayAction(0.25f));
+            LogicSet.Add(new RunFunctionAction(this, "PlayRadioLoop"));
 
-            m_cutsceneLS.Add(new RunFunctionAction(this, "AnimateMegaphone"));
+            LogicSet.Add(new RunFunctionAction(this, "AnimateMegaphone"));
 
-            m_cutsceneLS.Add(new DelayAction(2.0f));
-            m_cutsceneLS.Add(new RunFunctionAction(m_megaphone, "StopAnimation"));
+            LogicSet.Add(new DelayAction(2.0f));
+            LogicSet.Add(new RunFunctionAction(m_megaphone, "StopAnimation"));
 
-            m_cutsceneLS.Add(new RunFunctionAction(this, "StopRadioLoop", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopRadioLoop", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
 
-            m_cutsceneLS.Add(new DelayAction(0.5f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Dialogue2"));
-            m_cutsceneLS.Add(new CheckDialogueCompleteAction(Game));
+            LogicSet.Add(new DelayAction(0.5f));
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue2"));
+            LogicSet.Add(new CheckDialogueCompleteAction(Game));
 
-            m_cutsceneLS.Add(new DelayAction(0.5f));
-            m_cutsceneLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Sniper/Rifle/Aim/sfx_char_sni_x_rifle_aim", m_sniper, false, false));
+            LogicSet.Add(new DelayAction(0.5f));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Sniper/Rifle/Aim/sfx_char_sni_x_rifle_aim", m_sniper, false, false));
 
-            m_cutsceneLS.Add(new PlayAnimationAction(m_sniper, "Attack1ForwardTellStart", "Attack1ForwardTellEnd", false, false, false));
+            LogicSet.Add(new PlayAnimationAction(m_sniper, "Attack1ForwardTellStart", "Attack1ForwardTellEnd", false, false, false));
 
-            m_cutsceneLS.Add(new DelayAction(0.25f));
-            m_cutsceneLS.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.FlipHorizontally));
+            LogicSet.Add(new DelayAction(0.25f));
+            LogicSet.Add(new ChangePropertyAction(m_engineer, "Flip", SpriteEffects.FlipHorizontally));
 
-            m_cutsceneLS.Add(new DelayAction(1.25f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "Dialogue3"));
-            m_cutsceneLS.Add(new CheckDialogueCompleteAction(Game));
+            LogicSet.Add(new DelayAction(1.25f));
+            LogicSet.Add(new RunFunctionAction(this, "Dialogue3"));
+            LogicSet.Add(new CheckDialogueCompleteAction(Game));
 
-            m_cutsceneLS.Add(new DelayAction(0.5f));
-            m_cutsceneLS.Add(new RunFunctionAction(this, "EndCutscene"));
+            LogicSet.Add(new DelayAction(0.5f));
+            LogicSet.Add(new RunFunctionAction(this, "EndCutscene"));
 
-            m_cutsceneLS.End();
+            LogicSet.End();
 
             base.Initialize();
         }

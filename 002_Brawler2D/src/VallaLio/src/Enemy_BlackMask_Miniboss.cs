@@ -1,3 +1,5 @@
+using JalmeVik;
+
 namespace Brawler2D
 {
     //this miniboss is literally just a large portrait with attachable hand and orb

@@ -704,6 +704,11 @@ namespace Brawler2D
 			m_loadedSpritesheets.Add(fullPath);
 		}
 
+		public bool HasLoadedSpritesheetPath(string fullPath)
+		{
+			return m_loadedSpritesheets.Contains(fullPath);
+		}
+
 		public void DisposeContentManager()
 		{
 			foreach (string path in m_loadedSpritesheets)

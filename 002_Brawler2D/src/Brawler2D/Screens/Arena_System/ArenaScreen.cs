@@ -419,7 +419,7 @@ namespace Brawler2D
                 if (bAddPhysics)
                 {                    
                     obj.UpdateHitboxes();
-                    CollHullObj[] hulls = obj.HitboxesArray;
+                    SpriteSystem2.Hitbox[] hulls = obj.HitboxesArray;
                     if (obj.HitboxesCount > 0)
                     {
                         Game.PhysicsManager.AddObj(obj);
@@ -699,7 +699,7 @@ namespace Brawler2D
                     if (zo.Tag == Tag)
                     {
                         //hack: return the start zone for this
-                        if (((int)zo.transitionType % 2) == 0 && zo.transitionType != TransitionType.Unset)
+                        if (((int)zo.transitionType % 2) == 0 && zo.transitionType != TransitionType.None)
                         {
                             return zo;
                         }

@@ -3978,7 +3978,7 @@ namespace Brawler2D
             HitCharacter(burnSource, Position, damage, true);
 
             //Burn Animation
-            Game.SpriteManager.StartStatusEffectAnimation(this, StatusEffect.Burn);
+            Game.SpriteManager.StartStatusEffectAnimation(this, StatusEffect.Burn, false);
 
             burnSource.canStun = hasStun;
             burnSource.forceKnockdown = hasKnockdown;

@@ -198,10 +198,8 @@ namespace Brawler2D
                     m_occlusionObjList.Add(player.doppleGanger);
             }
 
-            List<ProjectileObj> projList = Game.ProjectileManager.activeObjList;
-            for (int i = 0, count = projList.Count; i < count; i++)
+            foreach (ProjectileObj proj in Game.ProjectileManager.activeObjList)
             {
-                ProjectileObj proj = projList[i];
 
                 if (proj.Layer >= this.Layer)
                     continue;
@@ -209,10 +207,8 @@ namespace Brawler2D
                 m_occlusionObjList.Add(proj);
             }
 
-            List<ItemDropObj> lootList = Game.ItemDropManager.GetActiveObjList(ItemDropEnum.Item);
-            for (int i = 0, count = lootList.Count; i < count; i++)
+            foreach (ItemDropObj itemDrop in Game.ItemDropManager.GetActiveObjList(ItemDropEnum.Item))
             {
-                ItemDropObj itemDrop = lootList[i];
 
                 if (itemDrop.Layer >= this.Layer)
                     continue;

@@ -7,48 +7,48 @@ namespace Brawler2D
         public void InitializeDeathAnimationLogic()
         {
             var ls = new JalmeVik.LogicSet(base.GetType().ToString() + ":deathAnimationLS");
-            ls.Begin();
-            ls.Add(new JalmeVik.RunFunctionAction(this, "CheckForNGAchievement"), 0);
+            LogicSet.Begin(ls);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "CheckForNGAchievement"), 0);
 
-            ls.Add(new TriggerAchievementAction(AchievementType.BOSS_PROMETHEUS), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "StopMusic"), 0);
+            LogicSet.Add(new TriggerAchievementAction(AchievementType.BOSS_PROMETHEUS), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "StopMusic"), 0);
 
-            ls.Add(new JalmeVik.RunFunctionAction(this, "DestroyAllSummonedWalls", new object[] { true }), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "DestroyDragonBullet"), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillAllEnemies", new object[] { false }), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", new object[] { m_summonListIndex, 5 }), 0);
-            ls.Add(new JalmeVik.ChangePropertyAction(this, "CurrentSpeed", 0), 0);
-            ls.Add(new JalmeVik.PlayAnimationAction(this, "KODownStart", "KODownEnd", true, false, false), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "DestroyAllSummonedWalls", new object[] { true }), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "DestroyDragonBullet"), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillAllEnemies", new object[] { false }), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillAllRPEnemies", new object[] { m_summonListIndex, 5 }), 0);
+            LogicSet.Add(new JalmeVik.ChangePropertyAction(this, "CurrentSpeed", 0), 0);
+            LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "KODownStart", "KODownEnd", true, false, false), 0);
 
-            ls.Add(new JalmeVik.DelayAction(1f), 0);
-            ls.Add(new JalmeVik.PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false), 0);
-            ls.Add(new JalmeVik.PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), 0);
-            ls.Add(new JalmeVik.DelayAction(0.25f), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "ScreamShake", new object[] { 5.5f, 2f }), 0);
-            ls.Add(new JalmeVik.ChangePropertyAction(this, "runDeathExplosions", true), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "DropGold", new object[] { true, 0, true }), 0);
-            ls.Add(new JalmeVik.PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "PlayVocals", new object[] { "event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_injured", false }), 0);
-            ls.Add(new JalmeVik.PlayAnimationAction(this, "KneelStart", "KneelEnd", false, false, false), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(1f), 0);
+            LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false), 0);
+            LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(0.25f), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "ScreamShake", new object[] { 5.5f, 2f }), 0);
+            LogicSet.Add(new JalmeVik.ChangePropertyAction(this, "runDeathExplosions", true), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "DropGold", new object[] { true, 0, true }), 0);
+            LogicSet.Add(new JalmeVik.PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "PlayVocals", new object[] { "event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_injured", false }), 0);
+            LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "KneelStart", "KneelEnd", false, false, false), 0);
 
-            ls.Add(new JalmeVik.DelayAction(4f), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "FadeToWhite"), 0);
-            ls.Add(new JalmeVik.DelayAction(2f), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "ExecuteExternalResumeCall"), 0);
-            ls.Add(new JalmeVik.DelayAction(1f), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(4f), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "FadeToWhite"), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(2f), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "ExecuteExternalResumeCall"), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(1f), 0);
 
 
-            ls.Add(new JalmeVik.PlayAnimationAction(this, "KODownStart", "KODownEnd", true, false, false), 0);
-            ls.Add(new JalmeVik.ChangePropertyAction(this, "runDeathExplosions", false), 0);
+            LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "KODownStart", "KODownEnd", true, false, false), 0);
+            LogicSet.Add(new JalmeVik.ChangePropertyAction(this, "runDeathExplosions", false), 0);
 
-            ls.Add(new JalmeVik.RunFunctionAction(this, "FadeFromWhite"), 0);
-            ls.Add(new JalmeVik.DelayAction(2f), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "Blink", new object[] { 0.2f, 1.5f, 0.05f }), 0);
-            ls.Add(new JalmeVik.DelayAction(0.65f), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "ExecuteExternalResumeCall"), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(this, "DropGold", new object[] { true, 0, true }), 0);
-            ls.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillEnemy", new object[] { this }), 0);
-            ls.End();
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "FadeFromWhite"), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(2f), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "Blink", new object[] { 0.2f, 1.5f, 0.05f }), 0);
+            LogicSet.Add(new JalmeVik.DelayAction(0.65f), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "ExecuteExternalResumeCall"), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(this, "DropGold", new object[] { true, 0, true }), 0);
+            LogicSet.Add(new JalmeVik.RunFunctionAction(Game.EnemyManager, "KillEnemy", new object[] { this }), 0);
+            LogicSet.End();
 
             m_deathAnimationLB.Dispose();
             m_deathAnimationLB = new JalmeVik.LogicBlock(m_rng);

@@ -127,7 +127,7 @@ namespace Brawler2D
                 
                 m_paper = new ContainerObj(kLoadingPaperContainerAsset);
                 m_paper.forceDraw = true;
-                m_paper.Position = new Vector2(BaseResolution.x/2f, BaseResolution.y/2f);
+                m_paper.Position = new Vector2(BaseResolution.X/2f, BaseResolution.Y/2f);
 
                 yield return null;
                 m_paperIcon = m_paper.GetChildAt(2) as SpriteObj;
@@ -209,7 +209,7 @@ namespace Brawler2D
 
                 m_cloudFront = new ParticleObj(kLoadingRollingCloudAsset, 1);
                 m_cloudFront.forceDraw = true;
-                m_cloudFront.position = new Vector2(BaseResolution.x/2f, BaseResolution.y/2f);
+                m_cloudFront.position = new Vector2(BaseResolution.X/2f, BaseResolution.Y/2f);
 
                 yield return null;
                 
@@ -466,7 +466,7 @@ namespace Brawler2D
             manager.FinishLoading();
 
             var currentScreenIndex = manager.IndexOf(this);
-            manager.AddScreenAt(m_screenToLoad, null, currentScreenIndex);
+            manager.AddScreenAt(m_screenToLoad, currentScreenIndex);
 
 			switch(m_loadingTransitionType) {
 				case LoadingTransitionType.PlateSlideRandom:
@@ -490,7 +490,7 @@ namespace Brawler2D
         private void ResetCloudInProperties()
         {
             scaleMod = 0;
-            m_cloudFront.position = new Vector2(BaseResolution.x/2f, BaseResolution.y/2f);
+            m_cloudFront.position = new Vector2(BaseResolution.X/2f, BaseResolution.Y/2f);
             m_cloudFront.scale = new Vector2(kZoomStart);
             m_cloudFront.opacity = 0;
         }
@@ -499,7 +499,7 @@ namespace Brawler2D
             scaleMod = 0;
             m_cloudFront.opacity = 1;
             m_cloudFront.scale = new Vector2(kZoomStart*5f);
-            m_cloudFront.position = new Vector2(BaseResolution.x/2f, BaseResolution.y/2f);
+            m_cloudFront.position = new Vector2(BaseResolution.X/2f, BaseResolution.Y/2f);
         }
 
         public void CloudZoomInAnimationIn()
@@ -553,8 +553,8 @@ namespace Brawler2D
 
         public void ResetAnimationPositions()
         {
-            float xDist = BaseResolution.x/4f;
-            float yDist = BaseResolution.y/4f;
+            float xDist = BaseResolution.X/4f;
+            float yDist = BaseResolution.Y/4f;
             m_topLeftPlate.X = xDist * 1;
             m_topLeftPlate.Y = yDist * 1;
 
@@ -567,7 +567,7 @@ namespace Brawler2D
             m_bottomRightPlate.X = xDist * 3;
             m_bottomRightPlate.Y = yDist * 3;
 
-            m_paper.Position = new Vector2(BaseResolution.x/2f, BaseResolution.y/2f);
+            m_paper.Position = new Vector2(BaseResolution.X/2f, BaseResolution.Y/2f);
             m_paper.Y += 1000;
 
             m_paperBG1.Position = new Vector2(m_paper.X + 40, m_paper.Y);
@@ -797,7 +797,7 @@ namespace Brawler2D
 				case LoadingTransitionType.CloudZoomOut:
 					Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
                         if(!m_transitionInComplete)
-						    Camera.Draw(Game.shaderManager.spareRT, new Vector2(BaseResolution.x, BaseResolution.y)/2f, null, Color.White, 0f, new Vector2(BaseResolution.x, BaseResolution.y)/2f, 1+scaleMod, SpriteEffects.None, 1);
+						    Camera.Draw(Game.shaderManager.spareRT, new Vector2(BaseResolution.X, BaseResolution.Y)/2f, null, Color.White, 0f, new Vector2(BaseResolution.X, BaseResolution.Y)/2f, 1+scaleMod, SpriteEffects.None, 1);
 						m_cloudFront.Draw(Camera, elapsedSeconds);
 					Camera.End();
 					break;
@@ -806,7 +806,7 @@ namespace Brawler2D
                     Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
                         if(!m_transitionInComplete)
     						Camera.Draw(Game.shaderManager.spareRT, Vector2.Zero, Color.White);
-						Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, (int)BaseResolution.x, (int)BaseResolution.y), globalFadeColour * fadeOpacity);
+						Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, (int)BaseResolution.X, (int)BaseResolution.Y), globalFadeColour * fadeOpacity);
 					Camera.End();
 					break;
 			}

@@ -1522,7 +1522,7 @@ namespace Brawler2D
                     {
                         m_skillDescripText.Text = LocaleBuilder.getString("LOC_ID_CAMP_TREASURE_PURCHASE_WARNING", m_skillDescripText);
                     }
-                    else if (num == (int)SkillType.DarkMatter_All)
+                    else if (num == (int)SkillType.Crystal_All)
                     {
                         int crystalShards = host.GetNumCrystalShards();
                         m_skillDescripText.Text = string.Format(LocaleBuilder.getString(skillData.descripLocID, m_skillDescripText), crystalShards);

@@ -145,144 +145,144 @@ namespace Brawler2D
 
             m_genericTeleportLS = new LogicSet(GetType().ToString() + ":m_genericTeleportLS");
 
-            m_genericTeleportLS.Begin();
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "enteredArena", false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "dontUpdateEnteredArena", true));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "AnimationSpeed", m_teleportAnimationSpeed));
-            m_genericTeleportLS.Add(new RunFunctionAction(this, "StoreAndRemoveAllStatusEffects"));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "isTargetable", false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "ellipseCollidable", false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "Collidable", false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "displayArrowIndicator", false));
-            m_genericTeleportLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_tele_out", this));
-            m_genericTeleportLS.Add(new PlayAnimationAction(this, "TeleportStart", "TeleportEnd", false, false, false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "isTeleporting", true));
-            m_genericTeleportLS.Add(new DelayAction(m_teleportDuration));
-            m_genericTeleportLS.Add(new RunFunctionAction(this, "Teleport"));
-            m_genericTeleportLS.Add(new NetSyncAction());
-            m_genericTeleportLS.Add(new RunFunctionAction(this, "consumeTeleportInfo"));
-            m_genericTeleportLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_tele_in", this));
-            m_genericTeleportLS.Add(new RunFunctionAction(this, "RestoreAllStatusEffects"));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "isTeleporting", false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "isTargetable", true));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "ellipseCollidable", true));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "Collidable", true));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "displayArrowIndicator", true));
-            m_genericTeleportLS.Add(new PlayAnimationAction(this, "TeleportEnd", "TeleportStart", false, false, false));
-            m_genericTeleportLS.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
-            m_genericTeleportLS.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
-            m_genericTeleportLS.Add(new DelayAction(m_teleportPostStandDelay));
-            m_genericTeleportLS.End();
+            LogicSet.Begin(m_genericTeleportLS);
+            LogicSet.Add(new ChangePropertyAction(this, "enteredArena", false));
+            LogicSet.Add(new ChangePropertyAction(this, "dontUpdateEnteredArena", true));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_teleportAnimationSpeed));
+            LogicSet.Add(new RunFunctionAction(this, "StoreAndRemoveAllStatusEffects"));
+            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", false));
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", false));
+            LogicSet.Add(new ChangePropertyAction(this, "Collidable", false));
+            LogicSet.Add(new ChangePropertyAction(this, "displayArrowIndicator", false));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_tele_out", this));
+            LogicSet.Add(new PlayAnimationAction(this, "TeleportStart", "TeleportEnd", false, false, false));
+            LogicSet.Add(new ChangePropertyAction(this, "isTeleporting", true));
+            LogicSet.Add(new DelayAction(m_teleportDuration));
+            LogicSet.Add(new RunFunctionAction(this, "Teleport"));
+            LogicSet.Add(new NetSyncAction());
+            LogicSet.Add(new RunFunctionAction(this, "consumeTeleportInfo"));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_tele_in", this));
+            LogicSet.Add(new RunFunctionAction(this, "RestoreAllStatusEffects"));
+            LogicSet.Add(new ChangePropertyAction(this, "isTeleporting", false));
+            LogicSet.Add(new ChangePropertyAction(this, "isTargetable", true));
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", true));
+            LogicSet.Add(new ChangePropertyAction(this, "Collidable", true));
+            LogicSet.Add(new ChangePropertyAction(this, "displayArrowIndicator", true));
+            LogicSet.Add(new PlayAnimationAction(this, "TeleportEnd", "TeleportStart", false, false, false));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Add(new DelayAction(m_teleportPostStandDelay));
+            LogicSet.End();
 
             m_teleportLogic = new LogicSet(this.GetType().ToString() + ":m_teleportLogic");
-            m_teleportLogic.Begin();
-            m_teleportLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_teleportLogic.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Begin(m_teleportLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
 
-            m_teleportLogic.Add(new DelayAction(m_teleportDelay));
-            m_teleportLogic.Add(new RunLogicSetAction(m_genericTeleportLS));
+            LogicSet.Add(new DelayAction(m_teleportDelay));
+            LogicSet.Add(new RunLogicSetAction(m_genericTeleportLS));
 
             m_teleportLogic.Tag = "Tag_CD_Teleport";
-            m_teleportLogic.Add(new AddLSCooldownAction(this, m_teleportCD, m_teleportLogic));
-            m_teleportLogic.End();
+            LogicSet.Add(new AddLSCooldownAction(this, m_teleportCD, m_teleportLogic));
+            LogicSet.End();
 
             m_summonShield = new LogicSet(GetType().ToString() + ":m_summonShield");
-            m_summonShield.Begin();
-            m_summonShield.Add(new DelayAction(m_summonShieldDelay));
-            m_summonShield.Add(new RunFunctionAction(this, "RunShieldCheck", ShieldRotationType.Switch, m_summonShieldHP, true));
-            m_summonShield.Add(new AddLSCooldownAction(this, m_summonShieldCD, m_summonShield));
-            m_summonShield.Add(new DelayAction(m_summonShieldDelay));
+            LogicSet.Begin(m_summonShield);
+            LogicSet.Add(new DelayAction(m_summonShieldDelay));
+            LogicSet.Add(new RunFunctionAction(this, "RunShieldCheck", ShieldRotationType.Switch, m_summonShieldHP, true));
+            LogicSet.Add(new AddLSCooldownAction(this, m_summonShieldCD, m_summonShield));
+            LogicSet.Add(new DelayAction(m_summonShieldDelay));
             m_summonShield.Tag = "Tag_CD_SummonShield";
-            m_summonShield.End();
+            LogicSet.End();
 
             m_castHexLogic = new LogicSet(this.GetType().ToString() + ":m_castHexLogic");
-            m_castHexLogic.Begin();
-            m_castHexLogic.Add(new ChangePropertyAction(this, "pulseIndicator", true));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
-            m_castHexLogic.Add(new RunFunctionAction(this, "SetHexxedPlayer", TargetType.CurrentTarget));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "displayOrbIndicator", true));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "stunDefense", m_castHexChannelingStunDef));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "knockdownDefense", m_castHexChannelingKnockdownDef));
+            LogicSet.Begin(m_castHexLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
+            LogicSet.Add(new RunFunctionAction(this, "SetHexxedPlayer", TargetType.CurrentTarget));
+            LogicSet.Add(new ChangePropertyAction(this, "displayOrbIndicator", true));
+            LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_castHexChannelingStunDef));
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_castHexChannelingKnockdownDef));
 
             if (m_swapShield)
-                m_castHexLogic.Add(new RunLogicSetAction(m_summonShield));
+                LogicSet.Add(new RunLogicSetAction(m_summonShield));
 
-            m_castHexLogic.Add(new RunFunctionAction(this, "PlayHexEvent"));
+            LogicSet.Add(new RunFunctionAction(this, "PlayHexEvent"));
 
-            m_castHexLogic.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
-            m_castHexLogic.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
-            m_castHexLogic.Add(new DelayAction(1f));
-            m_castHexLogic.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
-            m_castHexLogic.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "isHexxing", true));
-            m_castHexLogic.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
-            m_castHexLogic.Add(new PropertyValueReachedAction(this, "isHexxing", Convert.ToSingle(false)));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "stunDefense", m_storedStunDefense));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "knockdownDefense", m_storedKnockdownDefense));
-            m_castHexLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_castHexLogic.Add(new CallCooldownAction(this));
-            m_castHexLogic.End();
+            LogicSet.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
+            LogicSet.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
+            LogicSet.Add(new DelayAction(1f));
+            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
+            LogicSet.Add(new ChangePropertyAction(this, "isHexxing", true));
+            LogicSet.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
+            LogicSet.Add(new PropertyValueReachedAction(this, "isHexxing", Convert.ToSingle(false)));
+            LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_storedStunDefense));
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_storedKnockdownDefense));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
 
             m_castInstantDoomHexLogic = new LogicSet(GetType().ToString() + ":m_castInstantDoomHexLogic");
-            m_castInstantDoomHexLogic.Begin();
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "pulseIndicator", true));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
-            m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "SetHexxedPlayer", TargetType.CurrentTarget));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "displayOrbIndicator", true));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "stunDefense", m_castHexChannelingStunDef));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "knockdownDefense", m_castHexChannelingKnockdownDef));
+            LogicSet.Begin(m_castInstantDoomHexLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
+            LogicSet.Add(new RunFunctionAction(this, "SetHexxedPlayer", TargetType.CurrentTarget));
+            LogicSet.Add(new ChangePropertyAction(this, "displayOrbIndicator", true));
+            LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_castHexChannelingStunDef));
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_castHexChannelingKnockdownDef));
 
             if (m_swapShield)
-                m_castInstantDoomHexLogic.Add(new RunLogicSetAction(m_summonShield));
+                LogicSet.Add(new RunLogicSetAction(m_summonShield));
 
-            m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "PlayHexEvent"));
-            m_castInstantDoomHexLogic.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
-            m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
-            m_castInstantDoomHexLogic.Add(new DelayAction(1f));
-            m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
-            m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "isHexxing", true));
-            m_castInstantDoomHexLogic.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
+            LogicSet.Add(new RunFunctionAction(this, "PlayHexEvent"));
+            LogicSet.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
+            LogicSet.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
+            LogicSet.Add(new DelayAction(1f));
+            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
+            LogicSet.Add(new ChangePropertyAction(this, "isHexxing", true));
+            LogicSet.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
 
             for (int loops = 0; loops < m_doomLightningStrikeLoops; loops++)
             {
                 for (int l = 0; l < m_doomlightningFastStrikeAmount; l++)
                 {
-                    m_castInstantDoomHexLogic.Add(new DelayAction(m_doomlightningFastStrikeDelay));
-                    m_castInstantDoomHexLogic.Add(new RunFunctionAction(this, "CastLightningStrikeLine"));
+                    LogicSet.Add(new DelayAction(m_doomlightningFastStrikeDelay));
+                    LogicSet.Add(new RunFunctionAction(this, "CastLightningStrikeLine"));
                 }
-                m_castInstantDoomHexLogic.Add(new DelayAction(m_doomlightningStrikeLoopDelay));
+                LogicSet.Add(new DelayAction(m_doomlightningStrikeLoopDelay));
             }
 
-            m_castInstantDoomHexLogic.Add(new DelayAction(m_doomLightningStrikeExitDelay));
-            m_castInstantDoomHexLogic.Add(new PropertyValueReachedAction(this, "isHexxing", Convert.ToSingle(false)));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "stunDefense", m_storedStunDefense));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "knockdownDefense", m_storedKnockdownDefense));
-            m_castInstantDoomHexLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_castInstantDoomHexLogic.Add(new CallCooldownAction(this));
-            m_castInstantDoomHexLogic.End();
+            LogicSet.Add(new DelayAction(m_doomLightningStrikeExitDelay));
+            LogicSet.Add(new PropertyValueReachedAction(this, "isHexxing", Convert.ToSingle(false)));
+            LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_storedStunDefense));
+            LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_storedKnockdownDefense));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new CallCooldownAction(this));
+            LogicSet.End();
 
             m_teleportGetUpLogic = new LogicSet(this.GetType().ToString() + ":m_teleportGetUpLogic");
-            m_teleportGetUpLogic.Begin();
-            m_teleportGetUpLogic.Add(new ChangePropertyAction(this, "State", CharacterState.KnockedDown));
+            LogicSet.Begin(m_teleportGetUpLogic);
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.KnockedDown));
 
-            m_teleportGetUpLogic.Add(new PlayAnimationAction(this, "KODownStart", "KODownEnd", false, false, false));
-            m_teleportGetUpLogic.Add(new DelayAction(0f, 0.3f));
-            m_teleportGetUpLogic.Add(new PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false));
+            LogicSet.Add(new PlayAnimationAction(this, "KODownStart", "KODownEnd", false, false, false));
+            LogicSet.Add(new DelayAction(0f, 0.3f));
+            LogicSet.Add(new PlayAnimationAction(this, "KOGetUpStart", "KOGetUpEnd", false, false, false));
 
-            m_teleportGetUpLogic.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
 
-            m_teleportGetUpLogic.Add(new ChangePropertyAction(this, "LockFlip", false));
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false));
 
-            m_teleportGetUpLogic.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
 
-            m_teleportGetUpLogic.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
-            m_teleportGetUpLogic.Add(new DelayAction(m_getUpTeleportDelay));
-            m_teleportGetUpLogic.Add(new RunLogicSetAction(m_genericTeleportLS));
-            m_teleportGetUpLogic.End();
+            LogicSet.Add(new PlayAnimationAction(this, "StandStart", "StandEnd", true, false, false));
+            LogicSet.Add(new DelayAction(m_getUpTeleportDelay));
+            LogicSet.Add(new RunLogicSetAction(m_genericTeleportLS));
+            LogicSet.End();
 
             m_knockdownLB = new LogicBlock(m_rng);
             m_knockdownLB.AddLogicSet(m_getUpLogic, m_teleportGetUpLogic);

@@ -206,7 +206,7 @@ namespace Brawler2D
                 m_idleLogic.Clear();
                 m_idleLogic = null;
             }
-            m_idleLogic = new LogicSet(this.GetType().ToString() + ":m_idleLogic", null);
+            m_idleLogic = new LogicSet(this.GetType().ToString() + ":m_idleLogic");
             LogicSet.Begin(m_idleLogic);
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldUpAnimation"));
                 LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
@@ -222,7 +222,7 @@ namespace Brawler2D
                 m_walkToMeleeLogic.Clear();
                 m_walkToMeleeLogic = null;
             }
-            m_walkToMeleeLogic = new LogicSet(this.GetType().ToString() + ":m_walkToMeleeLogic", null);
+            m_walkToMeleeLogic = new LogicSet(this.GetType().ToString() + ":m_walkToMeleeLogic");
             LogicSet.Begin(m_walkToMeleeLogic);
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldUpAnimation"));
                 LogicSet.Add(new PlayAnimationAction(this, "RunStart", "RunEnd", true, false, false));
@@ -238,7 +238,7 @@ namespace Brawler2D
                 m_enterAttackRange.Clear();
                 m_enterAttackRange = null;
             }
-            m_enterAttackRange = new LogicSet(this.GetType().ToString() + ":m_enterAttackRange", null);
+            m_enterAttackRange = new LogicSet(this.GetType().ToString() + ":m_enterAttackRange");
             LogicSet.Begin(m_enterAttackRange);
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldUpAnimation"));
                 LogicSet.Add(new PlayAnimationAction(this, "RunStart", "RunEnd", true, false, false));
@@ -248,7 +248,7 @@ namespace Brawler2D
                     m_attemptDuration, m_rng, true, true, true, true));
             LogicSet.End();
 
-            m_enterDashPtLogic = new LogicSet(this.GetType().ToString() + ":m_enterDashPtLogic", null);
+            m_enterDashPtLogic = new LogicSet(this.GetType().ToString() + ":m_enterDashPtLogic");
             LogicSet.Begin(m_enterDashPtLogic);
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldUpAnimation"));
                 LogicSet.Add(new PlayAnimationAction(this, "RunStart", "RunEnd", true, false, false));
@@ -262,7 +262,7 @@ namespace Brawler2D
                 m_walkToProjectileLogic.Clear();
                 m_walkToProjectileLogic = null;
             }
-            m_walkToProjectileLogic = new LogicSet(this.GetType().ToString() + ":m_walkToProjectileLogic", null);
+            m_walkToProjectileLogic = new LogicSet(this.GetType().ToString() + ":m_walkToProjectileLogic");
             LogicSet.Begin(m_walkToProjectileLogic);
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldUpAnimation"));
                 LogicSet.Add(new PlayAnimationAction(this, "RunStart", "RunEnd", true, false, false));
@@ -273,7 +273,7 @@ namespace Brawler2D
                 LogicSet.Add(new RunLogicSetAction(m_idleLogic));
             LogicSet.End();
 
-            m_attackLogic = new LogicSet(this.GetType().ToString() + ":m_attackLogic", null);
+            m_attackLogic = new LogicSet(this.GetType().ToString() + ":m_attackLogic");
             LogicSet.Begin(m_attackLogic);
                 LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
                 //==========================================
@@ -322,7 +322,7 @@ namespace Brawler2D
                 LogicSet.Add(new CallCooldownAction(this));
             LogicSet.End();
 
-            m_dashAttackLogic = new LogicSet(this.GetType().ToString() + ":m_dashAttackLogic", null);
+            m_dashAttackLogic = new LogicSet(this.GetType().ToString() + ":m_dashAttackLogic");
             LogicSet.Begin(m_dashAttackLogic);
                 LogicSet.Add(new ChangePropertyAction(this, "pulseIndicator", true));
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
@@ -387,7 +387,7 @@ namespace Brawler2D
                 LogicSet.Add(new CallCooldownAction(this));
             LogicSet.End();
             
-            m_counterDashAttackLogic = new LogicSet(this.GetType().ToString() + ":m_counterDashAttackLogic", null);
+            m_counterDashAttackLogic = new LogicSet(this.GetType().ToString() + ":m_counterDashAttackLogic");
             LogicSet.Begin(m_counterDashAttackLogic);
                 LogicSet.Add(new ChangePropertyAction(this, "forceKnockdown", true));
                 LogicSet.Add(new RunFunctionAction(this, "StartShieldDownAnimation"));
@@ -458,7 +458,7 @@ namespace Brawler2D
                 
             LogicSet.End();
 
-            m_getUpIdleLogic = new LogicSet(this.GetType().ToString() + ":m_getUpIdleLogic", null);
+            m_getUpIdleLogic = new LogicSet(this.GetType().ToString() + ":m_getUpIdleLogic");
             LogicSet.Begin(m_getUpIdleLogic);
                 LogicSet.Add(new RunLogicSetAction(m_getUpLogic));
                 LogicSet.Add(new DelayAction(0.25f));

@@ -56,12 +56,12 @@ namespace Brawler2D
             for (int layerIndex = 0; layerIndex < m_layerArray_count; layerIndex++)
             {
                 var layer = m_layerArray[layerIndex];
-                if (layer.layerID == ArtLayers.TankCutsceneFX)
+                if (layer.layerID == (int)WorldLayer.TankCutsceneFX)
                 {
                     for (int x = 0; x < layer.count; x++)
                         m_playerList.Add((BrawlerContainerObj)(object)layer.values[x]);
                 }
-                else if (layer.layerID == ArtLayers.TankCutscene)
+                else if (layer.layerID == (int)WorldLayer.TankCutscene)
                 {
                     for (int x = 0; x < layer.count; x++)
                         m_playerList2.Add((BrawlerContainerObj)(object)layer.values[x]);
@@ -336,7 +336,7 @@ namespace Brawler2D
             for (int i = 0; i < count; i++)
             {
                 var layer = layers[i];
-                if(layer.layerID == ArtLayers.WorldFX)
+                if(layer.layerID == (int)WorldLayer.WorldFX)
                 {
                     rainLayer = i;
                     break;

@@ -735,7 +735,7 @@ namespace Brawler2D
             {
                 player.SetSkillLevel((SkillType)i, 0);
 
-                if (SkillEV.SkillData[i].classType == ClassType.General)
+                if (SkillEV.SkillData[i].classType == ClassType.None)
                 {
                     if (!GlobalEV.UNLOCK_ALL_ITEMS || SkillEV.SkillData[i].cost < 0)
                         player.SetSkillLevel((SkillType)i, -1);

@@ -60,18 +60,18 @@ namespace Brawler2D
             base.InitializeLogic();
 
             m_spawnLS = new LogicSet(this.GetType().ToString() + ":m_spawnLS");
-            m_spawnLS.Begin();
-            m_spawnLS.Add(new ChangePropertyAction(this, "AnimationSpeed", 1 / m_dodgeAnimationSpeed));
-            m_spawnLS.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
-            m_spawnLS.Add(new ChangePropertyAction(this, "LockFlip", true));
-            m_spawnLS.Add(new ChangePropertyAction(this, "ellipseCollidable", false));
-            m_spawnLS.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Charon/sfx_boss_charon_teleport_in", this));
-            m_spawnLS.Add(new PlayAnimationAction(this, "DodgeEnd", "DodgeStart"));
-            m_spawnLS.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
-            m_spawnLS.Add(new ChangePropertyAction(this, "LockFlip", false));
-            m_spawnLS.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
-            m_spawnLS.Add(new ChangePropertyAction(this, "ellipseCollidable", true));
-            m_spawnLS.End();
+            LogicSet.Begin(m_spawnLS);
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 1 / m_dodgeAnimationSpeed));
+            LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true));
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", false));
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Charon/sfx_boss_charon_teleport_in", this));
+            LogicSet.Add(new PlayAnimationAction(this, "DodgeEnd", "DodgeStart"));
+            LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
+            LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false));
+            LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
+            LogicSet.Add(new ChangePropertyAction(this, "ellipseCollidable", true));
+            LogicSet.End();
 
             m_spawnLB = new LogicBlock(m_rng);
             m_spawnLB.AddLogicSet(m_spawnLS);

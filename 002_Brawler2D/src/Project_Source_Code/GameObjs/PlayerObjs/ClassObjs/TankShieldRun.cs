@@ -29,78 +29,78 @@ namespace Brawler2D
         public override void InitializeLogic()
         {
             m_breakEarlyLS = new LogicSet(this.GetType().ToString() + ":m_breakEarlyLS");
-            m_breakEarlyLS.Begin();
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1.5f));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1.5f));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "LockFlip", true));
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "FaceCorrectDirection"));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "disableACDCounter", false));
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "SetBigDashValues"));
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "CancelUnstopDash"));
+            LogicSet.Begin(m_breakEarlyLS);
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1.5f));
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1.5f));
+                LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", true));
+                LogicSet.Add(new RunFunctionAction(this, "FaceCorrectDirection"));
+                LogicSet.Add(new ChangePropertyAction(this.source, "disableACDCounter", false));
+                LogicSet.Add(new RunFunctionAction(this, "SetBigDashValues"));
+                LogicSet.Add(new RunFunctionAction(this, "CancelUnstopDash"));
 
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", true));
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellY, false));
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellB, false));
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, false));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", true));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellY, false));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellB, false));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SwapPlayerClass, false));
 
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source, "PlayVocals", new object[] { "event:/Vocalizations/Characters/Tank/Efforts/vox_char_tank_effort", false }));
+                LogicSet.Add(new RunFunctionAction(this.source, "PlayVocals", new object[] { "event:/Vocalizations/Characters/Tank/Efforts/vox_char_tank_effort", false }));
 
-                m_breakEarlyLS.Add(new PlayAnimationAction(this.source, "Spell2ActionStart", "Spell2ActionEnd", false, false, false));
+                LogicSet.Add(new PlayAnimationAction(this.source, "Spell2ActionStart", "Spell2ActionEnd", false, false, false));
 
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "StopDashEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "RunShieldSlamEffect"));
+                LogicSet.Add(new RunFunctionAction(this, "StopDashEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+                LogicSet.Add(new RunFunctionAction(this, "RunShieldSlamEffect"));
                 m_moddedDelay = new DelayAction(0.3f);
-                m_breakEarlyLS.Add(new RunFunctionAction(this, "ChangeDelay"));
-                m_breakEarlyLS.Add(m_moddedDelay);
+                LogicSet.Add(new RunFunctionAction(this, "ChangeDelay"));
+                LogicSet.Add(m_moddedDelay);
 
-                m_breakEarlyLS.Add(new PlayAnimationAction(this.source, "Spell2ExitStart", "Spell2ExitEnd", false, false, false));
-                m_breakEarlyLS.Add(new DelayAction(0.1f));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "CurrentSpeed", 0));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "AnimationSpeed", m_sourceAnimationSpeed));
-                m_breakEarlyLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", false));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "isRunning", false));
-                m_breakEarlyLS.Add(new ChangePropertyAction(source, "LockFlip", false));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "canBeStunned", true));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "State", CharacterState.Idle));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "canHitDowned", false));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "canHitAir", false));
+                LogicSet.Add(new PlayAnimationAction(this.source, "Spell2ExitStart", "Spell2ExitEnd", false, false, false));
+                LogicSet.Add(new DelayAction(0.1f));
+                LogicSet.Add(new ChangePropertyAction(this.source, "CurrentSpeed", 0));
+                LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", m_sourceAnimationSpeed));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", false));
+                LogicSet.Add(new ChangePropertyAction(this.source, "isRunning", false));
+                LogicSet.Add(new ChangePropertyAction(source, "LockFlip", false));
+                LogicSet.Add(new ChangePropertyAction(this.source, "canBeStunned", true));
+                LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Idle));
+                LogicSet.Add(new ChangePropertyAction(this.source, "canHitDowned", false));
+                LogicSet.Add(new ChangePropertyAction(this.source, "canHitAir", false));
 
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1));
-                m_breakEarlyLS.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1));
-            m_breakEarlyLS.End();
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1));
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1));
+            LogicSet.End();
 
 
-            m_normalAttackLS.Begin();
+            LogicSet.Begin(m_normalAttackLS);
                 //Start Up
-                m_normalAttackLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", true));
-                m_normalAttackLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", false));
-                m_normalAttackLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellY, false));
-                m_normalAttackLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellB, false));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1.5f));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1.5f));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "State", CharacterState.Attacking));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "disableACDCounter", true));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "canHitDowned", true));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "canHitAir", true));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "AnimationSpeed", animSpeed));
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "CurrentSpeed", this.source.Speed));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetAllLocks", true));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetMovementLocks", false));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellY, false));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", PlayerAction.SpellB, false));
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownSpeedMod", 1.5f));
+                LogicSet.Add(new ChangePropertyAction(this.source, "knockdownDistanceMod", 1.5f));
+                LogicSet.Add(new ChangePropertyAction(this.source, "State", CharacterState.Attacking));
+                LogicSet.Add(new ChangePropertyAction(this.source, "disableACDCounter", true));
+                LogicSet.Add(new ChangePropertyAction(this.source, "canHitDowned", true));
+                LogicSet.Add(new ChangePropertyAction(this.source, "canHitAir", true));
+                LogicSet.Add(new ChangePropertyAction(this.source, "AnimationSpeed", animSpeed));
+                LogicSet.Add(new ChangePropertyAction(this.source, "CurrentSpeed", this.source.Speed));
 
-                m_normalAttackLS.Add(new RunFunctionAction(this.source, "PlayVocals", new object[] { "event:/Vocalizations/Characters/Tank/Efforts/vox_char_tank_effort_big", false }));
+                LogicSet.Add(new RunFunctionAction(this.source, "PlayVocals", new object[] { "event:/Vocalizations/Characters/Tank/Efforts/vox_char_tank_effort_big", false }));
 
                 //Distance Run
-                m_normalAttackLS.Add(new ChangePropertyAction(this.source, "isRunning", true));
-                m_normalAttackLS.Add(new PlayAnimationAction(this.source, "Spell2TellStart", "Spell2TellEnd", true, false, false));
-                m_normalAttackLS.Add(new RunFunctionAction(this, "CheckForUnstopDash"));
-                m_normalAttackLS.Add(new RunFunctionAction(this, "PlayDashEvent"));
-                m_normalAttackLS.Add(new RunFunctionAction(this, "DashEffect"));
+                LogicSet.Add(new ChangePropertyAction(this.source, "isRunning", true));
+                LogicSet.Add(new PlayAnimationAction(this.source, "Spell2TellStart", "Spell2TellEnd", true, false, false));
+                LogicSet.Add(new RunFunctionAction(this, "CheckForUnstopDash"));
+                LogicSet.Add(new RunFunctionAction(this, "PlayDashEvent"));
+                LogicSet.Add(new RunFunctionAction(this, "DashEffect"));
                 //Break early inputs
-                m_normalAttackLS.Add(new DelayAction(INPUT_CANCEL_DELAY));
-                m_normalAttackLS.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", m_playerAction, false));
+                LogicSet.Add(new DelayAction(INPUT_CANCEL_DELAY));
+                LogicSet.Add(new RunFunctionAction(this.source.player.inputMap, "SetLock", m_playerAction, false));
 
-                m_normalAttackLS.Add(new PropertyValueReachedAction(this.source, "isRunning", Convert.ToSingle(false)));
-                m_normalAttackLS.Add(new RunLogicSetAction(m_breakEarlyLS));
+                LogicSet.Add(new PropertyValueReachedAction(this.source, "isRunning", Convert.ToSingle(false)));
+                LogicSet.Add(new RunLogicSetAction(m_breakEarlyLS));
 
-            m_normalAttackLS.End();
+            LogicSet.End();
         }
 
         public void ChangeDelay()

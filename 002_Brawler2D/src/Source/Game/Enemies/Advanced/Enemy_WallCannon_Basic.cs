@@ -155,11 +155,11 @@ namespace Brawler2D
             
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), 0);  // Prevent the enemy from flipping in this logic
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), 1);  // 1)
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), SequenceType.Parallel);  // 1)
 
             LogicSet.Add(new DelayAction(m_firingDelay), 0);	//3) Delay before firing
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), 1);  //action animation
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), SequenceType.Parallel);  //action animation
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 30f)), 0); // Reset the animation speed
             LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1), 0); //Flash red to telegraph firing
@@ -174,7 +174,7 @@ namespace Brawler2D
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), 0); // Restore the stored animation speed
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 16f)), 0); // Set the exit animation speed
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), 1);  //exit animation
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), SequenceType.Parallel);  //exit animation
             
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), 0); // 3)
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), 0);  // Reset the LockFlip back to false.
@@ -190,11 +190,11 @@ namespace Brawler2D
             
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), 0);  // Prevent the enemy from flipping in this logic
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), 1);  // 1)
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), SequenceType.Parallel);  // 1)
 
             LogicSet.Add(new DelayAction(m_firingDelay), 0);	//3) Delay before firing
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), 1);  //action animation
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), SequenceType.Parallel);  //action animation
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 30f)), 0); // Reset the animation speed
             LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1), 0); //Flash red to telegraph firing
@@ -207,7 +207,7 @@ namespace Brawler2D
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed), 0); // Restore the stored animation speed
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 16f)), 0); // Set the exit animation speed
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), 1);  //exit animation
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false), SequenceType.Parallel);  //exit animation
 
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle), 0); // 3)
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false), 0);  // Reset the LockFlip back to false.
@@ -246,11 +246,11 @@ namespace Brawler2D
 
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), 0);  // Prevent the enemy from flipping in this logic
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), 1);  // 1)
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1LoopStart", "Attack1LoopEnd", true, false, false), SequenceType.Parallel);  // 1)
 
             LogicSet.Add(new DelayAction(m_firingDelay), 0);	//3) Delay before firing
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), 1);  //action animation
+            LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", false, false, false), SequenceType.Parallel);  //action animation
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 30f)), 0); // Reset the animation speed
             LogicSet.Add(new ChangeColourAction(this, Color.Red, 0.1f, -1), 0); //Flash red to telegraph firing

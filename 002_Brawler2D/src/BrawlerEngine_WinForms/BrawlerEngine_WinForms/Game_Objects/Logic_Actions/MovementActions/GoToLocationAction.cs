@@ -214,7 +214,7 @@ namespace Brawler2D
                     while (!navMesh.Contains(acceptablePos) && counter < 30)
                     {
                         counter++;
-                        sourceTo = CDGMath.RotateVector2(sourceTo, 360 / 30);
+                        sourceTo = CDGMath.RotatedPoint(sourceTo, 360 / 30);
                         acceptablePos = m_target.shadowPosition + sourceTo;
                     }
                     if (counter >= 30)

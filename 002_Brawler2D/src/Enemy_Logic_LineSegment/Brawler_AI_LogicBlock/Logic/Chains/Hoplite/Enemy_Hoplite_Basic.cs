@@ -182,7 +182,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
 
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", m_attackSpeed));
-            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionEnd") - 2, GetFrameFromLabel("Attack1ActionEnd"), false, false, false), SequenceType.Parallel, 1);
+            LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ActionEnd") - 2, GetFrameFromLabel("Attack1ActionEnd"), false, false, false), SequenceType.Parallel);
             LogicSet.Add(new DelayAction(m_attackDistance / m_attackSpeed));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
 
@@ -217,7 +217,7 @@ namespace Brawler2D
             {
                 LogicSet.Add(new RunFunctionAction(this, "FireArrow", m_spellAngle));
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", (1f / 20f)));
-                LogicSet.Add(new PlayAnimationAction(this, "Attack3ActionStart", "Attack3ActionEnd", false, false, true), SequenceType.Parallel, 1);
+                LogicSet.Add(new PlayAnimationAction(this, "Attack3ActionStart", "Attack3ActionEnd", false, false, true), SequenceType.Parallel);
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
                 LogicSet.Add(new DelayAction(0.1f));
             }
@@ -262,7 +262,7 @@ namespace Brawler2D
             LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_dashStunDefense));
             LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_dashKnockdownDefense));
 
-            LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel, 1);
+            LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel);
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing_dash", this));
 
@@ -331,7 +331,7 @@ namespace Brawler2D
                 LogicSet.Add(new ChangePropertyAction(this, "stunDefense", m_dashStunDefense));
                 LogicSet.Add(new ChangePropertyAction(this, "knockdownDefense", m_dashKnockdownDefense));
 
-                LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel, 1);
+                LogicSet.Add(new PlayAnimationAction(this, "Attack2ActionStart", "Attack2ActionEnd"), SequenceType.Parallel);
                 LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing", this));
                 LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_swing_dash", this));
 

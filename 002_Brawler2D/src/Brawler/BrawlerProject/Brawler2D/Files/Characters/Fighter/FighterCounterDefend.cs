@@ -55,7 +55,7 @@ namespace Brawler2D
             // Start anim hold loop.
             LogicSet.Add(
                 new PlayAnimationAction(source, "NewCounterHoldStart", "NewCounterHoldEnd"),
-                1);
+                SequenceType.Parallel);
 
             // Start with this because we are on start of anim
             LogicSet.Add(
@@ -80,7 +80,7 @@ namespace Brawler2D
             // Counter Miss Animation and Effect
             LogicSet.Add(
                 new PlayAnimationAction(source, "NewCounterFailStart", "NewCounterFailEnd"),
-                1);
+                SequenceType.Parallel);
 
             // stop being counter defending here, so we can glide
             LogicSet.Add(

@@ -70,7 +70,7 @@ namespace Brawler2D
             //Start Animation. This is used to play a squash and stretch animation.
             LogicSet.Add(
                 new PlayAnimationAction(source, "JumpTellStart", "JumpTellEnd"),
-                1);
+                SequenceType.Parallel);
 
             //If the player releases the button before the animation finishes, we need  to cancel the attack.
             LogicSet.Add(
@@ -111,7 +111,7 @@ namespace Brawler2D
             //Start main animation
             LogicSet.Add(
                 new PlayAnimationAction(source, "Spell1AttackStart", "Spell1ExitEnd", false, false),
-                1);
+                SequenceType.Parallel);
 
             //Do nothing
             LogicSet.Add(

@@ -95,56 +95,56 @@ public class Enemy_Cat_Basic : EnemyObj, IPettableObj
 
         //Attack Logic
 		m_attackLogic = new LogicSet( this.GetType().ToString() + ":m_attackLogic" );
-		m_attackLogic.Begin();
-            m_attackLogic.Add( new RunLogicSetAction( m_enterAttackRange ) );
-            m_attackLogic.Add( new DelayAction( m_attackStartDelay ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "State", CharacterState.Attacking ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "AnimationSpeed", 1f / m_attackAnimationSpeed ) );
-            m_attackLogic.Add( new FaceDirectionAction( this, TargetType.CurrentTarget ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "LockFlip", true ) );
+		LogicSet.Begin(m_attackLogic);
+            LogicSet.Add( new RunLogicSetAction( m_enterAttackRange ) );
+            LogicSet.Add( new DelayAction( m_attackStartDelay ) );
+            LogicSet.Add( new ChangePropertyAction( this, "State", CharacterState.Attacking ) );
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+            LogicSet.Add( new ChangePropertyAction( this, "AnimationSpeed", 1f / m_attackAnimationSpeed ) );
+            LogicSet.Add( new FaceDirectionAction( this, TargetType.CurrentTarget ) );
+            LogicSet.Add( new ChangePropertyAction( this, "LockFlip", true ) );
 
-            m_attackLogic.Add( new PlayAnimationAction( this, "Attack1TellStart", "Attack1TellEnd" ) );
-            m_attackLogic.Add( new ChangeColourAction( this, Color.Red, 0.1f, -1f ) );
+            LogicSet.Add( new PlayAnimationAction( this, "Attack1TellStart", "Attack1TellEnd" ) );
+            LogicSet.Add( new ChangeColourAction( this, Color.Red, 0.1f, -1f ) );
             
-            m_attackLogic.Add( new DelayAction( m_attackTellDelay ) );
+            LogicSet.Add( new DelayAction( m_attackTellDelay ) );
 			
-            m_attackLogic.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionStart" ), GetFrameFromLabel( "Attack1ActionEnd" ) - 3 ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", m_attackSpeed ) );
-            m_attackLogic.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionEnd" ) - 2, GetFrameFromLabel( "Attack1ActionEnd" ), false, false, false ), SequenceType.Parallel );
+            LogicSet.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionStart" ), GetFrameFromLabel( "Attack1ActionEnd" ) - 3 ) );
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", m_attackSpeed ) );
+            LogicSet.Add( new PlayAnimationAction( this, GetFrameFromLabel( "Attack1ActionEnd" ) - 2, GetFrameFromLabel( "Attack1ActionEnd" ), false, false, false ), SequenceType.Parallel );
 			
-			m_attackLogic.Add( new DelayAction( m_attackDistance / m_attackSpeed ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+			LogicSet.Add( new DelayAction( m_attackDistance / m_attackSpeed ) );
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
 			
-			m_attackLogic.Add( new DelayAction( m_attackExitDelay ) );
-            m_attackLogic.Add( new PlayAnimationAction( this, "StandStart", "StandEnd", true, false, false ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "AnimationSpeed", m_storedAnimSpeed ) );
+			LogicSet.Add( new DelayAction( m_attackExitDelay ) );
+            LogicSet.Add( new PlayAnimationAction( this, "StandStart", "StandEnd", true, false, false ) );
+            LogicSet.Add( new ChangePropertyAction( this, "AnimationSpeed", m_storedAnimSpeed ) );
 
-            m_attackLogic.Add( new ChangePropertyAction( this, "LockFlip", false ) );
-            m_attackLogic.Add( new ChangePropertyAction( this, "State", CharacterState.Idle ) );
-            m_attackLogic.Add( new CallCooldownAction( this ) );
-		m_attackLogic.End();
+            LogicSet.Add( new ChangePropertyAction( this, "LockFlip", false ) );
+            LogicSet.Add( new ChangePropertyAction( this, "State", CharacterState.Idle ) );
+            LogicSet.Add( new CallCooldownAction( this ) );
+		LogicSet.End();
 
         //Lick Logic
         m_lickLogic = new LogicSet( this.GetType().ToString() + ":m_lickLogic" );
-        m_lickLogic.Begin();
-            m_lickLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
-            m_lickLogic.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
-            m_lickLogic.Add( new PlayAnimationAction( this, "LickStart", "LickEnd", false, false, true ) );
-            m_lickLogic.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
-            m_lickLogic.Add( new CallCooldownAction( this ) );
+        LogicSet.Begin(m_lickLogic);
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+            LogicSet.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
+            LogicSet.Add( new PlayAnimationAction( this, "LickStart", "LickEnd", false, false, true ) );
+            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
+            LogicSet.Add( new CallCooldownAction( this ) );
             m_lickLogic.Tag = "Tag_UNBREAKABLE";
-        m_lickLogic.End();
+        LogicSet.End();
 
         //Pet Logic
         m_petLogic = new LogicSet( this.GetType().ToString() + ":m_petLogic" );
-        m_petLogic.Begin();
-            m_petLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
-            m_petLogic.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
-            m_petLogic.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
-            m_petLogic.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
-            m_petLogic.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
-        m_petLogic.End();
+        LogicSet.Begin(m_petLogic);
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+            LogicSet.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
+            LogicSet.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
+            LogicSet.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
+            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
+        LogicSet.End();
 
         //Knockdown Response
         LogicBlock knockdownLB = new LogicBlock( m_rng );
@@ -182,11 +182,11 @@ public class Enemy_Cat_Basic : EnemyObj, IPettableObj
     public void InitializeDeathAnimationLogic()
     {
         LogicSet koLogic = new LogicSet( this.GetType().ToString() + ":deathAnimationLS" );
-        koLogic.Begin();
-            koLogic.Add( new ChangePropertyAction( this, "State", CharacterState.Dying ) );
-            koLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
-            koLogic.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false));
-        koLogic.End();
+        LogicSet.Begin(koLogic);
+            LogicSet.Add( new ChangePropertyAction( this, "State", CharacterState.Dying ) );
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false));
+        LogicSet.End();
 
         m_deathAnimationLB.Dispose();
         m_deathAnimationLB = new LogicBlock( m_rng );

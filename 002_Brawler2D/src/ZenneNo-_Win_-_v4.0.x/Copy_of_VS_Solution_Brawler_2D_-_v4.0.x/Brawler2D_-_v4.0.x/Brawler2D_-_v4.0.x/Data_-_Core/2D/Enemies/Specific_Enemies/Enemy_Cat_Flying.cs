@@ -66,15 +66,15 @@ public class Enemy_Cat_Flying : EnemyObj
 
         //Float Logic
         LogicSet floatLogic = new LogicSet( this.GetType().ToString() + ":floatLogic" );
-        floatLogic.Begin();
-            floatLogic.Add( new ChangePropertyAction( this, "LockFlip", true ) );
-            floatLogic.Add( new ChangePropertyAction( this, "terrainCollidable", false ) );
-            floatLogic.Add( new ChangePropertyAction( this, "isFloating", true ) );
-            floatLogic.Add( new ChangePropertyAction( this, "jumpAnchorOffsetY", 50 ) );
-            floatLogic.Add( new ChangePropertyAction( this, "jumpDistance", 100 ) );
-            floatLogic.Add( new PlayAnimationAction( this, "FlyLoopStart", "FlyLoopEnd", true, false, true ) );
-            floatLogic.Add( new DelayAction( 999999f ) );
-        floatLogic.End();
+        LogicSet.Begin(floatLogic);
+            LogicSet.Add( new ChangePropertyAction( this, "LockFlip", true ) );
+            LogicSet.Add( new ChangePropertyAction( this, "terrainCollidable", false ) );
+            LogicSet.Add( new ChangePropertyAction( this, "isFloating", true ) );
+            LogicSet.Add( new ChangePropertyAction( this, "jumpAnchorOffsetY", 50 ) );
+            LogicSet.Add( new ChangePropertyAction( this, "jumpDistance", 100 ) );
+            LogicSet.Add( new PlayAnimationAction( this, "FlyLoopStart", "FlyLoopEnd", true, false, true ) );
+            LogicSet.Add( new DelayAction( 999999f ) );
+        LogicSet.End();
 
         m_floatLB = new LogicBlock( m_rng );
         m_floatLB.AddLogicSet( floatLogic );
@@ -86,11 +86,11 @@ public class Enemy_Cat_Flying : EnemyObj
     public void InitializeDeathAnimationLogic()
     {
         LogicSet koLogic = new LogicSet( this.GetType().ToString() + ":deathAnimationLS" );
-        koLogic.Begin();
-            koLogic.Add( new ChangePropertyAction( this, "State", CharacterState.Dying ) );
-            koLogic.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
-            koLogic.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false));
-        koLogic.End();
+        LogicSet.Begin(koLogic);
+            LogicSet.Add( new ChangePropertyAction( this, "State", CharacterState.Dying ) );
+            LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
+            LogicSet.Add(new PlayAnimationAction(this, "KODownEnd", "KODownEnd", false, false, false));
+        LogicSet.End();
 
         m_deathAnimationLB.Dispose();
         m_deathAnimationLB = new LogicBlock( m_rng );
