@@ -1300,6 +1300,13 @@ namespace Brawler2D
         #endregion
 
         #region Ability stuff
+        public override GameObj Clone()
+        {
+            PlayerClassObj_Sniper clone = new PlayerClassObj_Sniper(Game, player);
+            PopulateClone(clone);
+            return clone;
+        }
+
         public override void ActivateSpecialAbility()
         {
             if(player.GetSkillAmount(SkillType.Passive_Snp) > 0)

@@ -1924,6 +1924,13 @@ namespace Brawler2D
             m_tankShieldRun.StopDashEvent(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
         }
 
+        public override GameObj Clone()
+        {
+            PlayerClassObj_Tank clone = new PlayerClassObj_Tank(Game, player);
+            PopulateClone(clone);
+            return clone;
+        }
+
         public override void ActivateSpecialAbility()
         {
             if (player.GetSkillAmount(SkillType.Passive_Tank) > 0)

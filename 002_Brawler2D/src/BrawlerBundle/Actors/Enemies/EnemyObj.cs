@@ -10,6 +10,7 @@ using Tweener;
 using Tweener.Ease;
 using Ease = Tweener.Ease;
 using static BlitNet;
+using static Brawler2D.CustomTypes;
 using cs.Blit;
 using System.Collections;
 using Steamworks;

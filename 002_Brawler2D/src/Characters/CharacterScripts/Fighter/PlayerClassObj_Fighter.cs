@@ -932,6 +932,13 @@ namespace Brawler2D
             Position += Heading * CurrentSpeed * elapsedSeconds;
         }
 
+        public override GameObj Clone()
+        {
+            PlayerClassObj_Fighter clone = new PlayerClassObj_Fighter(Game, player);
+            PopulateClone(clone);
+            return clone;
+        }
+
         public override void ActivateSpecialAbility()
         {
             if (player.GetSkillAmount(SkillType.Passive_Fight) > 0f)

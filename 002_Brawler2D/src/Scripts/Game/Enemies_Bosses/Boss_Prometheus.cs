@@ -27,7 +27,7 @@ namespace Brawler2D
             LogicSet.Add(new JalmeVik.RunFunctionAction(this, "ScreamShake", new object[] { 5.5f, 2f }), 0);
             LogicSet.Add(new JalmeVik.ChangePropertyAction(this, "runDeathExplosions", true), 0);
             LogicSet.Add(new JalmeVik.RunFunctionAction(this, "DropGold", new object[] { true, 0, true }), 0);
-            LogicSet.Add(new JalmeVik.PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false), 0);
+            LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Front End/BossFight/sfx_fe_boss_generic_explosion", this, false, false), 0);
             LogicSet.Add(new JalmeVik.RunFunctionAction(this, "PlayVocals", new object[] { "event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_injured", false }), 0);
             LogicSet.Add(new JalmeVik.PlayAnimationAction(this, "KneelStart", "KneelEnd", false, false, false), 0);
 

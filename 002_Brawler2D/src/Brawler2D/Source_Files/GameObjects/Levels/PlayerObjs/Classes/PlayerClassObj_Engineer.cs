@@ -1179,6 +1179,13 @@ namespace Brawler2D
             }
         }
 
+        public override GameObj Clone()
+        {
+            PlayerClassObj_Engineer clone = new PlayerClassObj_Engineer(Game, player);
+            PopulateClone(clone);
+            return clone;
+        }
+
         public override void ActivateSpecialAbility()
         {
             if (player.GetSkillAmount(SkillType.Passive_Eng) > 0)

@@ -1,0 +1,8 @@
+namespace Brawler2D
+{
+    public enum VideoState
+    {
+        Stopped,
+        Playing
+    }
+}
