@@ -28,14 +28,14 @@ namespace Brawler2D
             AddChild(m_enemyName);
             m_defeatedText = new BrawlerTextObj("LoveYa35");
             m_defeatedText.FontSize = 10f;
-            m_defeatedText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            m_defeatedText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             m_defeatedText.Text = LocaleBuilder.getString("LOC_ID_CREDITS_DEFEATED", m_defeatedText);
             m_defeatedText.Position = new Vector2(90f, -45f);
             m_defeatedText.TextureColor = new Color(51, 51, 51);
             AddChild(m_defeatedText);
             m_playerNames = new BrawlerTextObj("LoveYa35");
             m_playerNames.FontSize = 10f;
-            m_playerNames.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Middle);
+            m_playerNames.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Center);
             m_playerNames.Position = new Vector2(-95f, -18f);
             m_playerNames.TextureColor = m_defeatedText.TextureColor;
             m_playerNames.Text = "Player 1\nPlayer 2\nPlayer 3\nPlayer 4".ToUpper();
@@ -43,7 +43,7 @@ namespace Brawler2D
             m_playerStats = new BrawlerTextObj("Banger35");
             m_playerStats.FontSize = 8f;
             m_playerStats.TextureColor = m_playerNames.TextureColor;
-            m_playerStats.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            m_playerStats.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             m_playerStats.Position = new Vector2(m_defeatedText.X, m_playerNames.Y);
             m_playerStats.Text = "999\n999\n999\n999";
             AddChild(m_playerStats);

@@ -54,7 +54,7 @@ namespace Brawler2D
             m_hpText.WidthAnchorAlign = WidthAlign.Right;
             m_hpText.TextAlign = TextAlign.Right;
             m_hpText.Text = "500";
-            m_hpText.HeightAnchorAlign = HeightAlign.Middle;
+            m_hpText.HeightAnchorAlign = HeightAlign.Center;
             m_hpText.Position = new Vector2(24f, -4f);
             AddChild(m_hpText);
         }

@@ -212,7 +212,7 @@ namespace Brawler2D
             obj2.FontSize = 9f;
             obj2.outlineColour = Color.Black;
             obj2.outlineWidth = 1;
-            obj2.AlignText(JalmeVik.TextAlign.Center, JalmeVik.WidthAlign.Centered, JalmeVik.HeightAlign.Centered);
+            obj2.AlignText(JalmeVik.TextAlign.Center, JalmeVik.WidthAlign.Center, JalmeVik.HeightAlign.Center);
             obj2.TextureColor = Color.Orange;
             obj2.Scale = Vector2.Zero;
             Tweener.Tween.By(obj2, 0.25f, Expo.EaseOut, new object[] { "targetOffsetY", num });

@@ -46,7 +46,7 @@ namespace Brawler2D
 
             m_textObj.TextureColor = Color.Black;
             m_textObj.TextAlign = TextAlign.Center;
-            m_textObj.WidthAnchorAlign = WidthAlign.Width_Center;
+            m_textObj.WidthAnchorAlign = WidthAlign.Center;
 
             m_signSprite = new BrawlerContainerObj("TextBox_Paper_Container");
             m_signSprite.Visible = false;

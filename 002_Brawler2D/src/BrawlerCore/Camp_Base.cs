@@ -338,25 +338,25 @@ namespace Brawler2D
             m_hostOnlyIcon = new BrawlerSpriteObj("CampIcon_Engineer");
 
             m_treasuryHostOnlyText = new BrawlerTextObj("LoveYa15");
-            m_treasuryHostOnlyText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Center);
+            m_treasuryHostOnlyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_treasuryHostOnlyText.FontSize = 9;
             m_treasuryHostOnlyText.dropShadowOffset = new Vector2(2);
             yield return null;
 
             m_changePartyText = new BrawlerTextObj("LoveYa15");
-            m_changePartyText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Center);
+            m_changePartyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_changePartyText.FontSize = 9;
             m_changePartyText.dropShadowOffset = new Vector2(2);
             yield return null;
 
             m_goToMapText = new BrawlerTextObj("LoveYa15");
-            m_goToMapText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Center);
+            m_goToMapText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_goToMapText.FontSize = m_changePartyText.FontSize;
             m_goToMapText.dropShadowOffset = new Vector2(2);
             yield return null;
 
             m_newGamePlusText = new BrawlerTextObj("LoveYa15");
-            m_newGamePlusText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Center);
+            m_newGamePlusText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_newGamePlusText.FontSize = m_changePartyText.FontSize;
             m_newGamePlusText.dropShadowOffset = new Vector2(2);
             yield return null;
@@ -365,7 +365,7 @@ namespace Brawler2D
             m_newText.forceDraw = true;
             m_newText.Text = LocaleBuilder.getString("LOC_ID_CAMP_NEW", m_newText);
             m_newText.FontSize = 10;
-            m_newText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Center);
+            m_newText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_newText.TextureColor = Color.Yellow;
             m_newText.outlineWidth = 2;
             yield return null;
@@ -455,7 +455,7 @@ namespace Brawler2D
             m_newTrophyIcon = new BrawlerContainerObj("Revive_Arrow_Container");
             BrawlerTextObj newTrophyText = new BrawlerTextObj("LoveYa35");
             newTrophyText.Text = LocaleBuilder.getString("LOC_ID_CAMP_NEW_TROPHY", newTrophyText);
-            newTrophyText.AlignText(TextAlign.Centre, WidthAlign.Center, HeightAlign.Top);
+            newTrophyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Top);
             newTrophyText.outlineWidth = 2;
             newTrophyText.FontSize = 15f;
             newTrophyText.forceDraw = true;

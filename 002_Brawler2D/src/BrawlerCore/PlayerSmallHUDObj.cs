@@ -36,7 +36,7 @@ namespace Brawler2D
             m_amountText = new BrawlerTextObj("Banger35");
             m_amountText.FontSize = 7;
             m_amountText.Text = "30";
-            m_amountText.HeightAnchorAlign = HeightAlign.Middle;
+            m_amountText.HeightAnchorAlign = HeightAlign.Center;
             m_amountText.outlineWidth = 1;
             m_amountText.outlineColour = new Color(51, 51, 51);
             m_amountText.Position = new Vector2(12, 2);

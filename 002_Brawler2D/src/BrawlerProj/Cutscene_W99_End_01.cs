@@ -40,7 +40,7 @@ namespace Brawler2D
 			SongEV.BankLoader(SongType.World1_BaseCamp_Old, false);
 			this.m_narrationText = new BrawlerTextObj("LoveYa35");
 			this.m_narrationText.forceDraw = true;
-			this.m_narrationText.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Centre);
+			this.m_narrationText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
 			this.m_narrationText.TextureColor = new Color(255, 241, 203);
 			this.m_narrationText.FontSize = 20;
 			this.m_narrationText.Position = new Vector2(480f, 270f);

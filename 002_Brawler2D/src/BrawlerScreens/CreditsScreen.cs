@@ -70,7 +70,7 @@ namespace Brawler2D
 				dustNum = cs.Blit.RNG.get(1060).RandomInt(1, 7);
 				Dust_ParticleObj newDust = new Dust_ParticleObj("Title_Dust0" + dustNum.ToString() + "_Sprite", 1);
 				newDust.forceDraw = true;
-				newDust.position = new Vector2(cs.Blit.RNG.get(1061).RandomInt(0, GameController.BASE_GAME_WIDTH), cs.Blit.RNG.get(1062).RandomInt(0, GameController.BASE_GAME_HEIGHT));
+				newDust.position = new Vector2(cs.Blit.RNG.get(1061).RandomInt(0, GlobalEV.ScreenWidth), cs.Blit.RNG.get(1062).RandomInt(0, GlobalEV.ScreenHeight));
 				m_filmDustList.Add(newDust);
 			}
 
@@ -398,7 +398,7 @@ namespace Brawler2D
 
 					// Title text size
 					newCreditObj.ChangeFont("LoveYa35");
-					newCreditObj.AlignText(TextAlign.Center, WidthAlign.Middle, HeightAlign.Middle);
+					newCreditObj.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
 					if (useSerifFont)
 					{
 						newCreditObj.FontSize = 20;
@@ -739,7 +739,7 @@ namespace Brawler2D
 			Camera.GraphicsDevice.Clear(Color.Black);
 			Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp);
 
-            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GameController.BASE_GAME_WIDTH, GameController.BASE_GAME_HEIGHT), new Color(251, 195, 129) * 0.15f);
+            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), new Color(251, 195, 129) * 0.15f);
 
             Game.TextManager.Draw(Camera, elapsedSeconds);
 			Game.SpriteManager.DrawFGObjects(Camera, elapsedSeconds);
@@ -750,8 +750,8 @@ namespace Brawler2D
 				dust.Draw(Camera, elapsedSeconds);
 			}
             m_dustLineSprite.Draw(Camera, elapsedSeconds);
-            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GameController.BASE_GAME_WIDTH, GameController.BASE_GAME_HEIGHT), new Color(251, 195, 129) * 0.15f);
-            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GameController.BASE_GAME_WIDTH, GameController.BASE_GAME_HEIGHT), Color.Black * blackFadeOpacity);
+            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), new Color(251, 195, 129) * 0.15f);
+            Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.Black * blackFadeOpacity);
 
 			m_bandPic.Draw(Camera, elapsedSeconds);
 			
@@ -760,7 +760,7 @@ namespace Brawler2D
             if (m_displaySkipCutscene)
             {
                 Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp);
-                Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GameController.BASE_GAME_WIDTH, GameController.BASE_GAME_HEIGHT), Color.Black * fadeOpacity);
+                Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.Black * fadeOpacity);
                 m_skipCutsceneDialog.Draw(Camera, elapsedSeconds);
                 Camera.End();
             }

@@ -27,7 +27,7 @@ namespace Brawler2D
             m_speechBubbleRight = GetChildAt(2) as SpriteObj;
             m_speechBubbleText = new BrawlerTextObj("Banger35");
             m_speechBubbleText.FontSize = 8f;
-            m_speechBubbleText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Centre);
+            m_speechBubbleText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Center);
             m_speechBubbleText.TextureColor = new Color(50, 50, 50);
             m_speechBubbleText.Position = m_speechBubbleCentre.Position;
             m_speechBubbleText.Y -= 1f;

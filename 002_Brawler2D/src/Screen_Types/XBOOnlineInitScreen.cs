@@ -36,7 +36,7 @@ namespace Brawler2D
 			base.Game.ScreenManager.AddLoadedSpritesheetPath("Art//Misc//EngagementScreenSpritesheet");
 			this.m_waitText = new BrawlerTextObj("LoveYa35");
 			this.m_waitText.forceDraw = true;
-			this.m_waitText.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Centre);
+			this.m_waitText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
 			this.m_waitText.FontSize = 22f;
 			this.m_waitText.Text = LocaleBuilder.getString("LOC_ID_READYSCREEN_WAITING_ONLINE", this.m_waitText);
 			this.m_waitText.Position = new Vector2(480f, 138f);

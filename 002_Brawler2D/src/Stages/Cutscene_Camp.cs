@@ -41,7 +41,7 @@ namespace Brawler2D
         {
             m_introText = new BrawlerTextObj("LoveYa35");
             m_introText.forceDraw = true;
-            m_introText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Middle);
+            m_introText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_introText.Text = "";
             m_introText.Position = new Vector2(480, 260);
             m_introText.FontSize = 25;

@@ -1096,8 +1096,8 @@ namespace Brawler2D
         {
 
             PlayerActionTextObj test = new PlayerActionTextObj("LoveYa35");
-            test.TextAlign = TextAlign.CENTER;
-            test.HeightAnchorAlign = HeightAlign.MID_HEIGHT;
+            test.TextAlign = TextAlign.Center;
+            test.HeightAnchorAlign = HeightAlign.Center;
             test.Position = (new Vector2(100f, 368f));
 
 

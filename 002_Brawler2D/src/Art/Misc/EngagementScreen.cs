@@ -39,7 +39,7 @@ namespace Brawler2D
 
             this.m_engagementText = new BrawlerTextObj("LoveYa35");
             this.m_engagementText.forceDraw = true;
-            this.m_engagementText.AlignText(TextAlign.Centre, WidthAlign.HalfWidth, HeightAlign.HalfHeight);
+            this.m_engagementText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             this.m_engagementText.FontSize = 22;
             this.m_engagementText.Text = LocaleBuilder.getString("LOC_ID_MENU_START_GAME_XBOX", this.m_engagementText);
             this.m_engagementText.Position = new Vector2(960 / 2, 138);

@@ -1516,7 +1516,7 @@ namespace Brawler2D
             BrawlerTextObj text = Game.TextManager.DrawNonLocText(pos, "0", 9999, 1);
             text.isTimer = true;
             text.ChangeFont("Banger35");
-            text.AlignText(TextAlign.Below, WidthAlign.Middle, HeightAlign.Top);
+            text.AlignText(TextAlign.Below, WidthAlign.Center, HeightAlign.Top);
             text.FontSize = 10;
             text.AccelerationX = duration;
             text.dropShadowOffset = new Vector2(1, 1);

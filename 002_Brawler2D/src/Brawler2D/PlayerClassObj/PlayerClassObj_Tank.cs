@@ -1769,10 +1769,10 @@ namespace Brawler2D
             b.TextureColor = new Color(51, 204, 255);
             b.outlineWidth = 1;
             b.outlineColour = new Color(51, 44, 59);
-            b.HeightAnchorAlign = HeightAlign.TOP;
-            b.WidthAnchorAlign = WidthAlign.LEFT;
+            b.HeightAnchorAlign = HeightAlign.Top;
+            b.WidthAnchorAlign = WidthAlign.Left;
             b.FontSize = 10;
-            b.TextAlign = TextAlign.CENTER;
+            b.TextAlign = TextAlign.Center;
             b.Scale = Vector2.Zero;
             if (Flip == SpriteEffects.None)
             {
@@ -1780,7 +1780,7 @@ namespace Brawler2D
             }
             else
             {
-                b.WidthAnchorAlign = WidthAlign.RIGHT;
+                b.WidthAnchorAlign = WidthAlign.Right;
                 b.X -= 25;
             }
 

@@ -142,14 +142,14 @@ namespace Brawler2D
             m_inputKeyText = new BrawlerTextObj( "LoveYa35");
             m_inputKeyText.Text = LocaleBuilder.getString("LOC_ID_MENU_ANY_BUTTON", m_inputKeyText);
             m_inputKeyText.WordWrap = 200;
-            m_inputKeyText.AlignText(TextAlign.Centre, JalmeVik.WidthAlign.Left, JalmeVik.HeightAlign.Center);
+            m_inputKeyText.AlignText(TextAlign.Center, JalmeVik.WidthAlign.Left, JalmeVik.HeightAlign.Center);
             m_inputKeyText.TextureColor = Color.Black;
             m_inputKeyText.FontSize = 11;
             m_inputKeyText.Position = m_inputKeyBG.Position + new Vector2(0, -10);
 
             m_inputKeyCounterText = new BrawlerTextObj( "LoveYa35");
             m_inputKeyCounterText.Text = "0";
-            m_inputKeyCounterText.AlignText(TextAlign.Centre, JalmeVik.WidthAlign.Left, JalmeVik.HeightAlign.Center);
+            m_inputKeyCounterText.AlignText(TextAlign.Center, JalmeVik.WidthAlign.Left, JalmeVik.HeightAlign.Center);
             m_inputKeyCounterText.TextureColor = Color.Black;
             m_inputKeyCounterText.FontSize = m_inputKeyText.FontSize;
             m_inputKeyCounterText.Position = m_inputKeyBG.Position + new Vector2(0, 20);

@@ -51,7 +51,7 @@ namespace Brawler2D
             m_actTitleText.forceDraw = true;
             m_actTitleText.Text = LocaleBuilder.getString("LOC_ID_CUTSCENE_GAME_INTRO_1", m_actTitleText);
 
-            m_actTitleText.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Centre);
+            m_actTitleText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_actTitleText.FontSize = 35;
             m_actTitleText.TextureColor = new Color(255, 215, 0);
             m_actTitleText.Position = new Vector2(480, 120);
@@ -61,14 +61,14 @@ namespace Brawler2D
             m_actDescriptionText.forceDraw = true;
             m_actDescriptionText.TextureColor = new Color(242, 106, 46);
             m_actDescriptionText.Text = LocaleBuilder.getString("LOC_ID_GAME_FALLEN", m_actDescriptionText);
-            m_actDescriptionText.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Centre);
+            m_actDescriptionText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_actDescriptionText.FontSize = 30;
             m_actDescriptionText.Position = new Vector2(m_actTitleText.X, m_actTitleText.Y + 80);
             m_actDescriptionText.Visible = false;
 
             m_narrationText = new BrawlerTextObj("LoveYa35");
             m_narrationText.forceDraw = true;
-            m_narrationText.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Centre);
+            m_narrationText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_narrationText.TextureColor = new Color(255, 241, 203);
             m_narrationText.FontSize = 14;
             m_narrationText.Position = new Vector2(480, 375);

@@ -130,9 +130,9 @@ namespace Brawler2D
 			m_missionLevelTitleText.forceDraw = true;
 			m_missionLevelTitleText.FontSize = 17f;
 			m_missionLevelTitleText.Text = LocaleBuilder.getString("LOC_ID_LEVEL_NAME_W01_01", m_missionLevelTitleText);
-			m_missionLevelTitleText.TextAlign = TextAlign.Centre;
-			m_missionLevelTitleText.HeightAnchorAlign = HeightAlign.Centre;
-			m_missionLevelTitleText.WidthAnchorAlign = WidthAlign.Centre;
+			m_missionLevelTitleText.TextAlign = TextAlign.Center;
+			m_missionLevelTitleText.HeightAnchorAlign = HeightAlign.Center;
+			m_missionLevelTitleText.WidthAnchorAlign = WidthAlign.Center;
 			m_missionLevelTitleText.Position = m_missionStartPaperBG.Position;
 			m_missionLevelTitleText.TextureColor = Color.Black;
 			yield return null;
@@ -177,9 +177,9 @@ namespace Brawler2D
 			m_warningText = new BrawlerTextObj("AllertaStencil35");
 			m_warningText.forceDraw = true;
 			m_warningText.Text = LocaleBuilder.getString("LOC_ID_GAME_WARNING", m_warningText);
-			m_warningText.TextAlign = TextAlign.Centre;
-			m_warningText.HeightAnchorAlign = HeightAlign.Centre;
-			m_warningText.WidthAnchorAlign = WidthAlign.Centre;
+			m_warningText.TextAlign = TextAlign.Center;
+			m_warningText.HeightAnchorAlign = HeightAlign.Center;
+			m_warningText.WidthAnchorAlign = WidthAlign.Center;
 			m_warningText.FontSize = (float)LocaleBuilder.getResourceInt("LOC_UI_ID_GAME_WARNING_FONT_SIZE");
 			m_warningText.Position = m_warningSign.Position;
 			yield return null;
@@ -193,9 +193,9 @@ namespace Brawler2D
 			m_messageText.forceDraw = true;
 			m_messageText.FontSize = 15f;
 			m_messageText.TextureColor = new Color(191, 179, 153);
-			m_messageText.WidthAnchorAlign = WidthAlign.Centre;
-			m_messageText.HeightAnchorAlign = HeightAlign.Centre;
-			m_messageText.TextAlign = TextAlign.Centre;
+			m_messageText.WidthAnchorAlign = WidthAlign.Center;
+			m_messageText.HeightAnchorAlign = HeightAlign.Center;
+			m_messageText.TextAlign = TextAlign.Center;
 			m_messageText.Position = m_messageBG.Position;
 			yield return null;
 

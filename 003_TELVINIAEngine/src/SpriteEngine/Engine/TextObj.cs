@@ -11,7 +11,7 @@ namespace JalmeVik
     public enum TextAlign //Aligns within the 'width' [WordWrap] of a TextObj
     {
         Left,
-        Centre,
+        Center,
         Right
     }
 
@@ -996,7 +996,7 @@ namespace JalmeVik
                         case TextAlign.Left:
                             result += currentLine;
                             break;
-                        case TextAlign.Centre:
+                        case TextAlign.Center:
                             result += fillString + currentLine + fillString;
                             break;
                         case TextAlign.Right:

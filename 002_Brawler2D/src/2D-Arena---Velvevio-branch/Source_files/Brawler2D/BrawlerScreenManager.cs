@@ -555,7 +555,7 @@ namespace Brawler2D
 			: base(game, camera)
 		{
 			m_game = game;
-			m_virtualScreen = new VirtualScreen(GlobalEV.VIRTUAL_RESOLUTION_X, GlobalEV.VIRTUAL_RESOLUTION_Y, Camera.GraphicsDevice);
+			m_virtualScreen = new VirtualScreen(GlobalEV.ScreenWidth, GlobalEV.ScreenHeight, Camera.GraphicsDevice);
 
 			// Brawler 2D doesn't need to cap at the current speed
 			this.Camera.capSpeedToZoom = false;
@@ -655,11 +655,11 @@ namespace Brawler2D
 
 			yield return null;
 
-			m_dialogueGaussianRT = new RenderTarget2D(this.Camera.GraphicsDevice, GlobalEV.VIRTUAL_RESOLUTION_X, GlobalEV.VIRTUAL_RESOLUTION_Y);
+			m_dialogueGaussianRT = new RenderTarget2D(this.Camera.GraphicsDevice, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight);
 
 			m_autosaveIcon = new BrawlerSpriteObj("Prop_AutoSave");
 			m_autosaveIcon.forceDraw = true;
-			m_autosaveIcon.Position = new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 70, GlobalEV.VIRTUAL_RESOLUTION_Y - 40);
+			m_autosaveIcon.Position = new Vector2(GlobalEV.ScreenWidth - 70, GlobalEV.ScreenHeight - 40);
 			m_autosaveIcon.Scale = Vector2.Zero;
 
 			foreach (Object pointer in base.LoadContent())
@@ -1038,8 +1038,8 @@ namespace Brawler2D
 			{
 
 				this.Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp, null, null, null);
-				this.Camera.Draw(GameController.GenericTexture, new Rectangle(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 0, 350, 90), Color.Black);
-				m_camera.DrawString(GameController.GenericFont, "Frame: " + Recording.global.frame.ToString(), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 0), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				this.Camera.Draw(GameController.GenericTexture, new Rectangle(GlobalEV.ScreenWidth - 350, 0, 350, 90), Color.Black);
+				m_camera.DrawString(GameController.GenericFont, "Frame: " + Recording.global.frame.ToString(), new Vector2(GlobalEV.ScreenWidth - 350, 0), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 
 				string myId = "";
 				for (int i = 0; i < Net.pm.activePlayerArray_count; i++)
@@ -1047,11 +1047,11 @@ namespace Brawler2D
 					if (Net.pm.activePlayerArray[i].IsLocal())
 						myId += Net.pm.activePlayerArray[i].currentClassType.ToString() + ",";
                 }
-				m_camera.DrawString(GameController.GenericFont, (BlitNet.Lobby.IsMaster ? "Host: " : "Client: ") + myId, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 15), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-				m_camera.DrawString(GameController.GenericFont, "Tx: " + CustomTypes.ToFixed(0, (float)(8 * (uP2P.cTxB() + uP2P.rHsB()))) + "bps | Saved: " + CustomTypes.ToFixed(2, 100f - (float)( (1+uP2P.cTxB() + uP2P.rHsB())*100 ) / (float)(1 + uP2P.rTxB() + uP2P.rHsB())) + "% | Header: " + CustomTypes.ToFixed(2, (float)((1+uP2P.rHsB())*100f / (float)(1+uP2P.cTxB() + uP2P.rHsB()))) + "%", new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 30), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-				m_camera.DrawString(GameController.GenericFont, "Rx: " + CustomTypes.ToFixed(0, (float)(8 * (uP2P.cRxB() + uP2P.rHrB()))) + "bps | Saved: " + CustomTypes.ToFixed(2, 100f - (float)((1 + uP2P.cRxB() + uP2P.rHrB()) * 100) / (float)(1 + uP2P.rRxB() + uP2P.rHrB())) + "% | Header: " + CustomTypes.ToFixed(2, (float)((1 + uP2P.rHrB()) * 100f / (float)(1 + uP2P.cRxB() + uP2P.rHrB()))) + "%", new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 45), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-				m_camera.DrawString(GameController.GenericFont, "Dx: " + (uP2P.rDxB() * 8) + "bps", new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 60), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-				m_camera.DrawString(GameController.GenericFont, "Delta: " + ArenaScreen.savedDELTAENC, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - 350, 75), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				m_camera.DrawString(GameController.GenericFont, (BlitNet.Lobby.IsMaster ? "Host: " : "Client: ") + myId, new Vector2(GlobalEV.ScreenWidth - 350, 15), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				m_camera.DrawString(GameController.GenericFont, "Tx: " + CustomTypes.ToFixed(0, (float)(8 * (uP2P.cTxB() + uP2P.rHsB()))) + "bps | Saved: " + CustomTypes.ToFixed(2, 100f - (float)( (1+uP2P.cTxB() + uP2P.rHsB())*100 ) / (float)(1 + uP2P.rTxB() + uP2P.rHsB())) + "% | Header: " + CustomTypes.ToFixed(2, (float)((1+uP2P.rHsB())*100f / (float)(1+uP2P.cTxB() + uP2P.rHsB()))) + "%", new Vector2(GlobalEV.ScreenWidth - 350, 30), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				m_camera.DrawString(GameController.GenericFont, "Rx: " + CustomTypes.ToFixed(0, (float)(8 * (uP2P.cRxB() + uP2P.rHrB()))) + "bps | Saved: " + CustomTypes.ToFixed(2, 100f - (float)((1 + uP2P.cRxB() + uP2P.rHrB()) * 100) / (float)(1 + uP2P.rRxB() + uP2P.rHrB())) + "% | Header: " + CustomTypes.ToFixed(2, (float)((1 + uP2P.rHrB()) * 100f / (float)(1 + uP2P.cRxB() + uP2P.rHrB()))) + "%", new Vector2(GlobalEV.ScreenWidth - 350, 45), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				m_camera.DrawString(GameController.GenericFont, "Dx: " + (uP2P.rDxB() * 8) + "bps", new Vector2(GlobalEV.ScreenWidth - 350, 60), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+				m_camera.DrawString(GameController.GenericFont, "Delta: " + ArenaScreen.savedDELTAENC, new Vector2(GlobalEV.ScreenWidth - 350, 75), Color.Purple, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 
 
 				if (Recording.showJumpError)
@@ -1088,55 +1088,55 @@ namespace Brawler2D
 					int heightTextCalc = 10;
 					int heightIncrease = 15;
 
-					m_camera.DrawString(GameController.GenericFont, "Active Players: " + players, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, heightTextCalc+1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-					m_camera.DrawString(GameController.GenericFont, "Enemy Sum. Val.: " + enemiesalive, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-					m_camera.DrawString(GameController.GenericFont, "Enemy Spwn Lim.: " + Game.EnemyManager.enemySpawnLimit, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Active Players: " + players, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, heightTextCalc+1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Enemy Sum. Val.: " + enemiesalive, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Enemy Spwn Lim.: " + Game.EnemyManager.enemySpawnLimit, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (arenaScreen != null)
 					{
-						m_camera.DrawString(GameController.GenericFont, "Gold in Level: " + arenaScreen.goldGainedInLevel, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "Last Chest Gold: " + arenaScreen.goldGainedFromLastChest, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "Checkpoints Disabled: " + arenaScreen.disableCheckpoints, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Gold in Level: " + arenaScreen.goldGainedInLevel, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Last Chest Gold: " + arenaScreen.goldGainedFromLastChest, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Checkpoints Disabled: " + arenaScreen.disableCheckpoints, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
-					m_camera.DrawString(GameController.GenericFont, "Time Scale: " + GameController.timeScaleMod * 1f, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Time Scale: " + GameController.timeScaleMod * 1f, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (hostPlayer != null)
 					{
 						int xAbs = -20;
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery X: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonX) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonX), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery Y: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonY) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonY), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery A: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonA) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonA), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery B: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonB) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonB), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery X: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonX) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonX), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery Y: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonY) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonY), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery A: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonA) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonA), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery B: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonB) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonB), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 
-						m_camera.DrawString(GameController.GenericFont, "Story Progress: " + (int)(hostPlayer.GetStoryProgress() * 100) + "%", new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Story Progress: " + (int)(hostPlayer.GetStoryProgress() * 100) + "%", new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1 + xAbs, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
-					m_camera.DrawString(GameController.GenericFont, "FPS: " + Game.DebugManager.fps, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "FPS: " + Game.DebugManager.fps, new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (arenaScreen != null)
 					{
-						m_camera.DrawString(GameController.GenericFont, "Time in Level: " + BrawlerHelper.BlitSingleFormatHelper(arenaScreen.timeSpentInLevel, "#.##"), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Time in Level: " + BrawlerHelper.BlitSingleFormatHelper(arenaScreen.timeSpentInLevel, "#.##"), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + 1, (heightTextCalc += heightIncrease) + 1), Color.Black, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
 					heightTextCalc = 10;
-					m_camera.DrawString(GameController.GenericFont, "Active Players: " + players, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-					m_camera.DrawString(GameController.GenericFont, "Enemy Sum. Val.: " + enemiesalive, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-					m_camera.DrawString(GameController.GenericFont, "Enemy Spwn Lim.: " + Game.EnemyManager.enemySpawnLimit, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Active Players: " + players, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Enemy Sum. Val.: " + enemiesalive, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Enemy Spwn Lim.: " + Game.EnemyManager.enemySpawnLimit, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (arenaScreen != null)
 					{
-						m_camera.DrawString(GameController.GenericFont, "Gold in Level: " + arenaScreen.goldGainedInLevel, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "Last Chest Gold: " + arenaScreen.goldGainedFromLastChest, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "Checkpoints Disabled: " + arenaScreen.disableCheckpoints, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Gold in Level: " + arenaScreen.goldGainedInLevel, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Last Chest Gold: " + arenaScreen.goldGainedFromLastChest, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Checkpoints Disabled: " + arenaScreen.disableCheckpoints, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
-					m_camera.DrawString(GameController.GenericFont, "Time Scale: " + GameController.timeScaleMod * 1f, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "Time Scale: " + GameController.timeScaleMod * 1f, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (hostPlayer != null)
 					{
 						int xAbs = -20;
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery X: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonX) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonX), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery Y: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonY) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonY), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery A: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonA) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonA), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "P1 Mastery B: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonB) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonB), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
-						m_camera.DrawString(GameController.GenericFont, "Story Progress: " + (int)(hostPlayer.GetStoryProgress() * 100) + "%", new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery X: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonX) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonX), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery Y: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonY) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonY), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery A: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonA) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonA), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "P1 Mastery B: " + hostPlayer.GetCurrentEquipSlotMasteryPoints(EquipmentSlotType.ButtonB) + "/" + hostPlayer.GetCurrentEquipSlotMaxMasteryPoints(EquipmentSlotType.ButtonB), new Vector2(GlobalEV.ScreenWidth - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Story Progress: " + (int)(hostPlayer.GetStoryProgress() * 100) + "%", new Vector2(GlobalEV.ScreenWidth - widthTextCalc + xAbs, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
-					m_camera.DrawString(GameController.GenericFont, "FPS: " + Game.DebugManager.fps, new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+					m_camera.DrawString(GameController.GenericFont, "FPS: " + Game.DebugManager.fps, new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					if (arenaScreen != null)
 					{
-						m_camera.DrawString(GameController.GenericFont, "Time in Level: " + BrawlerHelper.BlitSingleFormatHelper(arenaScreen.timeSpentInLevel, "#.##"), new Vector2(GlobalEV.VIRTUAL_RESOLUTION_X - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
+						m_camera.DrawString(GameController.GenericFont, "Time in Level: " + BrawlerHelper.BlitSingleFormatHelper(arenaScreen.timeSpentInLevel, "#.##"), new Vector2(GlobalEV.ScreenWidth - widthTextCalc, heightTextCalc += heightIncrease), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 					}
 				}
 
@@ -1151,7 +1151,7 @@ namespace Brawler2D
 
 			this.Camera.GraphicsDevice.Clear(Color.Black);
 
-			if (m_virtualScreen.physicalWidth % GlobalEV.VIRTUAL_RESOLUTION_X != 0)
+			if (m_virtualScreen.physicalWidth % GlobalEV.ScreenWidth != 0)
 			{ m_camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp, null, null) ; }
 			else
 			{ m_camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp, null, null); }

@@ -43,9 +43,9 @@ namespace Brawler2D
         public virtual IEnumerable<Object> LoadContent()
         {
             m_titleTextObj = new ClickableTextObj(m_parentOptionObj.optionsScreen.Game, "LoveYa15");
-            m_titleTextObj.TextAlign = TextAlign.RIGHT;
-            m_titleTextObj.WidthAnchorAlign = WidthAlign.RIGHT;
-            m_titleTextObj.HeightAnchorAlign = HeightAlign.BOTTOM;
+            m_titleTextObj.TextAlign = TextAlign.Right;
+            m_titleTextObj.WidthAnchorAlign = WidthAlign.Right;
+            m_titleTextObj.HeightAnchorAlign = HeightAlign.Bottom;
             m_titleTextObj.Text = LocaleBuilder.getString(m_locStringTitleText, m_titleTextObj);
             m_titleTextObj.TextureColor = OptionsScreen.SuboptionTextColour;
             m_titleTextObj.FontSize = 12;
@@ -57,9 +57,9 @@ namespace Brawler2D
             yield return null;
 
             m_optionTextObj = new ClickableTextObj(m_parentOptionObj.optionsScreen.Game, "LoveYa15");
-            m_optionTextObj.TextAlign = TextAlign.LEFT;
-            m_optionTextObj.WidthAnchorAlign = WidthAlign.LEFT;
-            m_optionTextObj.HeightAnchorAlign = HeightAlign.BOTTOM;
+            m_optionTextObj.TextAlign = TextAlign.Left;
+            m_optionTextObj.WidthAnchorAlign = WidthAlign.Left;
+            m_optionTextObj.HeightAnchorAlign = HeightAlign.Bottom;
             m_optionTextObj.TextureColor = OptionsScreen.SuboptionTextColour2;
             m_optionTextObj.Text = "";
             m_optionTextObj.X = 50;

@@ -24,7 +24,7 @@ namespace Brawler2D
         {
             m_warningText = new BrawlerTextObj("LoveYa35");
             m_warningText.forceDraw = true;
-            m_warningText.AlignText(TextAlign.Centered, WidthAlign.Centered, HeightAlign.Centered);
+            m_warningText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_warningText.Text = LocaleBuilder.getString("LOC_ID_EXTRA_GAMEPAD_RECOMMENDED", m_warningText);
             m_warningText.WordWrap = 800;
             m_warningText.FontSize = 17;

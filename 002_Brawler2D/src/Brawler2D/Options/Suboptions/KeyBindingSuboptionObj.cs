@@ -53,7 +53,7 @@ namespace Brawler2D
         public override IEnumerable<object> LoadContent()
         {
             m_inputIcon = new PlayerActionTextObj("LoveYa15");
-            m_inputIcon.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Bottom);
+            m_inputIcon.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Bottom);
             m_inputIcon.FontSize = 14;
             m_inputIcon.TextureColor = OptionsScreen.SuboptionTextColour;
             m_inputIcon.Position = new Vector2(35, 0);

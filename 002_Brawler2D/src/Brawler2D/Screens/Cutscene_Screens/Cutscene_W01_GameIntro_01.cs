@@ -126,7 +126,7 @@ namespace Brawler2D
             m_kingDeadText = new BrawlerTextObj("LoveYa35");
             m_kingDeadText.forceDraw = true;
             m_kingDeadText.Text = LocaleBuilder.getString("LOC_ID_CUTSCENE_GAME_INTRO_1", m_kingDeadText);
-            m_kingDeadText.AlignText(TextAlign.Center, WidthAlign.HalfWidth, HeightAlign.Center);
+            m_kingDeadText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_kingDeadText.FontSize = 30f;
             m_kingDeadText.TextureColor = new Color(242, 235, 218);
             m_kingDeadText.Position = new Vector2(480, 220);
@@ -136,14 +136,14 @@ namespace Brawler2D
             m_prometheusFallenText.forceDraw = true;
             m_prometheusFallenText.TextureColor = m_kingDeadText.TextureColor;
             m_prometheusFallenText.Text = LocaleBuilder.getString("LOC_ID_GAME_FALLEN", m_prometheusFallenText);
-            m_prometheusFallenText.AlignText(TextAlign.Center, WidthAlign.HalfWidth, HeightAlign.Center);
+            m_prometheusFallenText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_prometheusFallenText.FontSize = m_kingDeadText.FontSize;
             m_prometheusFallenText.Position = new Vector2(m_kingDeadText.X, m_kingDeadText.Y + 70);
             m_prometheusFallenText.Visible = false;
 
             m_narrationText = new BrawlerTextObj("LoveYa35");
             m_narrationText.forceDraw = true;
-            m_narrationText.AlignText(TextAlign.Center, WidthAlign.HalfWidth, HeightAlign.Center);
+            m_narrationText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_narrationText.TextureColor = m_prometheusFallenText.TextureColor;
             m_narrationText.FontSize = 20f;
             m_narrationText.Position = new Microsoft.Xna.Framework.Vector2(480f, 470f);
@@ -152,7 +152,7 @@ namespace Brawler2D
             m_narrationText.typewriterEventHandler += PlaySingleTypewriterSFX;
 
             m_dummyText = new BrawlerTextObj("LoveYa35");
-            m_dummyText.AlignText(TextAlign.Center, WidthAlign.HalfWidth, HeightAlign.Center);
+            m_dummyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_dummyText.FontSize = 20f;
             m_dummyText.Position = new Microsoft.Xna.Framework.Vector2(480f, 470f);
             m_dummyText.WordWrap = 800;

@@ -423,7 +423,7 @@ namespace Brawler2D
             textObj.ChangeFont("Banger35");
             textObj.outlineColour = new Color(59, 57, 50);
             textObj.outlineWidth = 1;
-            textObj.AlignText(TextAlign.Centre, WidthAlign.Centre, HeightAlign.Center);
+            textObj.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             textObj.TextureColor = Color.PowderBlue;
             textObj.Scale = Vector2.Zero;
                        

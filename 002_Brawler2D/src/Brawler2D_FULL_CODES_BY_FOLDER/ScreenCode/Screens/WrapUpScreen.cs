@@ -127,9 +127,9 @@ namespace Brawler2D
 			m_continueText = new BrawlerTextObj("LoveYa15");
 			m_continueText.forceDraw = true;
 			m_continueText.FontSize = 12;
-			m_continueText.TextAlign = TextAlign.CenterMiddle;
-			m_continueText.WidthAnchorAlign = WidthAlign.CenterMiddle;
-			m_continueText.HeightAnchorAlign = HeightAlign.CenterMiddle;
+			m_continueText.TextAlign = TextAlign.Center;
+			m_continueText.WidthAnchorAlign = WidthAlign.Center;
+			m_continueText.HeightAnchorAlign = HeightAlign.Center;
 			m_continueText.Text = LocaleBuilder.getString("LOC_ID_WRAPUP_CONTINUE", m_continueText);
 			m_continueText.Position = m_continueBG.Position;
 
@@ -157,13 +157,13 @@ namespace Brawler2D
 			//Title text
 			m_timeTitle = new BrawlerTextObj("LoveYa35");
 			m_timeTitle.Text = LocaleBuilder.getString("LOC_ID_WRAPUP_TIME", m_timeTitle);
-			m_timeTitle.AlignText(TextAlign.CenterLeft, WidthAlign.CenterLeft, HeightAlign.CenterMiddle);
+			m_timeTitle.AlignText(TextAlign.CenterLeft, WidthAlign.CenterLeft, HeightAlign.Center);
 			m_timeTitle.FontSize = 20;
 			m_timeTitle.dropShadowOffset = new Vector2(1, 2);
 			m_timeTitle.Position = new Vector2(-50, 0);
 
 			m_timeNumber = new BrawlerTextObj("Banger35");
-			m_timeNumber.AlignText(TextAlign.CenterRight, WidthAlign.CenterRight, HeightAlign.CenterMiddle);
+			m_timeNumber.AlignText(TextAlign.CenterRight, WidthAlign.CenterRight, HeightAlign.Center);
 			m_timeNumber.Text = "00:05:59";
 			m_timeNumber.dropShadowOffset = new Vector2(1, 2);
 			m_timeNumber.FontSize = m_timeTitle.FontSize - 2;

@@ -986,7 +986,7 @@ namespace Brawler2D
             {
                 #region Debug
                 m_debugCDText = new BrawlerTextObj("Banger35");
-                m_debugCDText.HeightAnchorAlign = HeightAlign.Middle;
+                m_debugCDText.HeightAnchorAlign = HeightAlign.Center;
                 m_debugCDText.FontSize = 8;
                 m_debugCDText.forceDraw = true;
 
@@ -995,7 +995,7 @@ namespace Brawler2D
                 m_spellCDText = new BrawlerTextObj("Banger35");
                 m_spellCDText.TextAlign = TextAlign.Left;
                 m_spellCDText.WidthAnchorAlign = WidthAlign.Left;
-                m_spellCDText.HeightAnchorAlign = HeightAlign.Middle;
+                m_spellCDText.HeightAnchorAlign = HeightAlign.Center;
                 m_spellCDText.forceDraw = true;
 
                 m_spellCDText.FontSize = 8;
@@ -1015,7 +1015,7 @@ namespace Brawler2D
                 m_healthCollectTextObj.TextureColor = Color.White;
                 m_healthCollectTextObj.outlineColour = new Color(59, 57, 50);
                 m_healthCollectTextObj.outlineWidth = 1;
-                m_healthCollectTextObj.HeightAnchorAlign = HeightAlign.Middle;
+                m_healthCollectTextObj.HeightAnchorAlign = HeightAlign.Center;
                 m_healthCollectTextObj.Scale = Vector2.Zero;
                 Game.TextManager.AddNonResourcePooledTextObj(TextEnum.Text, m_healthCollectTextObj);
 
@@ -4093,7 +4093,7 @@ namespace Brawler2D
             text.WidthAnchorAlign = WidthAlign.Center;
 
             text.TextureColor = Color.White;
-            text.HeightAnchorAlign = HeightAlign.Middle;
+            text.HeightAnchorAlign = HeightAlign.Center;
             text.outlineColour = Color.Black;
             text.outlineWidth = 1;
             text.Scale = Vector2.Zero;
@@ -4117,7 +4117,7 @@ namespace Brawler2D
             text.WidthAnchorAlign = WidthAlign.Center;
 
             text.TextureColor = new Color(153, 102, 255);
-            text.HeightAnchorAlign = HeightAlign.Middle;
+            text.HeightAnchorAlign = HeightAlign.Center;
             text.outlineColour = new Color(47, 3, 71);
             text.outlineWidth = 1;
             text.Scale = Vector2.Zero;

@@ -585,7 +585,7 @@ namespace Brawler2D
             Tween.To(this, .5f, Ease.Quad.EaseIn, "delay", 0.1f, "borderYTween", 0);
             Tween.To(this, .5f, Ease.Quad.EaseIn, "delay", 0.1f, "borderOpacityTween", 9f);
         }
-        public void SetPortraits(string leftPortraitName, string rightPortraitName, string centrePortraitName, string leftTitle, string rightTitle, string centreTitle)
+        public void SetPortraits(string leftPortraitName, string rightPortraitName, string centrePortraitName, string leftTitle, string rightTitle = "", string centreTitle = "")
         {
             m_defaultLeftPortraitName = leftPortraitName;
             m_defaultRightPortraitName = rightPortraitName;

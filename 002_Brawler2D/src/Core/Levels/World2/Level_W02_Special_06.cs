@@ -39,7 +39,7 @@ namespace Brawler2D
         {
             // Create the ContextSensitiveObj object class and all associated objects.
             m_goToMapText = new BrawlerTextObj("LoveYa15");
-            m_goToMapText.AlignText(TextAlign.Center, WidthAlign.HalfWidth, HeightAlign.HalfHeight);
+            m_goToMapText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_goToMapText.FontSize = 9;
             m_goToMapText.dropShadowOffset = new Vector2(2);
 

@@ -61,9 +61,9 @@ namespace Brawler2D
 
             m_insertNameLabel = new BrawlerTextObj("Banger35");
             m_insertNameLabel.forceDraw = true;
-            m_insertNameLabel.TextAlign = TextAlign.centerAlign;
+            m_insertNameLabel.TextAlign = TextAlign.Center;
             m_insertNameLabel.WidthAnchorAlign = WidthAlign.AlignWidth;
-            m_insertNameLabel.HeightAnchorAlign = HeightAlign.AlignTop;
+            m_insertNameLabel.HeightAnchorAlign = HeightAlign.Top;
             m_insertNameLabel.FontSize = LocaleBuilder.getResourceInt("LOC_UI_ID_CREATEPROFILE_INSERTNAME_FONT_SIZE");
             m_insertNameLabel.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_INSERTNAME", m_insertNameLabel);
             m_insertNameLabel.Position = new Vector2(AbsBounds.Center.X, Y + 110);
@@ -81,9 +81,9 @@ namespace Brawler2D
 
             m_nameText = new BrawlerTextObj("Banger35");
             m_nameText.forceDraw = true;
-            m_nameText.TextAlign = TextAlign.centerAlign;
+            m_nameText.TextAlign = TextAlign.Center;
             m_nameText.WidthAnchorAlign = WidthAlign.AlignWidth;
-            m_nameText.HeightAnchorAlign = HeightAlign.AlignMidY;
+            m_nameText.HeightAnchorAlign = HeightAlign.Center;
             m_nameText.FontSize = 10;
             m_nameText.Text = "";
             m_nameText.Position = m_nameBox.Position;
@@ -103,9 +103,9 @@ namespace Brawler2D
                     text.FontSize = 10;
                     text.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_" + id, text);
                     text.forceDraw = true;
-                    text.TextAlign = TextAlign.centerAlign;
+                    text.TextAlign = TextAlign.Center;
                     text.WidthAnchorAlign = WidthAlign.AlignWidth;
-                    text.HeightAnchorAlign = HeightAlign.AlignMidY;
+                    text.HeightAnchorAlign = HeightAlign.Center;
                     text.Position = new Vector2(startPos.X + (columnIncrement * col), startPos.Y + (rowIncrement * row));
                     text.overrideBounds = new CDGRect(-15, -15, 30, 30);
                     m_buttonTextArray[row, col] = text;
@@ -139,9 +139,9 @@ namespace Brawler2D
             m_confirmButtonText.FontSize = 10;
             m_confirmButtonText.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_CONFIRM", m_confirmButtonText);
             m_confirmButtonText.forceDraw = true;
-            m_confirmButtonText.TextAlign = TextAlign.centerAlign;
+            m_confirmButtonText.TextAlign = TextAlign.Center;
             m_confirmButtonText.WidthAnchorAlign = WidthAlign.AlignWidth;
-            m_confirmButtonText.HeightAnchorAlign = HeightAlign.AlignMidY;
+            m_confirmButtonText.HeightAnchorAlign = HeightAlign.Center;
             m_confirmButtonText.Position = m_confirmButtonIcon.Position - new Vector2(1, 1);
             m_fadeObjsList.Add(m_confirmButtonText);
 

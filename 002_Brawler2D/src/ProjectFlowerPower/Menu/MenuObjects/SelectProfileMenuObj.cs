@@ -45,7 +45,7 @@ namespace Brawler2D
 
             m_titleText = new BrawlerTextObj("Banger35");
             m_titleText.forceDraw = true;
-            m_titleText.TextAlign = TextAlign.Centre;
+            m_titleText.TextAlign = TextAlign.Center;
             m_titleText.WidthAnchorAlign = WidthAlign.Center;
             m_titleText.HeightAnchorAlign = HeightAlign.Top;
             m_titleText.FontSize = 12;
@@ -63,7 +63,7 @@ namespace Brawler2D
             {
                 ClickableTextObj nameText = new ClickableTextObj(parentMenu.game, "Banger35");
                 nameText.forceDraw = true;
-                nameText.TextAlign = TextAlign.Centre;
+                nameText.TextAlign = TextAlign.Center;
                 nameText.WidthAnchorAlign = WidthAlign.Center;
                 nameText.HeightAnchorAlign = HeightAlign.Center;
                 nameText.FontSize = 10;
@@ -74,7 +74,7 @@ namespace Brawler2D
 
                 BrawlerTextObj infoText = new BrawlerTextObj("Banger35");
                 infoText.forceDraw = true;
-                infoText.TextAlign = TextAlign.Centre;
+                infoText.TextAlign = TextAlign.Center;
                 infoText.WidthAnchorAlign = WidthAlign.Center;
                 infoText.HeightAnchorAlign = HeightAlign.Center;
                 infoText.FontSize = 8;

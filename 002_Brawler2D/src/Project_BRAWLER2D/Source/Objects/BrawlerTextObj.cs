@@ -235,7 +235,7 @@ namespace Brawler2D
 				if (text == "RobotoSlab35" || text == "RobotoSlab15")
 				{
 					this.m_posOffset.Y = -1f;
-					if (base.TextAlign != TextAlign.Centre)
+					if (base.TextAlign != TextAlign.Center)
 					{
 						this.m_posOffset.X = -2f;
 					}

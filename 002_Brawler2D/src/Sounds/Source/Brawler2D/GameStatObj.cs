@@ -97,7 +97,7 @@ namespace Brawler2D
             this.m_goldText.FontSize = 6;
             this.m_goldText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_GOLD", this.m_goldText);
             yield return null;
-            this.m_goldText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_goldText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_goldText.forceDraw = true;
             this.m_goldText.outlineWidth = 1;
             yield return null;
@@ -105,7 +105,7 @@ namespace Brawler2D
             this.m_goldAmountText = new BrawlerTextObj("Banger35");
             this.m_goldAmountText.FontSize = 6;
             this.m_goldAmountText.Text = "0";
-            this.m_goldAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_goldAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_goldAmountText.forceDraw = true;
             this.m_goldAmountText.outlineWidth = 1;
             yield return null;
@@ -113,7 +113,7 @@ namespace Brawler2D
             this.m_strText = new BrawlerTextObj("Banger35");
             this.m_strText.FontSize = this.m_goldText.FontSize;
             this.m_strText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_STR2", this.m_strText);
-            this.m_strText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_strText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_strText.forceDraw = true;
             this.m_strText.outlineWidth = 1;
             yield return null;
@@ -121,7 +121,7 @@ namespace Brawler2D
             this.m_strAmountText = new BrawlerTextObj("Banger35");
             this.m_strAmountText.FontSize = this.m_goldText.FontSize;
             this.m_strAmountText.Text = "0";
-            this.m_strAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_strAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_strAmountText.forceDraw = true;
             this.m_strAmountText.outlineWidth = 1;
             yield return null;
@@ -129,7 +129,7 @@ namespace Brawler2D
             this.m_tecText = new BrawlerTextObj("Banger35");
             this.m_tecText.FontSize = this.m_goldText.FontSize;
             this.m_tecText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_INT2", this.m_tecText);
-            this.m_tecText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_tecText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_tecText.forceDraw = true;
             this.m_tecText.outlineWidth = 1;
             yield return null;
@@ -137,7 +137,7 @@ namespace Brawler2D
             this.m_tecAmountText = new BrawlerTextObj("Banger35");
             this.m_tecAmountText.FontSize = this.m_goldText.FontSize;
             this.m_tecAmountText.Text = "0";
-            this.m_tecAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_tecAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_tecAmountText.forceDraw = true;
             this.m_tecAmountText.outlineWidth = 1;
             yield return null;
@@ -146,7 +146,7 @@ namespace Brawler2D
             this.m_lvlText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_LEVEL2", this.m_lvlText);
             this.m_lvlText.forceDraw = true;
             this.m_lvlText.FontSize = this.m_goldText.FontSize + 1;
-            this.m_lvlText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_lvlText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_lvlText.outlineWidth = 1;
             yield return null;
 
@@ -154,7 +154,7 @@ namespace Brawler2D
             this.m_lvlAmountText.Text = "0";
             this.m_lvlAmountText.forceDraw = true;
             this.m_lvlAmountText.FontSize = this.m_goldText.FontSize + 1;
-            this.m_lvlAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Middle);
+            this.m_lvlAmountText.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
             this.m_lvlAmountText.outlineWidth = 1;
             yield return null;
 

@@ -49,9 +49,9 @@ namespace Brawler2D
 
 
             m_dialogText = new BrawlerTextObj("LoveYa35");
-            m_dialogText.TextAlign = TextAlign.CENTER;
-            m_dialogText.WidthAnchorAlign = WidthAlign.WIDTH_CENTER;
-            m_dialogText.HeightAnchorAlign = HeightAlign.HEIGHT_MIDDLE;
+            m_dialogText.TextAlign = TextAlign.Center;
+            m_dialogText.WidthAnchorAlign = WidthAlign.Center;
+            m_dialogText.HeightAnchorAlign = HeightAlign.Center;
             ((GameObj)m_dialogText).TextureColor = new Color(51, 51, 51);
 
             m_dialogText.FontSize = 16f;
@@ -78,9 +78,9 @@ namespace Brawler2D
 
 
             m_confirmText = new BrawlerTextObj("LoveYa15");
-            m_confirmText.TextAlign = TextAlign.CENTER;
-            m_confirmText.WidthAnchorAlign = WidthAlign.WIDTH_CENTER;
-            m_confirmText.HeightAnchorAlign = HeightAlign.HEIGHT_MIDDLE;
+            m_confirmText.TextAlign = TextAlign.Center;
+            m_confirmText.WidthAnchorAlign = WidthAlign.Center;
+            m_confirmText.HeightAnchorAlign = HeightAlign.Center;
             m_confirmText.FontSize = 11f;
             m_confirmText.Position = m_confirmHandlerBG.Position;
             ((GameObj)m_confirmText).TextureColor = new Color(255, 240, 204);
@@ -90,9 +90,9 @@ namespace Brawler2D
             yield return null;
 
             m_cancelText = new BrawlerTextObj("LoveYa15");
-            m_cancelText.TextAlign = TextAlign.CENTER;
-            m_cancelText.WidthAnchorAlign = WidthAlign.WIDTH_CENTER;
-            m_cancelText.HeightAnchorAlign = HeightAlign.HEIGHT_MIDDLE;
+            m_cancelText.TextAlign = TextAlign.Center;
+            m_cancelText.WidthAnchorAlign = WidthAlign.Center;
+            m_cancelText.HeightAnchorAlign = HeightAlign.Center;
             m_cancelText.Position = m_cancelHandlerBG.Position;
             ((GameObj)m_cancelText).TextureColor = ((GameObj)m_confirmText).TextureColor;
             m_cancelText.Y = m_confirmText.Y;

@@ -276,7 +276,7 @@ namespace Brawler2D
             m_playerNameText = new BrawlerTextObj("LoveYa15");
             m_playerNameText.TextAlign = TextAlign.Left;
             m_playerNameText.WidthAnchorAlign = WidthAlign.Left;
-            m_playerNameText.HeightAnchorAlign = HeightAlign.Middle;
+            m_playerNameText.HeightAnchorAlign = HeightAlign.Center;
             m_playerNameText.dropShadowOffset = new Vector2(1, 2);
             m_playerNameText.dropShadowColour = Color.Black * 0.35f;
             m_playerNameText.Text = "MARSHA-MELLOW";
@@ -288,7 +288,7 @@ namespace Brawler2D
             m_goldTitleText = new BrawlerTextObj("Allerta15");
             m_goldTitleText.TextAlign = TextAlign.Right;
             m_goldTitleText.WidthAnchorAlign = WidthAlign.Right;
-            m_goldTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_goldTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_goldTitleText.FontSize = 8;
             m_goldTitleText.TextureColor = new Color(236, 199, 6);
             m_goldTitleText.dropShadowColour = Color.Black * 0.35f;
@@ -302,7 +302,7 @@ namespace Brawler2D
             m_goldText = new BrawlerTextObj("Banger35");
             m_goldText.TextAlign = TextAlign.Left;
             m_goldText.WidthAnchorAlign = WidthAlign.Left;
-            m_goldText.HeightAnchorAlign = HeightAlign.Middle;
+            m_goldText.HeightAnchorAlign = HeightAlign.Center;
             m_goldText.FontSize = 7;
             m_goldText.dropShadowColour = Color.Black * 0.35f;
             m_goldText.dropShadowOffset = new Vector2(1, 2);
@@ -315,7 +315,7 @@ namespace Brawler2D
             m_lvlTitleText = new BrawlerTextObj("Allerta15");
             m_lvlTitleText.TextAlign = TextAlign.Left;
             m_lvlTitleText.WidthAnchorAlign = WidthAlign.Left;
-            m_lvlTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_lvlTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_lvlTitleText.FontSize = 6;
             m_lvlTitleText.TextureColor = m_goldTitleText.TextureColor;
             m_lvlTitleText.dropShadowColour = Color.Black * 0.35f;
@@ -336,7 +336,7 @@ namespace Brawler2D
             m_lvlText = new BrawlerTextObj("Banger35");
             m_lvlText.TextAlign = TextAlign.Center;
             m_lvlText.WidthAnchorAlign = WidthAlign.Center;
-            m_lvlText.HeightAnchorAlign = HeightAlign.Middle;
+            m_lvlText.HeightAnchorAlign = HeightAlign.Center;
             m_lvlText.FontSize = 6;
             m_lvlText.Text = "1";
             m_lvlText.Position = new Vector2(m_lvlTitleText.X + 5, m_lvlTitleText.Y + 12);
@@ -400,7 +400,7 @@ namespace Brawler2D
             m_ptsRequiredText.forceDraw = true;
             m_ptsRequiredText.WidthAnchorAlign = WidthAlign.Center;
             m_ptsRequiredText.TextAlign = TextAlign.Center;
-            m_ptsRequiredText.HeightAnchorAlign = HeightAlign.Middle;
+            m_ptsRequiredText.HeightAnchorAlign = HeightAlign.Center;
             m_ptsRequiredText.FontSize = 7;
             m_ptsRequiredText.Text = "0";
             m_ptsRequiredText.outlineWidth = 2;
@@ -411,7 +411,7 @@ namespace Brawler2D
             m_currentLevelText.Text = "1/2";
             m_currentLevelText.FontSize = 6;
             m_currentLevelText.WidthAnchorAlign = WidthAlign.Center;
-            m_currentLevelText.HeightAnchorAlign = HeightAlign.Middle;
+            m_currentLevelText.HeightAnchorAlign = HeightAlign.Center;
             m_currentLevelText.Position = new Vector2(this.AbsBounds.Center.X, TEXTPOINTS_HEIGHT);
             m_currentLevelText.forceDraw = true;
             m_currentLevelText.outlineWidth = 1;
@@ -423,7 +423,7 @@ namespace Brawler2D
             m_hpTitleText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_HP", m_hpTitleText);
             m_hpTitleText.TextAlign = TextAlign.Right;
             m_hpTitleText.WidthAnchorAlign = WidthAlign.Right;
-            m_hpTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_hpTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_hpTitleText.dropShadowColour = new Color(51, 51, 51);
             m_hpTitleText.dropShadowOffset = Vector2.One;
             m_hpTitleText.Position = new Vector2(-39, -187);
@@ -434,7 +434,7 @@ namespace Brawler2D
             m_hpText = new BrawlerTextObj("Banger35");
             m_hpText.FontSize = 5;
             m_hpText.Text = "1234";
-            m_hpText.HeightAnchorAlign = HeightAlign.Middle;
+            m_hpText.HeightAnchorAlign = HeightAlign.Center;
             m_hpText.dropShadowColour = new Color(51, 51, 51);
             m_hpText.dropShadowOffset = Vector2.One;
             m_hpText.Position = new Vector2(m_hpTitleText.X + 2, m_hpTitleText.Y);
@@ -447,7 +447,7 @@ namespace Brawler2D
             m_strTitleText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_STR", m_strTitleText);
             m_strTitleText.TextAlign = TextAlign.Right;
             m_strTitleText.WidthAnchorAlign = WidthAlign.Right;
-            m_strTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_strTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_strTitleText.dropShadowColour = new Color(51, 51, 51);
             m_strTitleText.dropShadowOffset = Vector2.One;
             m_strTitleText.Position = new Vector2(m_hpTitleText.X + 46, m_hpTitleText.Y);
@@ -458,7 +458,7 @@ namespace Brawler2D
             m_strText = new BrawlerTextObj("Banger35");
             m_strText.FontSize = m_hpText.FontSize;
             m_strText.Text = "124";
-            m_strText.HeightAnchorAlign = HeightAlign.Middle;
+            m_strText.HeightAnchorAlign = HeightAlign.Center;
             m_strText.dropShadowColour = new Color(51, 51, 51);
             m_strText.dropShadowOffset = Vector2.One;
             m_strText.Position = new Vector2(m_strTitleText.X + 1, m_strTitleText.Y);
@@ -471,7 +471,7 @@ namespace Brawler2D
             m_techTitleText.Text = LocaleBuilder.getString("LOC_ID_CAMP_SHORT_INT", m_techTitleText);
             m_techTitleText.TextAlign = TextAlign.Right;
             m_techTitleText.WidthAnchorAlign = WidthAlign.Right;
-            m_techTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_techTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_techTitleText.dropShadowColour = new Color(51, 51, 51);
             m_techTitleText.dropShadowOffset = Vector2.One;
             m_techTitleText.Position = new Vector2(m_strTitleText.X + 41, m_hpTitleText.Y);
@@ -482,7 +482,7 @@ namespace Brawler2D
             m_techText = new BrawlerTextObj("Banger35");
             m_techText.FontSize = m_hpText.FontSize;
             m_techText.Text = "134";
-            m_techText.HeightAnchorAlign = HeightAlign.Middle;
+            m_techText.HeightAnchorAlign = HeightAlign.Center;
             m_techText.dropShadowColour = new Color(51, 51, 51);
             m_techText.dropShadowOffset = Vector2.One;
             m_techText.Position = new Vector2(m_techTitleText.X + 1, m_techTitleText.Y);
@@ -493,7 +493,7 @@ namespace Brawler2D
             m_shopTitleText = new BrawlerTextObj("Allerta15");
             m_shopTitleText.TextAlign = TextAlign.Center;
             m_shopTitleText.WidthAnchorAlign = WidthAlign.Center;
-            m_shopTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_shopTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_shopTitleText.FontSize = 8;
             m_shopTitleText.TextureColor = m_goldTitleText.TextureColor;
             m_shopTitleText.dropShadowColour = Color.Black * 0.35f;
@@ -521,7 +521,7 @@ namespace Brawler2D
 
             m_discountTitleText = new BrawlerTextObj("Banger35");
             m_discountTitleText.FontSize = 8;
-            m_discountTitleText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Middle);
+            m_discountTitleText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_discountTitleText.Text = LocaleBuilder.getString("LOC_ID_CAMP_DISCOUNT", m_discountTitleText);
             m_discountTitleText.Position = m_discountTitleBG.Position;
             this.AddChild(m_discountTitleText);
@@ -534,7 +534,7 @@ namespace Brawler2D
 
             m_discountAmountText = new BrawlerTextObj("Banger35");
             m_discountAmountText.FontSize = 9;
-            m_discountAmountText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Middle);
+            m_discountAmountText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_discountAmountText.Text = "0 g";
             m_discountAmountText.TextureColor = new Color(50, 50, 50);
             m_discountAmountText.dropShadowOffset = new Vector2(1);
@@ -592,7 +592,7 @@ namespace Brawler2D
             m_levelUpAnimText = new BrawlerTextObj("Banger35");
             m_levelUpAnimText.TextAlign = TextAlign.Center;
             m_levelUpAnimText.WidthAnchorAlign = WidthAlign.Center;
-            m_levelUpAnimText.HeightAnchorAlign = HeightAlign.Middle;
+            m_levelUpAnimText.HeightAnchorAlign = HeightAlign.Center;
             m_levelUpAnimText.FontSize = 8;
             m_levelUpAnimText.TextureColor = m_goldTitleText.TextureColor;
             m_levelUpAnimText.outlineWidth = 1;
@@ -864,7 +864,7 @@ namespace Brawler2D
             levelUpText.FontSize = LocaleBuilder.getResourceInt("LOC_UI_ID_CAMP_LEVEL_UP2_FONT_SIZE");
             levelUpText.forceDraw = true;
             levelUpText.TextureColor = new Color(84, 79, 66);
-            levelUpText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Middle);
+            levelUpText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             levelUpText.ScaleX = 0;
             m_animationSpriteList.Add(levelUpText);
             Tween.To(levelUpText, 0.25f, Ease.Back.EaseOut, "ScaleX", 1);

@@ -385,7 +385,7 @@ namespace Brawler2D
 
             BrawlerTextObj name = Game.TextManager.DrawText(Position, eData.titleLocID, length);
             name.ChangeFont("LoveYa35");
-            name.TextAlign = TextAlign.CenterDefault;
+            name.TextAlign = TextAlign.Center;
             name.WidthAnchorAlign = WidthAlign.Left;
             name.HeightAnchorAlign = HeightAlign.Bottom;
             name.FontSize = 12f;
@@ -446,7 +446,7 @@ namespace Brawler2D
             Tween.RunFunction(length, Game.SpriteManager, "DestroyObj", SpriteEnum.SpriteFG, eIcon);
 
             BrawlerTextObj subTitle = Game.TextManager.DrawText(Position, "Blueprint Found!", 5.0f);
-            subTitle.TextAlign = TextAlign.CenterDefault;
+            subTitle.TextAlign = TextAlign.Center;
             subTitle.WidthAnchorAlign = WidthAlign.Left;
             subTitle.HeightAnchorAlign = HeightAlign.Bottom;
             subTitle.target = player.currentPlayerClass;

@@ -113,7 +113,7 @@ namespace Brawler2D
             m_pausedTitleText.forceDraw = true;
             m_pausedTitleText.TextAlign = TextAlign.Left;
             m_pausedTitleText.WidthAnchorAlign = WidthAlign.Left;
-            m_pausedTitleText.HeightAnchorAlign = HeightAlign.Middle;
+            m_pausedTitleText.HeightAnchorAlign = HeightAlign.Center;
             m_pausedTitleText.TextureColor = Color.White;
             m_pausedTitleText.dropShadowOffset = new Vector2(0f, 1f);
 
@@ -197,9 +197,9 @@ namespace Brawler2D
             m_messageText.forceDraw = true;
             m_messageText.FontSize = 15;
             m_messageText.TextureColor = new Color(191, 179, 153);
-            m_messageText.WidthAnchorAlign = WidthAlign.Middle;
-            m_messageText.HeightAnchorAlign = HeightAlign.Middle;
-            m_messageText.TextAlign = TextAlign.Middle;
+            m_messageText.WidthAnchorAlign = WidthAlign.Center;
+            m_messageText.HeightAnchorAlign = HeightAlign.Center;
+            m_messageText.TextAlign = TextAlign.Center;
             m_messageText.Position = m_messageBG.Position;
 
             #endregion

@@ -23,7 +23,7 @@ namespace Brawler2D
         private String m_parameterName;
         private Single m_value;
 
-        public FrameSound(DisplayObj source, int frame, String eventName, Boolean followSource)
+        public FrameSound(DisplayObj source, int frame, String eventName, Boolean followSource = false)
         {
             m_source = source;
             m_frameArray = new int[] { frame };
@@ -31,7 +31,7 @@ namespace Brawler2D
             m_followSource = followSource;
         }
 
-        public FrameSound(DisplayObj source, int[] frameArray, String eventName, Boolean followSource)
+        public FrameSound(DisplayObj source, int[] frameArray, String eventName, Boolean followSource = false)
         {
             m_source = source;
             m_frameArray = frameArray.ToArray();

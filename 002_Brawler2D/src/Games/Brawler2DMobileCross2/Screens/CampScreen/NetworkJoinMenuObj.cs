@@ -41,9 +41,9 @@ namespace Brawler2D
             yield return null;
             m_text = new BrawlerTextObj("Banger35");
             m_text.forceDraw = true;
-            m_text.TextAlign = TextAlign.Centered;
-            m_text.WidthAnchorAlign = WidthAlign.Centered;
-            m_text.HeightAnchorAlign = HeightAlign.Centered;
+            m_text.TextAlign = TextAlign.Center;
+            m_text.WidthAnchorAlign = WidthAlign.Center;
+            m_text.HeightAnchorAlign = HeightAlign.Center;
             m_text.FontSize = 10;
             yield return null;
             m_text.Text = LocaleBuilder.getString("LOC_ID_READYSCREEN_ONLINE_PLAYER_JOINED", m_text);

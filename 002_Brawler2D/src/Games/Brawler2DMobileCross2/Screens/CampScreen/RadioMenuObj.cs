@@ -84,7 +84,7 @@ namespace Brawler2D
 
             m_songTitleText = new BrawlerTextObj("LoveYa35");
             m_songTitleText.FontSize = 9;
-            m_songTitleText.AlignText(TextAlign.Centered, WidthAlign.Centered, HeightAlign.Top);
+            m_songTitleText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Top);
             m_songTitleText.Position = new Vector2(this.Bounds.Left + 25, 24);
             m_songTitleText.Text = LocaleBuilder.getString("LOC_ID_SONGS_SONG_HEADER", m_songTitleText);
             m_songTitleText.TextureColor = Color.Yellow;
@@ -93,7 +93,7 @@ namespace Brawler2D
 
             m_songNameText = new BrawlerTextObj("LoveYa35");
             m_songNameText.FontSize = 9;
-            m_songNameText.AlignText(TextAlign.Centered, WidthAlign.Centered, HeightAlign.Top);
+            m_songNameText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Top);
             m_songNameText.Position = new Vector2(m_songTitleText.AbsBounds.Right + 0, m_songTitleText.Y);
             AddChild(m_songNameText);
             yield return null;

@@ -174,13 +174,13 @@ namespace Brawler2D
             m_bossNameText = new BrawlerTextObj("LoveYa15");
             m_bossNameText.TextAlign = TextAlign.Right;
             m_bossNameText.WidthAnchorAlign = WidthAlign.Right;
-            m_bossNameText.HeightAnchorAlign = HeightAlign.Middle;
+            m_bossNameText.HeightAnchorAlign = HeightAlign.Center;
             m_bossNameText.FontSize = 10;
             m_hpText = new BrawlerTextObj("Banger35");
             m_hpText.forceDraw = true;
             m_hpText.dropShadowOffset = new Vector2(1, 1);
             m_hpText.FontSize = 9;
-            m_hpText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Middle);
+            m_hpText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Center);
 
             m_fill.forceDraw = true;
             m_whiteFill.forceDraw = true;

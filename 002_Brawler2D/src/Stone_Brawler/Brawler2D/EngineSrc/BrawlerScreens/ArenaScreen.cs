@@ -167,21 +167,21 @@ namespace Brawler2D
             this.Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp, null, null, null);
 
             // This is the black fade over the screen that occurs when the level transitions to another zone.
-            this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.VIRTUAL_RESOLUTION_WIDTH, GlobalEV.VIRTUAL_RESOLUTION_HEIGHT), Color.Black * screenFadeAmount);
+            this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.Black * screenFadeAmount);
 
             // This gives a darker nighttime hue to nighttime levels.
             // TimeOfDay.SemiOpacityHack level is the child of the night level that renders outside the playing field (when the camera goes out of bounds).
             if (timeOfDay == TimeOfDay.Night || timeOfDay == TimeOfDay.SemiOpacityHack)
             {
-                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.VIRTUAL_RESOLUTION_WIDTH, GlobalEV.VIRTUAL_RESOLUTION_HEIGHT), Color.Black * 0.1f);
+                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.Black * 0.1f);
             }
             else if (timeOfDay == TimeOfDay.Sunrise)
             {
-                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.VIRTUAL_RESOLUTION_WIDTH, GlobalEV.VIRTUAL_RESOLUTION_HEIGHT), Color.LightGoldenrodYellow * 0.3f);
+                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.LightGoldenrodYellow * 0.3f);
             }
             else if (timeOfDay == TimeOfDay.Dusk)
             {
-                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.VIRTUAL_RESOLUTION_WIDTH, GlobalEV.VIRTUAL_RESOLUTION_HEIGHT), Color.LightSkyBlue * 0.1f);
+                this.Camera.Draw(GameController.GenericTexture, new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight), Color.LightSkyBlue * 0.1f);
             }
 
             if (TrailerEV.hideGameUI == false)
@@ -489,7 +489,7 @@ namespace Brawler2D
                 }
             }
 
-            m_bossHPBar.Position = new Vector2(GlobalEV.VIRTUAL_RESOLUTION_WIDTH / 2f, 30);
+            m_bossHPBar.Position = new Vector2(GlobalEV.ScreenWidth / 2f, 30);
             if (animate == true)
             {
                 m_bossHPBar.Y += 100;

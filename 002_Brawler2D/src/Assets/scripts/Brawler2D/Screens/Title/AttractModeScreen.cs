@@ -198,7 +198,7 @@ namespace Brawler2D
             base.Draw(elapsedSeconds);
 
             Camera.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.PointClamp, null, null);
-            Rectangle rectBG = new Rectangle(0, 0, GlobalEV.VIRTUAL_WIDTH, GlobalEV.VIRTUAL_HEIGHT);
+            Rectangle rectBG = new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight);
             Camera.Draw(GameController.GenericTexture, rectBG, Color.Black);
             if (m_videoPlayer != null && m_videoPlayer.CurrentState != VideoState.Stopped)
             {
@@ -206,7 +206,7 @@ namespace Brawler2D
                 {
                     Texture2D videoTexture = m_videoPlayer.OutputFrame;
                     Viewport v = Game.GraphicsDevice.Viewport;
-                    Rectangle rectVideoTexture = new Rectangle(0, 0, GlobalEV.VIRTUAL_WIDTH, GlobalEV.VIRTUAL_HEIGHT);
+                    Rectangle rectVideoTexture = new Rectangle(0, 0, GlobalEV.ScreenWidth, GlobalEV.ScreenHeight);
                     Camera.Draw(videoTexture, rectVideoTexture, Color.White);
                     Camera.End();
 

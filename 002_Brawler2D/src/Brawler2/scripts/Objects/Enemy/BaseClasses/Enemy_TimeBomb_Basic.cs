@@ -162,7 +162,7 @@ namespace Brawler2D
             }
 
             m_spellCDText = new BrawlerTextObj("Banger35");
-            m_spellCDText.TextAlign = TextAlign.Centre;
+            m_spellCDText.TextAlign = TextAlign.Center;
             m_spellCDText.WidthAnchorAlign = WidthAlign.Left;
             m_spellCDText.HeightAnchorAlign = HeightAlign.Bottom;
             m_spellCDText.forceDraw = true;

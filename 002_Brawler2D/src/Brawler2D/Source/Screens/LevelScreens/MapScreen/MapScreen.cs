@@ -222,8 +222,8 @@ namespace Brawler2D
 
                 m_debugLevelNameText = new BrawlerTextObj("RobotoBold20Squeezed");
                 m_debugLevelNameText.forceDraw = true;
-                m_debugLevelNameText.TextAlign = TextAlign.Centre;
-                m_debugLevelNameText.WidthAnchorAlign = WidthAlign.Middle;
+                m_debugLevelNameText.TextAlign = TextAlign.Center;
+                m_debugLevelNameText.WidthAnchorAlign = WidthAlign.Center;
                 m_debugLevelNameText.FontSize = 7f;
                 m_debugLevelNameText.outlineWidth = 2;
 
@@ -252,9 +252,9 @@ namespace Brawler2D
                 m_topBannerText.Text = LocaleBuilder.getString("LOC_ID_LEVEL_NAME_W01_01", m_topBannerText);
                 m_topBannerText.TextureColor = new Color(255, 221, 0);
                 m_topBannerText.dropShadowOffset = new Vector2(0, 2);
-                m_topBannerText.TextAlign = TextAlign.Centre;
-                m_topBannerText.WidthAnchorAlign = WidthAlign.Middle;
-                m_topBannerText.HeightAnchorAlign = HeightAlign.Middle;
+                m_topBannerText.TextAlign = TextAlign.Center;
+                m_topBannerText.WidthAnchorAlign = WidthAlign.Center;
+                m_topBannerText.HeightAnchorAlign = HeightAlign.Center;
                 m_topBannerText.Position = new Vector2(480, 25);
                 m_topBannerText.forceDraw = true;
 
@@ -267,9 +267,9 @@ namespace Brawler2D
                 m_unlockSkillsText.FontSize = 11f;
                 m_unlockSkillsText.TextureColor = new Color(191, 179, 153);
                 m_unlockSkillsText.Text = LocaleBuilder.getString("LOC_ID_CAMP_AVAILABLE_SKILLS", m_unlockSkillsText);
-                m_unlockSkillsText.WidthAnchorAlign = WidthAlign.Middle;
-                m_unlockSkillsText.HeightAnchorAlign = HeightAlign.Middle;
-                m_unlockSkillsText.TextAlign = TextAlign.Centre;
+                m_unlockSkillsText.WidthAnchorAlign = WidthAlign.Center;
+                m_unlockSkillsText.HeightAnchorAlign = HeightAlign.Center;
+                m_unlockSkillsText.TextAlign = TextAlign.Center;
                 m_unlockSkillsText.Position = m_unlockSkillsBG.Position;
 
                 for (int i = 0; i <= 3; i++)
@@ -316,9 +316,9 @@ namespace Brawler2D
                 m_baseCampIcon = new PlayerActionTextObj("LoveYa15");
                 m_baseCampIcon.FontSize = 10f;
                 m_baseCampIcon.forceDraw = true;
-                m_baseCampIcon.WidthAnchorAlign = WidthAlign.Middle;
-                m_baseCampIcon.HeightAnchorAlign = HeightAlign.Middle;
-                m_baseCampIcon.TextAlign = TextAlign.Centre;
+                m_baseCampIcon.WidthAnchorAlign = WidthAlign.Center;
+                m_baseCampIcon.HeightAnchorAlign = HeightAlign.Center;
+                m_baseCampIcon.TextAlign = TextAlign.Center;
                 m_baseCampIcon.Position = new Vector2(m_baseCampTent.X + 55, m_baseCampTent.Y + 5);
 
                 m_objectiveBG = new SpriteObj("Map_ObjectiveBG");
@@ -343,7 +343,7 @@ namespace Brawler2D
                 m_objectiveText.WordWrap = 240;
                 m_objectiveText.TextAlign = TextAlign.Right;
                 m_objectiveText.WidthAnchorAlign = WidthAlign.Right;
-                m_objectiveText.HeightAnchorAlign = HeightAlign.Middle;
+                m_objectiveText.HeightAnchorAlign = HeightAlign.Center;
                 m_objectiveText.Position = new Vector2(m_objectiveBGIcon.X - 65, m_objectiveBGIcon.Y);
                 m_objectiveText.dropShadowColour = new Color(51, 51, 51);
                 m_objectiveText.dropShadowOffset = new Vector2(1, 1);

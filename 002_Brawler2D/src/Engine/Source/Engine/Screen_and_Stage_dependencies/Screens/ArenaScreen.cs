@@ -140,7 +140,7 @@ namespace Brawler2D
             playerNameText.target = playerClass;
             playerNameText.dropShadowOffset = new Vector2(1, 2);
             playerNameText.targetOffset = new Vector2(0, -playerClass.shadowOffset.Y - 65);
-            playerNameText.AlignText(TextAlign.Centre, WidthAlign.Centre_Aligned, HeightAlign.Baseline_Aligned);
+            playerNameText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Baseline_Aligned);
 
             // Show an arrow pointing to the player so we know which one they are.
             BrawlerSpriteObj sprite_arrow = Game.SpriteManager.GetFGSprite("Arrowhead_Sprite");
@@ -217,12 +217,12 @@ namespace Brawler2D
             float offsetX = 40;
             float textOffsetX = 20;
             TextAlign textAlign = TextAlign.Left;
-            WidthAlign widthAlign = WidthAlign.Left_Aligned;
+            WidthAlign widthAlign = WidthAlign.Left;
             if (swapLeft == true)
             {
                 offsetX = -40;
                 textAlign = TextAlign.Right; // textOffset works opposite, a negative offset decreases the width, so to match the other 3 text obj, we need to go right.
-                widthAlign = WidthAlign.Right_Aligned;
+                widthAlign = WidthAlign.Right;
                 textOffsetX = -20;
             }
 

@@ -325,7 +325,7 @@ namespace Brawler2D
             m_warningText = new BrawlerTextObj("LoveYa15");
             m_warningText.forceDraw = true;
             m_warningText.WidthAnchorAlign = JalmeVik.WidthAlign.WIDTH_RELATIVE_PARENT_WIDTH;
-            m_warningText.TextAlign = TextAlign.Centre;
+            m_warningText.TextAlign = TextAlign.Center;
             m_warningText.Text = LocaleBuilder.getString("LOC_ID_OPTIONS_RESOLUTION_WARNING_FULL", m_warningText);
             m_warningText.WordWrap = 550;
             m_warningText.Position = new Vector2(30, 220);
