@@ -73,6 +73,24 @@ namespace Tests.BlitNetTests
             Assert.True(bits.get(17));
             Assert.False(bits.get(16));
         }
+
+        [Fact]
+        public void BitfieldTravelsAsItsBytes()
+        {
+            var bits = new Bitfield(9);
+            bits.set(0, true);
+            bits.set(8, true);
+
+            uint before = uP2P.rTxB();
+            BlitNet.Ordered.Make().Put(bits).Send();
+            Assert.Equal(2, (int)(uP2P.rTxB() - before));
+
+            var reader = new BinaryReader(new MemoryStream(new byte[] { 0x05, 0x01, 0xFF }));
+            Bitfield read = reader.ReadBitfield(9);
+            Assert.True(read.get(0) && read.get(2) && read.get(8));
+            Assert.False(read.get(1));
+            Assert.Equal(2, reader.BaseStream.Position);
+        }
     }
 
     public class RNGTests

@@ -347,7 +347,7 @@ namespace Brawler2D
                     while (player.startingClassType == apo.currentClassType)
                     {
                         player.startingClassType = (ClassType)player.startingClassType + 1;
-                        if (player.startingClassType >= ClassType.MAX_AVAILABLE_CLASSES) { player.startingClassType = ClassType.Engineer; }
+                        if (player.startingClassType >= ClassType.CLASS_MAX) { player.startingClassType = ClassType.Engineer; }
                     }
                 }
             }

@@ -877,7 +877,7 @@ namespace Brawler2D
                 obj.isScripted = true;
                 obj.Position = new Vector2(RNG.get((byte)205).RandomFloat(screenRect.Left, screenRect.Right), RNG.get((byte)206).RandomFloat(screenRect.Top, screenRect.Bottom));
                 zone.AddToEnemyList(obj);
-                Game.EnemyManager.ActivateEnemy(obj);
+                Game.EnemyManager.ActivateEnemy(obj, false);
                 obj.PlayAnimation("SummonStart", "SummonEnd");
                 ((Enemy_Landmine_Minotaur)obj).triggerTime = m_mineTriggerDelay * 2;
                 ((Enemy_Landmine_Minotaur)obj).lifeSpan = m_mineLifespan;

@@ -16,8 +16,8 @@ namespace Brawler2D
         {
             UpdateIfCovered = UpdateIfCovered || BlitNet.Online;
 
-            if (Game.ScreenManager.HasScreen<OptionsScreen>() ||
-                Game.ScreenManager.HasScreen<OptionsXBOScreen>())
+            if (Net.HasScreen<OptionsScreen>() ||
+                Net.HasScreen<OptionsXBOScreen>())
             {
                 // In multiplayer we can't pause the game, so just stop walking.
                 for (int i = 0; i < Game.PlayerManager.activePlayerArray_count; ++i)
@@ -269,7 +269,7 @@ namespace Brawler2D
                 UpdateArcade();
             }
 
-            if (BlitNet.Online && Net.EvaluateTickRate() && !Game.ScreenManager.HasScreen<LoadoutScreen>()) TransmitLocalPlayerPositions();
+            if (BlitNet.Online && Net.EvaluateTickRate() && !Net.HasScreen<LoadoutScreen>()) TransmitLocalPlayerPositions();
         }
 
         public void UpdateCurrentZone(float elapsedSeconds)

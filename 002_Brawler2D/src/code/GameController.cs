@@ -960,7 +960,7 @@ namespace Brawler2D
                                     {
                                         currentMapScreen.PositionPlayerAtStart(player);
                                         currentMapScreen.InitializeZoneStates(player);
-                                        currentMapScreen.UpdateObjective();
+                                        currentMapScreen.UpdateObjective(false);
                                         if (GlobalEV.UNLOCK_ALL_LEVELS)
                                         {
                                             currentMapScreen.AutoBeatAllLevels(player);
@@ -1010,7 +1010,7 @@ namespace Brawler2D
                                     {
                                         currentMapScreen.PositionPlayerAtStart(player);
                                         currentMapScreen.InitializeZoneStates(player);
-                                        currentMapScreen.UpdateObjective();
+                                        currentMapScreen.UpdateObjective(false);
                                         if (GlobalEV.UNLOCK_ALL_LEVELS)
                                         {
                                             currentMapScreen.AutoBeatAllLevels(player);

@@ -3,6 +3,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
 using InputSystem2;
+using SpriteSystem2;
 using cs.Blit;
 using Microsoft.Xna.Framework.Graphics;
 

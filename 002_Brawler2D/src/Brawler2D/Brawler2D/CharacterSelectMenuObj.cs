@@ -112,7 +112,7 @@ namespace Brawler2D
             m_classText = new BrawlerTextObj("LoveYa15");
             m_classText.Text = LocaleBuilder.getString("LOC_ID_CLASSNAME_ENGINEER", m_classText);
             m_classText.FontSize = 12;
-            m_classText.AlignText(TextAlign.Center, WidthAlign.TextBox, HeightAlign.TextBox);
+            m_classText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_classText.Position = new Vector2(this.X + Bounds.Center.X, 120);
             m_classText.TextureColor = new Color(74, 74, 74);
             m_classText.forceDraw = true;
@@ -125,8 +125,8 @@ namespace Brawler2D
 
             m_lvlNumberText = new BrawlerTextObj("Banger35");
             m_lvlNumberText.Text = "12999";
-            m_lvlNumberText.WidthAnchorAlign = WidthAlign.TextBox;
-            m_lvlNumberText.HeightAnchorAlign = HeightAlign.Font;
+            m_lvlNumberText.WidthAnchorAlign = WidthAlign.Center;
+            m_lvlNumberText.HeightAnchorAlign = HeightAlign.Center;
             m_lvlNumberText.TextAlign = JalmeVik.TextAlign.Center;
             m_lvlNumberText.TextureColor = m_classText.TextureColor;
             m_lvlNumberText.Position = new Vector2(this.X + Bounds.Center.X + 15, 130);
@@ -141,8 +141,8 @@ namespace Brawler2D
             m_lvlText = new BrawlerTextObj("Banger35");
             m_lvlText.Text = "Lv.";
             m_lvlText.FontSize = 12;
-            m_lvlText.WidthAnchorAlign = WidthAlign.TextBox;
-            m_lvlText.HeightAnchorAlign = HeightAlign.Font;
+            m_lvlText.WidthAnchorAlign = WidthAlign.Center;
+            m_lvlText.HeightAnchorAlign = HeightAlign.Center;
             m_lvlText.TextAlign = JalmeVik.TextAlign.Right;
             m_lvlText.TextureColor = m_lvlNumberText.TextureColor;
             m_lvlText.Position = new Vector2(m_lvlNumberText.AbsBounds.Left - 15, 96);
@@ -159,8 +159,8 @@ namespace Brawler2D
             m_userNameText.FontSize = 12;
             m_userNameText.Text = "Username";
             m_userNameText.TextureColor = new Color(255, 112, 47);
-            m_userNameText.WidthAnchorAlign = WidthAlign.TextBox;
-            m_userNameText.HeightAnchorAlign = HeightAlign.TextBox;
+            m_userNameText.WidthAnchorAlign = WidthAlign.Center;
+            m_userNameText.HeightAnchorAlign = HeightAlign.Center;
             m_userNameText.TextAlign = JalmeVik.TextAlign.Center;
             m_userNameText.Position = new Vector2(AbsBounds.Center.X, 131);
             m_objList.Add(m_userNameText);
@@ -203,7 +203,7 @@ namespace Brawler2D
             m_difficultyText = new BrawlerTextObj("Banger35");
             m_difficultyText.forceDraw = true;
             m_difficultyText.Text = LocaleBuilder.getString("LOC_ID_READYSCREEN_DIFFICULTY", m_difficultyText);
-            m_difficultyText.AlignText(TextAlign.Center, WidthAlign.TextBox, HeightAlign.TextBox);
+            m_difficultyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_difficultyText.dropShadowOffset = new Vector2(2.0f, 2.0f);
             m_difficultyText.FontSize = 12f;
 
@@ -247,7 +247,7 @@ namespace Brawler2D
             m_readyText.forceDraw = true;
             m_readyText.Rotation = -15;
             m_readyText.FontSize = 25;
-            m_readyText.AlignText(TextAlign.Center, WidthAlign.TextBox, HeightAlign.TextBox);
+            m_readyText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Center);
             m_objList.Add(m_readyText);
 
             m_readyTextClone = m_readyText.CreateClone() as BrawlerTextObj;

@@ -16,6 +16,7 @@ namespace Brawler2D
     {
         private const float MIN_SUMMON_DISTANCE = 425f;
         private const float MAX_SUMMON_DISTANCE = 1200f/2;
+        private const string DO_NOT_STOP_ID = "DoNotStop";
 
         float m_generalSpellTellDelay = 2f;
         float m_generalSpellExitDelay = 0.1f;
@@ -1516,7 +1517,7 @@ namespace Brawler2D
             BrawlerTextObj text = Game.TextManager.DrawNonLocText(pos, "0", 9999, 1);
             text.isTimer = true;
             text.ChangeFont("Banger35");
-            text.AlignText(TextAlign.Below, WidthAlign.Center, HeightAlign.Top);
+            text.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Top);
             text.FontSize = 10;
             text.AccelerationX = duration;
             text.dropShadowOffset = new Vector2(1, 1);

@@ -25,7 +25,7 @@ namespace Brawler2D
 
         #region Fields
         //Visuals
-        CDGEllipse m_attackEllipsis = null;
+        CDGEllipse m_attackEllipsis;
 
         protected bool m_isAiming = false;
         protected bool m_isGrapnelAiming = false;

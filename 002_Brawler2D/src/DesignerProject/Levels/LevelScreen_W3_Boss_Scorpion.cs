@@ -93,7 +93,7 @@ namespace Brawler2D
             if (hostPlayer != null && hostPlayer.HasSeenDialogue(id) == false)
             {
                 hostPlayer.AddDialogueSeen(id);
-                m_dialogue1.RunDialogue(Game, hostPlayer.controllerIndex);
+                m_dialogue1.RunDialogue(Game, hostPlayer.controllerIndex, "");
             }
         }
 
@@ -192,7 +192,7 @@ namespace Brawler2D
 
             BrawlerTextObj BTO = vs.rightNameText;
             BTO.Text = LocaleBuilder.getString("LOC_ID_BOSS_FIGHTS_SCORPION_NAME", BTO);
-            Game.ScreenManager.DisplayScreen(ScreenType.Versus);
+            Game.ScreenManager.DisplayScreen(ScreenType.Versus, 0);
 
             Tween.RunFunction(2.7f, this, "RunSpawnAnimation8", scorpion);
         }

@@ -13,7 +13,7 @@ public class Dialogue_ToCoeusGate_01: IDialogueObj
 		
 		PlayerObj playerObj = game.PlayerManager.hostPlayer;
 		
-		if ( playerObj != null && playerObj.GetStageState( "PrometheusGate_W01_Interlude_01" ) >= StageState.InProgress )
+		if ( playerObj != null && playerObj.GetStageState( "PrometheusGate_W01_Interlude_01" ) >= StageState.Unlocked )
 		{
 	        dialogueScreen.SetPortraits("Portrait_FighterThink_Sprite", "Portrait_EngineerRead_Sprite", "", "", "LOC_ID_NAME_ENGINEER_1", "");
 	        dialogueScreen.AddRightDialogue("LOC_ID_CUTSCENE_TO_COEUS_GATE_4", 0.0f ); 

@@ -82,7 +82,7 @@ namespace Brawler2D
             }
         }
 
-        public ItemDropObj AddItemDropObj(ItemDropType itemDropType, GameObj source, bool largeExplosion)
+        public ItemDropObj AddItemDropObj(ItemDropType itemDropType, GameObj source, bool largeExplosion = false)
         {
             return this.AddItemDropObj(itemDropType, source, Vector2.Zero, largeExplosion);
         }

@@ -1,9 +1,10 @@
 using cs.Blit;
+using Microsoft.Xna.Framework;
 
 namespace JalmeVik
 {
     /// <summary>
-    /// Waits its time in seconds (a random time in [min, max] when given two), then completes.
+    /// Waits its time in seconds (a random time in [min, max] when given two, or a Vector2 of them), then completes.
     /// </summary>
     public class DelayAction : LogicAction
     {
@@ -17,6 +18,11 @@ namespace JalmeVik
 
         public DelayAction(float delayInSecs)
             : this(delayInSecs, delayInSecs)
+        {
+        }
+
+        public DelayAction(Vector2 delayRangeInSecs)
+            : this(delayRangeInSecs.X, delayRangeInSecs.Y)
         {
         }
 

@@ -26,6 +26,11 @@ namespace Brawler2D
         float Opacity { get; set; }
         bool addPhysics { get; set; }
         string Tag { get; set; }
+        float X { get; }
+        float Y { get; }
+        float AnchorY { get; }
+        float ScaleY { get; }
+        Vector2 Position { get; }
     }
 
     public interface IJumpOverObj

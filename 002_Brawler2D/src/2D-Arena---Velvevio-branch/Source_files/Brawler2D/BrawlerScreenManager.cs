@@ -736,7 +736,7 @@ namespace Brawler2D
 			}
 		}
 
-		public void RemoveScreenType(ScreenType screenType, bool disposeScreen)
+		public void RemoveScreenType(ScreenType screenType, bool disposeScreen = false)
 		{
 			for (int i = 0; i < m_screenArray.Count; i++)
 			{

@@ -108,7 +108,7 @@ namespace Brawler2D
                 Screen[] screens = Game.ScreenManager.GetScreens();
                 if (m_dialogueScreenBehind)
                 {
-                    DialogueScreen ds = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue) as DialogueScreen;
+                    DialogueScreen ds = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue, false) as DialogueScreen;
                     if (ds != null)
                     {
                         ds.UnpauseScreen();
@@ -140,7 +140,7 @@ namespace Brawler2D
                 Screen[] screens = Game.ScreenManager.GetScreens();
                 if (m_dialogueScreenBehind)
                 {
-                    DialogueScreen ds = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue) as DialogueScreen;
+                    DialogueScreen ds = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue, false) as DialogueScreen;
                     if (ds != null)
                     {
                         ds.UnpauseScreen();

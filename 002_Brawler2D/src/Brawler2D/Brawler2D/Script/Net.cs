@@ -550,8 +550,8 @@ namespace Brawler2D
 					.Put(damageSource)
 					.Put(impactPt);
 
-				if (br[PlayerClassObj.B.ShieldIsOut]
-					&& br[PlayerClassObj.B.TankReflect])
+				if (br.get(PlayerClassObj.B.ShieldIsOut)
+					&& br.get(PlayerClassObj.B.TankReflect))
 				{
 					BlitNet.Ordered.Put(projectileData);
 				}
@@ -1478,7 +1478,7 @@ namespace Brawler2D
 						Vector2 impactPt = CustomTypes.ReadVector2(message);
 
 						ProjectileObj data = new ProjectileObj("");
-						if (br[PlayerClassObj.B.ShieldIsOut] && br[PlayerClassObj.B.TankReflect])
+						if (br.get(PlayerClassObj.B.ShieldIsOut) && br.get(PlayerClassObj.B.TankReflect))
 						{
 							message.ReadAndApplyProjectile(data);
 						}
@@ -1648,7 +1648,7 @@ namespace Brawler2D
 						int level = message.ReadInt32();
 						Vector2 position = message.ReadVector2();
 
-						bool[] bools = message.ReadByte().UnPackBools();
+						bool[] bools = CustomTypes.UnPackBools(message.ReadByte());
 
 						Slave.ActivateEnemy(e, level, position, bools[0], bools[1], bools[2], bools[3], bools[4], bools[5]);
 						break;
@@ -2288,7 +2288,7 @@ namespace Brawler2D
 					}
 				case RPC.SyncGameTweaks:
 					{
-						bool[] tweaks = message.ReadByte().UnPackBools();
+						bool[] tweaks = CustomTypes.UnPackBools(message.ReadByte());
 						GameTweaksOptionsObj.ApplyState(tweaks[0], tweaks[1], tweaks[2], tweaks[3], tweaks[4], tweaks[5]);
 						break;
 					}

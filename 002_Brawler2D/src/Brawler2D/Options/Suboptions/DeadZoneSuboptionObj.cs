@@ -61,7 +61,7 @@ namespace Brawler2D
 
         public override void HandleConfirm()
         {
-            m_parentOptionObj.DeselectAllSuboptions();
+            m_parentOptionObj.DeselectAllSuboptions(true);
             base.HandleConfirm();
         }
 

@@ -72,7 +72,7 @@ namespace Brawler2D
 
         public override void HandleConfirm()
         {
-            m_parentOptionObj.DeselectAllSuboptions();
+            m_parentOptionObj.DeselectAllSuboptions(true);
             SaveManager.SaveConfig();
         }
 

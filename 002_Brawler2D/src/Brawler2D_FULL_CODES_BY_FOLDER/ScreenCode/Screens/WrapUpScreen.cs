@@ -157,13 +157,13 @@ namespace Brawler2D
 			//Title text
 			m_timeTitle = new BrawlerTextObj("LoveYa35");
 			m_timeTitle.Text = LocaleBuilder.getString("LOC_ID_WRAPUP_TIME", m_timeTitle);
-			m_timeTitle.AlignText(TextAlign.CenterLeft, WidthAlign.CenterLeft, HeightAlign.Center);
+			m_timeTitle.AlignText(TextAlign.Right, WidthAlign.Right, HeightAlign.Center);
 			m_timeTitle.FontSize = 20;
 			m_timeTitle.dropShadowOffset = new Vector2(1, 2);
 			m_timeTitle.Position = new Vector2(-50, 0);
 
 			m_timeNumber = new BrawlerTextObj("Banger35");
-			m_timeNumber.AlignText(TextAlign.CenterRight, WidthAlign.CenterRight, HeightAlign.Center);
+			m_timeNumber.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Center);
 			m_timeNumber.Text = "00:05:59";
 			m_timeNumber.dropShadowOffset = new Vector2(1, 2);
 			m_timeNumber.FontSize = m_timeTitle.FontSize - 2;

@@ -1120,7 +1120,7 @@ namespace Brawler2D
         {
             Vector2 position = Position;
 
-            if (Flip == FlipState.None)
+            if (Flip == SpriteEffects.None)
             {
                 m_collisionEllipse.x = position.X + shadowXOffset;
             }
@@ -1159,7 +1159,7 @@ namespace Brawler2D
         }
         #endregion
 
-        public void PlayVocals(string eventName, bool followSource)
+        public void PlayVocals(string eventName, bool followSource = false)
         {
             StopAllVocals(FMOD_.Studio.STOP_MODE.IMMEDIATE);
 

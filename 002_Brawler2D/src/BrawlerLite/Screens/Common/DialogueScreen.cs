@@ -173,7 +173,7 @@ namespace Brawler2D
         {
             m_dialogueList = new List<DialogueObj>();
             m_videoPlayerList = new List<VideoPlayer>();
-            m_screenType = BrawlerScreen.ScreenType.Dialogue;
+            m_screenType = ScreenType.Dialogue;
             pauseType = PauseType.HostControllerOnly;
             m_displayControllingPlayer = true;
             m_useSkipText = true;

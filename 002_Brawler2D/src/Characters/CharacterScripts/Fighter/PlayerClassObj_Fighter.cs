@@ -832,7 +832,7 @@ namespace Brawler2D
                     proj.knockdownDistanceMod = -0.25f * kbDistRatio;
                     proj.knockdownSpeedMod = 0.2f * kbSpdRatio;
 
-                    proj.CollisionID = (int)CollisionID.HeavyAttack;
+                    proj.CollisionID = 2;
                     proj.AnimationSpeed = 0.05f;
                     proj.canHitDowned = true;
 

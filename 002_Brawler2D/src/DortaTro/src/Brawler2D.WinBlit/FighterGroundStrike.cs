@@ -46,7 +46,7 @@ namespace Brawler2D
             projectileData.stunStr = source.stunStr;
             projectileData.knockdownStr = source.stunStr;
             projectileData.canStun = true;
-            ProjectileObj projectileObj = source.Game.ProjectileManager.FireProjectile(projectileData, (PlayerObj)source, false);
+            ProjectileObj projectileObj = source.Game.ProjectileManager.FireProjectile(projectileData, source, false);
             projectileObj.Layer = source.Layer + 0.001f;
         }
 

@@ -77,6 +77,59 @@ namespace Brawler2D
             }
             m_shadowSprite.Scale = m_storedShadowScale * percentDistance;
         }
+        public virtual void UpdateTargetPos()
+        {
+            if (target != null )
+            {
+                if (target.Active == false)
+                {
+                    PlayerClassObj pcObj = target as PlayerClassObj;
+                    if (pcObj != null)
+                    {
+                        target = pcObj.player.currentPlayerClass;
+                    }
+                }
+
+                if (matchOffsetFlip == true)
+                {
+                    if (target.Flip == SpriteEffects.None)
+                    {
+                        X = target.X + targetOffsetX;
+                    }
+                    else
+                    {
+                        X = target.X - targetOffsetX;
+                    }
+                }
+                else
+                {
+                    X = target.X + targetOffsetX;
+                }
+                
+                Y = target.Y - (target.AnchorY * target.ScaleY) + targetOffsetY;
+                if (matchTargetFlip == true)
+                {
+                    Flip = (SpriteEffects)target.Flip;
+                }
+                if (lockLayer == false)
+                {
+                    Layer = target.Layer + 0.001f;
+                }
+                if (matchOpacity == true)
+                {
+                    Opacity = target.Opacity;
+                }
+                if (checkDisplacement == true)
+                {
+                        EnemyObj baseEnemy = target as EnemyObj;
+                        if (baseEnemy != null)
+                        {
+                            Position += baseEnemy.inAirOffset;
+                        }
+                }
+            }
+        }
+
         public virtual void DrawShadow(Camera2D camera, float elapsedSeconds)
         {
             UpdateShadow(elapsedSeconds);

@@ -245,7 +245,7 @@ namespace Brawler2D
             int arraySize = m_singleLayerArray_count;
             m_singleLayerArray_count = 0;
             RenderTarget2D prevRT = Camera.currentRenderTarget;
-            Game.shaderManager.SetHeatWaveProperties(200f, 10f, 0.001f);
+            Game.shaderManager.SetHeatWaveProperties(200f, 10f, 0.001f, false);
 
             if (layers != null)
             {

@@ -62,7 +62,7 @@ namespace Brawler2D
             m_insertNameLabel = new BrawlerTextObj("Banger35");
             m_insertNameLabel.forceDraw = true;
             m_insertNameLabel.TextAlign = TextAlign.Center;
-            m_insertNameLabel.WidthAnchorAlign = WidthAlign.AlignWidth;
+            m_insertNameLabel.WidthAnchorAlign = WidthAlign.Center;
             m_insertNameLabel.HeightAnchorAlign = HeightAlign.Top;
             m_insertNameLabel.FontSize = LocaleBuilder.getResourceInt("LOC_UI_ID_CREATEPROFILE_INSERTNAME_FONT_SIZE");
             m_insertNameLabel.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_INSERTNAME", m_insertNameLabel);
@@ -82,7 +82,7 @@ namespace Brawler2D
             m_nameText = new BrawlerTextObj("Banger35");
             m_nameText.forceDraw = true;
             m_nameText.TextAlign = TextAlign.Center;
-            m_nameText.WidthAnchorAlign = WidthAlign.AlignWidth;
+            m_nameText.WidthAnchorAlign = WidthAlign.Center;
             m_nameText.HeightAnchorAlign = HeightAlign.Center;
             m_nameText.FontSize = 10;
             m_nameText.Text = "";
@@ -104,7 +104,7 @@ namespace Brawler2D
                     text.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_" + id, text);
                     text.forceDraw = true;
                     text.TextAlign = TextAlign.Center;
-                    text.WidthAnchorAlign = WidthAlign.AlignWidth;
+                    text.WidthAnchorAlign = WidthAlign.Center;
                     text.HeightAnchorAlign = HeightAlign.Center;
                     text.Position = new Vector2(startPos.X + (columnIncrement * col), startPos.Y + (rowIncrement * row));
                     text.overrideBounds = new CDGRect(-15, -15, 30, 30);
@@ -140,7 +140,7 @@ namespace Brawler2D
             m_confirmButtonText.Text = LocaleBuilder.getString("LOC_ID_CREATEPROFILE_CONFIRM", m_confirmButtonText);
             m_confirmButtonText.forceDraw = true;
             m_confirmButtonText.TextAlign = TextAlign.Center;
-            m_confirmButtonText.WidthAnchorAlign = WidthAlign.AlignWidth;
+            m_confirmButtonText.WidthAnchorAlign = WidthAlign.Center;
             m_confirmButtonText.HeightAnchorAlign = HeightAlign.Center;
             m_confirmButtonText.Position = m_confirmButtonIcon.Position - new Vector2(1, 1);
             m_fadeObjsList.Add(m_confirmButtonText);

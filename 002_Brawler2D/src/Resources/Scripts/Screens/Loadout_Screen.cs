@@ -961,7 +961,7 @@ namespace Brawler2D
             //Start recording if necessary (online)
             if (cs.Blit.Log.released == false && Recording.global == null)
             {
-                Recording.Make(this.Net.pm.activePlayerArray_count);
+                Recording.Make(Net.pm.activePlayerArray_count);
             }
 
             Net.Master.LoadoutStart(m_onTitleScreen, this.Game.ScreenManager.arenaScreen);

@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using JalmeVik;
 
 namespace Brawler2D
 {
@@ -421,7 +422,7 @@ namespace Brawler2D
                             if (run)
                             {
                                 e.spawnAnimType = EnemySpawnAnimType.Grow;
-                                e.Reset();
+                                e.Reset(true, true);
                                 e.isSpawning = true;
                                 e.killCountable = false;
                                 e.isScripted = false;
@@ -517,7 +518,7 @@ namespace Brawler2D
                             if (run)
                             {
                                 e.spawnAnimType = EnemySpawnAnimType.Grow;
-                                e.Reset();
+                                e.Reset(true, true);
                                 e.isSpawning = true;
                                 e.killCountable = false;
                                 e.isScripted = false;

@@ -148,8 +148,8 @@ namespace Brawler2D
                 m_loadingTitleText.FontSize = 16;
 				m_loadingTitleText.Text = LocaleBuilder.getString("LOC_ID_GENERAL_LOADING", m_loadingTitleText);
                 m_loadingTitleText.TextAlign = TextAlign.Center;
-                m_loadingTitleText.WidthAnchorAlign = WidthAlign.LeftOutside;
-                m_loadingTitleText.HeightAnchorAlign = HeightAlign.TopOutside;
+                m_loadingTitleText.WidthAnchorAlign = WidthAlign.Center;
+                m_loadingTitleText.HeightAnchorAlign = HeightAlign.Center;
                 m_loadingTitleText.dropShadowOffset = new Vector2(0, 2);
                 m_loadingTitleText.dropShadowColour = Color.Black * 0.4f;
                 m_loadingTitleText.Position = new Vector2(0, -165);
@@ -161,8 +161,8 @@ namespace Brawler2D
                 m_loadingQuoteText = new BrawlerTextObj(kLoadingPaperQuoteFont);
                 m_loadingQuoteText.Text = LocaleBuilder.getString("LOC_ID_LOADSCREEN_FLAVOUR_TEXT_1", m_loadingQuoteText);
                 m_loadingQuoteText.TextAlign = TextAlign.Center;
-                m_loadingQuoteText.WidthAnchorAlign = WidthAlign.LeftOutside;
-                m_loadingQuoteText.HeightAnchorAlign = HeightAlign.TopOutside;
+                m_loadingQuoteText.WidthAnchorAlign = WidthAlign.Center;
+                m_loadingQuoteText.HeightAnchorAlign = HeightAlign.Center;
                 m_loadingQuoteText.TextureColor = new Color(255, 105, 38);
                 m_loadingQuoteText.WordWrap = 550;
                 m_loadingQuoteText.FontSize = 12;

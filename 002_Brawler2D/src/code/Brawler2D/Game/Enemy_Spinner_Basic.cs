@@ -209,7 +209,7 @@ namespace Brawler2D
 
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 1f / m_spinAttackAnimSpeed));
-            LogicSet.Add(new FaceDirectionAction(this));
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true));
 
             // Attack prep sound:
@@ -293,7 +293,7 @@ namespace Brawler2D
 
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false));
-            LogicSet.Add(new FaceDirectionAction(this));
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true));
 
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 1f / m_spinAttackAnimSpeed));
@@ -335,7 +335,7 @@ namespace Brawler2D
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Attacking));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 1f / m_shootAttackAnimSpeed));
-            LogicSet.Add(new FaceDirectionAction(this));
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true));
 
             LogicSet.Add(new RunFunctionAction(this, "RunSparkEffect", (m_actualShootTellDelay + m_shootTellDelay + m_shootPreSpinDuration)));

@@ -162,7 +162,7 @@ namespace Brawler2D
         {
             PlayerClassObj jumpInSprite = (PlayerClassObj)player.currentPlayerClass;
 
-            jumpInSprite.SetInvincible(1);
+            jumpInSprite.SetInvincible(1, false);
             jumpInSprite.Flip = SpriteEffects.None;
             jumpInSprite.ResetJoystickDirection();
 

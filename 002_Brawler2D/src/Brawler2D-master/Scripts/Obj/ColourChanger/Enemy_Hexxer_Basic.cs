@@ -83,7 +83,7 @@ namespace Brawler2D
 
         LogicSet m_genericTeleportLS;
 
-        Color m_spellIndicatorColour = Color.White;
+        protected Color m_spellIndicatorColour = Color.White;
 
 
         FMOD_.Studio.EventInstance m_castHexEvent;

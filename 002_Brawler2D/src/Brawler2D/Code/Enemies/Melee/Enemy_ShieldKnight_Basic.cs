@@ -664,7 +664,7 @@ namespace Brawler2D
         {
             base.Draw(camera, elapsedSeconds);
 
-            if (this.Flip == Flip.None)
+            if (this.Flip == SpriteEffects.None)
             {
                 m_shieldSprite.X = this.X + m_shieldOffset.X;
             }

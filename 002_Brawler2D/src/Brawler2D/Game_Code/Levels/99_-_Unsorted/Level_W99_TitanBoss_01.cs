@@ -383,7 +383,7 @@ namespace Brawler2D
             if(player != null && player.HasSeenDialogue(dialogueID) == false)
             {
                 player.AddDialogueSeen(dialogueID);
-                m_dialogue1.RunDialogue(Game, player.controllerIndex);
+                m_dialogue1.RunDialogue(Game, player.controllerIndex, "");
             }
         }
 

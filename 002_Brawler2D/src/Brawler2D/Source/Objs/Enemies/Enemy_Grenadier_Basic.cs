@@ -11,6 +11,7 @@ namespace Brawler2D
     public class Enemy_Grenadier_Basic : EnemyObj, IDodgableObj
     {
         protected const int LEECH_RESOURCE_POOL_SIZE = 20;
+        protected const int STANDARD_TRIGGER = 5;
         protected const int m_summonedEnemyLevelDifference = 5;
         protected float m_summonAnimationSpeed = 1f / 16f;
         protected float m_summonTellDelay = 1.0f;

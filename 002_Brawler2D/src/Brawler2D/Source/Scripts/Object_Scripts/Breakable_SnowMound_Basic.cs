@@ -46,7 +46,7 @@ namespace Brawler2D
                 part.Opacity = 0.7f;
                 part.Position = new Vector2(RNG.get(1046).RandomFloat(bounds.Left, bounds.Right), RNG.get(1047).RandomFloat(bounds.Bottom - 10, bounds.Bottom));
                 part.rotationSpeed = RNG.get(1048).RandomInt(100, 200);
-                if (part.Flip == FlipStyle.None)
+                if (part.Flip == Microsoft.Xna.Framework.Graphics.SpriteEffects.None)
                 {
                     part.rotationSpeed = -part.rotationSpeed;
                     part.AccelerationX = -part.AccelerationX;

@@ -99,7 +99,7 @@ namespace Brawler2D
         {
             if (State != CharacterState.Dying)
             {
-                NotifyRunDeathAnimation();
+                NotifyRunDeathAnimation(null);
             }
         }
         public override void DropItems(bool displayDeathEffect)
@@ -139,7 +139,7 @@ namespace Brawler2D
             int chestIndex = (int)type;
 
             int totalEquipmentPurchased = player.GetTotalEquipmentPurchased();
-            int chestRarityLVLMod = GlobalEV.CHEST_RARITYLVL_MOD[chestIndex];
+            float chestRarityLVLMod = GlobalEV.CHEST_RARITYLVL_MOD[chestIndex];
             float summonValueMax = GlobalEV.CHEST_SUMMONVALUE[chestIndex];
 
             // Parse the special equipment that this chest comes with.
@@ -154,7 +154,7 @@ namespace Brawler2D
                     for (int i = 0; i < pm.activePlayerArray_count; i++)
                     {
                         PlayerObj p = pm.activePlayerArray[i];
-                        if (p.GetEquipmentState(equipmentHoldingState) <= EquipmentState.Hidden)
+                        if (p.GetEquipmentState(equipmentHoldingState) <= EquipmentState.NotOwned)
                         {
                             playersAlreadyOwnEquipment = false;
                             p.SetEquipmentState(equipmentHoldingState, EquipmentState.BlueprintOwnedButNotSeen);
@@ -196,7 +196,7 @@ namespace Brawler2D
             }
 
             int goldAmount = CalculateGoldDropAmount(true, summonValueMax);
-            RunGoldDropAnimation(goldAmount);
+            RunGoldDropAnimation(goldAmount, false, false);
             Console.WriteLine("Got gold: " + goldAmount);
 
             Console.WriteLine("Chest Level: " + (level + 1));
@@ -246,7 +246,7 @@ namespace Brawler2D
             }
             int chestIndex = (int)type;
             int totalEquipmentPurchased = player.GetTotalEquipmentPurchased();
-            int chestRarityLVLMod = GlobalEV.CHEST_RARITYLVL_MOD[chestIndex];
+            float chestRarityLVLMod = GlobalEV.CHEST_RARITYLVL_MOD[chestIndex];
             float summonValueMax = GlobalEV.CHEST_SUMMONVALUE[chestIndex];
 
             if (calculateDropChance == false || CalculateGoldDropChance() == true)

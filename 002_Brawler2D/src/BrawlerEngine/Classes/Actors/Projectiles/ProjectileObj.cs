@@ -321,7 +321,7 @@ namespace Brawler2D
                 PlayerClassObj target = TargetObj as PlayerClassObj;
                 if (target != null)
                 {
-                    if (TargetObj.Game.PlayerManager.isSinglePlayer == true)
+                    if (target.Game.PlayerManager.isSinglePlayer == true)
                     {
                         if (target != target.player.currentPlayerClass)
                         {

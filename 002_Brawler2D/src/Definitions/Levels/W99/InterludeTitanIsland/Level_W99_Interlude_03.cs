@@ -92,9 +92,9 @@ namespace Brawler2D
 			campfire.isPixelSprite = true;
 			campfire.PlayAnimation("OnStart", "OnEnd", true, false);
 			campfire.AnimationSpeed = 0.1f;
-			for (int i = 0; i < EnemyObj.globalEnemyArray_count; i++)
+			for (int i = 0; i < this.globalEnemyArray_count; i++)
 			{
-				EnemyObj enemyObj = EnemyObj.globalEnemyArray[i];
+				EnemyObj enemyObj = this.globalEnemyArray[i];
 				Enemy_Prometheus_Computer enemy_Prometheus_Computer = enemyObj as Enemy_Prometheus_Computer;
 				if (enemy_Prometheus_Computer != null)
 				{
@@ -215,9 +215,9 @@ namespace Brawler2D
 			this.ShakeScreen(5f, new Vector2(2f));
 			this.m_rumbleSFX = GameController.soundManager.PlayEvent( "event:/SFX/Front End/Cut Scenes/End/sfx_cutscene_end_falling_start", null, false, false);
 			Tween.RunFunction( 2.5f, GameController.soundManager, "StopEvent", new object[] { m_rumbleSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT } );
-			for (int i = 0; i < ArenaScreen.m_layerArray_count; i++)
+			for (int i = 0; i < this.m_layerArray_count; i++)
 			{
-				LayerList layerList = ArenaScreen.m_layerArray[i];
+				LayerList layerList = this.m_layerArray[i];
 				for (int j = 0; j < layerList.count; j++)
 				{
 					Tween.To(layerList.values[j], 1f, Tween.EaseNone, new object[]
@@ -227,9 +227,9 @@ namespace Brawler2D
 					});
 				}
 			}
-			for (int k = 0; k < EnemyObj.globalEnemyArray_count; k++)
+			for (int k = 0; k < this.globalEnemyArray_count; k++)
 			{
-				Tween.To(EnemyObj.globalEnemyArray[k], 1f, Tween.EaseNone, new object[]
+				Tween.To(this.globalEnemyArray[k], 1f, Tween.EaseNone, new object[]
 				{
 					"Opacity",
 					0

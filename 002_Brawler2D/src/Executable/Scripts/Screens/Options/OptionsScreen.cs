@@ -302,7 +302,7 @@ namespace Brawler2D
                     m_optionsObjList.Add(m_graphicsOptionsObj);
                     m_optionsObjList.Add(m_audioOptionsObj);
 
-                    if (SaveManager.configFile.showCrown != ShowCrownSuboptionObj.ShowCrownSetting.OFF)
+                    if (SaveManager.configFile.showCrown != CrownType.Hidden)
                     {
                         m_optionsObjList.Add(m_showCrownObj);
                         m_showCrownObj.RefreshState();
@@ -358,7 +358,7 @@ namespace Brawler2D
         {
             GameController.soundManager.globalPitch = m_storedPitch;
             GameController.timeScaleMod = 1;
-            (Game.ScreenManager.GetScreenFromType(ScreenType.Cutscene) as CutsceneScreen).EndCutscene();
+            (Game.ScreenManager.GetScreenFromType(ScreenType.Cutscene, false) as CutsceneScreen).EndCutscene();
         }
 
         public override void OnEnter()
@@ -741,7 +741,7 @@ namespace Brawler2D
                 }
                 else
                 {
-                    DialogueScreen dialogScreen = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue) as DialogueScreen;
+                    DialogueScreen dialogScreen = Game.ScreenManager.GetScreenFromType(ScreenType.Dialogue, false) as DialogueScreen;
                     if (dialogScreen != null)
                         dialogScreen.UnpauseScreen();
                 }

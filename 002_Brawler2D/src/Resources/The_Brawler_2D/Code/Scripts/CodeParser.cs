@@ -456,7 +456,7 @@ namespace Brawler2D
                                 PlaySongAction playSongAction = new PlaySongAction(arenaScreen, songType, setDefaultSong);
                                 AddActionToLevel(arenaZone, playSongAction);
 
-                                arenaScreen.AddLoadedSong(SongEV.BankLoader(songType));
+                                arenaScreen.AddLoadedSong(SongEV.BankLoader(songType, false));
                                 break;
                             }
                         case CMD.WaitUntilNoItems:
@@ -1496,7 +1496,7 @@ namespace Brawler2D
                                     {
                                         displayDialogue = false;
                                     }
-                                    else if (equipType != EquipmentType.None && hostPlayer.GetEquipmentState(equipType) != EquipmentState.Locked)
+                                    else if (equipType != EquipmentType.None && hostPlayer.GetEquipmentState(equipType) != EquipmentState.NotOwned)
                                     {
                                         displayDialogue = false;
                                     }

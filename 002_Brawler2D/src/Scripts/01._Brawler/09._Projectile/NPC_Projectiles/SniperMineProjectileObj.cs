@@ -47,7 +47,7 @@ namespace Brawler2D {
             this.m_sniperObj = source;
             this.Collidable = true;
 
-            this.m_beepFrameSound = new FrameSound(this, frameIndex: 2, soundKey: "event:/SFX/Characters/Sniper/Mine/sfx_char_sni_y_mine_ready_beep", usesDistanceVolume: true);
+            this.m_beepFrameSound = new FrameSound(this, 2, "event:/SFX/Characters/Sniper/Mine/sfx_char_sni_y_mine_ready_beep", true);
 
             this.m_attackRadiusSprite = new BrawlerSpriteObj("CircleRadius_Sprite");
             this.attackRadiusSprite.TextureColor = PlayerEV.GetColour(ClassType.Sniper);

@@ -479,7 +479,7 @@ namespace Brawler2D
 
             this.PlayMusic(SongType.Title);
             GameController.soundManager.StopEvent(m_grainLoop, FMOD_.Studio.STOP_MODE.IMMEDIATE);
-            m_grainLoop = GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_tape_on);
+            m_grainLoop = GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_tape_on");
 
             Game.PlayerManager.DeactivateAllPlayers();
 
@@ -546,7 +546,7 @@ namespace Brawler2D
         public override void OnExit()
         {
             GameController.soundManager.StopEvent(m_grainLoop, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_tape_off);
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_tape_off");
             StopMusic();
 
             base.OnExit();
@@ -602,7 +602,7 @@ namespace Brawler2D
 
         public void PortraitSwipeIn()
         {
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_char_swipe);
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_char_swipe");
 
             Easing easeOutBack = Ease.Back.EaseOutSmall;
             Tween.By(m_sniperPortrait, .45f, easeOutBack, "X", 1000);
@@ -635,14 +635,14 @@ namespace Brawler2D
             m_titleLogo.Visible = true;
             m_titleLogo.AnimationSpeed = 1f / 24f;
             m_titleLogo.PlayAnimation(false, false);
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_logo_swipe);
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_menubar_swipe);
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_logo_swipe");
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_menubar_swipe");
         }
 
         public void EmberAnimationIn()
         {
             m_isAnimating = false;
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_ember_explosion);
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_ember_explosion");
             foreach (var item in m_emberListLeft)
             {
                 item.visible = true;
@@ -703,7 +703,7 @@ namespace Brawler2D
 
         public void SubmenuAnimationOut()
         {
-            GameController.soundManager.PlayEvent(SoundEffectID.sfx_fe_gen_popup_close);
+            GameController.soundManager.PlayEvent("event:/SFX/Front End/General/sfx_fe_gen_popup_close");
 
             Tween.StopAllContaining(m_suboptionButton1, false);
             Tween.StopAllContaining(m_suboptionText1, false);
@@ -870,7 +870,7 @@ namespace Brawler2D
 
                 if (prevCursorIndex != m_currentSelectionIndex)
                 {
-                    m_menuSwitchSFX = GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_menu_switch);
+                    m_menuSwitchSFX = GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_menu_switch");
                 }
 
                 if (Game.InputMap.JustPressed(PlayerAction.Menu_Confirm))
@@ -883,7 +883,7 @@ namespace Brawler2D
                 if (Game.InputMap.JustPressed(PlayerAction.Menu_Down) || Game.InputMap.JustPressed(PlayerAction.Menu_AltDown) ||
                     Game.InputMap.JustPressed(PlayerAction.Menu_Up) || Game.InputMap.JustPressed(PlayerAction.Menu_AltUp))
                 {
-                    GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_submenu_switch);
+                    GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_submenu_switch");
                     m_firstSuboptionSelected = !m_firstSuboptionSelected;
                     UpdateSuboptionSprites();
                 }
@@ -946,7 +946,7 @@ namespace Brawler2D
 
                 if (_switch)
                 {
-                    GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_submenu_switch);
+                    GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_submenu_switch");
                     UpdateSuboptionSprites();
                 }
             }
@@ -1046,7 +1046,7 @@ namespace Brawler2D
             m_indexSelected = m_currentSelectionIndex;
             if (m_currentSelectionIndex != (int)SelectionListOrder.Options)
             {
-                GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_menu_select);
+                GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_menu_select");
             }
             switch ((SelectionListOrder)m_currentSelectionIndex)
             {
@@ -1064,7 +1064,7 @@ namespace Brawler2D
                         {
                             BlitNet.Lobby.MaxPlayers(4);
                             Game.ScreenManager.DisplayScreen(ScreenType.Loadout, controllerIndex);
-                            GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_submenu_confirm);
+                            GameController.soundManager.PlayEvent("event:/SFX/Front End/General/sfx_title_submenu_confirm");
                         }
                     }
                     break;
@@ -1100,7 +1100,7 @@ namespace Brawler2D
                 {
                     BlitNet.Lobby.MaxPlayers(4);
                     Game.ScreenManager.DisplayScreen(ScreenType.Loadout, controllerIndex);
-                    GameController.soundManager.PlayEvent(SoundEffectID.sfx_title_submenu_confirm);
+                    GameController.soundManager.PlayEvent("event:/SFX/Front End/General/sfx_title_submenu_confirm");
                 }
                 else if (!m_firstSuboptionSelected && !GlobalEV.CREATE_DEMO_VERSION)
                 {

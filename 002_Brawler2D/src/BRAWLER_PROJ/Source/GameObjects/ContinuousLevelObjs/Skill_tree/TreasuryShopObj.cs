@@ -162,7 +162,7 @@ namespace Brawler2D
 
             Tween.To(rectangle, .25f, Ease.Back.EaseOut, "ScaleX", 1);
 
-            BrawlerTextObj newItemText = textManager.DrawText(rectangle.Position, "LOC_ID_CAMP_NEW_ITEM");
+            BrawlerTextObj newItemText = textManager.DrawText(rectangle.Position, "LOC_ID_CAMP_NEW_ITEM", 0);
             newItemText.Tag = "new item";
             newItemText.ChangeFont("LoveYa35");
             newItemText.FontSize = LocaleBuilder.getResourceInt("LOC_UI_ID_CAMP_NEW_ITEM_FONT_SIZE");
@@ -193,7 +193,7 @@ namespace Brawler2D
             Tween.To(trophySprite, .8f, Ease.Quad.EaseOut, "Rotation", 720);
             m_animationSpriteList.Add(trophySprite);
 
-            BrawlerTextObj titleText = textManager.DrawText(trophySprite.Position + new Vector2(0, 40), skillData.titleLocID);
+            BrawlerTextObj titleText = textManager.DrawText(trophySprite.Position + new Vector2(0, 40), skillData.titleLocID, 0);
             titleText.ChangeFont("LoveYa35");
             titleText.FontSize = 12;
             titleText.TextureColor = new Color(208, 87, 32);
@@ -206,7 +206,7 @@ namespace Brawler2D
             Tween.To(titleText, .25f, Ease.Quad.EaseInOut, "delay", .1f, "Opacity", 1);
             m_animationSpriteList.Add(titleText);
 
-            BrawlerTextObj descripText = textManager.DrawText(titleText.Position + new Vector2(-80, titleText.Bounds.Height - 10), skillData.descripLocID);
+            BrawlerTextObj descripText = textManager.DrawText(titleText.Position + new Vector2(-80, titleText.Bounds.Height - 10), skillData.descripLocID, 0);
             descripText.ChangeFont("LoveYa15");
             descripText.FontSize = 7;
             if (LocaleBuilder.languageType == LanguageType.French)

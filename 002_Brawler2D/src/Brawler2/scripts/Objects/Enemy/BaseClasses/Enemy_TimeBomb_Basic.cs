@@ -133,7 +133,7 @@ namespace Brawler2D
 
             armorSFXStrength = 3;
 
-            landSize = (int)BruteLandSize.Big;
+            landSize = 2;
 
             scaleHPOffNumPlayers = false;
         }

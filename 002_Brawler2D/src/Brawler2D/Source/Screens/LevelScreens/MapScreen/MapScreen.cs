@@ -300,7 +300,7 @@ namespace Brawler2D
                     }
 
                     SpeechBubbleObj speechBubble = new SpeechBubbleObj();
-                    speechBubble.SetText("LOC_ID_STATUS_TEXTS_CAMP");
+                    speechBubble.SetText("LOC_ID_STATUS_TEXTS_CAMP", true);
                     speechBubble.Visible = false;
                     m_campSpeechBubbleList.Add(speechBubble);
                 }

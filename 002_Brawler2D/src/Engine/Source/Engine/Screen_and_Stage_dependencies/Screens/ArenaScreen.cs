@@ -140,7 +140,7 @@ namespace Brawler2D
             playerNameText.target = playerClass;
             playerNameText.dropShadowOffset = new Vector2(1, 2);
             playerNameText.targetOffset = new Vector2(0, -playerClass.shadowOffset.Y - 65);
-            playerNameText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Baseline_Aligned);
+            playerNameText.AlignText(TextAlign.Center, WidthAlign.Center, HeightAlign.Bottom);
 
             // Show an arrow pointing to the player so we know which one they are.
             BrawlerSpriteObj sprite_arrow = Game.SpriteManager.GetFGSprite("Arrowhead_Sprite");
@@ -231,7 +231,7 @@ namespace Brawler2D
             titleText.ChangeFont("LoveYa15");
             titleText.target = playerClass;
             titleText.targetOffset = new Vector2(offsetX, -playerClass.shadowOffset.Y - 10);
-            titleText.AlignText(textAlign, widthAlign, HeightAlign.Baseline_Aligned);
+            titleText.AlignText(textAlign, widthAlign, HeightAlign.Bottom);
             titleText.FontSize = 9;
             titleText.dropShadowOffset = new Vector2(1, 2);
 
@@ -252,7 +252,7 @@ namespace Brawler2D
                 bonusHP.ChangeFont("Banger35");
                 bonusHP.target = playerClass;
                 bonusHP.targetOffset = titleText.targetOffset + new Vector2(textOffsetX, verticalPosIncrement);
-                bonusHP.AlignText(textAlign, widthAlign, HeightAlign.Baseline_Aligned);
+                bonusHP.AlignText(textAlign, widthAlign, HeightAlign.Bottom);
                 bonusHP.Text = "+" + BrawlerHelper.BlitSingleFormatHelper(percentHP, "#.##") + "% HP";
                 bonusHP.FontSize = 7;
                 bonusHP.dropShadowOffset = new Vector2(1, 2);
@@ -278,7 +278,7 @@ namespace Brawler2D
                 bonusDmg.ChangeFont("Banger35");
                 bonusDmg.target = playerClass;
                 bonusDmg.targetOffset = titleText.targetOffset + new Vector2(textOffsetX, verticalPosIncrement);
-                bonusDmg.AlignText(textAlign, widthAlign, HeightAlign.Baseline_Aligned);
+                bonusDmg.AlignText(textAlign, widthAlign, HeightAlign.Bottom);
                 bonusDmg.Text = "+" + BrawlerHelper.BlitSingleFormatHelper(percentStr, "#.##") + "% STR";
                 bonusDmg.FontSize = 7;
                 bonusDmg.dropShadowOffset = new Vector2(1, 2);
@@ -304,7 +304,7 @@ namespace Brawler2D
                 bonusMagic.ChangeFont("Banger35");
                 bonusMagic.target = playerClass;
                 bonusMagic.targetOffset = titleText.targetOffset + new Vector2(textOffsetX, verticalPosIncrement);
-                bonusMagic.AlignText(textAlign, widthAlign, HeightAlign.Baseline_Aligned);
+                bonusMagic.AlignText(textAlign, widthAlign, HeightAlign.Bottom);
                 bonusMagic.Text = "+" + BrawlerHelper.BlitSingleFormatHelper(percentTec, "#.##") + "% TEC";
                 bonusMagic.FontSize = 7;
                 bonusMagic.dropShadowOffset = new Vector2(1, 2);
@@ -329,7 +329,7 @@ namespace Brawler2D
                 bonusMagic.ChangeFont("Banger35");
                 bonusMagic.target = playerClass;
                 bonusMagic.targetOffset = titleText.targetOffset + new Vector2(textOffsetX, verticalPosIncrement);
-                bonusMagic.AlignText(textAlign, widthAlign, HeightAlign.Baseline_Aligned);
+                bonusMagic.AlignText(textAlign, widthAlign, HeightAlign.Bottom);
                 bonusMagic.Text = "+" + BrawlerHelper.BlitSingleFormatHelper(percentGold, "#.##") + "% Gold";
                 bonusMagic.FontSize = 7;
                 bonusMagic.dropShadowOffset = new Vector2(1, 2);

@@ -324,7 +324,7 @@ namespace Brawler2D
             { yield return null; }
             m_warningText = new BrawlerTextObj("LoveYa15");
             m_warningText.forceDraw = true;
-            m_warningText.WidthAnchorAlign = JalmeVik.WidthAlign.WIDTH_RELATIVE_PARENT_WIDTH;
+            m_warningText.WidthAnchorAlign = JalmeVik.WidthAlign.Center;
             m_warningText.TextAlign = TextAlign.Center;
             m_warningText.Text = LocaleBuilder.getString("LOC_ID_OPTIONS_RESOLUTION_WARNING_FULL", m_warningText);
             m_warningText.WordWrap = 550;

@@ -71,7 +71,7 @@ namespace Brawler2D
             var numActivePlayers = Game.PlayerManager.numActivePlayers;
             if (numActivePlayers > 0)
             {
-              ApplyShield(ShieldRotationType.Rainbow, EnemyEV.RAINBOW_SHIELD_HP_PERCENT_PER_CYCLE[numActivePlayers - 1], removePrevAugment: true);
+              ApplyShield(ShieldRotationType.Rainbow, EnemyEV.RAINBOW_SHIELD_HP_PERCENT_PER_CYCLE[numActivePlayers - 1], true);
             }
   
             ApplyRandomCommanderEffect();

@@ -69,7 +69,7 @@ namespace Brawler2D
             // Move towards stored counter target.
             LogicSet.Add(new ChangePropertyByRefAction(source, "CurrentSpeed", source, "Speed"), 0);
 
-            LogicSet.Add(new PlayAnimationAction(source, "CounterStrikeStart", "CounterStrikeStart", looping: true), 0);
+            LogicSet.Add(new PlayAnimationAction(source, "CounterStrikeStart", "CounterStrikeStart", true), 0);
 
             //Wait for the counter attack to complete
             LogicSet.Add(

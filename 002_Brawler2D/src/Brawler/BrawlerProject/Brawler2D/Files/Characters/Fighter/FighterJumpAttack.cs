@@ -2,6 +2,7 @@ using System;
 using Brawler2D;
 using JalmeVik;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
 
 namespace Brawler2D
@@ -149,7 +150,7 @@ namespace Brawler2D
             // this seems to be default behaviour, but let's make it explicit
             if (m_jumpDirection == Vector2.Zero)
             {
-                if (source.Flip == Flip.None)
+                if (source.Flip == SpriteEffects.None)
                     m_jumpDirection.X = 1f;
                 else
                     m_jumpDirection.X = -1f;

@@ -1613,7 +1613,7 @@ namespace Brawler2D
             if (!(this is Boss_Turtle_Advanced) && State != CharacterState.Dying &&
                 CurrentHealth < (MaxHealth * 0.5f))
             {
-                NotifyRunDeathAnimation();
+                NotifyRunDeathAnimation(null);
             }
 
             if (m_previousSpeed != 0 && CurrentSpeed == 0 && State == CharacterState.Idle)

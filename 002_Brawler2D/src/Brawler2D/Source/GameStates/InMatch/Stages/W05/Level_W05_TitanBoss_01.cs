@@ -131,7 +131,7 @@ namespace Brawler2D
             if (player != null && !player.HasSeenDialogue(dialogueName))
             {
                 player.AddDialogueSeen(dialogueName);
-                m_dialogue1.RunDialogue(Game, hostControllerIndex);
+                m_dialogue1.RunDialogue(Game, hostControllerIndex, "");
             }
         }
 

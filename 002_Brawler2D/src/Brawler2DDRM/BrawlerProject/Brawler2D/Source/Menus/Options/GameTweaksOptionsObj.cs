@@ -39,7 +39,7 @@ namespace Brawler2D
 
             m_descriptionText = new BrawlerTextObj("LoveYa15");
             m_descriptionText.FontSize = 8;
-            m_descriptionText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Left);
+            m_descriptionText.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Top);
             m_descriptionText.Text = "test text";
             m_descriptionText.TextureColor = new Color(51, 51, 51);
             m_descriptionText.WordWrap = 480;
@@ -66,7 +66,7 @@ namespace Brawler2D
             m_saveDisclaimer.FontSize = 8;
             m_saveDisclaimer.TextureColor = new Color(51, 51, 51);
             m_saveDisclaimer.WordWrap = 580;
-            m_saveDisclaimer.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Right);
+            m_saveDisclaimer.AlignText(TextAlign.Left, WidthAlign.Left, HeightAlign.Bottom);
             m_saveDisclaimer.Text = LocaleBuilder.getString("LOC_ID_OPTIONS_GAMEPLAY_TWEAKS_WARNING", m_saveDisclaimer);
             m_saveDisclaimer.Position = new Vector2(330, 440);
 

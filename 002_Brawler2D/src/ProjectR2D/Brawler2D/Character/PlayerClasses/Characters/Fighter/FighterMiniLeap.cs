@@ -53,7 +53,7 @@ namespace Brawler2D
 
             float m_angle = CDGMath.VectorToAngle(m_jumpDirection);
 
-            double m_thetaRadians = Math.Atan((PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * Math.Tan(m_angle * Math.PI / 180)) / (PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO)));
+            double m_thetaRadians = Math.Atan((PlayerEV.FTR_MINILEAP_DISTANCE * Math.Tan(m_angle * Math.PI / 180)) / (PlayerEV.FTR_MINILEAP_DISTANCE * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO)));
             if (m_angle > 90f)
             {
                 m_thetaRadians += Math.PI;
@@ -63,15 +63,15 @@ namespace Brawler2D
                 m_thetaRadians -= Math.PI;
             }
 
-            Vector2 m_ellipsePoint = new Vector2((float)(PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * Math.Cos(m_thetaRadians)), (float)(PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO) * Math.Sin(m_thetaRadians)));
+            Vector2 m_ellipsePoint = new Vector2((float)(PlayerEV.FTR_MINILEAP_DISTANCE * Math.Cos(m_thetaRadians)), (float)(PlayerEV.FTR_MINILEAP_DISTANCE * (1/PlayerEV.FIGHTER_MINI_ELLIPSE_RATIO) * Math.Sin(m_thetaRadians)));
             
             float m_pointDistance = CDGMath.DistanceBetweenPts(Vector2.Zero, m_ellipsePoint);
 
-            float m_speedPercent = m_pointDistance / PlayerEV.FIGHTER_MINI_ELLIPSE_SEMIMAJOR_AXIS;
+            float m_speedPercent = m_pointDistance / PlayerEV.FTR_MINILEAP_DISTANCE;
 
             source.HeadingX = m_jumpDirection.X;
             source.HeadingY = m_jumpDirection.Y;
-            source.CurrentSpeed = PlayerEV.DASH_BASESPEED * m_speedPercent;
+            source.CurrentSpeed = PlayerEV.FTR_MINILEAP_SPEED * m_speedPercent;
             source.jumpDistance = m_pointDistance;
             GameController.soundManager.PlayEvent("event:/SFX/Characters/Fighter/Dunk/sfx_char_ftr_a_leap_up", source, false, false);
             source.CalculateFakeAccelerationY();

@@ -147,7 +147,7 @@ namespace Brawler2D
                 PlayerObj playerObj = Game.PlayerManager.activePlayerArray[i];
                 if(playerObj.currentPlayerClass.classType == ClassType.Engineer)
                 {
-                    (playerObj.currentPlayerClass as PlayerClassObj_Engineer).ResetEngineerAimingCone();
+                    (playerObj.currentPlayerClass as PlayerClassObj_Engineer).ResetEngineerAimingCone(false);
                 }
                 playerObj.currentPlayerClass.Visible = false;
             }
@@ -176,7 +176,7 @@ namespace Brawler2D
             if(player != null && player.HasSeenDialogue(loc_id) == false)
             {
                 player.AddDialogueSeen(loc_id);
-                m_minotaurDialogueObj.RunDialogue(Game, Game.PlayerManager.hostPlayer.controllerIndex);
+                m_minotaurDialogueObj.RunDialogue(Game, Game.PlayerManager.hostPlayer.controllerIndex, "");
             }
         }
 
@@ -196,7 +196,7 @@ namespace Brawler2D
                 if (Game.PlayerManager.isSinglePlayer == true)
                     StartPlayerIntroAnim(playerObj, false);
                 else
-                    StartPlayerIntroAnim(playerObj);
+                    StartPlayerIntroAnim(playerObj, true);
             }
 
             if(m_loadFromCheckpoint == false)
@@ -221,7 +221,7 @@ namespace Brawler2D
             if(player != null && player.HasSeenDialogue(loc_id) == false)
             {
                 player.AddDialogueSeen(loc_id);
-                m_dialogueObj.RunDialogue(Game, Game.PlayerManager.hostPlayer.controllerIndex);
+                m_dialogueObj.RunDialogue(Game, Game.PlayerManager.hostPlayer.controllerIndex, "");
             }
         }
 

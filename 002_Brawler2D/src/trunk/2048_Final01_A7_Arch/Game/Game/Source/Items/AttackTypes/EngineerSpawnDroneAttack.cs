@@ -45,7 +45,7 @@ namespace Brawler2D
 
             if (m_throwDirection == Vector2.Zero)
             {
-                if (source.Flip == FlipType.None)
+                if (source.Flip == Microsoft.Xna.Framework.Graphics.SpriteEffects.None)
                 {
                     m_throwDirection.X = 1;
                 }
