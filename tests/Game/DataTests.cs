@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
-namespace Tests.Game
+namespace Tests.Brawler
 {
     public class DataTests : IClassFixture<DataTests.GameFixture>, IDisposable
     {

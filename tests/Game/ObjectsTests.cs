@@ -4,7 +4,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Xunit;
 
-namespace Tests.Game
+namespace Tests.Brawler
 {
     public class ObjectsTests : IClassFixture<ObjectsTests.Boot>, IDisposable
     {

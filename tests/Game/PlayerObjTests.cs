@@ -3,7 +3,7 @@ using System.IO;
 using Brawler2D;
 using Xunit;
 
-namespace Tests.Game
+namespace Tests.Brawler
 {
     public class PlayerObjTests : IClassFixture<PlayerObjTests.Boot>, IDisposable
     {

@@ -745,7 +745,7 @@ namespace Brawler2D
                     m_spriteList[(int)ShopType.Warmonger].Active = true;
                 }
 
-                if (hostPlayer.GetStageState("PrometheusGate_W99_06") >= StageState.All)
+                if (hostPlayer.GetStageState("PrometheusGate_W99_06") >= StageState.Beaten)
                 {
                     m_spriteList[(int)ShopType.Warmonger].Visible = false;
                     m_spriteList[(int)ShopType.Warmonger].Active = false;
@@ -1145,7 +1145,7 @@ namespace Brawler2D
 
         public void ActivatePortal()
         {
-            ContainerObj portal = m_spriteList[(int)ShopType.Portal];
+            BrawlerContainerObj portal = m_spriteList[(int)ShopType.Portal];
             if (!portal.Active)
             {
                 portal.Visible = true;
@@ -1261,7 +1261,7 @@ namespace Brawler2D
                         Tween.RunFunction(0.5f, this, "DisplayMessageText", "LOC_ID_TUTORIAL_FORCE_UNLOCK_PROMETHEUS", 3);
                         Tween.RunFunction(0.5f + 3, this, "WarmongerSystemMessageComplete");
                     }
-                    m_warmongerForceUnlockDialogue.RunDialogue(Game, player.controllerIndex);
+                    m_warmongerForceUnlockDialogue.RunDialogue(Game, player.controllerIndex, "");
                     return;
                 }
                 else if (player.GetSkillLevel(SkillType.Prometheus_All) >= 1 && !player.warmongerTutorialComplete)
@@ -1272,7 +1272,7 @@ namespace Brawler2D
                         Tween.RunFunction(0.5f, this, "DisplayMessageText", "LOC_ID_TUTORIAL_FORCE_TALK_PROMETHEUS", 3);
                         Tween.RunFunction(0.5f + 3, this, "WarmongerSystemMessageComplete");
                     }
-                    m_warmongerForceTalkDialogue.RunDialogue(Game, player.controllerIndex);
+                    m_warmongerForceTalkDialogue.RunDialogue(Game, player.controllerIndex, "");
                     return;
                 }
                 else if (player.GetSkillLevel(SkillType.Prometheus_All) >= 1 && player.GetStageState("Level_W05_TitanBoss_01") == StageState.Beaten
@@ -1284,7 +1284,7 @@ namespace Brawler2D
                         Tween.RunFunction(0.5f, this, "DisplayMessageText", "LOC_ID_TUTORIAL_FORCE_TALK_PROMETHEUS2", 3);
                         Tween.RunFunction(0.5f + 3, this, "WarmongerSystemMessageComplete");
                     }
-                    m_warmongerForceTalkDialogue2.RunDialogue(Game, player.controllerIndex);
+                    m_warmongerForceTalkDialogue2.RunDialogue(Game, player.controllerIndex, "");
                     return;
                 }
 
@@ -2226,7 +2226,7 @@ namespace Brawler2D
                     pm.activePlayerArray[i].treasuryTutorialComplete = true;
 
                 Tween.RunFunction(0f, this, "DisplayTreasury", player);
-                m_dialogueTreasury.RunDialogue(Game, player.controllerIndex);
+                m_dialogueTreasury.RunDialogue(Game, player.controllerIndex, "");
             }
             else
                 DisplayTreasury(player);
@@ -2284,7 +2284,7 @@ namespace Brawler2D
                     pm.activePlayerArray[i].discountTutorialComplete = true;
 
                 Tween.RunFunction(0f, this, "DisplaySkillTree", player);
-                m_discountTutorial.RunDialogue(Game, player.controllerIndex);
+                m_discountTutorial.RunDialogue(Game, player.controllerIndex, "");
             }
             else
                 DisplaySkillTree(player);
@@ -2301,7 +2301,7 @@ namespace Brawler2D
                     pm.activePlayerArray[i].equipmentTutorialComplete = true;
 
                 Tween.RunFunction(0f, this, "DisplayEquipment", player);
-                m_dialogueEquipment.RunDialogue(Game, player.controllerIndex);
+                m_dialogueEquipment.RunDialogue(Game, player.controllerIndex, "");
             }
             else
                 DisplayEquipment(player);
@@ -2365,7 +2365,7 @@ namespace Brawler2D
                     temp.RunDialogue(Game, controllingPlayer.controllerIndex, "Note");
                 }
 
-                Game.PlayerManager.SetAllPlayerStageState(monolithString.Replace("_Monolith", "_MonolithRead"), StageState.Beaten);
+                Game.PlayerManager.SetAllPlayerStageState(monolithString.Replace("_Monolith", "_MonolithRead"), StageState.Beaten, true, false, false);
                 RefreshMonolithPlayerIcons();
             }
         }
@@ -2380,7 +2380,7 @@ namespace Brawler2D
                 PlayerManager pm = Game.PlayerManager;
                 for (int i = 0; i < pm.activePlayerArray_count; i++)
                     pm.activePlayerArray[i].warmongerTutorialComplete = true;
-                m_dialogueWarmonger.RunDialogue(Game, controllingPlayer.controllerIndex);
+                m_dialogueWarmonger.RunDialogue(Game, controllingPlayer.controllerIndex, "");
                 SetWarmongerDialogue(Game.PlayerManager.hostPlayer);
             }
             else if (hostPlayer != null && hostPlayer.GetStageState("Level_W05_TitanBoss_01") == StageState.Beaten && !hostPlayer.warmongerSpeech2Complete)
@@ -2388,10 +2388,10 @@ namespace Brawler2D
                 PlayerManager pm = Game.PlayerManager;
                 for (int i = 0; i < pm.activePlayerArray_count; i++)
                     pm.activePlayerArray[i].warmongerSpeech2Complete = true;
-                m_dialogueWarmonger2.RunDialogue(Game, controllingPlayer.controllerIndex);
+                m_dialogueWarmonger2.RunDialogue(Game, controllingPlayer.controllerIndex, "");
             }
             else if (m_currentWarmongerDialogue != null)
-                m_currentWarmongerDialogue.RunDialogue(Game, controllingPlayer.controllerIndex);
+                m_currentWarmongerDialogue.RunDialogue(Game, controllingPlayer.controllerIndex, "");
             else
                 Console.WriteLine("Cannot run warmonger dialogue as it is null");
         }
@@ -2416,7 +2416,7 @@ namespace Brawler2D
         public void RunPortal()
         {
             Tween.RunFunction(0f, this, "RunPortal2");
-            m_ngPlusDialogue.RunDialogue(Game, hostControllerIndex);
+            m_ngPlusDialogue.RunDialogue(Game, hostControllerIndex, "");
         }
 
         public void RunPortal2()
@@ -2855,7 +2855,7 @@ namespace Brawler2D
                 for (int i = 0; i < pm.activePlayerArray_count; i++)
                     pm.activePlayerArray[i].masteryTutorialComplete = true;
 
-                m_masteryDialogue.RunDialogue(Game, hostPlayer.controllerIndex);
+                m_masteryDialogue.RunDialogue(Game, hostPlayer.controllerIndex, "");
             }
         }
 

@@ -1327,7 +1327,7 @@ namespace Brawler2D
             //Coins
             for (int i = 0; i < 20; i++)
             {
-                SpriteObj coinSprite = m_player.game.SpriteManager.GetFGSprite("Prop_Coin_Anim_Sprite");
+                BrawlerSpriteObj coinSprite = m_player.game.SpriteManager.GetFGSprite("Prop_Coin_Anim_Sprite");
                 coinSprite.isPixelSprite = true;
                 coinSprite.Scale = new Vector2(1.5f, 1.5f);
                 coinSprite.PlayAnimation(true, false);

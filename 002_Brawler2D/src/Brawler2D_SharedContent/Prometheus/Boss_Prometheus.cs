@@ -328,7 +328,7 @@ namespace Brawler2D
         {
             Game.EnemyManager.SpawnRPEnemies(this.m_summonListIndex, this, m_summonValueAmount, m_summonLevelDifference,
                                              new Vector2(MIN_SUMMON_DISTANCE, MAX_SUMMON_DISTANCE), ShieldRotationType.Switch,
-                                             animType: EnemySpawnAnimType.Summon, randomAmount: 5);
+                                             animType: EnemySpawnAnimType.Summon, rpSpawnAmount: 5);
         }
 
         public override bool PerformGoldDropCheck()

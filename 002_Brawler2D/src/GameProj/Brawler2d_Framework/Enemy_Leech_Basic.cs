@@ -77,7 +77,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "Attack1TellStart", "Attack1TellEnd", false, false), SequenceType.Serial);
             LogicSet.Add(new DelayAction(m_attackTellDelay), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(this, "PlayAttackEvent"), SequenceType.Serial);
-            LogicSet.Add(new FaceDirectionAction(this), SequenceType.Serial);
+            LogicSet.Add(new FaceDirectionAction(this, TargetType.CurrentTarget), SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true), SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", 0.05f * 0.6666667f), SequenceType.Serial);
             LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false), SequenceType.Parallel);

@@ -133,7 +133,7 @@ namespace Brawler2D
         public void RunDialogue()
         {
             PlayerObj player = m_talkContextObj.contextPlayer;
-            m_dialogue.RunDialogue(Game, player.controllerIndex);
+            m_dialogue.RunDialogue(Game, player.controllerIndex, "");
         }
 
         public void RunEnd()
@@ -154,7 +154,7 @@ namespace Brawler2D
             warmonger.shadowWidth = 50;
             warmonger.shadowYOffset = 25;
             GameController.soundManager.PlayEvent("event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land", warmonger);
-            (Game.ScreenManager.arenaScreen as Level_W99_Interlude_03).DeactivateComputers();
+            (Game.ScreenManager.arenaScreen as Level_W99_Interlude_03).DeactivateComputers(true);
             Tweener.Tween.By(warmonger, 0.05f, Tweener.Tween.EaseNone, "Y", 5);
             Tweener.Tween.AddEndHandlerToLastTween(warmonger, "PlayAnimation", "KODownStart", "KODownEnd", true, false);
             Tweener.Tween.RunFunction(1, this, "RunEnd2", warmonger);

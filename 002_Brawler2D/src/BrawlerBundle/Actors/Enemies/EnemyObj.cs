@@ -97,7 +97,7 @@ namespace Brawler2D
 
         #region Compositional Enemy Properties
 
-        ShieldRotationType m_shieldRotationType = ShieldRotationType.Nothing;
+        ShieldRotationType m_shieldRotationType = ShieldRotationType.None;
         float m_shieldShatterPercent = 0f;
         float m_shieldShatterHP = 0f;
         public bool expelledCoins { get; set; }
@@ -944,11 +944,11 @@ namespace Brawler2D
 
             hudYOffset = 80;
 
-            this.CollisionID = (int)CollisionLayer.Enemy;
+            this.CollisionID = (int)CollisionIDType.NPC;
 
             m_statusEffectDurations = new List<float>();
             m_statusEffectAnimationCounters = new List<float>();
-            for (int x = 0; x < (int)StatusEffect.NumStatusEffects; x += 1)
+            for (int x = 0; x < (int)StatusEffect.ENDOFLINE; x += 1)
             {
                 m_statusEffectDurations.Add(0.0f);
                 m_statusEffectAnimationCounters.Add(0.0f);
@@ -1615,7 +1615,7 @@ namespace Brawler2D
 
         public void ApplyShield(ShieldRotationType rotationType, float shatterPercent, bool resetShatterHP)
         {
-            if(rotationType != ShieldRotationType.Nothing)
+            if(rotationType != ShieldRotationType.None)
             {
                 shieldRotationType = rotationType;
                 m_shieldShatterPercent = shatterPercent;

@@ -252,7 +252,7 @@ namespace Brawler2D
 
                         foreach (EnemyObj enemyObj in m_targetsToHit)
                         {
-                            enemyObj.HitCharacter(this, enemyObj.AbsPosition, hitType: -1, isParryable: false, startCounterAchieved: true);
+                            enemyObj.HitCharacter(this, enemyObj.AbsPosition, -1, false, true);
                         }
                     }
                 }
@@ -274,7 +274,7 @@ namespace Brawler2D
                             m_lastTargetHit = enemy2;
                         }
 
-                        enemy2.HitCharacter(this, enemy2.AbsPosition, hitType: -1, isParryable: false, startCounterAchieved: true);
+                        enemy2.HitCharacter(this, enemy2.AbsPosition, -1, false, true);
 
                         float delay = 1.0f;
                         if (m_engineerObj.HasEquippedEquipment(EquipmentType.ENG_StunDrone) == true)

@@ -2437,7 +2437,7 @@ namespace Brawler2D
 
             if (replicate)
             {
-                Net.Master.Cast((byte)player.playerIndex, fakeDeadRevival ? PlayerActions.SURVIVOR : PlayerActions.REVIVED);
+                Net.Master.Cast((byte)player.playerIndex, fakeDeadRevival ? PlayerActions.FAKE_DEAD : PlayerActions.REVIVE);
             }
 
             player.currentPlayerClass.beingRevived = false;
@@ -4266,7 +4266,7 @@ namespace Brawler2D
 
         public void RunReviveTutorial()
         {
-            m_reviveTutorial.RunDialogue(Game, Net.pm.hostPlayer.controllerIndex);
+            m_reviveTutorial.RunDialogue(Game, Net.pm.hostPlayer.controllerIndex, "");
         }
 
         public void Exhausted()

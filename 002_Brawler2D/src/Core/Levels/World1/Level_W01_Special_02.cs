@@ -87,12 +87,12 @@ namespace Brawler2D
                     // Regardless of whether the host beat the monolith or host skipped the monolith, but the guest beat
                     // it, the host gets credit for the win.
                     Game.PlayerManager.SetAllPlayerStageState(stageName, StageState.Beaten,
-                        saveGame: false, setBonusObjectives: true, setMiniBossObjectives: true);
+                        false, true, true);
                 }
                 else
                 {
                     Game.PlayerManager.SetAllPlayerStageState(stageName, StageState.Unlocked,
-                        saveGame: true, setBonusObjectives: true, setMiniBossObjectives: false);
+                        true, true, false);
                     Game.ScreenManager.RemoveStageAnimationState(stageName);
                 }
             }

@@ -62,7 +62,7 @@ namespace Brawler2D
             m_leftText.forceDraw = true;
             m_leftText.TextAlign = TextAlign.Left;
             m_leftText.WidthAnchorAlign = WidthAlign.Left;
-            m_leftText.HeightAnchorAlign = HeightAlign.Left;
+            m_leftText.HeightAnchorAlign = HeightAlign.Center;
             m_leftText.Text = LocaleBuilder.getString("LOC_ID_BOSS_FIGHTS_HERO_NAMES", m_leftText);
             m_leftText.TextureColor = Color.Black;
             m_leftText.FontSize = 20;
@@ -80,7 +80,7 @@ namespace Brawler2D
             m_rightText.forceDraw = true;
             m_rightText.TextAlign = TextAlign.Left;
             m_rightText.WidthAnchorAlign = WidthAlign.Left;
-            m_rightText.HeightAnchorAlign = HeightAlign.Left;
+            m_rightText.HeightAnchorAlign = HeightAlign.Center;
             m_rightText.Text = LocaleBuilder.getString("LOC_ID_BOSS_FIGHTS_MINOTAUR_NAME", m_rightText);
             m_rightText.TextureColor = Color.Black;
             m_rightText.FontSize = 20;

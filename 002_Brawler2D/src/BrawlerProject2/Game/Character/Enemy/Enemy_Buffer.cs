@@ -620,7 +620,7 @@ namespace Brawler2D
                 {
                     m_orbIndicator.Opacity = eObj.Opacity;
                     orbIndicator.Position = eObj.Position;
-                    orbIndicator.UpdateLayers(temp, elapsedSeconds);
+                    orbIndicator.UpdateLayers(temp, elapsedSeconds, true);
                 }
             }
         }

@@ -280,7 +280,7 @@ namespace Brawler2D
                 {
                     if (paramValue > 0 && m_screen.displayingMessageText == false)
                     {
-                        m_screen.DisplayMessageText("LOC_ID_OPTIONS_DEAF_MODE_CODE");
+                        m_screen.DisplayMessageText("LOC_ID_OPTIONS_DEAF_MODE_CODE", 0);
                         m_hearingImpairedMessageDisplayed = true;
                     }
                     else if (paramValue <= 0 && m_screen.displayingMessageText == true && m_hearingImpairedMessageDisplayed == true)
@@ -338,7 +338,7 @@ namespace Brawler2D
                 }
             }
 
-            string newBankPath = SongEV.BankLoader(m_songTypeList[m_currentSongIndex]);
+            string newBankPath = SongEV.BankLoader(m_songTypeList[m_currentSongIndex], false);
             if (m_currentBankPath != newBankPath || m_songTypeList[m_currentSongIndex] == SongType.None)
             {
                 StopSong(oldIndex);
@@ -388,7 +388,7 @@ namespace Brawler2D
                 }
             }
 
-            string newBankPath = SongEV.BankLoader(m_songTypeList[m_currentSongIndex]);
+            string newBankPath = SongEV.BankLoader(m_songTypeList[m_currentSongIndex], false);
             if (m_currentBankPath != newBankPath || m_songTypeList[m_currentSongIndex] == SongType.None)
             {
                 StopSong(oldIndex);
@@ -438,7 +438,7 @@ namespace Brawler2D
 
         public void DisplayNextSongName()
         {
-            m_songNameText.StopTypewriting();
+            m_songNameText.StopTypewriting(true);
             m_songNameText.Text = LocaleBuilder.getString(SongEV.GetSongName(m_songTypeList[m_currentSongIndex]), m_songNameText);
             m_songNameText.StartTypewriting(20f);
 

@@ -573,7 +573,7 @@ namespace Brawler2D
 
         public void SummonMinions(float SummonAmount, int summonedenemylist)
         {
-            Game.EnemyManager.SpawnRPEnemies(summonedenemylist, this, SummonAmount, m_summonedEnemyLevelDifference, new Vector2(MIN_SUMMON_DISTANCE, MAX_SUMMON_DISTANCE), summonShieldType, spawnAnimationSpeedMod: 0f, spawnAnimType: EnemySpawnAnimType.Summon, globalSummonLimit: ENEMY_MAX_SUMMON_AMOUNT);
+            Game.EnemyManager.SpawnRPEnemies(summonedenemylist, this, SummonAmount, m_summonedEnemyLevelDifference, new Vector2(MIN_SUMMON_DISTANCE, MAX_SUMMON_DISTANCE), summonShieldType, 0f, EnemySpawnAnimType.Summon, ENEMY_MAX_SUMMON_AMOUNT);
         }
 
         public void StompGround(float scale)

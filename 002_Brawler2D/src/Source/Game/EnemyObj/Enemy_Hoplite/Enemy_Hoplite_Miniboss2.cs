@@ -62,7 +62,7 @@ namespace Brawler2D
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Stunned));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", true));
-            LogicSet.Add(new PlayAnimationAction(this, "StunStart"));
+            LogicSet.Add(new PlayAnimationAction(this, "StunStart", "StunStart"));
             LogicSet.Add(new DelayAction(stunDuration));
             LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("StunStart")+1, GetFrameFromLabel("StunEnd")));
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));

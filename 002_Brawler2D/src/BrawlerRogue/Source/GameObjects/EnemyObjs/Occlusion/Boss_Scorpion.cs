@@ -191,7 +191,7 @@ namespace Brawler2D
 
         #region Properties
         public BrawlerSpriteObj rifleSprite { get { return m_rifleSprite; } }
-        public Vector2 rifleOffset { get { if (this.Flip == FlipType.None) { return m_rifleOffsetPos; } return m_rifleFlippedOffsetPos; } }
+        public Vector2 rifleOffset { get { if (this.Flip == SpriteEffects.None) { return m_rifleOffsetPos; } return m_rifleFlippedOffsetPos; } }
         #endregion
 
         #region Constructor
@@ -993,7 +993,7 @@ namespace Brawler2D
                 obj.bounciness = 0.20f;
                 obj.Position = pos + new Vector2((float)RNG.@get(232).RandomFloat(-40, 40), (float)RNG.@get(233).RandomFloat(0, 10));
                 obj.rotationSpeed = RNG.@get(234).RandomInt(100, 200);
-                if (obj.Flip == FlipType.None) {
+                if (obj.Flip == SpriteEffects.None) {
                     obj.rotationSpeed = -obj.rotationSpeed;
                     obj.AccelerationX = -obj.AccelerationX;
                 }
@@ -1032,7 +1032,7 @@ namespace Brawler2D
                 m_rifleSprite.Position = this.Position + rifleOffset * this.Scale;
                 m_rifleSprite.Layer = this.Layer;
                 m_rifleSprite.Flip = this.Flip;
-                if (this.Flip == FlipType.None) {
+                if (this.Flip == SpriteEffects.None) {
                     m_rifleSprite.Rotation = m_rifleAimRotation;
                 } else {
                     m_rifleSprite.Rotation = m_rifleAimRotation - 180;
@@ -1243,7 +1243,7 @@ namespace Brawler2D
                 obj.bounciness = 0.35f;
                 obj.Position = new Vector2((float)RNG.@get(248).RandomFloat(debrisBounds.Left, debrisBounds.Right), (float)RNG.@get(249).RandomFloat(debrisBounds.Top, debrisBounds.Bottom));
                 obj.rotationSpeed = RNG.@get(250).RandomInt(100, 200);
-                if (obj.Flip == FlipType.None) {
+                if (obj.Flip == SpriteEffects.None) {
                     obj.rotationSpeed = -obj.rotationSpeed;
                     obj.AccelerationX = -obj.AccelerationX;
                 }

@@ -179,6 +179,8 @@ namespace Brawler2D
 		//The modifier value for if enemy logic is given to a player not walking in the direction toward them
 		public const float NO_WALK_PLAYER_Y_MOD = 0.6f;
 		public static Vector2 NO_WALK_PLAYER_RADIUS = new Vector2(50, 25);
+		//The tag part of the cooldown logic sets that the cooldown must not break
+		public const string UNBREAKABLE_LS_TAG = "UNBREAKABLE";
 
 		//Easy Mode Changes (Default)
 		public const float EASYMODE_ENEMY_HP_REDUC = 0.275f;
