@@ -400,7 +400,7 @@ namespace Brawler2D
         {
             m_gamepadIconNameList = new List<string>();
 
-            DirectoryInfo dirInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\" + Content.RootDirectory + "\\Art\\Input");
+            DirectoryInfo dirInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "/" + Content.RootDirectory + "/Art/Input");
             FileInfo[] fileNames = dirInfo.GetFiles("*.xml");
 
             foreach (FileInfo itr in fileNames)
@@ -445,17 +445,17 @@ namespace Brawler2D
 
         public void LoadInputIconSpritesheet(string inputIconName)
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory + "\\" + Content.RootDirectory + "\\Art\\Input";
+            string path = AppDomain.CurrentDomain.BaseDirectory + "/" + Content.RootDirectory + "/Art/Input";
 
-            path += "\\InputIcons_" + inputIconName + "_Spritesheet";
+            path += "/InputIcons_" + inputIconName + "_Spritesheet";
             SpriteLibrary.LoadSpritesheet(GraphicsDevice, path, true);
         }
 
         public void UnloadInputIconSpritesheet(string iconSpritesheetName)
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory + "\\" + Content.RootDirectory + "\\Art\\Input";
+            string path = AppDomain.CurrentDomain.BaseDirectory + "/" + Content.RootDirectory + "/Art/Input";
 
-            path += "\\InputIcons_" + iconSpritesheetName + "_Spritesheet";
+            path += "/InputIcons_" + iconSpritesheetName + "_Spritesheet";
             SpriteLibrary.UnloadSpritesheet(path);
         }
 
@@ -615,7 +615,7 @@ namespace Brawler2D
                 m_physicsManager.CollisionBounds = new JalmeVik.CDGRect(0, 0, 960, 540);
 
                 //this is necessary to get a list of level filenames from our current level folder
-                DirectoryInfo levelNameList = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\" + Content.RootDirectory + "\\Levels\\Compiled");
+                DirectoryInfo levelNameList = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "/" + Content.RootDirectory + "/Levels/Compiled");
                 if (!levelNameList.Exists) { throw new DirectoryNotFoundException(); }
 
                 List<string> fileNameList = new List<string>();

@@ -9,7 +9,8 @@ namespace Brawler2D
 {
     /// <summary>
     /// The first screen of the retail start: the Cellar Door Games logo fades in on black, stays and fades out, then
-    /// (once the game has loaded) the GalvoBex splash follows. With all data preloaded, Start or Enter skips it.
+    /// (once the game has loaded) the GalvoBex splash follows. Unless all data was preloaded, the game loads behind the
+    /// logo, a step at a time (LoadingScreen.LoadProgress); with all data preloaded, Start or Enter skips it.
     /// </summary>
     class CDGSplashScreen : BrawlerScreen
     {
@@ -45,6 +46,10 @@ namespace Brawler2D
         {
             m_loadingNextScreen = false;
             m_totalElapsedTime = 0;
+            if (!GlobalEV.PRELOAD_ALL_DATA)
+            {
+                LoadingScreen.LoadProgress(Game.LoadGame().GetEnumerator());
+            }
 
             logoOpacity = 0;
             Tween.To(this, FADE_DURATION, Tween.EaseNone, "logoOpacity", 1);

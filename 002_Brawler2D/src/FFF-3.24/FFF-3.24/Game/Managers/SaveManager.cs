@@ -45,7 +45,7 @@ namespace Brawler2D
 
             char c = saveLocation[saveLocation.Length - 1];
             if (c != '\\' && c != '/')
-                saveLocation += '\\';
+                saveLocation += '/';
 
             //SAVE: Check if this directory exists
             bool pathIsThere = Directory.Exists(saveLocation);
@@ -182,7 +182,7 @@ namespace Brawler2D
 
             char c = saveLocation[saveLocation.Length - 1];
             if (c != '\\' && c != '/')
-                saveLocation += '\\';
+                saveLocation += '/';
 
             //SAVE: Check if this directory exists
             bool pathIsThere = Directory.Exists(saveLocation);
@@ -243,7 +243,7 @@ namespace Brawler2D
 
                 char c = saveLocation[saveLocation.Length - 1];
                 if (c != '\\' && c != '/')
-                    saveLocation += '\\';
+                    saveLocation += '/';
 
                 saveLocation += "profile" + profileIndex + "ControlConfig.ini";
 
@@ -1105,7 +1105,7 @@ namespace Brawler2D
 
             char c = saveLocation[saveLocation.Length - 1];
             if (c != '\\' && c != '/')
-                saveLocation += '\\';
+                saveLocation += '/';
 
             //SAVE: Check if this directory exists
             bool pathIsThere = Directory.Exists(saveLocation);
@@ -1196,7 +1196,7 @@ namespace Brawler2D
 
                 char c = saveLocation[saveLocation.Length - 1];
                 if (c != '\\' && c != '/')
-                    saveLocation += '\\';
+                    saveLocation += '/';
 
                 saveLocation += "GameConfig.ini";
                 sr = new StreamReader(saveLocation);
@@ -1299,8 +1299,8 @@ namespace Brawler2D
             configFile.musicVolume = 0.8f;
             configFile.sfxVolume = 0.8f;
             configFile.enableDirectInput = true;
-            configFile.saveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\BraroFen\\Full Metal Furies\\Saves\\";
-            configFile.configSaveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\BraroFen\\Full Metal Furies\\";
+            configFile.saveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create) + "/BraroFen/Full Metal Furies/Saves/";
+            configFile.configSaveDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create) + "/BraroFen/Full Metal Furies/";
             configFile.debugSoundDirectory = "";
             configFile.runNewGameTutorial = true;
             configFile.port = 14242;
