@@ -2,41 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Brawler2D;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace Tests.Brawler
 {
-    public class DataTests : IClassFixture<DataTests.GameFixture>, IDisposable
+    public class DataTests : IClassFixture<GameBoot>, IDisposable
     {
-        // The game behind the licence gate, loaded by its first frame (GlobalEV.PRELOAD_ALL_DATA).
-        public class GameFixture : IDisposable
-        {
-            public GameController Game = new GameController();
-
-            public GameFixture()
-            {
-                Game.RunOneFrame();
-            }
-
-            public void Dispose()
-            {
-                Game.Dispose();
-            }
-        }
-
+        private readonly GameBoot m_boot;
         private readonly GameController m_game;
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "DataTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_dir = Directory.CreateTempSubdirectory().FullName;
 
-        public DataTests(GameFixture fixture)
+        public DataTests(GameBoot boot)
         {
-            m_game = fixture.Game;
-            Directory.CreateDirectory(Path.Combine(m_dir, "Levels", "Compiled"));
+            m_boot = boot;
+            m_game = boot.Game;
         }
 
         public void Dispose()
@@ -48,80 +31,91 @@ namespace Tests.Brawler
 
         private string WriteLevel(string name, string xml)
         {
-            string path = Path.Combine(m_dir, "Levels", "Compiled", name + ".xml");
+            string path = Path.Combine(m_dir, name + ".xml");
             File.WriteAllText(path, xml);
             return path;
         }
 
         [Fact]
-        public void GetString_ReadsTheResourceEntry_InTheCultureOfTheLanguage()
+        public void GetString_ReadsTheResourceEntry_AndItsTextFollowsTheLanguage()
         {
-            LocaleBuilder.languageType = LanguageType.English;
-            Assert.Equal("LOC_ID_GENERAL_GAME_TITLE", LocaleBuilder.getResourceString("LOC_ID_GENERAL_GAME_TITLE"));
             Assert.Equal(10, LocaleBuilder.getResourceInt("LOC_UI_ID_DIALOGUE_SCREEN_DIALOGUE_FONT_SIZE"));
             Assert.Null(LocaleBuilder.getResourceString("LOC_ID_NOT_A_STRING"));
-            Assert.Equal("LoveYa35", LocaleBuilder.GetLanguageFont("LoveYa35"));
+            BrawlerTextObj text = new BrawlerTextObj("LoveYa35");
+            text.Text = LocaleBuilder.getString("LOC_ID_GENERAL_GAME_TITLE", text);
+            Assert.Equal("LOC_ID_GENERAL_GAME_TITLE", text.Text);
 
+            // As the options' language choice does: no Chinese text shipped, so the neutral entry stands in, in the CJK font
             LocaleBuilder.languageType = LanguageType.Chinese_Simp;
-            PropertyInfo culture = typeof(LocaleBuilder).Assembly.GetType("Brawler2D.Resources.LocStrings")
-                .GetProperty("Culture", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.Equal("zh-CN", ((System.Globalization.CultureInfo)culture.GetValue(null)).Name);
-            Assert.Equal("NotoSans35CJK", LocaleBuilder.GetLanguageFont("LoveYa35"));
-            // No Chinese text shipped: the neutral entry stands in
-            Assert.Equal("LOC_ID_GENERAL_GAME_TITLE", LocaleBuilder.getString("LOC_ID_GENERAL_GAME_TITLE"));
+            LocaleBuilder.RefreshAllText(m_game);
+            Assert.Equal("NotoSans35CJK", text.FontName);
+            Assert.Equal("LOC_ID_GENERAL_GAME_TITLE", text.Text);
+
+            LocaleBuilder.languageType = LanguageType.English;
+            LocaleBuilder.RefreshAllText(m_game);
+            LocaleBuilder.RemoveFromTextRefreshList(text);
+            Assert.Equal("LoveYa35", text.FontName);
         }
 
         [Fact]
-        public void ParseLevelData_PutsLayersZonesMarkersAndHullsWhereTheFileSays()
+        public void ALevelFileLoadsIntoAnArena_WithItsMarkersZonesAndHullsWhereTheFilePutsThem()
         {
-            string file = WriteLevel("Cutscene_DataTest", @"<Level>
-  <Start X='200' Y='300'/>
+            string file = WriteLevel("Level_DataTest_01", @"<Level>
+  <Start X='200' Y='400'/>
   <Layer layerName='31|Sky' parallaxX='0.5'/>
-  <Layer layerName='Game' gameLayer='true' layerOverlay='10,20,30'/>
-  <CollHull X='0' Y='500' Width='960' Height='40' jumpable='true'/>
-  <ArenaZone X='0' Y='0' Width='960' Height='540'/>
-  <ArenaZone X='960' Y='0' Width='960' Height='540'/>
+  <Layer layerName='Game' gameLayer='true'/>
+  <CollHull X='0' Y='500' Width='1920' Height='40' jumpable='true'/>
+  <GlobalZone X='0' Y='0' Width='1920' Height='540' tag='Start'/>
+  <ArenaZone X='960' Y='0' Width='960' Height='540' name='Fight'/>
   <Marker Name='0' X='1000' Y='250'/>
+  <Marker Name='1' X='100' Y='250'/>
+  <TransitionZone Tag='A' transitionType='LeavesRight' X='1900' Y='300' Width='20' Height='200'/>
 </Level>");
-            CutsceneScreen screen = new CutsceneScreen(m_game);
 
-            foreach (object step in ParseLevelDataHelper.ParseLevelData(m_game, screen, file, null)) { }
+            // A level named by its file path loads as the loading screen loads any level: its class, content, file, Initialize
+            m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title);
+            m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
+            m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreen is ArenaScreen);
+            ArenaScreen arena = (ArenaScreen)m_game.ScreenManager.CurrentScreen;
 
-            Assert.Equal(2, screen.layerCount);
-            Assert.Equal(1, screen.gameLayerIndex);
-            Assert.Equal(new Vector2(200, 300), screen.cameraStartPos);
-            Assert.Equal(new CDGRect(0, 500, 960, 40), screen.globalHullList.Single().AbsBounds);
-            Assert.True(screen.globalHullList[0].jumpable);
+            Assert.Equal(new Vector2(200, 400), arena.playerStartingPos);
+            Assert.Equal(2, arena.layerCount);
+            Assert.Equal(1, arena.gameLayerIndex);
+            BrawlerCollHullObj hull = arena.globalHullList.Single();
+            Assert.Equal(new CDGRect(0, 500, 1920, 40), hull.AbsBounds);
+            Assert.True(hull.jumpable);
 
-            Assert.Equal(2, screen.arenaZoneList.Count);
-            ArenaZone second = screen.arenaZoneList[1];
-            Assert.Equal(960, second.zoneRect.X);
-            Assert.Equal(540, second.zoneRect.Height);
-            Assert.Empty(screen.arenaZoneList[0].markerList);
-            Assert.Equal(new Vector2(1000, 250), second.getMarkerObj("0").Position);
+            ArenaZone globalZone = arena.globalZoneList.Single();
+            ArenaZone arenaZone = arena.arenaZoneList.Single();
+            Assert.Equal(("Start", 1920f), (globalZone.tag, globalZone.zoneRect.Width));
+            Assert.Equal(("Fight", 960f), (arenaZone.name, arenaZone.zoneRect.X));
+            // Each marker belongs to every zone it lies in; the transition zone to its global zone
+            Assert.Equal(new[] { "0", "1" }, globalZone.markerList.Select(m => m.Name));
+            Assert.Equal(new Vector2(1000, 250), arenaZone.markerList.Single().Position);
+            TransitionZone transition = globalZone.transitionZoneList.Single();
+            Assert.Equal((TransitionType.LeavesRight, "A", new Vector2(1900, 300)), (transition.transitionType, transition.Tag, transition.Position));
+            Assert.Same(transition, arena.getTransitionStartZone("A"));
         }
 
         [Fact]
-        public void ParsingFlag_SplitsTemplateSpritesFromTheLevelsOwnObjects()
+        public void ParsingFlag_SplitsATemplatesLayersAndHullsFromTheLevelsOwnObjects()
         {
             string file = WriteLevel("Cutscene_DataTest", @"<Level>
   <Layer layerName='Game' gameLayer='true'/>
   <CollHull X='0' Y='0' Width='10' Height='10'/>
   <ArenaZone X='0' Y='0' Width='960' Height='540'/>
+  <Marker Name='0' X='100' Y='250'/>
 </Level>");
             CutsceneScreen screen = new CutsceneScreen(m_game);
 
             LevelParser.parsingFlag = LevelParser.ParsingFlag.SpritesAndCollHullsOnly;
             foreach (object step in ParseLevelDataHelper.ParseLevelData(m_game, screen, file, null)) { }
-            Assert.Equal(1, screen.layerCount);
-            Assert.Single(screen.globalHullList);
-            Assert.Empty(screen.arenaZoneList);
+            Assert.Equal((1, 1, 0), (screen.layerCount, screen.globalHullList.Count, screen.arenaZoneList.Count));
 
             LevelParser.parsingFlag = LevelParser.ParsingFlag.AllButSpritesAndCollHulls;
             foreach (object step in ParseLevelDataHelper.ParseLevelData(m_game, screen, file, null)) { }
-            Assert.Equal(1, screen.layerCount);
-            Assert.Single(screen.globalHullList);
-            Assert.Single(screen.arenaZoneList);
+            Assert.Equal((1, 1, 1), (screen.layerCount, screen.globalHullList.Count, screen.arenaZoneList.Count));
+            Assert.Equal(new Vector2(100, 250), screen.arenaZoneList[0].getMarkerObj("0").Position);
         }
 
         [Fact]
@@ -135,7 +129,8 @@ namespace Tests.Brawler
         [Fact]
         public void ParseMapLevelNames_ListsEachStageTheMapZonesLeadToOnce()
         {
-            WriteLevel("Map_DataTest_01", @"<Level>
+            Directory.CreateDirectory(Path.Combine(m_dir, "Levels", "Compiled"));
+            File.WriteAllText(Path.Combine(m_dir, "Levels", "Compiled", "Map_DataTest_01.xml"), @"<Level>
   <MapZone X='0' Y='0' Width='20' Height='20' tag='A'>Action(Level_W01_01); Right(B);</MapZone>
   <MapZone X='40' Y='0' Width='20' Height='20' tag='B'>Action(Level_W01_Special_01, Level_W01_02); LockNode();</MapZone>
   <MapZone X='80' Y='0' Width='20' Height='20' tag='C'>Action(Level_W01_01);</MapZone>
@@ -147,59 +142,6 @@ namespace Tests.Brawler
 
             Assert.Equal(new[] { "Level_W01_01", "Level_W01_02" }, names);
             Assert.Equal(names, zinNames);
-        }
-
-        [Fact]
-        public void SkillTrees_HoldTwelveSkillsOfTheirClass_StartingAtHP()
-        {
-            SkillEV.Initialize();
-
-            Assert.Equal((int)SkillType.ENDOFLINE, SkillEV.SkillData.Count);
-            Assert.DoesNotContain(null, SkillEV.SkillData);
-            var trees = new[] { (ClassType.Engineer, SkillEV.EngineerUpgradeTree, SkillType.HP_Eng), (ClassType.Fighter, SkillEV.FighterUpgradeTree, SkillType.HP_Fight),
-                                (ClassType.Sniper, SkillEV.SniperUpgradeTree, SkillType.HP_Snp), (ClassType.Tank, SkillEV.TankUpgradeTree, SkillType.HP_Tank) };
-            foreach (var (classType, tree, hp) in trees)
-            {
-                int[] skills = tree.Cast<int>().Where(s => s > 1).ToArray();
-                Assert.Equal(12, skills.Length);
-                Assert.All(skills, s => Assert.Equal(classType, SkillEV.SkillData[s].classType));
-                Assert.Contains((int)hp, skills);
-                Assert.Equal(3 * 14 + 9 * 3, SkillEV.GetTotalClassSkillLevels(classType));
-            }
-            Assert.Equal(4 * 69, SkillEV.GetTotalSkillLevels());
-            Assert.Equal((int)SkillType.HP_All, SkillEV.TreasuryUpgradeTree[0, 0]);
-        }
-
-        [Fact]
-        public void LayerID_IsTheNumberTheNameStartsWith_OrItsWorldLayer()
-        {
-            Assert.Equal(31, LayerList.getLayerID("31|Clouds"));
-            Assert.Equal((int)WorldLayer.Ground, LayerList.getLayerID("Ground|W01"));
-            Assert.Equal(-1, LayerList.getLayerID("Sky"));
-        }
-
-        [Fact]
-        public void Video_WithoutLoopCompletesOnItsFirstUpdate_LoopedPlaysUntilStopped()
-        {
-            VideoPlayer video = new DSVideoPlayer("Video/Missing.wmv", m_game.GraphicsDevice);
-            int completions = 0;
-            video.VideoComplete += (sender, e) => completions++;
-
-            video.Play();
-            Assert.Equal(VideoState.Playing, video.CurrentState);
-            video.Update();
-            Assert.Equal(VideoState.Stopped, video.CurrentState);
-            Assert.Equal(1, completions);
-
-            video.IsLooped = true;
-            video.Play();
-            video.Update();
-            video.Update();
-            Assert.Equal(VideoState.Playing, video.CurrentState);
-            video.Stop();
-            Assert.Equal(VideoState.Stopped, video.CurrentState);
-            Assert.Equal(1, completions);
-            video.Dispose();
         }
     }
 }

@@ -41,6 +41,7 @@ namespace Tests.Brawler
         {
             Game.Dispose();
             GameController.g_game = null;
+            BlitNet.enabled = false; // the title screen turns networking on; a new game starts with it off
             Environment.SetEnvironmentVariable("HOME", m_storedHome);
             Directory.Delete(Home, true);
         }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using Brawler2D;
 using JalmeVik;
 using Microsoft.Xna.Framework;
@@ -6,105 +8,125 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    public class ObjectsTests : IClassFixture<ObjectsTests.Boot>, IDisposable
+    public class ObjectsTests : IClassFixture<GameBoot>, IDisposable
     {
-        // The game as Program starts it behind the licence gate, run until it has loaded.
-        public class Boot : IDisposable
-        {
-            public GameController Game;
-
-            public Boot()
-            {
-                Game = new GameController();
-                for (int i = 0; i < 2000 && !Game.gameLoaded; i++) { Game.RunOneFrame(); }
-            }
-
-            public void Dispose()
-            {
-                Game.Dispose();
-            }
-        }
-
+        private GameBoot m_boot;
         private GameController m_game;
         private PlayerObj m_player;
+        private string m_dir = Directory.CreateTempSubdirectory().FullName;
 
-        // A host on the first gamepad, whom the enemies target.
-        public ObjectsTests(Boot boot)
+        // On the title screen, a host on the first gamepad, whom the enemies target, with the second class that the
+        // character select gives a single player.
+        public ObjectsTests(GameBoot boot)
         {
+            m_boot = boot;
             m_game = boot.Game;
+            m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title);
             m_player = m_game.PlayerManager.ActivatePlayer(1);
             m_player.isHost = true;
+            m_player.secondSwappableClassType = ClassType.Tank;
         }
 
+        // Back to the title, which lets the players go.
         public void Dispose()
         {
-            m_game.PlayerManager.DeactivatePlayer(m_player);
+            m_game.ScreenManager.LoadScreen(ScreenType.Title);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            Directory.Delete(m_dir, true);
         }
 
-        private EnemyObj Preload(EnemyType type, Vector2 position)
+        // Loads a level into an arena as the loading screen loads any level, and enters it: the host starts at the right,
+        // markers 0, 1, 2 stand at the left, the global zone runs the script when entered.
+        private ArenaScreen LoadArena(string name, string script, string enemies = "")
         {
-            return m_game.EnemyManager.enemyArray[m_game.EnemyManager.PreloadEnemy(type, position)];
+            string file = Path.Combine(m_dir, name + ".xml");
+            File.WriteAllText(file, @"<Level>
+  <Start X='800' Y='400'/>
+  <Layer layerName='Game' gameLayer='true'/>
+  <GlobalZone X='0' Y='0' Width='960' Height='540'>" + script + @"</GlobalZone>
+  <Marker Name='0' X='300' Y='400'/>
+  <Marker Name='1' X='200' Y='400'/>
+  <Marker Name='2' X='100' Y='400'/>
+" + enemies + @"
+</Level>");
+            m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == file, 3000));
+            return (ArenaScreen)m_game.ScreenManager.CurrentScreen;
         }
 
-        private static void Run(LogicAction action)
+        // Runs the game until the condition holds, for so many frames (ten seconds of play) at most; whether it held.
+        private bool Within(Func<bool> condition, int frames = 600)
         {
-            LogicSet logicSet = new LogicSet("ObjectsTests");
-            LogicSet.Begin(logicSet);
-            LogicSet.Add(action);
-            LogicSet.End();
-            logicSet.Execute();
+            for (int i = 0; i < frames && !condition(); i++) { m_game.RunOneFrame(); }
+            return condition();
+        }
+
+        // The dummies among the enemies of the arena's current and global zones.
+        private Enemy_Dummy_Basic[] Dummies()
+        {
+            ArenaScreen arena = m_game.ScreenManager.arenaScreen;
+            return arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count).OfType<Enemy_Dummy_Basic>().ToArray();
+        }
+
+        private EnemyObj DummyAt(float x)
+        {
+            return Dummies().Single(e => e.X == x);
         }
 
         [Fact]
         public void DummyBasicStands_WhileTheAdvancedComesToAttackItsTarget()
         {
-            m_player.currentPlayerClass.Position = new Vector2(1500, 400);
-            EnemyObj basic = Preload(EnemyType.Enemy_Dummy_Basic, new Vector2(100, 400));
-            EnemyObj advanced = Preload(EnemyType.Enemy_Dummy_Advanced, new Vector2(100, 400));
-            foreach (EnemyObj dummy in new[] { basic, advanced })
-            {
-                dummy.Active = true;
-                dummy.currentTarget = m_player.currentPlayerClass;
-                for (int i = 0; i < 5; i++) { dummy.Update(1 / 60f); }
-            }
+            LoadArena("Level_ObjectsTest_Dummies", "", @"
+  <Enemy type='Enemy_Dummy_Basic' X='100' Y='400'/>
+  <Enemy type='Enemy_Dummy_Advanced' X='200' Y='300'/>");
+            EnemyObj basic = DummyAt(100), advanced = Dummies().OfType<Enemy_Dummy_Advanced>().Single();
+
+            for (int i = 0; i < 30; i++) { m_game.RunOneFrame(); }
 
             Assert.Equal(CharacterState.Idle, basic.State);
-            Assert.Equal(0, basic.CurrentSpeed);
+            Assert.Equal(new Vector2(100, 400), basic.Position);
             Assert.Equal(CharacterState.Walking, advanced.State);
-            Assert.True(advanced.CurrentSpeed > 0);
+            Assert.True(advanced.X > 200);
         }
 
         [Fact]
-        public void SpawnEnemyAction_LoadsItsEnemyInactive_AndSpawnsItIntoTheArenaWhenRun()
+        public void ALevelScriptsSpawnEnemy_PutsItsEnemyIntoTheArenaAtItsMarker()
         {
-            ArenaScreen arena = new ArenaScreen(m_game);
-            SpawnEnemyAction action = new SpawnEnemyAction(m_game.EnemyManager, arena, EnemyType.Enemy_Dummy_Basic, new Vector2(300, 400), 4, true);
-            EnemyObj enemy = action.enemyCreated;
-            enemy.spawnAnimType = EnemySpawnAnimType.None;
-            Assert.False(enemy.Active);
-            Assert.Equal(4, enemy.level);
+            LoadArena("Level_ObjectsTest_Spawn", "SpawnEnemy(Enemy_Dummy_Basic, 0);");
+            EnemyObj dummy = Dummies().Single();
 
-            Run(action);
-
-            Assert.True(enemy.Active);
-            Assert.Equal(new Vector2(300, 400), enemy.Position);
-            bool inArena = false;
-            for (int i = 0; i < arena.currentAndGlobalEnemyArray_count; i++) { inArena |= arena.currentAndGlobalEnemyArray[i] == enemy; }
-            Assert.True(inArena);
-            Assert.True(m_game.PhysicsManager.Contains(enemy));
+            Assert.True(Within(() => dummy.Active));
+            Assert.Equal(new Vector2(300, 400), dummy.Position);
+            Assert.True(m_game.PhysicsManager.Contains(dummy));
         }
 
         [Fact]
-        public void LevelEndAction_PassingTheStage_ShowsTheWrapUp()
+        public void SpawnEnemy_WaitsForRoomUnderTheSpawnLimit_UnlessItOverridesIt()
         {
-            ArenaScreen arena = new ArenaScreen(m_game);
-            arena.AddLayer("31|Game", 1, 1, 0, 0, true, Color.White, false, false, true);
-            arena.gameLayerIndex = 0;
-            arena.Initialize();
+            // Room for one dummy (0.1) and not two
+            m_game.EnemyManager.SetEnemySpawnLimit(new[] { 0.15f, 0.15f, 0.15f, 0.15f });
+            LoadArena("Level_ObjectsTest_SpawnLimit", "SpawnEnemy(Enemy_Dummy_Basic, 0); SpawnEnemy(Enemy_Dummy_Basic, 1, true); SpawnEnemy(Enemy_Dummy_Basic, 2);");
+            EnemyObj first = DummyAt(300), overriding = DummyAt(200), waiting = DummyAt(100);
 
-            Run(new LevelEndAction(arena, true));
+            Assert.True(Within(() => first.Active && overriding.Active));
+            Assert.False(Within(() => waiting.Active || waiting.isSpawning, 120));
 
-            Assert.Equal(ScreenType.WrapUp, m_game.ScreenManager.CurrentScreenType);
+            m_game.EnemyManager.KillEnemy(first);
+            m_game.EnemyManager.KillEnemy(overriding);
+            Assert.True(Within(() => waiting.Active));
+        }
+
+        [Fact]
+        public void End_Stage_EndsTheStageWithTheWrapUp_OnceTheScriptReachesIt()
+        {
+            LoadArena("Level_ObjectsTest_End", "SpawnEnemy(Enemy_Dummy_Basic, 0); WaitUntilKillAll(); End_Stage();");
+            EnemyObj dummy = Dummies().Single();
+            Assert.True(Within(() => dummy.Active));
+            Assert.False(Within(() => m_game.ScreenManager.CurrentScreenType != ScreenType.Arena, 120));
+
+            m_game.EnemyManager.KillEnemy(dummy);
+
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp));
         }
     }
 }

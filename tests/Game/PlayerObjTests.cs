@@ -1,39 +1,16 @@
 using System;
-using System.IO;
 using Brawler2D;
 using Xunit;
 
 namespace Tests.Brawler
 {
-    public class PlayerObjTests : IClassFixture<PlayerObjTests.Boot>, IDisposable
+    public class PlayerObjTests : IClassFixture<GameBoot>, IDisposable
     {
-        // The game as Program starts it behind the licence gate, run until its players are loaded; saves go to a temp folder.
-        public class Boot : IDisposable
-        {
-            public GameController Game;
-            public string SaveDirectory;
-
-            public Boot()
-            {
-                Game = new GameController();
-                for (int i = 0; i < 2000 && !Game.gameLoaded; i++) { Game.RunOneFrame(); }
-                SaveDirectory = Path.Combine(Path.GetTempPath(), "PlayerObjTests_" + Guid.NewGuid().ToString("N")) + "/";
-                Directory.CreateDirectory(SaveDirectory);
-                SaveManager.configFile.saveDirectory = SaveDirectory;
-            }
-
-            public void Dispose()
-            {
-                Game.Dispose();
-                Directory.Delete(SaveDirectory, true);
-            }
-        }
-
         private GameController m_game;
         private PlayerObj m_player;
 
         // A host playing profile 1 on the first gamepad, with a fresh profile.
-        public PlayerObjTests(Boot boot)
+        public PlayerObjTests(GameBoot boot)
         {
             m_game = boot.Game;
             m_player = m_game.PlayerManager.ActivatePlayer(1);

@@ -200,6 +200,7 @@ namespace Brawler2D
 
 		public static void Initialize()
 		{
+			EnemyData.Clear();
 			//--------------------------------------------------------------//
 			//					Single Basic Idlers 						//
 			//--------------------------------------------------------------//
