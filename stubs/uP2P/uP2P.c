@@ -64,7 +64,8 @@ void libuP2P_sync_send(uint8_t id) { (void)id; }
 void libuP2P_sync_zero(uint8_t id) { (void)id; }
 
 void libuP2P_hide(bool block) { (void)block; }
-bool libuP2P_dced(uint64_t peer) { (void)peer; return true; }
+/* Only a peer that left is disconnected: every gamepad is this machine's (libuP2P_peer), which never is. */
+bool libuP2P_dced(uint64_t peer) { return peer != libuP2P_self(); }
 void libuP2P_part(uint16_t part) { currentPart = part; }
 uint16_t libuP2P_part_read(void) { return currentPart; }
 void *libuP2P_info(void) { return traffic; }

@@ -409,9 +409,8 @@ namespace JalmeVik
         {
             if (!IsDisposed)
             {
+                // Node and PhysicsManager stay: the game disposes enemies before it clears the physics manager of them.
                 Parent = null;
-                Node = null;
-                PhysicsManager = null;
                 m_isDisposed = true;
             }
         }
