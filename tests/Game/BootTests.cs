@@ -9,7 +9,8 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    public class BootTests : IClassFixture<GameBoot>
+    [Collection("Game")]
+    public class BootTests
     {
         private GameBoot m_boot;
 
@@ -22,7 +23,7 @@ namespace Tests.Brawler
         public void TheGameBootsToTheTitleScreenWhoseMenuOpensOnAKeyPress()
         {
             GameController game = m_boot.Game;
-            m_boot.RunUntil(() => game.ScreenManager.CurrentScreenType == ScreenType.Title);
+            m_boot.ToTitle();
 
             // The menu sweeps in over a second and a half, then Enter (Menu_Confirm) on Play opens its submenu.
             // RunOneFrame pumps no window events, so the key goes where SDL's key-down puts it: the key list

@@ -10,7 +10,8 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    public class DataTests : IClassFixture<GameBoot>, IDisposable
+    [Collection("Game")]
+    public class DataTests : IDisposable
     {
         private readonly GameBoot m_boot;
         private readonly GameController m_game;
@@ -73,7 +74,7 @@ namespace Tests.Brawler
 </Level>");
 
             // A level named by its file path loads as the loading screen loads any level: its class, content, file, Initialize
-            m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title);
+            m_boot.ToTitle();
             m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
             m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreen is ArenaScreen);
             ArenaScreen arena = (ArenaScreen)m_game.ScreenManager.CurrentScreen;

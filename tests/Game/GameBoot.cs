@@ -1,13 +1,14 @@
 using System;
 using System.IO;
 using Brawler2D;
+using Xunit;
 
 namespace Tests.Brawler
 {
-    // The game behind the licence gate, as a class fixture: Program.Main sets up the retail start and stops at the gate;
-    // then GameController is constructed as Main constructs it once the licence allows, and run a frame at a time until
-    // its data is loaded (Game.Run would delete the GL contexts of the games that earlier tests disposed, which crashes).
-    // Config and saves go to a temporary HOME.
+    // The game behind the licence gate, one for all the game's tests (the "Game" collection): Program.Main sets up the
+    // retail start and stops at the gate; then GameController is constructed as Main constructs it once the licence
+    // allows, and run a frame at a time until its data is loaded (Game.Run would delete the GL contexts of the games
+    // that other tests disposed, which crashes). Config and saves go to a temporary HOME.
     public class GameBoot : IDisposable
     {
         public const int MaxFrames = 50000;
@@ -37,6 +38,14 @@ namespace Tests.Brawler
             }
         }
 
+        // To the title screen: the boot's last screen, where a test that left the game in a level goes back to.
+        public void ToTitle()
+        {
+            if (Game.ScreenManager.CurrentScreen is BrawlerGameScreen)
+                Game.ScreenManager.LoadScreen(ScreenType.Title);
+            RunUntil(() => Game.ScreenManager.CurrentScreenType == ScreenType.Title);
+        }
+
         public void Dispose()
         {
             Game.Dispose();
@@ -45,5 +54,10 @@ namespace Tests.Brawler
             Environment.SetEnvironmentVariable("HOME", m_storedHome);
             Directory.Delete(Home, true);
         }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameBoot>
+    {
     }
 }

@@ -8,7 +8,8 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    public class ObjectsTests : IClassFixture<GameBoot>, IDisposable
+    [Collection("Game")]
+    public class ObjectsTests : IDisposable
     {
         private GameBoot m_boot;
         private GameController m_game;
@@ -21,7 +22,7 @@ namespace Tests.Brawler
         {
             m_boot = boot;
             m_game = boot.Game;
-            m_boot.RunUntil(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title);
+            m_boot.ToTitle();
             m_player = m_game.PlayerManager.ActivatePlayer(1);
             m_player.isHost = true;
             m_player.secondSwappableClassType = ClassType.Tank;

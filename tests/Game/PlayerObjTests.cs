@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    public class PlayerObjTests : IClassFixture<GameBoot>, IDisposable
+    [Collection("Game")]
+    public class PlayerObjTests : IDisposable
     {
         private GameController m_game;
         private PlayerObj m_player;

@@ -646,7 +646,6 @@ namespace Brawler2D
         #region Initialization
         public static void Initialize()
         {
-            PlayerData.Clear();
             PlayerData.Add("Player_Knight", new PlayerClassData("Player_Knight", 100, 25, 25, 215f, 1f, 10f, 2.35f, new string[] { "Basic_Attack_1", "Basic_Attack_2", "Basic_Attack_3", "Strong_Attack_1" }));
             PlayerData.Add("Player_Medic", new PlayerClassData("Player_Medic", 100, 25, 25, 230f, 1f, 18f, 2f, new string[] { "Medic_Attack", "Medic_Attack", "Medic_Attack", "Medic_Attack", "Medic_Attack" }));
             PlayerData.Add("Player_Hammer", new PlayerClassData("Player_Hammer", 100, 25, 25, 230f, 1f, 18f, 2f, new string[] { "Hammer_Attack2", "Hammer_Attack1", "Hammer_Attack3", "Hammer_Attack4", "Hammer_Attack5" }));

@@ -10,7 +10,6 @@ namespace Brawler2D
 
         public static void Initialize()
         {
-            SongDict.Clear();
             SongDict.Add(SongType.None, "");
 
             SongDict.Add(SongType.Title, "event:/Music/mus_fe_title_screen");

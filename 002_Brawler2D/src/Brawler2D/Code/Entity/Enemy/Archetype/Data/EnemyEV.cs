@@ -200,7 +200,6 @@ namespace Brawler2D
 
 		public static void Initialize()
 		{
-			EnemyData.Clear();
 			//--------------------------------------------------------------//
 			//					Single Basic Idlers 						//
 			//--------------------------------------------------------------//
