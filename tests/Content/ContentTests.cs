@@ -13,16 +13,19 @@ namespace Tests.Content
     {
         private Game m_game = new Game();
         private ContentManager m_content;
+        private GraphicsDeviceManager m_graphics;
 
         public ContentTests()
         {
-            ((IGraphicsDeviceManager)new GraphicsDeviceManager(m_game)).CreateDevice();
+            m_graphics = new GraphicsDeviceManager(m_game);
+            ((IGraphicsDeviceManager)m_graphics).CreateDevice();
             m_content = new ContentManager(m_game.Services, "Content");
         }
 
         public void Dispose()
         {
             m_content.Dispose();
+            m_graphics.Dispose(); // the device before the Game, whose Dispose leaves it (and its GL context) alive
             m_game.Dispose();
         }
 

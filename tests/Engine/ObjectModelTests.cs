@@ -16,11 +16,13 @@ namespace Tests.Engine
         public class SheetFixture : IDisposable
         {
             public Game Game = new Game();
+            private GraphicsDeviceManager m_graphics;
             public string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ObjectModelTests_" + Guid.NewGuid().ToString("N"), "Sheet");
 
             public SheetFixture()
             {
-                ((IGraphicsDeviceManager)new GraphicsDeviceManager(Game)).CreateDevice();
+                m_graphics = new GraphicsDeviceManager(Game);
+                ((IGraphicsDeviceManager)m_graphics).CreateDevice();
                 Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Path));
                 File.WriteAllText(Path + ".xml",
                     "<spritesheet><sprite name='T_OM_Box_Sprite'>" +
@@ -41,6 +43,7 @@ namespace Tests.Engine
             {
                 SpriteLibrary.UnloadSpritesheet(Path);
                 Directory.Delete(System.IO.Path.GetDirectoryName(Path), true);
+                m_graphics.Dispose();
                 Game.Dispose();
             }
         }

@@ -252,8 +252,8 @@ namespace Tests.Engine
             public void VirtualScreen_ScalesToTheWindow_LetterboxedToItsAspect()
             {
                 using (Game game = new Game())
+                using (GraphicsDeviceManager graphics = new GraphicsDeviceManager(game)) // disposed first: the device with it
                 {
-                    GraphicsDeviceManager graphics = new GraphicsDeviceManager(game);
                     graphics.PreferredBackBufferWidth = 1280;
                     graphics.PreferredBackBufferHeight = 1024;
                     ((IGraphicsDeviceManager)graphics).CreateDevice();

@@ -16,11 +16,13 @@ namespace Tests.Engine
         public class SheetFixture : IDisposable
         {
             public Game Game = new Game();
+            private GraphicsDeviceManager m_graphics;
             public string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SpriteObjTests_" + Guid.NewGuid().ToString("N"), "Walk_Spritesheet");
 
             public SheetFixture()
             {
-                ((IGraphicsDeviceManager)new GraphicsDeviceManager(Game)).CreateDevice();
+                m_graphics = new GraphicsDeviceManager(Game);
+                ((IGraphicsDeviceManager)m_graphics).CreateDevice();
                 Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Path));
                 File.WriteAllText(Path + ".xml",
                     "<spritesheet><sprite name='T_SO_Walk_Sprite'>" +
@@ -38,6 +40,7 @@ namespace Tests.Engine
             {
                 SpriteLibrary.UnloadSpritesheet(Path);
                 Directory.Delete(System.IO.Path.GetDirectoryName(Path), true);
+                m_graphics.Dispose();
                 Game.Dispose();
             }
         }

@@ -16,15 +16,17 @@ namespace Tests.Engine
         public class GraphicsFixture : IDisposable
         {
             public Game Game = new Game();
+            private GraphicsDeviceManager m_graphics;
 
             public GraphicsFixture()
             {
-                GraphicsDeviceManager manager = new GraphicsDeviceManager(Game);
-                ((IGraphicsDeviceManager)manager).CreateDevice();
+                m_graphics = new GraphicsDeviceManager(Game);
+                ((IGraphicsDeviceManager)m_graphics).CreateDevice();
             }
 
             public void Dispose()
             {
+                m_graphics.Dispose();
                 Game.Dispose();
             }
         }

@@ -82,12 +82,9 @@ namespace Tests.Brawler
   <Enemy type='Enemy_Dummy_Advanced' X='200' Y='300'/>");
             EnemyObj basic = DummyAt(100), advanced = Dummies().OfType<Enemy_Dummy_Advanced>().Single();
 
-            for (int i = 0; i < 30; i++) { m_game.RunOneFrame(); }
-
+            Assert.True(Within(() => advanced.State == CharacterState.Walking && advanced.X > 200));
             Assert.Equal(CharacterState.Idle, basic.State);
             Assert.Equal(new Vector2(100, 400), basic.Position);
-            Assert.Equal(CharacterState.Walking, advanced.State);
-            Assert.True(advanced.X > 200);
         }
 
         [Fact]

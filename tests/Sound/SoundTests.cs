@@ -147,8 +147,8 @@ namespace Tests.Sound
         public void PlayEvent_FromASource_SoundsFromItsPlaceRelativeToTheListener()
         {
             using (Game game = new Game())
+            using (GraphicsDeviceManager graphics = new GraphicsDeviceManager(game)) // disposed first: the device with it
             {
-                GraphicsDeviceManager graphics = new GraphicsDeviceManager(game);
                 ((IGraphicsDeviceManager)graphics).CreateDevice();
                 Camera2D listener = new Camera2D(game.GraphicsDevice, 960, 540);
                 Camera2D source = new Camera2D(game.GraphicsDevice, 960, 540);
