@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
+using SpriteSystem2;
 
 namespace Brawler2D
 {
@@ -13,10 +14,12 @@ namespace Brawler2D
     /// Fills a screen from its level file, a step at a time. The file is XML; numbers use '.', colours are "r,g,b[,a]":
     /// <code>
     /// &lt;Level&gt;
+    ///   &lt;Spritesheet path="Art//Misc//CutsceneSpritesheet"/&gt;   a sheet that the level's sprites come from, unloaded with the screen
     ///   &lt;Start X="480" Y="400"/&gt;     where the players (arena), the camera (cutscene) or the map cursor start
     ///   &lt;Layer layerName="31|Clouds" parallaxX="0.5" parallaxY="0" scrollSpeedX="0" scrollSpeedY="0" sortLayer="false"
     ///          layerOverlay="255,255,255" applyGaussianBlur="false" addToGameLayer="false" gameLayer="false"&gt;
     ///     &lt;BrawlerSpriteObj sprite="Cloud_Sprite" X="10" Y="20" Name="Cloud1"/&gt;   any class with a sprite-name constructor
+    ///     &lt;Enemy type="Enemy_Cat_Basic" X="10" Y="20" Tag="GoCat"/&gt;   an enemy drawn on this layer
     ///   &lt;/Layer&gt;
     ///   &lt;CollHull X="0" Y="500" Width="960" Height="40" jumpable="true"/&gt;
     ///   &lt;GlobalZone X Y Width Height innerZonePercent="1" axisLock="Centre" hookToNavMesh="false" maxCameraZoomOut="1" tag=""&gt;code&lt;/GlobalZone&gt;
@@ -49,12 +52,17 @@ namespace Brawler2D
             foreach (XElement e in level.Elements())
             {
                 string kind = e.Name.LocalName;
-                bool isSprites = kind == "Layer" || kind == "CollHull";
+                bool isSprites = kind == "Layer" || kind == "CollHull" || kind == "Spritesheet";
                 if (isSprites ? !parseSprites : !parseRest)
                     continue;
 
                 switch (kind)
                 {
+                    case "Spritesheet":
+                        foreach (object o in SpriteLibrary.LoadSpritesheetCoro(game.disposableContent, Text(e, "path")))
+                            yield return null;
+                        game.ScreenManager.AddLoadedSpritesheetPath(Text(e, "path"));
+                        break;
                     case "Layer":
                         screen.AddLayer(Text(e, "layerName"), Float(e, "parallaxX", 0), Float(e, "parallaxY", 0), Float(e, "scrollSpeedX", 0),
                             Float(e, "scrollSpeedY", 0), Bool(e, "sortLayer"), e.Attribute("layerOverlay") == null ? Color.White : ParseColour(e.Attribute("layerOverlay").Value),
@@ -64,8 +72,18 @@ namespace Brawler2D
                             screen.gameLayerIndex = layerIndex;
                         foreach (XElement o in e.Elements())
                         {
-                            Type type = typeof(ParseLevelDataHelper).Assembly.GetType("Brawler2D." + o.Name.LocalName);
-                            GameObj obj = (GameObj)Activator.CreateInstance(type, Text(o, "sprite"));
+                            GameObj obj;
+                            if (o.Name.LocalName == "Enemy")
+                            {
+                                EnemyObj layerEnemy = game.EnemyManager.CreateEnemyObj((EnemyType)Enum.Parse(typeof(EnemyType), Text(o, "type")));
+                                game.EnemyManager.AddEnemy(layerEnemy);
+                                obj = layerEnemy;
+                            }
+                            else
+                            {
+                                Type type = typeof(ParseLevelDataHelper).Assembly.GetType("Brawler2D." + o.Name.LocalName);
+                                obj = (GameObj)Activator.CreateInstance(type, Text(o, "sprite"));
+                            }
                             Apply(obj, o);
                             screen.AddGameObj(obj, layerIndex);
                             yield return null;
@@ -102,12 +120,12 @@ namespace Brawler2D
                     case "TransitionZone":
                         TransitionZone transitionZone = new TransitionZone(Int(e, "Width"), Int(e, "Height"));
                         Apply(transitionZone, e);
-                        arenaScreen.AddObjToArenaZone(transitionZone);
+                        arenaScreen?.AddObjToArenaZone(transitionZone);
                         break;
                     case "Trigger":
                         TriggerObj trigger = new TriggerObj(game, Int(e, "Width"), Int(e, "Height"));
                         Apply(trigger, e);
-                        arenaScreen.AddObjToArenaZone(trigger);
+                        arenaScreen?.AddObjToArenaZone(trigger);
                         break;
                     case "Enemy":
                         EnemyObj enemy = game.EnemyManager.CreateEnemyObj((EnemyType)Enum.Parse(typeof(EnemyType), Text(e, "type")));

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Brawler2D;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Tests.Brawler
+{
+    [Collection("Game")]
+    public class CutsceneTests : IDisposable
+    {
+        private GameBoot m_boot;
+        private GameController m_game;
+        private PlayerObj m_player;
+
+        // On the title screen, a host on the keyboard (controller 0), who moves the dialogues on with Enter.
+        public CutsceneTests(GameBoot boot)
+        {
+            m_boot = boot;
+            m_game = boot.Game;
+            m_boot.ToTitle();
+            m_player = m_game.PlayerManager.ActivatePlayer(0);
+            m_player.isHost = true;
+            m_player.secondSwappableClassType = ClassType.Tank;
+        }
+
+        // Back to the title, which lets the players go.
+        public void Dispose()
+        {
+            m_game.ScreenManager.LoadScreen(ScreenType.Title);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+        }
+
+        // The cutscenes with a level file of their own (the camp cutscenes read their camp's, Camp_W01..W05).
+        public static TheoryData<string> CutsceneLevels = new TheoryData<string>
+        {
+            "Cutscene_ColdFeet_01", "Cutscene_Template_TownCamp", "Cutscene_Test", "Cutscene_VideoGameIntro_01",
+            "Cutscene_W01_MinotaurIntro_01", "Cutscene_W02_TurtleGate_01", "Cutscene_W03_FindingLelantos_01",
+            "Cutscene_W04_StyxEnd_01", "Cutscene_W05_End_01", "Cutscene_W99_End_01",
+        };
+
+        // Runs the game until the condition holds, for so many frames at most; whether it held.
+        private bool Within(Func<bool> condition, int frames = 600)
+        {
+            for (int i = 0; i < frames && !condition(); i++) { m_game.RunOneFrame(); }
+            return condition();
+        }
+
+        // Loads the cutscene by its level name, as the map and the camp load a level, and waits for its screen.
+        private CutsceneScreen LoadCutscene(string name)
+        {
+            m_game.ScreenManager.LoadScreen(name, 0);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is CutsceneScreen cutscene && cutscene.stageName == name, 3000));
+            return (CutsceneScreen)m_game.ScreenManager.CurrentScreen;
+        }
+
+        [Theory]
+        [MemberData(nameof(CutsceneLevels))]
+        public void EveryCutsceneLevel_LoadsIntoItsOwnClass_AndRunsAFewHundredFrames(string name)
+        {
+            CutsceneScreen cutscene = LoadCutscene(name);
+            Assert.Equal(name, cutscene.GetType().Name);
+
+            // Unanswered, a dialogue holds the cutscene where it is
+            for (int i = 0; i < 240; i++) { m_game.RunOneFrame(); }
+
+            Assert.True(m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen);
+        }
+
+        [Fact]
+        public void TheTurtleGateCutscene_RunsToItsEnd_IntoTheActCardNotYetSeen()
+        {
+            // The act card's level is another job's (issue 21); without it the game would stay on the loading screen
+            Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "Content", "Levels", "Compiled", "Cutscene_Blank.xml")), "Cutscene_Blank.xml is not there");
+            CutsceneScreen cutscene = LoadCutscene("Cutscene_W02_TurtleGate_01");
+            List<Keys> keysDown = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+            // Enter moves each dialogue on, a press every tenth frame
+            for (int i = 0; i < 3000 && (m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen); i++)
+            {
+                bool press = m_game.ScreenManager.CurrentScreen is DialogueScreen && i % 10 == 0;
+                if (press) { keysDown.Add(Keys.Enter); }
+                m_game.RunOneFrame();
+                if (press) { keysDown.Remove(Keys.Enter); }
+            }
+
+            Assert.Equal(ScreenType.Loading, m_game.ScreenManager.CurrentScreenType);
+            Assert.Equal("Cutscene_Act3", m_game.ScreenManager.currentLevelName);
+            Assert.True(m_player.loadLevelFromAct);
+        }
+    }
+}
