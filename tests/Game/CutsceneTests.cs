@@ -33,12 +33,15 @@ namespace Tests.Brawler
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
         }
 
-        // The cutscenes with a level file of their own (the camp cutscenes read their camp's, Camp_W01..W05).
+        // The cutscenes with a level file of their own, then the camp cutscenes, which read their camp's (Camp_W01..W05).
         public static TheoryData<string> CutsceneLevels = new TheoryData<string>
         {
             "Cutscene_ColdFeet_01", "Cutscene_Template_TownCamp", "Cutscene_Test", "Cutscene_VideoGameIntro_01",
             "Cutscene_W01_MinotaurIntro_01", "Cutscene_W02_TurtleGate_01", "Cutscene_W03_FindingLelantos_01",
             "Cutscene_W04_StyxEnd_01", "Cutscene_W05_End_01", "Cutscene_W99_End_01",
+            "Cutscene_W01_ColdFeet_01", "Cutscene_W01_MinotaurIntro_02", "Cutscene_W02_LocationIntel_01", "Cutscene_W02_TurtleBase_01",
+            "Cutscene_W02_TurtleCreed_01", "Cutscene_W03_LelantosFirstTalk_01", "Cutscene_W03_LelantosSecondTalk_01",
+            "Cutscene_W04_GoingDownFurther_01", "Cutscene_W04_MazeSuck_01", "Cutscene_W05_EnterTartarus_01",
         };
 
         // Runs the game until the condition holds, for so many frames at most; whether it held.
