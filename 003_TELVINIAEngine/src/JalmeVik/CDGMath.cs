@@ -63,12 +63,16 @@ namespace JalmeVik
             TurnToFace(obj, AngleBetweenPts(obj.AbsPosition, target), elapsedSeconds);
         }
 
-        /// <summary>Turns obj.Orientation (radians) towards angle (degrees) by at most obj.TurnSpeed degrees a second.</summary>
+        /// <summary>
+        /// Turns obj.Orientation (radians) towards angle (degrees) by at most obj.TurnSpeed degrees a second, and its
+        /// Heading with it.
+        /// </summary>
         public static void TurnToFace(GameObj obj, float angle, float elapsedSeconds)
         {
             float difference = MathHelper.WrapAngle(MathHelper.ToRadians(angle) - obj.Orientation);
             float maxTurn = MathHelper.ToRadians(obj.TurnSpeed) * elapsedSeconds;
             obj.Orientation = MathHelper.WrapAngle(obj.Orientation + MathHelper.Clamp(difference, -maxTurn, maxTurn));
+            obj.Heading = new Vector2((float)Math.Cos(obj.Orientation), (float)Math.Sin(obj.Orientation));
         }
 
         public static float GetSmallestFloat(float[] values)

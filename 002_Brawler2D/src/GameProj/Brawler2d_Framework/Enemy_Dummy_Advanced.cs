@@ -13,6 +13,8 @@ namespace Brawler2D
         {
             Name = "Dummy_Advanced";
             m_objType = 107;
+
+            ChangeSprite("Enemy_Dummy_Advanced");
         }
 
         protected override void InitializeData()

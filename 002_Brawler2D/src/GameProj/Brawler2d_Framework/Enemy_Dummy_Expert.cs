@@ -13,6 +13,8 @@ namespace Brawler2D
         {
             Name = "Dummy_Expert";
             m_objType = (int)EnemyType.Enemy_Dummy_Expert;
+
+            ChangeSprite("Enemy_Dummy_Expert");
         }
 
         protected override void InitializeLogic()

@@ -73,6 +73,7 @@ namespace Brawler2D
             shockwave.AnimationSpeed = 1f / 60f;
             shockwave.PlayAnimation(false);
             shockwave.masteryEquipSlot = EquipmentSlotType.ButtonB;
+            shockwave.CollisionID = 2;
 
             if (source.HasEquippedEquipment(EquipmentType.TNK_FreezeShout))
             {
