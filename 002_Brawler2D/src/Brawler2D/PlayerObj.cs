@@ -208,9 +208,11 @@ namespace Brawler2D
             return m_currentClassType == firstSwappableClassType ? secondSwappableClassType : firstSwappableClassType;
         }
 
+        /// <summary>The class object of the other class; with no second class chosen yet, the one class the player has.</summary>
         public PlayerClassObj GetOtherClass()
         {
-            return GetClass(GetOtherClassType());
+            ClassType otherClassType = GetOtherClassType();
+            return GetClass(otherClassType != ClassType.None ? otherClassType : m_currentClassType);
         }
 
         /// <summary>

@@ -17,14 +17,16 @@ namespace CDGCore
             if (condition)
                 return;
 
-            Log("Assertion failed: " + message);
+            CDConsole.Log("Assertion failed: " + message);
             if (m_assertThrows == null || m_assertThrows.BoolValue)
                 throw new InvalidOperationException(message);
         }
 
+        /// <summary>A debug print: it reaches the console only while display_prints is on, so that replies stay readable.</summary>
         public static void Log(string message)
         {
-            CDConsole.Log(message);
+            if (CVarSystem.GetCVarBool("display_prints"))
+                CDConsole.Log(message);
         }
     }
 }

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using CDGCore;
 
 namespace JalmeVik
 {
     /// <summary>
     /// The stack of screens; the last one is the current (top) screen. Each Update the current screen handles input,
     /// then every screen updates that is current or UpdateIfCovered; Draw draws bottom to top every screen that is
-    /// current or DrawIfCovered.
+    /// current or DrawIfCovered. While the console is open, the keys are typed into it and the current screen takes none.
     /// </summary>
     public class ScreenManager
     {
@@ -16,6 +17,7 @@ namespace JalmeVik
         List<Screen> m_screensToUpdate;
 
         public Camera2D Camera { get { return m_camera; } }
+        public CDConsole console { get; set; }
 
         public Screen CurrentScreen
         {
@@ -79,7 +81,8 @@ namespace JalmeVik
             if (CurrentScreen == null)
                 return;
 
-            CurrentScreen.HandleInput();
+            if (console == null || !console.isActive)
+                CurrentScreen.HandleInput();
             Screen current = CurrentScreen;
             m_screensToUpdate.AddRange(m_screenArray);
             foreach (Screen screen in m_screensToUpdate)

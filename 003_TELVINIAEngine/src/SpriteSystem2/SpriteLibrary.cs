@@ -35,6 +35,7 @@ namespace SpriteSystem2
         private class LoadedSheet
         {
             public string Name;
+            public string SpritesheetPath;
             public ContentManager Content; // null when the library made the texture and disposes it
             public string AssetName;
             public Texture2D Texture;
@@ -44,6 +45,8 @@ namespace SpriteSystem2
         private static CultureInfo m_culture = CultureInfo.InvariantCulture;
         private static Dictionary<string, LoadedSheet> m_sheetDict = new Dictionary<string, LoadedSheet>();
         private static Dictionary<string, SpritesheetObj> m_spriteDict = new Dictionary<string, SpritesheetObj>(StringComparer.OrdinalIgnoreCase);
+        // The sprites of sheets unloaded from a ContentManager: asked for again, their sheet is loaded again.
+        private static Dictionary<string, LoadedSheet> m_unloadedSpriteDict = new Dictionary<string, LoadedSheet>(StringComparer.OrdinalIgnoreCase);
         private static Dictionary<string, ContainerChildData[]> m_containerDict = new Dictionary<string, ContainerChildData[]>(StringComparer.OrdinalIgnoreCase);
         private static Dictionary<string, SpriteFont> m_fontDict = new Dictionary<string, SpriteFont>(StringComparer.OrdinalIgnoreCase);
         private static string[] m_indexNames = { "" };
@@ -138,13 +141,14 @@ namespace SpriteSystem2
 
         private static void AddSheet(string file, string path, XDocument doc, Texture2D texture, ContentManager content, string asset)
         {
-            LoadedSheet sheet = new LoadedSheet { Name = Path.GetFileNameWithoutExtension(file), Content = content, AssetName = asset, Texture = texture };
+            LoadedSheet sheet = new LoadedSheet { Name = Path.GetFileNameWithoutExtension(file), SpritesheetPath = path, Content = content, AssetName = asset, Texture = texture };
             foreach (XElement sprite in doc.Root.Elements("sprite"))
             {
                 string name = (string)sprite.Attribute("name");
                 SpriteData[] frames = sprite.Elements("frame").Select((frame, i) => ReadFrame(frame, i + 1)).ToArray();
                 TweenData[] tweens = sprite.Elements("tween").Select(t => new TweenData { Index = (int)Number(t, "index"), Rotation = Number(t, "rotation") }).ToArray();
                 m_spriteDict[name] = new SpritesheetObj(name, path, texture, frames, tweens);
+                m_unloadedSpriteDict.Remove(name);
                 sheet.Names.Add(name);
             }
             foreach (XElement container in doc.Root.Elements("container"))
@@ -165,7 +169,7 @@ namespace SpriteSystem2
             m_sheetDict.Remove(file);
             foreach (string name in sheet.Names)
             {
-                m_spriteDict.Remove(name);
+                if (m_spriteDict.Remove(name) && content != null) { m_unloadedSpriteDict[name] = sheet; }
                 m_containerDict.Remove(name);
             }
             if (content == null) { sheet.Texture.Dispose(); }
@@ -218,8 +222,14 @@ namespace SpriteSystem2
             return m_containerDict.ContainsKey(containerName);
         }
 
+        /// <summary>The sprite; one of a sheet unloaded from a ContentManager loads that sheet again through it.</summary>
         public static SpritesheetObj GetSpritesheetObj(string spriteName)
         {
+            LoadedSheet unloaded;
+            if (!m_spriteDict.ContainsKey(spriteName) && m_unloadedSpriteDict.TryGetValue(spriteName, out unloaded))
+            {
+                foreach (object step in LoadSpritesheetCoro(unloaded.Content, unloaded.SpritesheetPath)) { }
+            }
             return m_spriteDict[spriteName];
         }
 

@@ -555,6 +555,7 @@ namespace Brawler2D
 			: base(game, camera)
 		{
 			m_game = game;
+			this.console = game.console;
 			m_virtualScreen = new VirtualScreen(GlobalEV.ScreenWidth, GlobalEV.ScreenHeight, Camera.GraphicsDevice);
 
 			// Brawler 2D doesn't need to cap at the current speed

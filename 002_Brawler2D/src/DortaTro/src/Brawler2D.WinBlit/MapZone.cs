@@ -30,7 +30,7 @@ namespace Brawler2D
         private bool m_forceLockNode;
         private bool m_animationPlayed;
 
-        private string m_displayName;
+        private string m_displayName = "";
 
         private bool m_isDisposed;
 

@@ -9,8 +9,8 @@ namespace Brawler2D
     /// <summary>
     /// The loadout menu where a joined player picks one of the save profiles, listed by name with story progress and
     /// total gold (or as an empty slot). A saved profile is loaded for the player (on to character select), an empty
-    /// one is made (on to create profile); a profile another player uses is greyed out and cannot be picked. Cancel
-    /// lets the player go, back to the join menu.
+    /// one is made (on to create profile); a profile another player uses is greyed out and cannot be picked. Delete
+    /// erases a saved profile and its controls once a dialog confirms it. Cancel lets the player go, back to the join menu.
     /// </summary>
     class SelectProfileMenuObj : MenuObj
     {
@@ -26,6 +26,8 @@ namespace Brawler2D
         private BrawlerTextObj[] m_infoTextArray;
         private List<GameObj> m_fadeObjsList;
         private List<Vector2> m_storedPosList;
+        private OptionsSmallDialogObj m_deleteDialog;
+        private bool m_displayDeleteDialog;
 
         public SelectProfileMenuObj(MenuSubscreen parentMenu) : base(parentMenu)
         {
@@ -84,6 +86,17 @@ namespace Brawler2D
                 yield return null;
             }
 
+            m_deleteDialog = new OptionsSmallDialogObj(parentMenu.game);
+            foreach (object obj in m_deleteDialog.LoadContent())
+            {
+                yield return obj;
+            }
+            m_deleteDialog.SetDialogText("LOC_ID_READYSCREEN_DELETE_PROFILE");
+            m_deleteDialog.SetConfirm("LOC_ID_GENERAL_YES", DeleteProfile);
+            m_deleteDialog.SetCancel("LOC_ID_GENERAL_NO", CancelDeleteProfile);
+            m_deleteDialog.Position = AbsBounds.Center;
+            m_deleteDialog.forceDraw = true;
+
             foreach (GameObj fadeObj in m_fadeObjsList)
             {
                 m_storedPosList.Add(fadeObj.Position);
@@ -124,6 +137,7 @@ namespace Brawler2D
                 m_fadeObjsList[i].Position = m_storedPosList[i];
             }
             m_selectionIndex = 0;
+            m_displayDeleteDialog = false;
             UpdateProfileText();
             GameController.soundManager.PlayEvent("event:/SFX/Front End/General/sfx_fe_gen_confirm_transition", null);
         }
@@ -161,6 +175,12 @@ namespace Brawler2D
             }
 
             PlayerObj player = parentMenu.selectedPlayer;
+            if (m_displayDeleteDialog)
+            {
+                m_deleteDialog.HandleInput(player.inputMap);
+                return;
+            }
+
             int lastIndex = m_selectionIndex;
             bool confirm = false;
 
@@ -194,6 +214,16 @@ namespace Brawler2D
             if (confirm || player.inputMap.JustPressed(PlayerAction.Menu_Confirm, BrawlerMap.Locking.LOCK_IGNORE))
             {
                 ConfirmProfile(player);
+            }
+            else if (player.inputMap.JustPressed(PlayerAction.Menu_Delete, BrawlerMap.Locking.LOCK_IGNORE))
+            {
+                int profileIndex = m_selectionIndex + 1;
+                if (SaveManager.ProfileExists(profileIndex) && !parentMenu.loadoutScreen.GetProfileLocked(profileIndex))
+                {
+                    m_deleteDialog.Reset();
+                    m_deleteDialog.OnEnter();
+                    m_displayDeleteDialog = true;
+                }
             }
             else if (player.inputMap.JustPressed(PlayerAction.Menu_Cancel, BrawlerMap.Locking.LOCK_IGNORE))
             {
@@ -230,6 +260,21 @@ namespace Brawler2D
             OnExitTransition();
         }
 
+        private void DeleteProfile()
+        {
+            m_displayDeleteDialog = false;
+            m_deleteDialog.OnExit();
+            SaveManager.DeleteProfile(m_selectionIndex + 1);
+            SaveManager.DeleteControlsProfile(m_selectionIndex + 1);
+            parentMenu.loadoutScreen.UpdateAllProfiles();
+        }
+
+        private void CancelDeleteProfile()
+        {
+            m_displayDeleteDialog = false;
+            m_deleteDialog.OnExit();
+        }
+
         public override void Draw(Camera2D camera, float elapsedSeconds)
         {
             if (m_transitioning)
@@ -249,6 +294,10 @@ namespace Brawler2D
                 m_infoTextArray[i].Opacity = opacity;
                 m_nameTextArray[i].Draw(camera, elapsedSeconds);
                 m_infoTextArray[i].Draw(camera, elapsedSeconds);
+            }
+            if (m_displayDeleteDialog)
+            {
+                m_deleteDialog.Draw(camera, elapsedSeconds);
             }
         }
     }

@@ -126,7 +126,7 @@ namespace Brawler2D
         private List<GameObj> m_drawList = new List<GameObj>();
 
         protected List<BrawlerMapIconSpriteObj> m_mapIconsList = new List<BrawlerMapIconSpriteObj>();
-        protected float[] m_enemySpawnLimit;
+        protected float[] m_enemySpawnLimit = (float[])GlobalEV.STARTING_ENEMY_SPAWN_LIMIT.Clone();
         protected int m_enemyStartLevel = 0;
         public int enemyStartLevel { get { return m_enemyStartLevel; } }
 
