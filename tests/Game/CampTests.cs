@@ -219,9 +219,7 @@ namespace Tests.Brawler
             Assert.True(Within(() => !Member<bool>(radio, "isOn")));
         }
 
-        // The world map's screen loads Art/levels/OW01_spritesheet, which the world maps' job writes: until it is in
-        // Content the load stops in MapScreen.LoadContent (KeyNotFoundException 'OW01_RollingCloud_04').
-        [Fact(Skip = "needs the world maps' Art/levels/OW01_spritesheet")]
+        [Fact]
         public void TheMapTable_LoadsTheHostsWorldMap()
         {
             ArenaScreen camp = LoadCamp();

@@ -28,22 +28,23 @@ namespace Tests.Brawler
             RunUntil(() => Game.gameLoaded);
         }
 
-        public void RunUntil(Func<bool> condition)
+        public void RunUntil(Func<bool> condition, int maxFrames = MaxFrames)
         {
             for (int frame = 0; !condition(); frame++)
             {
-                if (frame >= MaxFrames)
-                    throw new TimeoutException("not reached within " + MaxFrames + " frames");
+                if (frame >= maxFrames)
+                    throw new TimeoutException("not reached within " + maxFrames + " frames");
                 Game.RunOneFrame();
             }
         }
 
-        // To the title screen: the boot's last screen, where a test that left the game in a level goes back to.
+        // To the title screen: the boot's last screen, where a test that left the game in a level (or on the loading
+        // screen of a level that failed to load) goes back to.
         public void ToTitle()
         {
-            if (Game.ScreenManager.CurrentScreen is BrawlerGameScreen)
+            if (Game.ScreenManager.CurrentScreenType != ScreenType.Title)
                 Game.ScreenManager.LoadScreen(ScreenType.Title);
-            RunUntil(() => Game.ScreenManager.CurrentScreenType == ScreenType.Title);
+            RunUntil(() => Game.ScreenManager.CurrentScreenType == ScreenType.Title, 5000);
         }
 
         public void Dispose()

@@ -36,6 +36,7 @@ namespace Brawler2D
 
             foreach (var item in SpriteLibrary.LoadSpritesheetCoro(Game.disposableContent, "art//enemies//Enemy_Minitaur_Miniboss_Spritesheet") as IEnumerable<object>) { yield return null; }
             Game.ScreenManager.AddLoadedSpritesheetPath("art//enemies//Enemy_Minitaur_Miniboss_Spritesheet");
+            ChangeSprite("Enemy_Minitaur_Basic");
 
             foreach (var item in base.LoadContent()) { yield return null; }
         }

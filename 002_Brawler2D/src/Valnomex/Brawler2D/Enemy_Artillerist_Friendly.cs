@@ -40,6 +40,7 @@ namespace Brawler2D
             foreach (object obj in SpriteSystem2.SpriteLibrary.LoadSpritesheetCoro(Game.disposableContent, "art//enemies//Enemy_Artillerist_Miniboss_Spritesheet"))
                 yield return null;
             Game.ScreenManager.AddLoadedSpritesheetPath("art//enemies//Enemy_Artillerist_Miniboss_Spritesheet");
+            this.ChangeSprite("Enemy_Artillerist_Basic");
 
             foreach (object obj in base.LoadContent())
                 yield return null;

@@ -32,7 +32,7 @@ namespace Brawler2D
 
             m_objType = (int)EnemyType.Enemy_Hoplite_Miniboss2;
 
-            ChangeSprite("Enemy_Hoplite_Miniboss");
+            ChangeSprite("Enemy_Hoplite_Miniboss2");
 
             isBoss = true;
         }

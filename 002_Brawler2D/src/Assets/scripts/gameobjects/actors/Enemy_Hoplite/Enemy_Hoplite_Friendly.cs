@@ -36,6 +36,7 @@ namespace Brawler2D
 
             foreach (object o in SpriteLibrary.LoadSpritesheetCoro(Game.disposableContent, "art//enemies//Enemy_Hoplite_Miniboss_Spritesheet")) { yield return null; }
             Game.ScreenManager.AddLoadedSpritesheetPath("art//enemies//Enemy_Hoplite_Miniboss_Spritesheet");
+            ChangeSprite("Enemy_Hoplite_Basic");
 
             foreach (object o in base.LoadContent()) { yield return null; }
         }

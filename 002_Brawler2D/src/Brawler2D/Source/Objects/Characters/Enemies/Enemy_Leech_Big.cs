@@ -17,7 +17,7 @@ namespace Brawler2D
         float m_WalkDuration = 1.15f;
         float m_AttackTurnSpeed = .018f;
 
-        public Enemy_BigLeech(GameController game) : base(game, "Enemy_Leech_Basic")
+        public Enemy_BigLeech(GameController game) : base(game, "Enemy_BigLeech")
         {
             Name = "Big_Leech";
             m_objType = 5;
