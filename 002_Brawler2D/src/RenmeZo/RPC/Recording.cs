@@ -116,7 +116,7 @@ namespace Brawler2D {
          }else if (player.act4Seen || player.GetStageState("Level_W04_KeyGate_01") >= StageEV.COMPLETE_4_STAR) {
             player.act4Seen = true;
             Net.sm.LoadScreen("Cutscene_Act4", player.controllerIndex);
-         } else if (player.act3Seen || player.GetStageState("Level_W02_interlude_02") >= StageEV.COMPLETE_4_STAR) {
+         } else if (player.act3Seen || player.GetStageState("Level_W02_Interlude_02") >= StageEV.COMPLETE_4_STAR) {
             player.act3Seen = true;
             Net.sm.LoadScreen("Cutscene_Act3", player.controllerIndex);
          }else if (player.act2Seen || player.GetStageState("Cutscene_W02_LocationIntel_01") >= StageEV.COMPLETE_4_STAR) {

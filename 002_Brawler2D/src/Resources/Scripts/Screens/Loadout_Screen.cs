@@ -1007,7 +1007,7 @@ namespace Brawler2D
                         hostPlayer.act4Seen = true;
                         Game.ScreenManager.LoadScreen("Cutscene_Act4", hostControllerIndex);
                     }
-                    else if (hostPlayer.act3Seen || hostPlayer.GetStageState("Level_W02_interlude_02") >= StageEV.COMPLETE_4_STAR)
+                    else if (hostPlayer.act3Seen || hostPlayer.GetStageState("Level_W02_Interlude_02") >= StageEV.COMPLETE_4_STAR)
                     {
                         hostPlayer.act3Seen = true;
                         Game.ScreenManager.LoadScreen("Cutscene_Act3", hostControllerIndex);
