@@ -121,10 +121,6 @@ namespace Tests.Brawler
             {
                 m_player.SetSkillLevel(Enum.Parse<SkillType>(prefix + "_Skill_" + button), 1);
             }
-            // A class that a player's leaving reset (PlayerObj.Reset, as the title does to the last test's player) stays
-            // inactive: nothing in the game activates it again (reported), so the test does as a first game has it.
-            m_player.GetClass(m_player.firstSwappableClassType).Active = true;
-            m_player.GetClass(m_player.secondSwappableClassType).Active = true;
             if (m_player.currentClassType != classType) { m_player.SwapClass(PlayerSpawnAnimType.None, classType); }
             return m_player.currentPlayerClass;
         }
@@ -243,10 +239,11 @@ namespace Tests.Brawler
             Assert.Equal(CharacterState.Idle, playerClass.State);
         }
 
-        // A solo player's class that dies lies as a doppleganger while the other class jumps in. (Its revive, holding
-        // Tab by it, does not complete yet: reported.)
+        // A solo player's class that dies lies as a doppleganger while the other class jumps in where it fell; standing
+        // on it, the other class holds the swap key (Tab), which revives the downed class rather than swapping to it,
+        // and once it stands Tab swaps back to it.
         [Fact]
-        public void ASoloPlayersClassThatDies_LiesDownAndTheOtherClassJumpsIn()
+        public void ASoloPlayersClassThatDies_LiesDownAndTheOtherClassJumpsInAndRevivesIt()
         {
             PlayerClassObj fighter = PlayAs(ClassType.Fighter);
             LoadArena("Level_PlayerPlay_Death", "<Enemy type='Enemy_Dummy_Basic' X='500' Y='400'/>");
@@ -261,6 +258,18 @@ namespace Tests.Brawler
             Assert.True(Within(() => m_player.currentPlayerClass == tank && m_player.doppleGanger.Active && tank.Visible));
             Assert.Same(fighter, m_player.doppleGanger.doppledClass);
             Assert.Equal(CharacterState.Dying, fighter.State);
+
+            s_keys.Add(Keys.Tab);
+            Assert.True(Within(() => tank.State == CharacterState.Reviving, 10));
+            Assert.Same(tank, m_player.currentPlayerClass);
+            Assert.True(Within(() => !fighter.IsKilled));
+            s_keys.Remove(Keys.Tab);
+            Assert.Equal(CharacterState.Idle, fighter.State);
+            Assert.False(m_player.doppleGanger.Active);
+
+            Frames(5);
+            Press(Keys.Tab);
+            Assert.Same(fighter, m_player.currentPlayerClass);
         }
 
         // A coin flies to the nearest player (its magnet turns it with CDGMath.TurnToFace) and is collected where their

@@ -222,7 +222,7 @@ namespace Brawler2D
         public void SwapClass(PlayerSpawnAnimType spawnAnimType, ClassType classType)
         {
             if (classType == ClassType.None) { classType = GetOtherClassType(); }
-            if (classType == ClassType.None) { return; }
+            if (classType == ClassType.None || GetClass(classType).IsKilled) { return; } // a downed class is revived, not swapped to
 
             ClassType previousClassType = m_currentClassType;
             PlayerClassObj previousClass = currentPlayerClass;
@@ -243,6 +243,7 @@ namespace Brawler2D
             }
 
             m_currentClassType = classType;
+            nextClass.Active = true; // a player's leaving (Reset) deactivates its classes
             nextClass.OnSwapIn();
             PlayerSpawnAnimator.SpawnPlayer(spawnAnimType, this, previousClassType);
         }
