@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Brawler2D;
 using Xunit;
 
@@ -39,9 +40,19 @@ namespace Tests.Brawler
         }
 
         // To the title screen: the boot's last screen, where a test that left the game in a level (or on the loading
-        // screen of a level that failed to load) goes back to.
+        // screen of a level that failed to load) goes back to. A load that threw never finishes: its coroutine is gone,
+        // the screen manager stays loading and only defers the title, so the test lets that load go first.
         public void ToTitle()
         {
+            if (Game.ScreenManager.IsLoading())
+            {
+                try { Game.RunOneFrame(); } // drops a coroutine that threw, or throws again for the previous test's load
+                catch (Exception) { }
+            }
+            var loads = (System.Collections.ICollection)typeof(LoadingScreen).GetField("currentLoadingCoroutines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (Game.ScreenManager.IsLoading() && loads.Count == 0 && Game.ScreenManager.CurrentScreen is LoadingScreen loading
+                && !(bool)typeof(LoadingScreen).GetField("m_loadingComplete", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loading))
+                typeof(BrawlerScreenManager).GetField("m_screenIsLoading", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game.ScreenManager, false);
             if (Game.ScreenManager.CurrentScreenType != ScreenType.Title)
                 Game.ScreenManager.LoadScreen(ScreenType.Title);
             RunUntil(() => Game.ScreenManager.CurrentScreenType == ScreenType.Title, 5000);

@@ -42,6 +42,7 @@ namespace Tests.Brawler
             object loadout = m_game.ScreenManager.CurrentScreen;
             PlayerObj host = m_game.PlayerManager.GetPlayerAtPlayerIndex(0);
             ClassType firstClass = host.firstSwappableClassType, secondClass = host.secondSwappableClassType;
+            host.secondSwappableClassType = ClassType.None; // as a new player's (other tests give the host a teammate class)
             try
             {
                 RunUntil(() => GameKeys.Menu(panel) == MenuType.SelectProfile);
@@ -87,6 +88,7 @@ namespace Tests.Brawler
             m_boot.ToTitle();
             PlayerObj player = m_game.PlayerManager.ActivatePlayer(1);
             player.isHost = true;
+            player.secondSwappableClassType = ClassType.None;
             string dir = Directory.CreateTempSubdirectory().FullName;
             string file = Path.Combine(dir, "Level_SoloTest.xml");
             File.WriteAllText(file, "<Level><Start X='480' Y='400'/><Layer layerName='Game' gameLayer='true'/><GlobalZone X='0' Y='0' Width='960' Height='540'/></Level>");

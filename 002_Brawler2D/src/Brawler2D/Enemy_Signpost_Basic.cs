@@ -302,6 +302,10 @@ namespace Brawler2D
             killCountable = false;
             isNotEnemy = true;
             spawnLimitCountable = false;
+            foreach (object obj in game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Enemy_Signpost_Basic))
+            {
+            }
+            ChangeSprite("Sign_Character");
         }
         protected override void InitializeData()
         {

@@ -11,6 +11,10 @@ namespace Brawler2D
         {
             m_objType = (int)EnemyType.Breakable_ElectricFan_Basic;
             dropsGold = false;
+            foreach (object obj in game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Breakable_Campfire_Basic))
+            {
+            }
+            ChangeSprite("Prop_Campfire_Container");
         }
     }
 }

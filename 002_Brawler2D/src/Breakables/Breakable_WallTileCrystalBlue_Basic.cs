@@ -11,6 +11,9 @@ namespace Brawler2D
         {
             this.Name = "CrystalWallTile_Basic";
             m_objType = (int)EnemyType.Breakable_WallTileCrystalBlue_Basic;
+            foreach (object obj in game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Breakable_WallTileCrystalBlue_Basic))
+            {
+            }
             this.ChangeSprite("WallTileCrystal_Container");
         }
 

@@ -176,6 +176,12 @@ namespace Brawler2D
 
         public override IEnumerable<object> LoadContent()
         {
+            // Every Menoetius is drawn with the Enemy_Minotaur_Character of the Boss_Minotaur spritesheet
+            foreach (object o in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Boss_Minotaur))
+            {
+                yield return null;
+            }
+            ChangeSprite("Enemy_Minotaur_Character");
             foreach (object o in Game.EnemyManager.LoadEnemiesSpriteSheetsIfNeeded(SUMMON_LIST1, SUMMON_LIST2, SUMMON_LIST3))
             {
                 yield return null;

@@ -51,7 +51,7 @@ namespace FMOD_.Studio
             description = null;
             if (!m_initialized)
                 return RESULT.ERR_STUDIO_UNINITIALIZED;
-            if (m_bankList.Count == 0 || !(path.StartsWith("event:/") || path.StartsWith("snapshot:/")))
+            if (path == null || m_bankList.Count == 0 || !(path.StartsWith("event:/") || path.StartsWith("snapshot:/")))
                 return RESULT.ERR_EVENT_NOTFOUND;
 
             description = new EventDescription(m_instanceList);

@@ -380,6 +380,10 @@ namespace Brawler2D
             m_summonListIndex = Game.EnemyManager.GenerateRPEnemies(SUMMON_LIST, m_summonLevelDifference);
             m_summonListIndex2 = Game.EnemyManager.GenerateRPEnemies(SUMMON_LIST2, m_summonLevelDifference);
 
+            foreach (object o in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Enemy_Sun_Basic))
+            {
+                yield return null;
+            }
             m_sunContainer = new Enemy_Sun_Basic(Game);
             foreach (object sunAsset in m_sunContainer.LoadContent())
             {

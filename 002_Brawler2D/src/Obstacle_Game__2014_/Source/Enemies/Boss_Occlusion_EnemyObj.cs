@@ -52,8 +52,10 @@ namespace Brawler2D
         {
             m_occlusionObjList = new List<GameObj>();
 
-            m_occlusionLightSourceRT = new RenderTarget2D(Game.GraphicsDevice, 960, 540);
-            m_occlusionRT = new RenderTarget2D(Game.GraphicsDevice, 960, 540);
+            if (m_occlusionLightSourceRT == null || m_occlusionLightSourceRT.IsDisposed)
+                m_occlusionLightSourceRT = new RenderTarget2D(Game.GraphicsDevice, 960, 540);
+            if (m_occlusionRT == null || m_occlusionRT.IsDisposed)
+                m_occlusionRT = new RenderTarget2D(Game.GraphicsDevice, 960, 540);
             m_occlusionSprite = new BrawlerSpriteObj("LightSource_Sprite");
             m_occlusionSprite.forceDraw = true;
 

@@ -202,6 +202,10 @@ namespace Brawler2D
 
         public override IEnumerable<object> LoadContent()
         {
+            // Every Charon and his clones are drawn with the Enemy_Charon_Character of the Boss_Charon spritesheet
+            foreach (var item in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Boss_Charon))
+                yield return null;
+            ChangeSprite("Enemy_Charon_Character");
             foreach (var item in Game.EnemyManager.LoadEnemiesSpriteSheetsIfNeeded(SUMMON_LIST, SUMMON_LIST2))
                 yield return null;
 

@@ -10,6 +10,9 @@ namespace Brawler2D
             : base(game)
         {
             Name = "Chest_ExpertDud"; m_objType = 122;
+            foreach (object obj in game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Chest_Expert))
+            {
+            }
             ChangeSprite("Chest_Expert_Container");
         }
 

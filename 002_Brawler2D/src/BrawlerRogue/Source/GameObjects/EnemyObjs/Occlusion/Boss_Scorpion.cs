@@ -217,6 +217,11 @@ namespace Brawler2D
 
         #region Virtual Methods
         public override System.Collections.Generic.IEnumerable<object> LoadContent() {
+            // Every Lelantos is drawn with the Enemy_Scorpion_Character of the Boss_Scorpion spritesheet
+            foreach (object item in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Boss_Scorpion)) {
+                yield return null;
+            }
+            ChangeSprite("Enemy_Scorpion_Character");
             m_blankProjectileObj = new ProjectileObj("");
             m_blankProjectileObj.SourceObj = this;
             // Melee attack

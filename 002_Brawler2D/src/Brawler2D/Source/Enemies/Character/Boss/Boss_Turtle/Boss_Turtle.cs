@@ -277,6 +277,9 @@ namespace Brawler2D
 
         public override IEnumerable<object> LoadContent()
         {
+            // Every Coeus is drawn with the Enemy_Turtle_Character of the Boss_Turtle spritesheet
+            foreach (object o in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Boss_Turtle)) { yield return null; }
+            ChangeSprite("Enemy_Turtle_Character");
             foreach (object o in Game.EnemyManager.LoadEnemySpriteSheetIfNeeded(EnemyType.Enemy_Homing_Bomb)) { yield return null; }
             int bombIndex = m_game.EnemyManager.PreloadEnemy(EnemyType.Enemy_Homing_Bomb, Vector2.Zero);
             m_homingBombIndex = bombIndex;

@@ -553,7 +553,7 @@ namespace Brawler2D
                     enemy = new Enemy_WallCannon_Advanced(Game);
                     break;
                 case EnemyType.Enemy_WallCannon_Expert:
-                    enemy = new Enemy_WallCannon_Advanced(Game);
+                    enemy = new Enemy_WallCannon_Expert(Game);
                     break;
                 case EnemyType.Enemy_WallCannon_Miniboss:
                     enemy = new Enemy_WallCannon_Miniboss(Game);
