@@ -26,6 +26,11 @@ namespace Tests.Brawler
 
             typeof(GameController).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
             Game = new GameController(new string[0]);
+            // Each frame is one step of the game's clock of 1/30 s, its longest (MinimumFPS), however fast the renderer
+            // draws: the clock waits for a quicker frame and drops the time of a slower one.
+            Game.IsFixedTimeStep = true;
+            Game.TargetElapsedTime = TimeSpan.FromSeconds(1 / 30.0);
+            Game.MaxElapsedTime = Game.TargetElapsedTime;
             RunUntil(() => Game.gameLoaded);
         }
 
