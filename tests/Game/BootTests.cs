@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using Brawler2D;
@@ -28,8 +27,7 @@ namespace Tests.Brawler
             // The menu sweeps in over a second and a half, then Enter (Menu_Confirm) on Play opens its submenu.
             // RunOneFrame pumps no window events, so the key goes where SDL's key-down puts it: the key list
             // that MonoGame's Keyboard reads, and the game's InputManager with it.
-            Stopwatch shown = Stopwatch.StartNew();
-            while (shown.Elapsed < TimeSpan.FromSeconds(3))
+            for (int frame = 0; frame < 60; frame++)
             {
                 game.RunOneFrame();
             }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Brawler2D;
 using Xunit;
 
@@ -25,6 +26,11 @@ namespace Tests.Brawler
             Environment.SetEnvironmentVariable("HOME", Home);
 
             typeof(GameController).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+            // The test command keeps Mesa's software renderer on the calling thread (LP_NUM_THREADS=0), as its worker
+            // threads can deadlock the close of a game's display; this game, which runs many frames, draws with a worker
+            // a core (the renderer reads the variable when the window's display opens).
+            string threads = Environment.GetEnvironmentVariable("LP_NUM_THREADS");
+            setenv("LP_NUM_THREADS", Environment.ProcessorCount.ToString(), 1);
             Game = new GameController(new string[0]);
             // Each frame is one step of the game's clock of 1/30 s, its longest (MinimumFPS), however fast the renderer
             // draws: the clock waits for a quicker frame and drops the time of a slower one.
@@ -32,7 +38,22 @@ namespace Tests.Brawler
             Game.TargetElapsedTime = TimeSpan.FromSeconds(1 / 30.0);
             Game.MaxElapsedTime = Game.TargetElapsedTime;
             RunUntil(() => Game.gameLoaded);
+            if (threads == null)
+                unsetenv("LP_NUM_THREADS");
+            else
+                setenv("LP_NUM_THREADS", threads, 1);
         }
+
+        [DllImport("libc")]
+        private static extern int setenv(string name, string value, int overwrite);
+
+        [DllImport("libc")]
+        private static extern int unsetenv(string name);
+
+        // The renderer's workers are left with nothing in flight when the display closes (a frame still being drawn then
+        // deadlocks them).
+        [DllImport("libGL.so.1")]
+        private static extern void glFinish();
 
         public void RunUntil(Func<bool> condition, int maxFrames = MaxFrames)
         {
@@ -65,6 +86,7 @@ namespace Tests.Brawler
 
         public void Dispose()
         {
+            glFinish();
             Game.Dispose();
             GameController.g_game = null;
             BlitNet.enabled = false; // the title screen turns networking on; a new game starts with it off
