@@ -38,7 +38,7 @@ namespace Tests.Brawler
         {
             m_keysDown.Remove(Keys.Enter);
             m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 60));
         }
 
         // Runs the game until the condition holds, for so many frames at most, reading each dialogue that opens on the
@@ -66,7 +66,7 @@ namespace Tests.Brawler
         {
             m_game.ScreenManager.LoadScreen(ScreenType.Arena, name);
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == name
-                && (arena.GetType().Name == Path.GetFileNameWithoutExtension(name) || arena.GetType() == typeof(ArenaScreen)), 3000));
+                && (arena.GetType().Name == Path.GetFileNameWithoutExtension(name) || arena.GetType() == typeof(ArenaScreen)), 240));
             if (m_player.currentClassType != ClassType.Tank)
                 m_player.SwapClass(PlayerSpawnAnimType.Instant, ClassType.Tank);
         }
@@ -95,15 +95,26 @@ namespace Tests.Brawler
                 || (boss.m_currentLB != null && boss.m_currentLB.IsActive && (boss.m_currentLB.ActiveLS.Tag ?? "").StartsWith("Tag_CD"));
         }
 
-        // Hits the boss until a blow lands and hurts it, then brings it down to its last point and strikes it down.
+        // Hits the boss until a blow lands and hurts it, then brings it down to its last point and strikes it down (at
+        // which Prometheus turns invincible a while in his next phase).
         private void Defeat(EnemyObj boss)
         {
             float health = boss.CurrentHealth;
-            Assert.True(Within(() => { Hit(boss); return boss.CurrentHealth < health; }, 1200));
+            Assert.True(Within(() => { Hit(boss); return boss.CurrentHealth < health; }, 60));
             boss.CurrentHealth = 1;
-            Assert.True(Within(() => { if (boss.State != CharacterState.Dying) { Hit(boss); } return boss.State == CharacterState.Dying || boss.IsKilled; }, 1200));
+            Assert.True(Within(() => { if (boss.State != CharacterState.Dying) { Hit(boss); } return boss.State == CharacterState.Dying || boss.IsKilled; }, 800));
         }
 
+        // Whether the arena's script has come to its RunStageEndScript and past the check that no enemy is left: its
+        // closing logic set runs (the delays before the stage is set beaten and the wrap-up), the same for every arena.
+        private bool StageEnding()
+        {
+            RunLogicSetAction end = m_game.ScreenManager.arenaScreen.globalZoneList[0].objectiveLS.ActiveLogicAction as RunLogicSetAction;
+            return end != null && end.logicSet.ActiveLogicAction is DelayAction;
+        }
+
+        // Each boss's defeat (its death sequence, which answers the script's WaitForExternalCall) brings its arena's script to
+        // its RunStageEndScript; the rest of that script, on to the wrap-up, is the Scorpions' arena's below.
         [Theory]
         [InlineData("Level_W01_TitanBoss_01", EnemyType.Boss_Minotaur)]
         [InlineData("Level_W02_TitanBoss_01", EnemyType.Boss_Turtle)]
@@ -115,13 +126,13 @@ namespace Tests.Brawler
         {
             LoadArena(level);
             EnemyObj boss = null;
-            Assert.True(Within(() => (boss = Boss(type)) != null && boss.Active));
-            Assert.True(Within(() => Attacking(boss), 3000));
+            Assert.True(Within(() => (boss = Boss(type)) != null && boss.Active, 60));
+            Assert.True(Within(() => Attacking(boss), 500));
 
             Defeat(boss);
 
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 3000, true));
-            Assert.True(boss.IsKilled);
+            Assert.True(Within(StageEnding, 1500));
+            Assert.True(Within(() => boss.IsKilled, 120));
         }
 
         // Lelantos's arena holds two scorpions (the second digs out by the players once the first is down to half its
@@ -132,15 +143,15 @@ namespace Tests.Brawler
             LoadArena("Level_W03_TitanBoss_01");
             EnemyObj first = null, second = null;
             Assert.True(Within(() => (first = Boss(EnemyType.Boss_Scorpion)) != null && (second = Boss(EnemyType.Boss_Scorpion_Advanced)) != null
-                && first.Active && second.Active));
-            Assert.True(Within(() => Attacking(first), 3000));
+                && first.Active && second.Active, 60));
+            Assert.True(Within(() => Attacking(first), 500));
 
             Defeat(first);
-            Assert.True(Within(() => first.IsKilled, 1200));
-            Assert.False(m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp);
+            Assert.True(Within(() => first.IsKilled, 800));
+            Assert.False(StageEnding());
 
             Defeat(second);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 3000, true));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 900, true));
         }
 
         // The bosses that no arena names (the red Menoetius, the expert Coeus, Charon's clones) and the enemies tied to the
@@ -160,18 +171,18 @@ namespace Tests.Brawler
             LoadArena(file);
 
             EnemyObj[] enemies = null;
-            Assert.True(Within(() => (enemies = types.Select(Boss).ToArray()).All(e => e != null && e.Active)));
-            Within(() => false, 300);
+            Assert.True(Within(() => (enemies = types.Select(Boss).ToArray()).All(e => e != null && e.Active), 120));
+            Within(() => false, 150);
             Assert.All(enemies, e => Assert.True(e.NumChildren > 0 && e.TotalFrames > 1, e.GetType().Name));
             foreach (EnemyObj enemy in enemies.Where(e => e.weaponCollidable && !e.isNotEnemy))
             {
                 float health = enemy.CurrentHealth;
-                Assert.True(Within(() => { Hit(enemy); return enemy.CurrentHealth < health; }, 300), enemy.GetType().Name);
+                Assert.True(Within(() => { Hit(enemy); return enemy.CurrentHealth < health; }, 60), enemy.GetType().Name);
             }
 
             foreach (EnemyObj enemy in enemies)
                 m_game.EnemyManager.KillEnemy(enemy);
-            Assert.True(Within(() => enemies.All(e => e.IsKilled), 300));
+            Assert.True(Within(() => enemies.All(e => e.IsKilled), 60));
             Directory.Delete(dir, true);
         }
     }
