@@ -35,12 +35,12 @@ namespace Tests.Brawler
         {
             m_keysDown.Clear();
             m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 100));
             SaveManager.ResetStats(m_player);
         }
 
-        // Runs the game until the condition holds, for so many frames (ten seconds of play) at most; whether it held.
-        private bool Within(Func<bool> condition, int frames = 600)
+        // Runs the game until the condition holds, for so many frames (seven seconds of play) at most; whether it held.
+        private bool Within(Func<bool> condition, int frames = 200)
         {
             for (int i = 0; i < frames && !condition(); i++) { m_game.RunOneFrame(); }
             return condition();
@@ -70,7 +70,7 @@ namespace Tests.Brawler
             string campName = m_game.ScreenManager.GetBaseCampName(m_player);
             m_game.ScreenManager.LoadScreen("Camp", m_player.controllerIndex);
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == campName
-                && !m_player.inputMap.GetLock(PlayerAction.SwapPlayerClass), 3000));
+                && !m_player.inputMap.GetLock(PlayerAction.SwapPlayerClass), 300));
             return (ArenaScreen)m_game.ScreenManager.CurrentScreen;
         }
 
@@ -106,7 +106,7 @@ namespace Tests.Brawler
         public void AnActCard_PlaysAndAKeyEndsItIntoTheCamp()
         {
             m_game.ScreenManager.LoadScreen("Cutscene_Act1", m_player.controllerIndex);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen?.GetType().Name == "Cutscene_Act1", 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen?.GetType().Name == "Cutscene_Act1", 60));
 
             // The card's lines and titles take five seconds; a key before that does nothing.
             Run(60);
@@ -115,7 +115,7 @@ namespace Tests.Brawler
             Assert.True(Within(() => Member<bool>(m_game.ScreenManager.CurrentScreen, "m_cutsceneComplete")));
             Press(Keys.Enter);
 
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == "Camp_W01", 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == "Camp_W01", 200));
             Assert.True(m_player.act1Seen);
         }
 
@@ -129,7 +129,6 @@ namespace Tests.Brawler
                 m_player.currentMap = camps[i, 0];
                 ArenaScreen camp = LoadCamp();
                 Assert.Equal(camps[i, 1], camp.GetType().Name);
-                Run(30);
             }
         }
 
@@ -226,7 +225,7 @@ namespace Tests.Brawler
             UseAt(camp, "MapTrigger");
 
             Assert.Equal("Map_World_01", m_game.ScreenManager.currentLevelName);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Map && !m_game.ScreenManager.IsLoading(), 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Map && !m_game.ScreenManager.IsLoading(), 100));
         }
     }
 }

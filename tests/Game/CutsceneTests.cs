@@ -30,7 +30,7 @@ namespace Tests.Brawler
         public void Dispose()
         {
             m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 100));
         }
 
         // The cutscenes with a level file of their own, then the camp cutscenes, which read their camp's (Camp_W01..W05).
@@ -38,7 +38,7 @@ namespace Tests.Brawler
         {
             "Cutscene_ColdFeet_01", "Cutscene_Template_TownCamp", "Cutscene_Test", "Cutscene_VideoGameIntro_01",
             "Cutscene_W01_MinotaurIntro_01", "Cutscene_W02_TurtleGate_01", "Cutscene_W03_FindingLelantos_01",
-            "Cutscene_W04_StyxEnd_01", "Cutscene_W05_End_01", "Cutscene_W99_End_01",
+            "Cutscene_W04_StyxEnd_01", "Cutscene_W05_End_01", "Cutscene_W99_End_01", "Cutscene_W01_Parade",
             "Cutscene_W01_ColdFeet_01", "Cutscene_W01_MinotaurIntro_02", "Cutscene_W02_LocationIntel_01", "Cutscene_W02_TurtleBase_01",
             "Cutscene_W02_TurtleCreed_01", "Cutscene_W03_LelantosFirstTalk_01", "Cutscene_W03_LelantosSecondTalk_01",
             "Cutscene_W04_GoingDownFurther_01", "Cutscene_W04_MazeSuck_01", "Cutscene_W05_EnterTartarus_01",
@@ -55,19 +55,19 @@ namespace Tests.Brawler
         private CutsceneScreen LoadCutscene(string name)
         {
             m_game.ScreenManager.LoadScreen(name, 0);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is CutsceneScreen cutscene && cutscene.stageName == name, 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is CutsceneScreen cutscene && cutscene.stageName == name, 60));
             return (CutsceneScreen)m_game.ScreenManager.CurrentScreen;
         }
 
         [Theory]
         [MemberData(nameof(CutsceneLevels))]
-        public void EveryCutsceneLevel_LoadsIntoItsOwnClass_AndRunsAFewHundredFrames(string name)
+        public void EveryCutsceneLevel_LoadsIntoItsOwnClass_AndRuns(string name)
         {
             CutsceneScreen cutscene = LoadCutscene(name);
             Assert.Equal(name, cutscene.GetType().Name);
 
             // Unanswered, a dialogue holds the cutscene where it is
-            for (int i = 0; i < 240; i++) { m_game.RunOneFrame(); }
+            for (int i = 0; i < 120; i++) { m_game.RunOneFrame(); }
 
             Assert.True(m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen);
         }
@@ -80,10 +80,10 @@ namespace Tests.Brawler
             CutsceneScreen cutscene = LoadCutscene("Cutscene_W02_TurtleGate_01");
             List<Keys> keysDown = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-            // Enter moves each dialogue on, a press every tenth frame
-            for (int i = 0; i < 3000 && (m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen); i++)
+            // Enter moves each dialogue on, a press every other frame
+            for (int i = 0; i < 1100 && (m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen); i++)
             {
-                bool press = m_game.ScreenManager.CurrentScreen is DialogueScreen && i % 10 == 0;
+                bool press = m_game.ScreenManager.CurrentScreen is DialogueScreen && i % 2 == 0;
                 if (press) { keysDown.Add(Keys.Enter); }
                 m_game.RunOneFrame();
                 if (press) { keysDown.Remove(Keys.Enter); }

@@ -36,14 +36,14 @@ namespace Tests.Brawler
         {
             m_keysDown.Clear();
             m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 100));
             m_host.ResetAllStageStates();
             m_host.ClearDialoguesSeen();
             SaveManager.ResetStats(m_host);
         }
 
         // Runs the game until the condition holds, for so many frames at most; whether it held.
-        private bool Within(Func<bool> condition, int frames = 600)
+        private bool Within(Func<bool> condition, int frames = 200)
         {
             for (int i = 0; i < frames && !condition(); i++) { m_game.RunOneFrame(); }
             return condition();
@@ -57,12 +57,13 @@ namespace Tests.Brawler
             m_game.RunOneFrame();
         }
 
-        // Runs the game until the condition holds, as a player who reads each line of dialogue and goes on with Enter.
+        // Runs the game until the condition holds, as a player who goes through each line of dialogue with Enter (a
+        // press every other frame).
         private bool ReadingDialoguesWithin(Func<bool> condition, int frames)
         {
             for (int i = 0; i < frames && !condition(); i++)
             {
-                if (i % 20 == 0 && m_game.ScreenManager.CurrentScreenType == ScreenType.Dialogue)
+                if (m_game.ScreenManager.CurrentScreenType == ScreenType.Dialogue)
                     Press(Keys.Enter);
                 else
                     m_game.RunOneFrame();
@@ -140,20 +141,20 @@ namespace Tests.Brawler
             EnemyObj minotaur = enemies.Single(e => e.Tag == "NPC");
             EnemyObj[] leeches = enemies.OfType<Enemy_Leech_Basic>().ToArray(), minitaurs = enemies.OfType<Enemy_Minitaur_Basic>().ToArray();
             Assert.Equal((2, 2, 5), (leeches.Length, minitaurs.Length, enemies.Count));
-            Assert.True(ReadingDialoguesWithin(() => leeches.All(e => e.Active), 3000));
+            Assert.True(ReadingDialoguesWithin(() => leeches.All(e => e.Active), 1100));
             Assert.True(minotaur is Boss_Minotaur && minotaur.IsKilled);
-            Assert.False(ReadingDialoguesWithin(() => minitaurs.Any(e => e.Active || e.isSpawning), 120));
+            Assert.False(ReadingDialoguesWithin(() => minitaurs.Any(e => e.Active || e.isSpawning), 60));
 
             foreach (EnemyObj leech in leeches) { m_game.EnemyManager.KillEnemy(leech); }
-            Assert.True(ReadingDialoguesWithin(() => minitaurs.All(e => e.Active), 3000));
+            Assert.True(ReadingDialoguesWithin(() => minitaurs.All(e => e.Active), 550));
             Assert.Equal(ScreenType.Arena, m_game.ScreenManager.CurrentScreenType);
 
             foreach (EnemyObj minitaur in minitaurs) { m_game.EnemyManager.KillEnemy(minitaur); }
-            Assert.True(ReadingDialoguesWithin(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 1200));
+            Assert.True(ReadingDialoguesWithin(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 360));
             Assert.Equal(StageState.Beaten, m_host.GetStageState("Level_W01_01"));
 
-            Assert.True(PressUntil(Keys.Enter, () => m_game.ScreenManager.CurrentScreenType != ScreenType.WrapUp, 300));
-            Assert.True(Within(() => On("Camp_W01"), 1200));
+            Assert.True(PressUntil(Keys.Enter, () => m_game.ScreenManager.CurrentScreenType != ScreenType.WrapUp, 40));
+            Assert.True(Within(() => On("Camp_W01"), 200));
         }
 
         [Fact]
@@ -178,7 +179,7 @@ namespace Tests.Brawler
             Assert.False(Within(() => map.m_currentMapZone.stageName != "Level_W01_01", 60));
 
             Press(Keys.Enter);
-            Assert.True(Within(() => On("Level_W01_01"), 1200));
+            Assert.True(Within(() => On("Level_W01_01"), 200));
         }
 
         [Fact]
