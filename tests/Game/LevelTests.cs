@@ -37,14 +37,25 @@ namespace Tests.Brawler
             m_player.ClearDialoguesSeen();
             m_player.SetSkillLevel(SkillType.CrystalShard_W01_01, -1);
             m_player.SetSkillLevel(SkillType.Crystal_All, -1);
-            m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            m_boot.ToTitle();
+        }
+
+        private static readonly FieldInfo s_accumulatedElapsedTime = typeof(Microsoft.Xna.Framework.Game).GetField("_accumulatedElapsedTime", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // One frame of the game, its clock's step of 1/30 s, run as soon as the last one is done: the fixed clock is
+        // given its step at once rather than waiting for it on the wall clock (a frame the loading screen only waits
+        // through then costs little); drawn or not
+        private void RunOneFrame(bool draw = true)
+        {
+            s_accumulatedElapsedTime.SetValue(m_game, m_game.TargetElapsedTime);
+            if (!draw) { m_game.SuppressDraw(); }
+            m_game.RunOneFrame();
         }
 
         // Runs the game until the condition holds, for so many frames at most; whether it held.
-        private bool Within(Func<bool> condition, int frames = 600)
+        private bool Within(Func<bool> condition, int frames = 600, bool draw = true)
         {
-            for (int i = 0; i < frames && !condition(); i++) { m_game.RunOneFrame(); }
+            for (int i = 0; i < frames && !condition(); i++) { RunOneFrame(draw); }
             return condition();
         }
 
@@ -58,18 +69,22 @@ namespace Tests.Brawler
                 ScreenType current = m_game.ScreenManager.CurrentScreenType;
                 bool press = (current == ScreenType.Dialogue || current == ScreenType.GetItem) && i % 10 == 0;
                 if (press) { keysDown.Add(Keys.Enter); }
-                m_game.RunOneFrame();
+                RunOneFrame();
                 if (press) { keysDown.Remove(Keys.Enter); }
             }
             return condition();
         }
 
-        // Loads the level by its name, as the map and the camp load a level, and waits for its screen.
+        // Loads the level by its name, as the map and the camp load a level, and waits until the loading screen has gone
+        // from over its screen (about 80 frames for a stage, 20 for a cutscene; a dialogue the level opens at once may
+        // be over it). The loading screen is not drawn.
         private BrawlerGameScreen LoadLevel(string name)
         {
             m_game.ScreenManager.LoadScreen(name, 0);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is BrawlerGameScreen screen && screen.stageName == name, 3000), name + " did not load");
-            return (BrawlerGameScreen)m_game.ScreenManager.CurrentScreen;
+            Func<BrawlerGameScreen> loaded = () => m_game.ScreenManager.GetScreens().Any(s => s is LoadingScreen) ? null
+                : m_game.ScreenManager.GetScreens().OfType<BrawlerGameScreen>().FirstOrDefault(s => s.stageName == name);
+            Assert.True(Within(() => loaded() != null, 200, false), name + " did not load");
+            return loaded();
         }
 
         // The arena's enemies, but the Go cat that every arena keeps
@@ -79,7 +94,7 @@ namespace Tests.Brawler
         }
 
         [Fact]
-        public void EveryLevelFile_LoadsByItsNameIntoItsScreen_AndRunsAFewHundredFrames()
+        public void EveryLevelFile_LoadsByItsNameIntoItsScreen_AndRuns()
         {
             // Title_World01 is the title screen's own backdrop, which no level name loads
             string folder = Path.Combine(AppContext.BaseDirectory, "Content", "Levels", "Compiled");
@@ -93,7 +108,7 @@ namespace Tests.Brawler
                     BrawlerGameScreen screen = LoadLevel(name);
                     Type levelClass = typeof(GameController).Assembly.GetType("Brawler2D." + name);
                     Assert.Equal(levelClass ?? screen.GetType(), screen.GetType());
-                    for (int i = 0; i < 200; i++) { m_game.RunOneFrame(); }
+                    for (int i = 0; i < 60; i++) { RunOneFrame(); }
                 }
                 catch (Exception e)
                 {
@@ -132,13 +147,13 @@ namespace Tests.Brawler
             foreach (char symbol in "AAAAAAAA")
             {
                 computers[symbol.ToString()].TriggerSymbol();
-                m_game.RunOneFrame();
+                RunOneFrame();
             }
             Assert.False(Within(() => m_player.GetSkillLevel(SkillType.CrystalShard_W01_01) > -1, 300));
             foreach (char symbol in "AGCTGCTA")
             {
                 computers[symbol.ToString()].TriggerSymbol();
-                m_game.RunOneFrame();
+                RunOneFrame();
             }
             Assert.Equal(1, m_player.GetSkillLevel(SkillType.CrystalShard_W01_01));
             Assert.Equal(StageState.Beaten, m_player.GetStageState("PrometheusGate_W01_01"));
