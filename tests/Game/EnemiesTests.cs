@@ -63,6 +63,11 @@ namespace Tests.Brawler
         {
             m_boot = boot;
             m_game = boot.Game;
+            ToTitleWithHost();
+        }
+
+        private void ToTitleWithHost()
+        {
             m_boot.ToTitle();
             m_player = m_game.PlayerManager.ActivatePlayer(1);
             m_player.isHost = true;
@@ -89,107 +94,158 @@ namespace Tests.Brawler
             return (List<string>)typeof(CDConsole).GetField("m_lines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
-        // The attacker's hits of so much damage, a quarter of a second apart as the hit list lets them land (one that
-        // dodges, is knocked down or is in an action that a hit cannot interrupt takes none), until the condition holds.
-        private bool Hits(EnemyObj enemy, PlayerClassObj attacker, Func<float> damage, Func<bool> condition)
-        {
-            for (int i = 0; i < 600 && !condition(); i++)
-            {
-                if (i % 16 == 0)
-                {
-                    enemy.HitCharacter(attacker, enemy.Position, damage());
-                }
-                m_game.RunOneFrame();
-            }
-            return condition();
-        }
-
-        // Each type in a stage of its own, spawned by the stage's script at marker 0 with the host at the right: it
-        // spawns, acts for four seconds with no name, label or child missing, and takes the host's hits through the
+        // The types a batch of 16 at a time, each batch in a stage of its own, spawned together by the stage's script
+        // (with room under the spawn limit for all) at markers 0, 1, 2... on both sides of the host, whom the script
+        // makes invincible (as a boss arena's script may) so that a batch cannot down him: each spawns, acts for four
+        // seconds (most come to attack him) with no name, label or child missing, and takes the host's hits through the
         // damage entry that a player's weapon box reaches (EnemyObj.CollisionResponse): an enemy loses health and a hit
-        // of the rest kills it; allies, hazards and props (isNotEnemy) take the hit by their own rules.
+        // of the rest kills it; allies, hazards and props (isNotEnemy) take the hit by their own rules. A batch that
+        // throws is walked again a type at a time, which names the type.
         [Fact]
         public void EveryOrdinaryEnemy_SpawnsActsTakesDamageAndDies()
         {
             List<string> failures = new List<string>();
-            foreach (EnemyType type in OrdinaryTypes)
+            for (int i = 0; i < OrdinaryTypes.Length; i += BatchSize)
             {
+                EnemyType[] batch = OrdinaryTypes.Skip(i).Take(BatchSize).ToArray();
                 try
                 {
-                    failures.AddRange(Walk(type).Select(failure => type + ": " + failure));
+                    failures.AddRange(Walk(batch));
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    failures.Add(type + ": " + e.GetType().Name + ": " + e.Message + " at " + string.Join(" / ", e.StackTrace.Split('\n').Take(3).Select(line => line.Trim())));
+                    foreach (EnemyType type in batch)
+                    {
+                        ToTitleWithHost();
+                        try
+                        {
+                            failures.AddRange(Walk(new[] { type }));
+                        }
+                        catch (Exception e)
+                        {
+                            failures.Add(type + ": " + e.GetType().Name + ": " + e.Message + " at " + string.Join(" / ", e.StackTrace.Split('\n').Take(3).Select(line => line.Trim())));
+                        }
+                    }
                 }
             }
             Assert.True(failures.Count == 0, string.Join("\n", failures));
         }
 
-        private IEnumerable<string> Walk(EnemyType type)
+        private const int BatchSize = 16;
+
+        private IEnumerable<string> Walk(EnemyType[] types)
         {
-            string file = Path.Combine(m_dir, "Level_EnemiesTest_" + type + ".xml");
+            string file = Path.Combine(m_dir, "Level_EnemiesTest_" + types[0] + ".xml");
             File.WriteAllText(file, @"<Level>
-  <Start X='800' Y='400'/>
+  <Start X='520' Y='370'/>
   <Layer layerName='Game' gameLayer='true'/>
-  <GlobalZone X='0' Y='0' Width='960' Height='540'>SpawnEnemy(" + type + @", 0);</GlobalZone>
-  <Marker Name='0' X='300' Y='400'/>
-</Level>");
+  <GlobalZone X='0' Y='0' Width='960' Height='540'>SetGlobalEnemySpawnLimit(100); MakePlayersInvincible(true); "
+                + string.Concat(types.Select((type, i) => "SpawnEnemy(" + type + ", " + i + "); ")) + @"</GlobalZone>
+" + string.Concat(types.Select((type, i) => "  <Marker Name='" + i + "' X='" + (180 + i / 4 * 140 + i / 8 * 260) + "' Y='" + (250 + i % 4 * 80) + "'/>\n")) + @"</Level>");
             m_game.PlayerManager.ResetAllPlayerStates(true);
             m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
-            if (!Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == file, 3000))
+            if (!Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == file, 600))
             {
-                return new[] { "its stage does not load" };
+                return new[] { string.Join(", ", types) + ": their stage does not load" };
             }
             ArenaScreen stage = m_game.ScreenManager.arenaScreen;
-            EnemyObj enemy = stage.currentAndGlobalEnemyArray.data.Take(stage.currentAndGlobalEnemyArray_count).Single(e => e.objType == (int)type);
-            if (!Within(() => enemy.Active && !enemy.isSpawning))
+            // Each type's enemy: the one of its class, else (a type made as another's class) the one of its number.
+            List<EnemyObj> made = stage.currentAndGlobalEnemyArray.data.Take(stage.currentAndGlobalEnemyArray_count).ToList();
+            EnemyObj[] enemies = types.Select(type => made.FirstOrDefault(e => e.GetType().Name == type.ToString())).ToArray();
+            made.RemoveAll(e => enemies.Contains(e));
+            for (int i = 0; i < types.Length; i++)
             {
-                return new[] { "it does not spawn" };
+                if (enemies[i] == null)
+                {
+                    enemies[i] = made.First(e => e.objType == (int)types[i]);
+                    made.Remove(enemies[i]);
+                }
             }
-
-            // From its spawn on, any sprite or container asked for and missing is a failure (while it is made, a
-            // subclass's base constructor asks for the base's container before the subclass changes to its own).
             List<string> failures = new List<string>();
-            ConsoleLines().Clear();
-            Within(() => false, 240);
-            if (enemy.NumChildren == 0)
+            Within(() => enemies.All(e => e.Active && !e.isSpawning), 450);
+            List<int> subjects = new List<int>();
+            for (int i = 0; i < types.Length; i++)
             {
-                failures.Add("it has no sprite");
+                if (enemies[i].Active && !enemies[i].isSpawning)
+                {
+                    subjects.Add(i);
+                }
+                else
+                {
+                    failures.Add(types[i] + ": it does not spawn");
+                }
             }
 
+            // From their spawn on, any sprite or container asked for and missing is a failure (while one is made, a
+            // subclass's base constructor asks for the base's container before the subclass changes to its own). They
+            // act for four seconds.
+            ConsoleLines().Clear();
+            Within(() => false, 120);
+            foreach (int i in subjects.Where(i => enemies[i].NumChildren == 0))
+            {
+                failures.Add(types[i] + ": it has no sprite");
+            }
+
+            // A sign shows the text of its tag, which a stage's end script gives it (RunStageEndScript's fourth argument).
+            foreach (Enemy_Signpost_Basic sign in enemies.OfType<Enemy_Signpost_Basic>())
+            {
+                sign.Tag = "Sign_" + sign.GetType().Name;
+            }
+
+            // The host's hits, a quarter of a second apart as the hit list lets them land (one that dodges, is knocked
+            // down or is in an action that a hit cannot interrupt takes none): a third of its health until it loses
+            // some, then the rest until it dies. Invincible (the BlackMask miniboss for its first 32 seconds, an Expert
+            // by its commander effect for 10), it takes none of a hit; its invincibility is then ended as its running
+            // out would end it. One that is not an enemy takes one hit and goes on for two seconds.
             PlayerClassObj attacker = m_player.currentPlayerClass;
-            if (enemy.isNotEnemy)
+            Dictionary<int, float> healthBefore = subjects.ToDictionary(i => i, i => enemies[i].CurrentHealth);
+            HashSet<int> damaged = new HashSet<int>(), done = new HashSet<int>();
+            for (int frame = 0; frame < 450 && done.Count < subjects.Count; frame++)
             {
-                enemy.HitCharacter(attacker, enemy.Position, (float)Math.Ceiling(enemy.MaxHealth / 3f));
-                Within(() => false, 60);
-            }
-            else
-            {
-                // Invincible (the BlackMask miniboss for its first 32 seconds, an Expert by its commander effect for
-                // 10), it takes none of a hit; its invincibility is then ended as its running out would end it.
-                if (enemy.hasStatusEffect(StatusEffect.Invincible))
+                foreach (int i in subjects.Where(i => !done.Contains(i)))
                 {
-                    float before = enemy.CurrentHealth;
-                    enemy.HitCharacter(attacker, enemy.Position, (float)Math.Ceiling(enemy.MaxHealth / 3f));
-                    if (enemy.CurrentHealth < before)
+                    EnemyObj enemy = enemies[i];
+                    if (enemy.isNotEnemy)
                     {
-                        failures.Add("it takes damage while invincible");
+                        if (frame == 0)
+                        {
+                            enemy.HitCharacter(attacker, enemy.Position, (float)Math.Ceiling(enemy.MaxHealth / 3f));
+                        }
+                        else if (frame >= 60)
+                        {
+                            done.Add(i);
+                        }
+                        continue;
                     }
-                    enemy.RemoveStatusEffect(StatusEffect.Invincible, true);
+                    if (enemy.CurrentHealth < healthBefore[i])
+                    {
+                        damaged.Add(i);
+                    }
+                    if (enemy.IsKilled && !enemy.Active)
+                    {
+                        done.Add(i);
+                    }
+                    else if (frame % 16 == 0 && enemy.CurrentHealth > 0)
+                    {
+                        if (enemy.hasStatusEffect(StatusEffect.Invincible))
+                        {
+                            float before = enemy.CurrentHealth;
+                            enemy.HitCharacter(attacker, enemy.Position, (float)Math.Ceiling(enemy.MaxHealth / 3f));
+                            if (enemy.CurrentHealth < before)
+                            {
+                                failures.Add(types[i] + ": it takes damage while invincible");
+                            }
+                            enemy.RemoveStatusEffect(StatusEffect.Invincible, true);
+                        }
+                        enemy.HitCharacter(attacker, enemy.Position, (float)Math.Ceiling(damaged.Contains(i) ? enemy.CurrentHealth : enemy.MaxHealth / 3f));
+                    }
                 }
-                float health = enemy.CurrentHealth;
-                if (!Hits(enemy, attacker, () => (float)Math.Ceiling(enemy.MaxHealth / 3f), () => enemy.CurrentHealth < health))
-                {
-                    failures.Add("it takes no damage");
-                }
-                if (!Hits(enemy, attacker, () => (float)Math.Ceiling(enemy.CurrentHealth), () => enemy.CurrentHealth <= 0) || !Within(() => enemy.IsKilled && !enemy.Active))
-                {
-                    failures.Add("it does not die");
-                }
+                m_game.RunOneFrame();
             }
-            failures.AddRange(ConsoleLines().Where(line => line.StartsWith("Failed to change")));
-            return failures.Distinct();
+            failures.AddRange(subjects.Where(i => !enemies[i].isNotEnemy && !damaged.Contains(i)).Select(i => types[i] + ": it takes no damage"));
+            failures.AddRange(subjects.Where(i => damaged.Contains(i) && !done.Contains(i)).Select(i => types[i] + ": it does not die"));
+            failures.AddRange(ConsoleLines().Where(line => line.StartsWith("Failed to change")).Distinct().Select(line => string.Join(", ", types) + ": " + line));
+            return failures;
         }
     }
 }
