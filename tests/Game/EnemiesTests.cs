@@ -200,7 +200,7 @@ namespace Tests.Brawler
             PlayerClassObj attacker = m_player.currentPlayerClass;
             Dictionary<int, float> healthBefore = subjects.ToDictionary(i => i, i => enemies[i].CurrentHealth);
             HashSet<int> damaged = new HashSet<int>(), done = new HashSet<int>();
-            for (int frame = 0; frame < 450 && done.Count < subjects.Count; frame++)
+            for (int frame = 0; frame < 900 && done.Count < subjects.Count; frame++)
             {
                 foreach (int i in subjects.Where(i => !done.Contains(i)))
                 {

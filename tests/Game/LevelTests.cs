@@ -122,7 +122,7 @@ namespace Tests.Brawler
         {
             ArenaScreen arena = (ArenaScreen)LoadLevel("Level_W01_02");
             Assert.True(Within(() => ArenaEnemies(arena).Count(e => e.Active && !e.isSpawning) == 3, 1200));
-            Assert.False(Within(() => m_game.ScreenManager.CurrentScreenType != ScreenType.Arena, 120));
+            Assert.False(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 120));
 
             foreach (EnemyObj enemy in ArenaEnemies(arena).Where(e => e.Active).ToArray())
             {

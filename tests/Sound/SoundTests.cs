@@ -211,12 +211,14 @@ namespace Tests.Sound
             StatsHelper.Update(0);
             SteamAPI.RunCallbacks();
 
+            int before; // the stats live for the run: the game's tests may have started World 2's stages
+            SteamUserStats.GetStat("W02_START", out before);
             StatsHelper.LevelStarted("W02");
             StatsHelper.Update(0);
 
             int starts;
             Assert.True(SteamUserStats.GetStat("W02_START", out starts));
-            Assert.Equal(1, starts);
+            Assert.Equal(before + 1, starts);
         }
     }
 }
