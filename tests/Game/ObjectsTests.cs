@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Brawler2D;
 using JalmeVik;
 using Microsoft.Xna.Framework;
@@ -101,17 +102,26 @@ namespace Tests.Brawler
         [Fact]
         public void SpawnEnemy_WaitsForRoomUnderTheSpawnLimit_UnlessItOverridesIt()
         {
-            // Room for one dummy (0.1) and not two
+            // Room for one dummy (0.1) and not two; the limit the game had is given back for the other tests
+            FieldInfo limitField = typeof(EnemyManager).GetField("m_enemySpawnLimit", BindingFlags.NonPublic | BindingFlags.Instance);
+            object limit = limitField.GetValue(m_game.EnemyManager);
             m_game.EnemyManager.SetEnemySpawnLimit(new[] { 0.15f, 0.15f, 0.15f, 0.15f });
-            LoadArena("Level_ObjectsTest_SpawnLimit", "SpawnEnemy(Enemy_Dummy_Basic, 0); SpawnEnemy(Enemy_Dummy_Basic, 1, true); SpawnEnemy(Enemy_Dummy_Basic, 2);");
-            EnemyObj first = DummyAt(300), overriding = DummyAt(200), waiting = DummyAt(100);
+            try
+            {
+                LoadArena("Level_ObjectsTest_SpawnLimit", "SpawnEnemy(Enemy_Dummy_Basic, 0); SpawnEnemy(Enemy_Dummy_Basic, 1, true); SpawnEnemy(Enemy_Dummy_Basic, 2);");
+                EnemyObj first = DummyAt(300), overriding = DummyAt(200), waiting = DummyAt(100);
 
-            Assert.True(Within(() => first.Active && overriding.Active));
-            Assert.False(Within(() => waiting.Active || waiting.isSpawning, 120));
+                Assert.True(Within(() => first.Active && overriding.Active));
+                Assert.False(Within(() => waiting.Active || waiting.isSpawning, 120));
 
-            m_game.EnemyManager.KillEnemy(first);
-            m_game.EnemyManager.KillEnemy(overriding);
-            Assert.True(Within(() => waiting.Active));
+                m_game.EnemyManager.KillEnemy(first);
+                m_game.EnemyManager.KillEnemy(overriding);
+                Assert.True(Within(() => waiting.Active));
+            }
+            finally
+            {
+                limitField.SetValue(m_game.EnemyManager, limit);
+            }
         }
 
         [Fact]
