@@ -66,9 +66,11 @@ namespace Brawler2D
             m_numEnemiesKilledList = new List<int>(new int[(int)EnemyType.ENEMY_COUNTABLE_INDEX_1]);
         }
 
-        /// <summary>The starting kit of a new profile: each class owns and wears its basic equipment.</summary>
+        /// <summary>The starting kit of a new profile: each class has its attack and its three skills, and owns and wears its
+        /// basic equipment.</summary>
         public void InitializeStats()
         {
+            for (SkillType type = SkillType.Eng_Skill_A; type <= SkillType.Fight_Skill_Y; type++) { SetSkillLevel(type, 1); }
             for (int i = 1; i < (int)EquipmentType.ENDOFLINE; i++)
             {
                 if (IsBasicEquipment((EquipmentType)i)) { SetEquipmentState((EquipmentType)i, EquipmentState.OwnedButNotMastered, false); }
@@ -112,7 +114,7 @@ namespace Brawler2D
             int total = 0;
             for (int i = 0; i < SkillEV.SkillData.Count; i++)
             {
-                if (SkillEV.SkillData[i].classType == classType && m_skillLevels[i] > 0) { total += m_skillLevels[i]; }
+                if (SkillEV.SkillData[i].classType == classType && m_skillLevels[i] > 0 && i < (int)SkillType.ENG_Eng) { total += m_skillLevels[i]; }
             }
             return total;
         }

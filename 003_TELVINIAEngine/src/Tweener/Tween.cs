@@ -102,9 +102,15 @@ namespace Tweener
             return RunFunction(delay, type, methodName, args);
         }
 
+        /// <summary>
+        /// The handler runs when the last tween made ends; if that one has already stopped or ended, on the next update.
+        /// </summary>
         public static void AddEndHandlerToLastTween(object target, string methodName, params object[] args)
         {
-            m_lastTween.SetEndHandler(target, methodName, args);
+            if (m_lastTween.IsActive)
+                m_lastTween.SetEndHandler(target, methodName, args);
+            else
+                RunFunction(0, target, methodName, args);
         }
 
         public static void AddEndHandlerToLastTween_Type(Type type, string methodName, params object[] args)
