@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Brawler2D;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+namespace Tests.Brawler
+{
+    // The player's hands on the shared game: keys through MonoGame's key list (as GameKeys), the mouse's buttons and pointer
+    // through MonoGame's SDL mouse query, wrapped once so that the buttons a test holds are down and the pointer is where
+    // a test aims; a new profile made as a new player makes it, and a fight played with the keys and the mouse.
+    internal static class GameInput
+    {
+        private static readonly List<Keys> s_keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        private static int s_mouseButtons; // SDL's bits: 1 left, 4 right
+        private static bool s_mouseAimed;
+        private static int s_mouseX, s_mouseY; // where the pointer is on the desktop while aimed
+
+        public const int LeftButton = 1, RightButton = 4;
+
+        static GameInput()
+        {
+            FieldInfo mouseQuery = typeof(Mouse).Assembly.GetType("Sdl+Mouse").GetField("GetGlobalState");
+            Delegate sdlQuery = (Delegate)mouseQuery.GetValue(null);
+            Type query = mouseQuery.FieldType;
+            ParameterExpression[] xy = query.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+            Func<string, Expression> field = name => Expression.Field(null, typeof(GameInput).GetField(name, BindingFlags.NonPublic | BindingFlags.Static));
+            ParameterExpression buttons = Expression.Variable(typeof(int));
+            Expression body = Expression.Block(new[] { buttons },
+                Expression.Assign(buttons, Expression.Or(Expression.Convert(Expression.Invoke(Expression.Constant(sdlQuery), xy), typeof(int)), field(nameof(s_mouseButtons)))),
+                Expression.IfThen(field(nameof(s_mouseAimed)), Expression.Block(Expression.Assign(xy[0], field(nameof(s_mouseX))), Expression.Assign(xy[1], field(nameof(s_mouseY))))),
+                Expression.Convert(buttons, query.GetMethod("Invoke").ReturnType));
+            mouseQuery.SetValue(null, Expression.Lambda(query, body, xy).Compile());
+        }
+
+        public static void Hold(Keys key, bool down)
+        {
+            if (down) { if (!s_keys.Contains(key)) { s_keys.Add(key); } } else { s_keys.Remove(key); }
+        }
+
+        public static void HoldMouse(int sdlButton, bool down)
+        {
+            if (down) { s_mouseButtons |= sdlButton; } else { s_mouseButtons &= ~sdlButton; }
+        }
+
+        // Points the mouse from the screen's centre (where the game aims from, 480, 270 in its virtual screen) along the
+        // direction.
+        public static void Aim(GameController game, Vector2 direction)
+        {
+            if (direction != Vector2.Zero) { direction.Normalize(); }
+            Rectangle window = game.Window.ClientBounds;
+            s_mouseX = window.X + (int)((480 + 150 * direction.X) * game.ScreenManager.virtualScreen.physicalScaleX);
+            s_mouseY = window.Y + (int)((270 + 150 * direction.Y) * game.ScreenManager.virtualScreen.physicalScaleY);
+            s_mouseAimed = true;
+        }
+
+        // Lets every key and button go and the pointer be the desktop's.
+        public static void Release()
+        {
+            s_keys.Clear();
+            s_mouseButtons = 0;
+            s_mouseAimed = false;
+        }
+
+        // From the title as a new player comes to it: Play > Local, the keyboard host on the first panel makes a profile on
+        // the first slot (emptied first) with the name typed, picks the classes (the character select starts on the Tank,
+        // Right moves to the next class) and plays alone; the new game's intro is skipped from its pause menu, which leads
+        // into the first stage. The host, once the first stage has loaded.
+        public static PlayerObj NewProfile(GameBoot boot, string name, ClassType first = ClassType.Tank, ClassType second = ClassType.Engineer)
+        {
+            GameController game = boot.Game;
+            Release();
+            boot.ToTitle();
+            File.Delete(GameKeys.ProfileFile(boot, 1));
+            object panel = GameKeys.OpenLoadout(boot);
+            GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.SelectProfile);
+            GameKeys.Press(game, Keys.Enter);
+            GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.CreateProfile);
+            GameKeys.Type(game, name + "\n");
+            GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.CharacterSelect);
+            PlayerObj host = game.PlayerManager.GetPlayerAtPlayerIndex(0);
+            foreach (ClassType classType in new[] { first, second })
+            {
+                object select = GameKeys.Get(panel, "currentMenuObj");
+                while ((ClassType)GameKeys.Get(select, "m_classTypeSelector") != classType)
+                {
+                    GameKeys.Press(game, Keys.Right);
+                    GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.CharacterSelect);
+                }
+                GameKeys.Press(game, Keys.Enter);
+                if (classType == first)
+                {
+                    GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.CharacterSelect);
+                    GameKeys.Press(game, Keys.Enter); // alone
+                    GameKeys.RunUntil(game, () => GameKeys.Menu(panel) == MenuType.CharacterSelect);
+                }
+            }
+            GameKeys.RunUntil(game, () => game.ScreenManager.CurrentScreen.GetType().Name == "Cutscene_W01_GameIntro_01", 1200);
+            GameKeys.RunUntil(game, () => !game.ScreenManager.IsLoading(), 600);
+            for (int i = 0; i < 60; i++) { game.RunOneFrame(); }
+            GameKeys.Press(game, Keys.Escape);
+            GameKeys.Press(game, Keys.A);
+            GameKeys.Press(game, Keys.Enter);
+            GameKeys.RunUntil(game, () => game.ScreenManager.CurrentScreen.GetType().Name == "Level_W01_01" && !game.ScreenManager.IsLoading(), 1200);
+            return host;
+        }
+
+        // Plays a frame as a player who fights the target: reads a dialogue on with Enter, walks the class (WASD) to the
+        // target's side and clicks the left button aimed at it. No target (or none active): stands.
+        public static void FightFrame(GameController game, PlayerObj player, EnemyObj target, int frame)
+        {
+            PlayerClassObj playerClass = player.currentPlayerClass;
+            bool dialogue = game.ScreenManager.CurrentScreenType == ScreenType.Dialogue;
+            Hold(Keys.Enter, dialogue && frame % 2 == 0);
+            bool fighting = !dialogue && target != null && target.Active && !target.IsKilled;
+            Vector2 to = fighting ? target.Position - playerClass.Position : Vector2.Zero;
+            float reach = target == null ? 0 : 50 + target.Bounds.Width / 4f;
+            Hold(Keys.D, fighting && to.X > reach);
+            Hold(Keys.A, fighting && to.X < -reach);
+            Hold(Keys.S, fighting && to.Y > 12);
+            Hold(Keys.W, fighting && to.Y < -12);
+            if (fighting) { Aim(game, to); }
+            HoldMouse(LeftButton, fighting && frame % 2 == 0);
+            game.RunOneFrame();
+        }
+
+        // Fights whichever enemy the chooser gives each frame until the condition holds, for so many frames at most;
+        // whether it held. The keys and buttons are let go at the end.
+        public static bool FightUntil(GameController game, PlayerObj player, Func<EnemyObj> target, Func<bool> condition, int frames)
+        {
+            try
+            {
+                for (int i = 0; i < frames && !condition(); i++) { FightFrame(game, player, target(), i); }
+                return condition();
+            }
+            finally
+            {
+                Release();
+            }
+        }
+
+        // The nearest living enemy of the current arena to the player's class.
+        public static EnemyObj NearestEnemy(GameController game, PlayerObj player)
+        {
+            ArenaScreen arena = game.ScreenManager.arenaScreen;
+            if (arena == null) { return null; }
+            Vector2 position = player.currentPlayerClass.Position;
+            return arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count)
+                .Where(e => e.Active && !e.IsKilled && !e.isNotEnemy && e.weaponCollidable)
+                .OrderBy(e => Vector2.DistanceSquared(e.Position, position)).FirstOrDefault();
+        }
+    }
+}
