@@ -5,6 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using Brawler2D;
+using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -69,8 +70,8 @@ namespace Tests.Brawler
         // From the title as a new player comes to it: Play > Local, the keyboard host on the first panel makes a profile on
         // the first slot (emptied first) with the name typed, picks the classes (the character select starts on the Tank,
         // Right moves to the next class) and plays alone; the new game's intro is skipped from its pause menu, which leads
-        // into the first stage. The host, once the first stage has loaded.
-        public static PlayerObj NewProfile(GameBoot boot, string name, ClassType first = ClassType.Tank, ClassType second = ClassType.Engineer)
+        // into the first stage (or the host stays on the intro). The host, once the first stage (or the intro) has loaded.
+        public static PlayerObj NewProfile(GameBoot boot, string name, ClassType first = ClassType.Tank, ClassType second = ClassType.Engineer, bool skipIntro = true)
         {
             GameController game = boot.Game;
             Release();
@@ -101,6 +102,7 @@ namespace Tests.Brawler
             }
             GameKeys.RunUntil(game, () => game.ScreenManager.CurrentScreen.GetType().Name == "Cutscene_W01_GameIntro_01", 1200);
             GameKeys.RunUntil(game, () => !game.ScreenManager.IsLoading(), 600);
+            if (!skipIntro) { return host; }
             for (int i = 0; i < 60; i++) { game.RunOneFrame(); }
             GameKeys.Press(game, Keys.Escape);
             GameKeys.Press(game, Keys.A);
@@ -109,8 +111,29 @@ namespace Tests.Brawler
             return host;
         }
 
-        // Plays a frame as a player who fights the target: reads a dialogue on with Enter, walks the class (WASD) to the
-        // target's side and clicks the left button aimed at it. No target (or none active): stands.
+        // The pause menu's Game Tweaks > Easy Mode, taken in a stage as a player takes it (Escape, Down to the fifth option,
+        // Enter, Down to the second, Enter, Right to Yes, Enter, then Escape out): the fights of a test's player,
+        // who is no skilled one, are then won.
+        public static void TakeEasyMode(GameController game)
+        {
+            Rectangle window = game.Window.ClientBounds;
+            (s_mouseX, s_mouseY, s_mouseAimed) = (window.X, window.Y, true); // the pointer in a corner, on no option
+            GameKeys.Press(game, Keys.Escape);
+            GameKeys.RunUntil(game, () => game.ScreenManager.CurrentScreenType == ScreenType.Options);
+            object options = game.ScreenManager.CurrentScreen;
+            for (int i = 0; i < 60 && (int)GameKeys.Get(options, "m_selectionIndex") != 4; i++) { GameKeys.Press(game, Keys.Down); }
+            GameKeys.Press(game, Keys.Enter);
+            object tweaks = GameKeys.Get(options, "m_selectedOption");
+            GameKeys.RunUntil(game, () => !(bool)GameKeys.Get(tweaks, "isAnimating"));
+            for (int i = 0; i < 60 && (int)GameKeys.Get(tweaks, "m_selectedSuboptionIndex") != 1; i++) { GameKeys.Press(game, Keys.Down); }
+            foreach (Keys key in new[] { Keys.Enter, Keys.Right, Keys.Enter }) { GameKeys.Press(game, key); }
+            for (int i = 0; i < 60 && game.ScreenManager.CurrentScreenType == ScreenType.Options; i++) { GameKeys.Press(game, Keys.Escape); }
+            Release();
+        }
+
+        // Plays a frame as a player who fights the target: reads a dialogue on with Enter, walks the class (WASD) into reach
+        // of the target, level with it, and clicks the left button aimed at it (the Engineer aims with the mouse and keeps
+        // its distance; the other classes strike the way they face). No target: stands.
         public static void FightFrame(GameController game, PlayerObj player, EnemyObj target, int frame)
         {
             PlayerClassObj playerClass = player.currentPlayerClass;
@@ -118,13 +141,34 @@ namespace Tests.Brawler
             Hold(Keys.Enter, dialogue && frame % 2 == 0);
             bool fighting = !dialogue && target != null && target.Active && !target.IsKilled;
             Vector2 to = fighting ? target.Position - playerClass.Position : Vector2.Zero;
-            float reach = target == null ? 0 : 50 + target.Bounds.Width / 4f;
-            Hold(Keys.D, fighting && to.X > reach);
-            Hold(Keys.A, fighting && to.X < -reach);
-            Hold(Keys.S, fighting && to.Y > 12);
-            Hold(Keys.W, fighting && to.Y < -12);
+            // an enemy's shot on its way to the class, or an enemy whose strike is coming (its tell): the way
+            // it comes, which the class steps across
+            Vector2 danger = Vector2.Zero;
+            foreach (ProjectileObj shot in fighting ? game.ProjectileManager.activeObjList : Enumerable.Empty<ProjectileObj>())
+            {
+                Vector2 toClass = playerClass.Position - shot.Position;
+                if (shot.SourceObj is EnemyObj && toClass.Length() < 300 && Vector2.Dot(Vector2.Normalize(toClass), shot.Heading) > 0.8f) { danger = shot.Heading; }
+            }
+            EnemyObj teller = fighting && danger == Vector2.Zero ? Enemies(game).FirstOrDefault(e => e.pulseIndicator && Vector2.Distance(e.Position, playerClass.Position) < 700) : null;
+            if (teller != null) { danger = Vector2.Normalize(playerClass.Position - teller.Position); }
+            Vector2 step = new Vector2(-danger.Y, danger.X);
+            if (step.Y * (playerClass.Y - 380) > 0) { step = -step; } // towards the middle of the floor
+            bool shield = danger != Vector2.Zero && playerClass.classType == ClassType.Tank; // raised towards it
+            bool dodging = danger != Vector2.Zero && !shield;
+            bool shooter = playerClass.classType == ClassType.Engineer;
+            float reach = shooter ? 260 : 50;
+            bool tooClose = shooter && to.Length() < 140;
+            bool right = shield ? danger.X < 0 : dodging ? step.X > 0.4f : fighting && (to.X > reach || tooClose && to.X < 0);
+            bool left = shield ? danger.X >= 0 : dodging ? step.X < -0.4f : fighting && (to.X < -reach || tooClose && to.X >= 0);
+            bool down = !shield && (dodging ? step.Y > 0.4f : fighting && !shooter && to.Y > 12);
+            bool up = !shield && (dodging ? step.Y < -0.4f : fighting && !shooter && to.Y < -12);
+            Hold(Keys.D, right);
+            Hold(Keys.A, left);
+            Hold(Keys.S, down);
+            Hold(Keys.W, up);
             if (fighting) { Aim(game, to); }
-            HoldMouse(LeftButton, fighting && frame % 2 == 0);
+            HoldMouse(LeftButton, fighting && danger == Vector2.Zero && frame % 2 == 0);
+            HoldMouse(RightButton, shield);
             game.RunOneFrame();
         }
 
@@ -143,15 +187,19 @@ namespace Tests.Brawler
             }
         }
 
-        // The nearest living enemy of the current arena to the player's class.
-        public static EnemyObj NearestEnemy(GameController game, PlayerObj player)
+        // The living enemies of the current arena that a player can hit.
+        public static IEnumerable<EnemyObj> Enemies(GameController game)
         {
             ArenaScreen arena = game.ScreenManager.arenaScreen;
-            if (arena == null) { return null; }
+            return arena == null ? Enumerable.Empty<EnemyObj>() : arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count)
+                .Where(e => e.Active && !e.IsKilled && !e.isNotEnemy && e.weaponCollidable);
+        }
+
+        // The nearest of them to the player's class.
+        public static EnemyObj NearestEnemy(GameController game, PlayerObj player)
+        {
             Vector2 position = player.currentPlayerClass.Position;
-            return arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count)
-                .Where(e => e.Active && !e.IsKilled && !e.isNotEnemy && e.weaponCollidable)
-                .OrderBy(e => Vector2.DistanceSquared(e.Position, position)).FirstOrDefault();
+            return Enemies(game).OrderBy(e => Vector2.DistanceSquared(e.Position, position)).FirstOrDefault();
         }
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Reflection;
 using Brawler2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -11,57 +9,50 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    // A keyboard player (controller 0, as the game activates one on Enter) in an arena with dummies: keys reach the game
-    // through MonoGame's key list, the mouse buttons through MonoGame's SDL mouse query (its delegate wrapped so that the
-    // buttons a test holds are down).
+    // A keyboard player (a profile made as a new player makes it) in an arena with dummies, played with GameInput's keys
+    // and mouse.
     [Collection("Game")]
-    public class PlayerPlayTests : IDisposable
+    public class PlayerPlayTests : IClassFixture<PlayerPlayTests.Profile>, IDisposable
     {
-        private static readonly List<Keys> s_keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        private static readonly FieldInfo s_mouseQuery = typeof(Mouse).Assembly.GetType("Sdl+Mouse").GetField("GetGlobalState");
-        private static int s_mouseButtons; // SDL's bits: 1 left, 4 right
-        private static bool s_mouseAimed;
-        private static int s_mouseX, s_mouseY; // where the pointer is on the desktop while aimed
+        // The profile the tests play: made for the first test and played on while the host still has the class wanted
+        // (the tank with the engineer, the fighter with the sniper); the title and an empty slot once the tests are done.
+        public class Profile : IDisposable
+        {
+            public GameBoot Boot;
+            public PlayerObj Host;
 
+            public Profile(GameBoot boot)
+            {
+                Boot = boot;
+            }
+
+            public void Dispose()
+            {
+                Boot.ToTitle();
+                File.Delete(GameKeys.ProfileFile(Boot, 1));
+            }
+        }
+
+        private Profile m_profile;
         private GameController m_game;
         private PlayerObj m_player;
-        private Delegate m_sdlMouseQuery;
+        private ClassType m_classType;
         private string m_dir = Directory.CreateTempSubdirectory().FullName;
 
-        public PlayerPlayTests(GameBoot boot)
+        public PlayerPlayTests(Profile profile)
         {
-            m_game = boot.Game;
-            boot.ToTitle();
-            m_player = m_game.PlayerManager.ActivatePlayer(0);
-            m_player.isHost = true;
-            m_player.useKeyboard = true;
-            m_player.reviveTutorialComplete = true;
-            m_player.secondSwappableClassType = ClassType.Tank;
-
-            m_sdlMouseQuery = (Delegate)s_mouseQuery.GetValue(null);
-            Type query = s_mouseQuery.FieldType;
-            ParameterExpression[] xy = query.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
-            Func<string, Expression> field = name => Expression.Field(null, typeof(PlayerPlayTests).GetField(name, BindingFlags.NonPublic | BindingFlags.Static));
-            ParameterExpression buttons = Expression.Variable(typeof(int));
-            Expression body = Expression.Block(new[] { buttons },
-                Expression.Assign(buttons, Expression.Or(Expression.Convert(Expression.Invoke(Expression.Constant(m_sdlMouseQuery), xy), typeof(int)), field(nameof(s_mouseButtons)))),
-                Expression.IfThen(field(nameof(s_mouseAimed)), Expression.Block(Expression.Assign(xy[0], field(nameof(s_mouseX))), Expression.Assign(xy[1], field(nameof(s_mouseY))))),
-                Expression.Convert(buttons, query.GetMethod("Invoke").ReturnType));
-            s_mouseQuery.SetValue(null, Expression.Lambda(query, body, xy).Compile());
+            m_profile = profile;
+            m_game = profile.Boot.Game;
         }
 
         public void Dispose()
         {
-            s_keys.Clear();
-            s_mouseButtons = 0;
-            s_mouseAimed = false;
-            s_mouseQuery.SetValue(null, m_sdlMouseQuery);
-            m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
+            GameInput.Release();
             Directory.Delete(m_dir, true);
         }
 
-        // Loads a level into an arena as the loading screen does, the host starting at (800, 400), and the given enemies.
+        // Loads a level into an arena as the loading screen does, the host starting at (800, 400), and the given enemies;
+        // the host swaps (Tab) to the class played once it stands.
         private ArenaScreen LoadArena(string name, string enemies)
         {
             string file = Path.Combine(m_dir, name + ".xml");
@@ -73,6 +64,12 @@ namespace Tests.Brawler
 </Level>");
             m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == file, 3000));
+            if (m_player.currentClassType != m_classType)
+            {
+                Assert.True(Within(() => m_player.currentPlayerClass.State == CharacterState.Idle && !m_player.inputMap.GetLock(PlayerAction.SwapPlayerClass)));
+                Press(Keys.Tab);
+            }
+            Assert.Equal(m_classType, m_player.currentClassType);
             return (ArenaScreen)m_game.ScreenManager.CurrentScreen;
         }
 
@@ -90,19 +87,10 @@ namespace Tests.Brawler
         // Holds a key for a few frames, then lets it go.
         private void Press(Keys key, int frames = 3)
         {
-            s_keys.Add(key);
+            GameInput.Hold(key, true);
             Frames(frames);
-            s_keys.Remove(key);
+            GameInput.Hold(key, false);
             Frames(1);
-        }
-
-        // Points the mouse from the screen's centre (where the game aims from, 480, 270 in its virtual screen) towards the right.
-        private void AimRight()
-        {
-            Rectangle window = m_game.Window.ClientBounds;
-            s_mouseX = window.X + (int)((480 + 150) * m_game.ScreenManager.virtualScreen.physicalScaleX);
-            s_mouseY = window.Y + (int)(270 * m_game.ScreenManager.virtualScreen.physicalScaleY);
-            s_mouseAimed = true;
         }
 
         private EnemyObj[] Enemies()
@@ -111,18 +99,18 @@ namespace Tests.Brawler
             return arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count).ToArray();
         }
 
-        // The class the player plays, its skills bought (a new game has them at level 0, and the classes check them).
+        // The class the player plays next, of the profile's two.
         private PlayerClassObj PlayAs(ClassType classType)
         {
-            m_player.firstSwappableClassType = classType;
-            m_player.secondSwappableClassType = classType == ClassType.Tank ? ClassType.Fighter : ClassType.Tank;
-            string prefix = classType == ClassType.Engineer ? "Eng" : classType == ClassType.Sniper ? "Snp" : classType == ClassType.Tank ? "Tank" : "Fight";
-            foreach (string button in new[] { "A", "B", "X", "Y" })
+            ClassType first = classType == ClassType.Tank || classType == ClassType.Engineer ? ClassType.Tank : ClassType.Fighter;
+            PlayerObj host = m_profile.Host;
+            if (host == null || !host.active || host.firstSwappableClassType != first || !(m_game.ScreenManager.CurrentScreen is ArenaScreen))
             {
-                m_player.SetSkillLevel(Enum.Parse<SkillType>(prefix + "_Skill_" + button), 1);
+                m_profile.Host = GameInput.NewProfile(m_profile.Boot, "PLAYER", first, first == ClassType.Tank ? ClassType.Engineer : ClassType.Sniper);
             }
-            if (m_player.currentClassType != classType) { m_player.SwapClass(PlayerSpawnAnimType.None, classType); }
-            return m_player.currentPlayerClass;
+            m_player = m_profile.Host;
+            m_classType = classType;
+            return m_player.GetClass(classType);
         }
 
         // What a skill changes in its class: its state, its cooldowns, its attack, and the flags of the skills that
@@ -159,16 +147,6 @@ namespace Tests.Brawler
             return (acted, started, dummy.CurrentHealth < health);
         }
 
-        private Action<bool> Key(Keys key)
-        {
-            return down => { if (down) { s_keys.Add(key); } else { s_keys.Remove(key); } };
-        }
-
-        private Action<bool> Mouse(int sdlButton)
-        {
-            return down => { if (down) { s_mouseButtons |= sdlButton; } else { s_mouseButtons &= ~sdlButton; } };
-        }
-
         // The left mouse button attacks; Space, E, the right mouse button and R are the keyboard's SpellA, SpellB, SpellY
         // and SpecialR; Q (SpecialL) and LeftShift (TriggerL) are mapped but no class reads them. Which skills hurt a
         // dummy in front:
@@ -192,8 +170,10 @@ namespace Tests.Brawler
             Press(Keys.D, 20);
             Assert.True(playerClass.X > x);
 
-            AimRight();
-            var inputs = new Dictionary<string, Action<bool>> { ["Left"] = Mouse(1), ["Space"] = Key(Keys.Space), ["E"] = Key(Keys.E), ["Right"] = Mouse(4), ["R"] = Key(Keys.R), ["Q"] = Key(Keys.Q), ["LeftShift"] = Key(Keys.LeftShift) };
+            GameInput.Aim(m_game, Vector2.UnitX);
+            Func<Keys, Action<bool>> key = k => down => GameInput.Hold(k, down);
+            Func<int, Action<bool>> mouse = button => down => GameInput.HoldMouse(button, down);
+            var inputs = new Dictionary<string, Action<bool>> { ["Left"] = mouse(GameInput.LeftButton), ["Space"] = key(Keys.Space), ["E"] = key(Keys.E), ["Right"] = mouse(GameInput.RightButton), ["R"] = key(Keys.R), ["Q"] = key(Keys.Q), ["LeftShift"] = key(Keys.LeftShift) };
             foreach (KeyValuePair<string, Action<bool>> input in inputs)
             {
                 // the fighter's leap lands 255 px ahead (FighterJumpAttack)
@@ -210,7 +190,7 @@ namespace Tests.Brawler
         [Fact]
         public void TheAdvancedDummysAttackHurtsThePlayer()
         {
-            PlayerClassObj playerClass = PlayAs(ClassType.Fighter);
+            PlayerClassObj playerClass = PlayAs(ClassType.Tank);
             LoadArena("Level_PlayerPlay_Advanced", "<Enemy type='Enemy_Dummy_Advanced' X='600' Y='400'/>");
             EnemyObj dummy = Enemies().OfType<Enemy_Dummy_Advanced>().Single();
             Assert.True(Within(() => dummy.Active && playerClass.Active));
@@ -239,37 +219,38 @@ namespace Tests.Brawler
             Assert.Equal(CharacterState.Idle, playerClass.State);
         }
 
-        // A solo player's class that dies lies as a doppleganger while the other class jumps in where it fell; standing
-        // on it, the other class holds the swap key (Tab), which revives the downed class rather than swapping to it,
-        // and once it stands Tab swaps back to it.
+        // A solo player's class that dies lies as a doppleganger while the other class jumps in where it fell (a first
+        // death shows the revive tutorial, read with Enter); standing on it, the other class holds the swap key (Tab),
+        // which revives the downed class rather than swapping to it, and once it stands Tab swaps back to it.
         [Fact]
         public void ASoloPlayersClassThatDies_LiesDownAndTheOtherClassJumpsInAndRevivesIt()
         {
-            PlayerClassObj fighter = PlayAs(ClassType.Fighter);
+            PlayerClassObj tank = PlayAs(ClassType.Tank);
             LoadArena("Level_PlayerPlay_Death", "<Enemy type='Enemy_Dummy_Basic' X='500' Y='400'/>");
             EnemyObj dummy = Enemies().OfType<Enemy_Dummy_Basic>().Single();
             // the arena keeps its players from harm for its first three seconds
-            Assert.True(Within(() => dummy.Active && fighter.Active && !m_game.ScreenManager.arenaScreen.makePlayersInvincible && fighter.State == CharacterState.Idle));
+            Assert.True(Within(() => dummy.Active && tank.Active && !m_game.ScreenManager.arenaScreen.makePlayersInvincible && tank.State == CharacterState.Idle));
 
-            fighter.HitCharacter(dummy, fighter.Position, fighter.CurrentHealth);
+            tank.HitCharacter(dummy, tank.Position, tank.CurrentHealth);
 
-            Assert.True(fighter.IsKilled);
-            PlayerClassObj tank = m_player.GetClass(ClassType.Tank);
-            Assert.True(Within(() => m_player.currentPlayerClass == tank && m_player.doppleGanger.Active && tank.Visible));
-            Assert.Same(fighter, m_player.doppleGanger.doppledClass);
-            Assert.Equal(CharacterState.Dying, fighter.State);
+            Assert.True(tank.IsKilled);
+            PlayerClassObj engineer = m_player.GetClass(ClassType.Engineer);
+            Assert.True(GameInput.FightUntil(m_game, m_player, () => null, () => m_player.currentPlayerClass == engineer && m_player.doppleGanger.Active
+                && engineer.Visible && m_game.ScreenManager.CurrentScreenType == ScreenType.Arena, 600));
+            Assert.Same(tank, m_player.doppleGanger.doppledClass);
+            Assert.Equal(CharacterState.Dying, tank.State);
 
-            s_keys.Add(Keys.Tab);
-            Assert.True(Within(() => tank.State == CharacterState.Reviving, 10));
-            Assert.Same(tank, m_player.currentPlayerClass);
-            Assert.True(Within(() => !fighter.IsKilled));
-            s_keys.Remove(Keys.Tab);
-            Assert.Equal(CharacterState.Idle, fighter.State);
+            GameInput.Hold(Keys.Tab, true);
+            Assert.True(Within(() => engineer.State == CharacterState.Reviving, 10));
+            Assert.Same(engineer, m_player.currentPlayerClass);
+            Assert.True(Within(() => !tank.IsKilled));
+            GameInput.Hold(Keys.Tab, false);
+            Assert.Equal(CharacterState.Idle, tank.State);
             Assert.False(m_player.doppleGanger.Active);
 
             Frames(5);
             Press(Keys.Tab);
-            Assert.Same(fighter, m_player.currentPlayerClass);
+            Assert.Same(tank, m_player.currentPlayerClass);
         }
 
         // A coin flies to the nearest player (its magnet turns it with CDGMath.TurnToFace) and is collected where their

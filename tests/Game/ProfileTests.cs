@@ -175,8 +175,9 @@ namespace Tests.Brawler
         [Fact]
         public void TheHostNamesAProfile_ThenDeletesIt()
         {
-            object panel = GameKeys.OpenLoadout(m_boot);
             string profileFile = GameKeys.ProfileFile(m_boot, 1);
+            File.Delete(profileFile); // an empty slot
+            object panel = GameKeys.OpenLoadout(m_boot);
             try
             {
                 RunUntil(() => GameKeys.Menu(panel) == MenuType.SelectProfile);

@@ -5,6 +5,7 @@ using System.Reflection;
 using Brawler2D;
 using CDGCore;
 using Microsoft.Xna.Framework.Input;
+using Steamworks;
 using Xunit;
 
 namespace Tests.Brawler
@@ -88,6 +89,7 @@ namespace Tests.Brawler
             m_boot.ToTitle();
             PlayerObj player = m_game.PlayerManager.ActivatePlayer(1);
             player.isHost = true;
+            player.firstSwappableClassType = player.currentClassType; // the player object may have played another first class before
             player.secondSwappableClassType = ClassType.None;
             string dir = Directory.CreateTempSubdirectory().FullName;
             string file = Path.Combine(dir, "Level_SoloTest.xml");
@@ -170,35 +172,49 @@ namespace Tests.Brawler
             }
         }
 
-        // The console (tilde) over the title: an unknown name is answered so, a cvar's name shows its value, and neither
-        // the letters nor Enter reach the title's menu (foo and Enter would open Play's submenu).
+        // The console (backtick) over the title: in the retail setting the game never shows it, so backtick leaves it shut
+        // and the title answers its keys. With the debug display on, backtick opens it, drawn; the line typed there shows
+        // in its buffer and runs (unlock_ach reaches Steam), and neither the letters nor Enter reach the title's menu (Enter
+        // would open Play's submenu); the display turned off again closes it.
         [Fact]
-        public void ConsoleCommandsAnswerInItsBuffer_AndTheTitleTakesNoKeys()
+        public void TheConsoleOpensOnlyUnderTheDebugDisplay_AndRunsItsCommands()
         {
             m_boot.ToTitle();
             object title = m_game.ScreenManager.CurrentScreen;
             m_boot.RunUntil(() => !(bool)GameKeys.Get(title, "m_isAnimating"));
             List<string> lines = (List<string>)typeof(CDConsole).GetField("m_lines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-
             object selection = GameKeys.Get(title, "m_currentSelectionIndex");
             GameKeys.Press(m_game, Keys.OemTilde);
+            Assert.False(m_game.console.isActive);
+            GameKeys.Press(m_game, Keys.Right);
+            Assert.NotEqual(selection, GameKeys.Get(title, "m_currentSelectionIndex"));
+            GameKeys.Press(m_game, Keys.Left);
+
+            MethodInfo toggleDebugUI = typeof(GameController).Assembly.GetType("Brawler2D.TrailerEV").GetMethod("ToggleDebugUI");
+            GlobalEV.CREATE_RETAIL_VERSION = false;
+            toggleDebugUI.Invoke(null, null);
             try
             {
+                m_game.RunOneFrame();
+                GameKeys.Press(m_game, Keys.OemTilde);
                 Assert.True(m_game.console.isActive);
-                Type("foo\n");
-                Type("sv_maxfps\n");
-                for (int i = 0; i < 30; i++) { m_game.RunOneFrame(); }
+                Type("unlock_ach achievement_end_two\n");
+                Assert.True(m_game.console.isActive);
             }
             finally
             {
-                GameKeys.Press(m_game, Keys.OemTilde);
+                toggleDebugUI.Invoke(null, null);
+                GlobalEV.CREATE_RETAIL_VERSION = true;
             }
 
-            Assert.False(m_game.console.isActive);
+            RunUntil(() => !m_game.console.isActive, 2);
+            Assert.Equal("> unlock_ach achievement_end_two", lines[lines.Count - 1]);
+            bool achieved;
+            SteamUserStats.GetAchievement("ACHIEVEMENT_END_TWO", out achieved);
+            Assert.True(achieved);
             Assert.Same(title, m_game.ScreenManager.CurrentScreen);
             Assert.False((bool)GameKeys.Get(title, "m_suboptionSelected"));
             Assert.Equal(selection, GameKeys.Get(title, "m_currentSelectionIndex"));
-            Assert.Equal(new[] { "> foo", "Unknown command or cvar: foo", "> sv_maxfps", "sv_maxfps = 60  Maximum simulation frames per second." }, lines.GetRange(lines.Count - 4, 4));
         }
     }
 }

@@ -1,45 +1,34 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Reflection;
 using Brawler2D;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Tests.Brawler
 {
-    // A new game's path: the intro, the first stage and its wrap-up into the camp, and the world map.
+    // A new game's path: the intro, the first stage and its wrap-up into the camp, and the world map, from a profile made
+    // as a new player makes it.
     [Collection("Game")]
     public class StoryTests : IDisposable
     {
         private GameBoot m_boot;
         private GameController m_game;
         private PlayerObj m_host;
-        private List<Keys> m_keysDown = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-        // On the title screen, a new profile's host on the keyboard, with the second class that the character select
-        // gives a single player.
         public StoryTests(GameBoot boot)
         {
             m_boot = boot;
             m_game = boot.Game;
-            m_boot.ToTitle();
-            m_host = m_game.PlayerManager.ActivatePlayer(0);
-            m_host.isHost = true;
-            m_host.secondSwappableClassType = ClassType.Tank;
-            SaveManager.ResetStats(m_host);
-            m_host.playerName = "Host";
         }
 
-        // Back to the title, which lets the players go, with the host's progress cleared again.
+        // Back to the title, which lets the players go, and the profile's slot empty again.
         public void Dispose()
         {
-            m_keysDown.Clear();
-            m_game.ScreenManager.LoadScreen(ScreenType.Title);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 100));
-            m_host.ResetAllStageStates();
-            m_host.ClearDialoguesSeen();
-            SaveManager.ResetStats(m_host);
+            GameInput.Release();
+            m_boot.ToTitle();
+            File.Delete(GameKeys.ProfileFile(m_boot, 1));
         }
 
         // Runs the game until the condition holds, for so many frames at most; whether it held.
@@ -51,24 +40,7 @@ namespace Tests.Brawler
 
         private void Press(Keys key)
         {
-            m_keysDown.Add(key);
-            m_game.RunOneFrame();
-            m_keysDown.Remove(key);
-            m_game.RunOneFrame();
-        }
-
-        // Runs the game until the condition holds, as a player who goes through each line of dialogue with Enter (a
-        // press every other frame).
-        private bool ReadingDialoguesWithin(Func<bool> condition, int frames)
-        {
-            for (int i = 0; i < frames && !condition(); i++)
-            {
-                if (m_game.ScreenManager.CurrentScreenType == ScreenType.Dialogue)
-                    Press(Keys.Enter);
-                else
-                    m_game.RunOneFrame();
-            }
-            return condition();
+            GameKeys.Press(m_game, key);
         }
 
         // Presses the key until the condition holds (the screen may still be busy with the last move).
@@ -87,20 +59,10 @@ namespace Tests.Brawler
             return m_game.ScreenManager.CurrentScreen.GetType().Name == screenClass;
         }
 
-        // The loadout screen's next step once the players are ready, as it takes it when opened from the title.
-        private void StartNewGame()
-        {
-            m_game.ScreenManager.DisplayScreen(ScreenType.Loadout, 0);
-            m_game.RunOneFrame();
-            object loadout = m_game.ScreenManager.CurrentScreen;
-            loadout.GetType().GetMethod("LoadNextScreen").Invoke(loadout, null);
-            Assert.True(Within(() => On("Cutscene_W01_GameIntro_01")));
-        }
-
         [Fact]
         public void ANewGamePlaysTheIntroToItsEnd_AndGoesOnToTheFirstStage()
         {
-            StartNewGame();
+            m_host = GameInput.NewProfile(m_boot, "HOST", skipIntro: false);
             CutsceneScreen intro = (CutsceneScreen)m_game.ScreenManager.CurrentScreen;
 
             // Scene one: the black fades off the falling crown
@@ -112,45 +74,28 @@ namespace Tests.Brawler
             Assert.Equal("Level_W01_01", m_host.currentStage);
         }
 
-        [Fact]
-        public void TheIntroSkippedFromThePauseMenu_GoesStraightToTheFirstStage()
-        {
-            StartNewGame();
-            for (int i = 0; i < 60; i++) { m_game.RunOneFrame(); }
-
-            Press(Keys.Escape);
-            Assert.Equal(ScreenType.Options, m_game.ScreenManager.CurrentScreenType);
-            Press(Keys.A);
-            Press(Keys.Enter);
-
-            Assert.True(Within(() => On("Level_W01_01")));
-            Assert.True(m_host.newGameIntroComplete);
-        }
-
+        // A new profile (its intro skipped from the pause menu) on the first stage: its class's opening (the Minotaur runs
+        // past, then leaves), then the script's two waves, each after its tutorials. The first class (the sniper, which
+        // shoots from afar) kills the leeches with its attack, then the minitaurs, which come only once the leeches are
+        // dying; the stage wraps up and Enter goes on to the camp.
         [Fact]
         public void TheFirstStage_OnceItsEnemiesAreBeaten_WrapsUpAndGoesOnToTheCamp()
         {
-            m_host.newGameIntroComplete = true;
-            m_host.currentStage = "Level_W01_01";
-            m_game.ScreenManager.LoadScreen("Level_W01_01", 0);
-            Assert.True(Within(() => On("Level_W01_01")));
+            m_host = GameInput.NewProfile(m_boot, "HOST", ClassType.Sniper, ClassType.Tank);
             ArenaScreen stage = (ArenaScreen)m_game.ScreenManager.CurrentScreen;
-
-            // Its class's opening (the Minotaur runs past, then leaves), then the script's two waves, each after its tutorials
             List<EnemyObj> enemies = stage.globalZoneList.Single().enemyList;
             EnemyObj minotaur = enemies.Single(e => e.Tag == "NPC");
             EnemyObj[] leeches = enemies.OfType<Enemy_Leech_Basic>().ToArray(), minitaurs = enemies.OfType<Enemy_Minitaur_Basic>().ToArray();
             Assert.Equal((2, 2, 5), (leeches.Length, minitaurs.Length, enemies.Count));
-            Assert.True(ReadingDialoguesWithin(() => leeches.All(e => e.Active), 1100));
+            Func<EnemyObj> nearest = () => GameInput.NearestEnemy(m_game, m_host);
+
+            Assert.True(GameInput.FightUntil(m_game, m_host, nearest, () => minitaurs.Any(e => e.Active || e.isSpawning), 1500));
             Assert.True(minotaur is Boss_Minotaur && minotaur.IsKilled);
-            Assert.False(ReadingDialoguesWithin(() => minitaurs.Any(e => e.Active || e.isSpawning), 60));
+            Assert.True(leeches.All(e => e.CurrentHealth <= 0));
 
-            foreach (EnemyObj leech in leeches) { m_game.EnemyManager.KillEnemy(leech); }
-            Assert.True(ReadingDialoguesWithin(() => minitaurs.All(e => e.Active), 550));
-            Assert.Equal(ScreenType.Arena, m_game.ScreenManager.CurrentScreenType);
-
-            foreach (EnemyObj minitaur in minitaurs) { m_game.EnemyManager.KillEnemy(minitaur); }
-            Assert.True(ReadingDialoguesWithin(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 360));
+            Assert.True(GameInput.FightUntil(m_game, m_host, nearest, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 2000));
+            Assert.True(minitaurs.All(e => e.IsKilled));
+            Assert.Equal(ClassType.Sniper, m_host.currentClassType);
             Assert.Equal(StageState.Beaten, m_host.GetStageState("Level_W01_01"));
 
             Assert.True(PressUntil(Keys.Enter, () => m_game.ScreenManager.CurrentScreenType != ScreenType.WrapUp, 40));
@@ -160,9 +105,8 @@ namespace Tests.Brawler
         [Fact]
         public void TheWorldMap_MovesItsCursorBetweenOpenStages_AndEnterLoadsTheChosenOne()
         {
-            m_host.newGameIntroComplete = true;
-            m_host.currentStage = "Level_W01_01";
-            m_host.SetStageState("Level_W01_01", StageState.Beaten, false, false, false);
+            m_host = GameInput.NewProfile(m_boot, "HOST");
+            m_host.SetStageState("Level_W01_01", StageState.Beaten, false, false, false); // as the stage's end sets it (above)
             m_game.ScreenManager.LoadScreen(m_host.currentMap, 0);
             Assert.True(Within(() => On("Map_World_01")));
             MapScreen map = (MapScreen)m_game.ScreenManager.CurrentScreen;
@@ -187,6 +131,7 @@ namespace Tests.Brawler
         {
             string[] maps = { "Map_World_01a", "Map_World_02", "Map_World_03", "Map_World_04", "Map_World_05", "Map_Nexus_01", "Map_Nexus_02",
                 "Map_Nexus_03", "Map_W01_PromGate_01", "Map_W02_PromGate_01", "Map_W03_PromGate_01", "Map_W04_PromGate_01", "Map_W05_PromGate_01" };
+            m_host = GameInput.NewProfile(m_boot, "HOST");
             foreach (string name in maps)
             {
                 m_game.ScreenManager.LoadScreen(name, 0);

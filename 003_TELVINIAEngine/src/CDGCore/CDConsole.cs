@@ -9,7 +9,8 @@ using SpriteSystem2;
 namespace CDGCore
 {
     /// <summary>
-    /// The in-game console: the tilde key opens and closes it; a typed line "name args" runs the command registered
+    /// The in-game console: the tilde key opens and closes it where it is shown (drawn each frame, unless it has no
+    /// graphics device to draw on), and a frame undrawn closes it; a typed line "name args" runs the command registered
     /// under name with args, else sets the cvar of that name to args ("name" alone shows the cvar). Log adds a line.
     /// </summary>
     public class CDConsole
@@ -28,6 +29,8 @@ namespace CDGCore
         private Texture2D m_background;
         private string m_inputLine = "";
         private bool m_isActive;
+        private bool m_drawn;   // drawn since the last Update
+        private bool m_shown;   // shown in the frame before this one
 
         #endregion
 
@@ -40,7 +43,7 @@ namespace CDGCore
 
         public bool isActive
         {
-            get { return m_isActive; }
+            get { return m_isActive && m_shown; }
         }
 
         public static void Log(string text)
@@ -60,9 +63,13 @@ namespace CDGCore
 
         public void Update(float elapsedSeconds)
         {
+            m_shown = m_drawn || m_graphicsDevice == null;
+            m_drawn = false;
             if (m_inputManager.KeyJustPressed(Keys.OemTilde))
                 m_isActive = !m_isActive;
-            if (!m_isActive)
+            else if (!m_shown)
+                m_isActive = false;
+            if (!isActive)
                 return;
 
             KeyboardState keyboard = m_inputManager.GetKeyboardState();
@@ -120,6 +127,7 @@ namespace CDGCore
         /// <summary>Draws the console, when open, into a batch the caller has begun.</summary>
         public void Draw(SpriteBatch spriteBatch, float elapsedSeconds)
         {
+            m_drawn = true;
             if (!m_isActive)
                 return;
 
