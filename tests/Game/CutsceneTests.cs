@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Brawler2D;
+using JalmeVik;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -70,6 +71,57 @@ namespace Tests.Brawler
             for (int i = 0; i < 120; i++) { m_game.RunOneFrame(); }
 
             Assert.True(m_game.ScreenManager.CurrentScreen == cutscene || m_game.ScreenManager.CurrentScreen is DialogueScreen);
+        }
+
+        // The parade, which the true end leads to, plays every enemy's turn to its end in the special credits (Enter held
+        // runs it five times as fast).
+        [Fact]
+        public void TheParade_RunsToItsEnd_IntoTheSpecialCredits()
+        {
+            LoadCutscene("Cutscene_W01_Parade");
+            GameKeys.Hold(Keys.Enter, true);
+            try
+            {
+                Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.SpecialCredits, 2400));
+            }
+            finally
+            {
+                GameKeys.Hold(Keys.Enter, false);
+            }
+        }
+
+        // Each story cutscene from the place that leads to it, loaded as the game loads it: a stage whose end script sets the
+        // cutscene as the stage to load after its wrap-up, or a map with a zone that acts with the cutscene, opened once
+        // another zone's stage is beaten (the last two arenas' ends are played in StoryEndTests).
+        [Theory]
+        [InlineData("Level_W01_05", "Cutscene_W01_MinotaurIntro_01")]
+        [InlineData("Map_World_01", "Cutscene_ColdFeet_01")]
+        [InlineData("Map_World_01", "Cutscene_VideoGameIntro_01")]
+        [InlineData("Map_World_03", "Cutscene_W03_FindingLelantos_01")]
+        public void EachStoryCutscene_IsLedToFromItsPlace(string place, string cutscene)
+        {
+            m_game.ScreenManager.LoadScreen(place, 0);
+            Assert.True(Within(() => !m_game.ScreenManager.IsLoading() && (m_game.ScreenManager.CurrentScreen is MapScreen shown ? shown.stageName : (m_game.ScreenManager.CurrentScreen as ArenaScreen)?.stageName) == place, 240));
+            if (m_game.ScreenManager.CurrentScreen is MapScreen map)
+            {
+                Assert.Contains(map.mapZoneList, zone => zone.stageName == cutscene);
+                Assert.Contains(map.mapZoneList, zone => zone.levelsToUnlockList.Contains(cutscene));
+            }
+            else
+            {
+                Assert.Contains(Actions(m_game.ScreenManager.arenaScreen.globalZoneList[0].objectiveLS), action => action is SetStageToLoadAction && (string)GameKeys.Get(action, "m_stageName") == cutscene);
+            }
+        }
+
+        // The actions of a logic set, with those of the sets it runs.
+        private static IEnumerable<LogicAction> Actions(LogicSet set)
+        {
+            for (LogicAction action = set.firstNode; action != null; action = action.NextLogicAction)
+            {
+                yield return action;
+                if (action is RunLogicSetAction run)
+                    foreach (LogicAction inner in Actions(run.logicSet)) { yield return inner; }
+            }
         }
 
         [Fact]

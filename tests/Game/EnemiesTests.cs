@@ -96,7 +96,8 @@ namespace Tests.Brawler
 
         // The types a batch of 16 at a time, each batch in a stage of its own, spawned together by the stage's script
         // (with room under the spawn limit for all) at markers 0, 1, 2... on both sides of the host, whom the script
-        // makes invincible (as a boss arena's script may) so that a batch cannot down him: each spawns, acts for four
+        // makes invincible (as a boss arena's script may) once the arena's own three seconds of it are over, so that a
+        // batch cannot down him: each spawns, acts for four
         // seconds (most come to attack him) with no name, label or child missing, and takes the host's hits through the
         // damage entry that a player's weapon box reaches (EnemyObj.CollisionResponse): an enemy loses health and a hit
         // of the rest kills it; allies, hazards and props (isNotEnemy) take the hit by their own rules. A batch that
@@ -139,7 +140,7 @@ namespace Tests.Brawler
             File.WriteAllText(file, @"<Level>
   <Start X='520' Y='370'/>
   <Layer layerName='Game' gameLayer='true'/>
-  <GlobalZone X='0' Y='0' Width='960' Height='540'>SetGlobalEnemySpawnLimit(100); MakePlayersInvincible(true); "
+  <GlobalZone X='0' Y='0' Width='960' Height='540'>SetGlobalEnemySpawnLimit(100); Wait(3.2); MakePlayersInvincible(true); "
                 + string.Concat(types.Select((type, i) => "SpawnEnemy(" + type + ", " + i + "); ")) + @"</GlobalZone>
 " + string.Concat(types.Select((type, i) => "  <Marker Name='" + i + "' X='" + (180 + i / 4 * 140 + i / 8 * 260) + "' Y='" + (250 + i % 4 * 80) + "'/>\n")) + @"</Level>");
             m_game.PlayerManager.ResetAllPlayerStates(true);

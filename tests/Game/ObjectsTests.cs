@@ -5,6 +5,7 @@ using System.Reflection;
 using Brawler2D;
 using JalmeVik;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Tests.Brawler
@@ -17,21 +18,23 @@ namespace Tests.Brawler
         private PlayerObj m_player;
         private string m_dir = Directory.CreateTempSubdirectory().FullName;
 
-        // On the title screen, a host on the first gamepad, whom the enemies target, with the second class that the
-        // character select gives a single player.
+        // On the title screen, a host on the keyboard, whom the enemies target, with the second class that the character
+        // select gives a single player.
         public ObjectsTests(GameBoot boot)
         {
             m_boot = boot;
             m_game = boot.Game;
             m_boot.ToTitle();
-            m_player = m_game.PlayerManager.ActivatePlayer(1);
+            m_player = m_game.PlayerManager.ActivatePlayer(0);
             m_player.isHost = true;
+            m_player.useKeyboard = true;
             m_player.secondSwappableClassType = ClassType.Tank;
         }
 
         // Back to the title, which lets the players go.
         public void Dispose()
         {
+            GameInput.Release();
             m_game.ScreenManager.LoadScreen(ScreenType.Title);
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Title, 3000));
             Directory.Delete(m_dir, true);
@@ -135,6 +138,68 @@ namespace Tests.Brawler
             m_game.EnemyManager.KillEnemy(dummy);
 
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp));
+        }
+
+        // Holds the key until the condition holds, for so many frames at most, then lets it go; whether it held.
+        private bool Hold(Keys key, Func<bool> condition, int frames = 600)
+        {
+            GameInput.Hold(key, true);
+            bool held = Within(condition, frames);
+            GameInput.Hold(key, false);
+            return held;
+        }
+
+        // Balloons popped by the player's blows spill their coins, which fly to the player standing there and are picked up.
+        [Fact]
+        public void PoppedBalloonsCoins_ArePickedUpByThePlayerStandingThere()
+        {
+            LoadArena("Level_ObjectsTest_Coins", "", string.Concat(Enumerable.Range(0, 4).Select(i => "<Enemy type='Breakable_BalloonBlue_Basic' X='" + (500 + i * 60) + "' Y='400'/>")));
+            EnemyObj[] balloons = m_game.ScreenManager.arenaScreen.currentAndGlobalEnemyArray.data.Take(4).ToArray();
+            int gold = m_player.goldCollected;
+
+            Assert.True(GameInput.FightUntil(m_game, m_player, () => balloons.FirstOrDefault(b => !b.IsKilled), () => balloons.All(b => b.IsKilled), 1200));
+            Assert.True(Within(() => m_game.ItemDropManager.numActiveCoins == 0));
+            Assert.True(m_player.goldCollected > gold);
+        }
+
+        // Each monolith is read from in front of it: the player walks up to it until it stops them, and the swap key (Tab)
+        // reads it (its dialogue or its find is shown) rather than swapping the class.
+        [Theory]
+        [InlineData("Monolith_1", "W01_PromNote_01")]
+        [InlineData("Monolith_2", "W01_PromNote_02")]
+        [InlineData("Monolith_3", "W02_PromNote_03")]
+        [InlineData("Monolith_4", "W03_PromClue_02")]
+        public void AMonolith_IsReadWithTheSwapKeyFromInFrontOfIt(string type, string tag)
+        {
+            LoadArena("Level_ObjectsTest_" + type, "", "<Enemy type='" + type + "' X='600' Y='330' Tag='" + tag + "'/>");
+            PlayerClassObj playerClass = m_player.currentPlayerClass;
+            Assert.True(Within(() => playerClass.Active && playerClass.State == CharacterState.Idle));
+
+            Assert.True(Hold(Keys.A, () => playerClass.X < 605));
+            Assert.False(Hold(Keys.W, () => playerClass.Y < 300, 60));
+            Hold(Keys.Tab, () => false, 3);
+
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType is ScreenType.Dialogue or ScreenType.GetItem));
+            Assert.Same(playerClass, m_player.currentPlayerClass);
+        }
+
+        // Cronus keeps the players inside the ring around him: fought with the mouse, he stands where he was spawned, the
+        // player stays within the ring, and his health falls to the blows.
+        [Fact]
+        public void Cronus_IsFoughtInsideHisRing()
+        {
+            LoadArena("Level_ObjectsTest_Cronus", "SpawnEnemy(Boss_Cronus, 0);");
+            EnemyObj cronus = m_game.ScreenManager.arenaScreen.currentAndGlobalEnemyArray[0];
+            float health = cronus.CurrentHealth;
+            bool inRing = true;
+
+            Assert.True(GameInput.FightUntil(m_game, m_player, () => cronus, () =>
+            {
+                inRing &= Vector2.Distance(m_player.currentPlayerClass.Position, cronus.Position) < 1000;
+                return cronus.CurrentHealth < health;
+            }, 1800));
+            Assert.True(inRing);
+            Assert.Equal(new Vector2(300, 400), cronus.Position);
         }
     }
 }

@@ -252,22 +252,5 @@ namespace Tests.Brawler
             Press(Keys.Tab);
             Assert.Same(tank, m_player.currentPlayerClass);
         }
-
-        // A coin flies to the nearest player (its magnet turns it with CDGMath.TurnToFace) and is collected where their
-        // terrain boxes meet.
-        [Fact]
-        public void AnItemDropIsPickedUpByThePlayer()
-        {
-            PlayerClassObj playerClass = PlayAs(ClassType.Engineer);
-            LoadArena("Level_PlayerPlay_Item", "<Enemy type='Enemy_Dummy_Basic' X='700' Y='400'/>");
-            EnemyObj dummy = Enemies().OfType<Enemy_Dummy_Basic>().Single();
-            Assert.True(Within(() => dummy.Active && playerClass.Active));
-            int gold = m_player.goldCollected;
-
-            ItemDropObj coin = m_game.ItemDropManager.AddItemDropObj(ItemDropType.Coin, dummy);
-
-            Assert.True(Within(() => !coin.Active, 1200));
-            Assert.True(m_player.goldCollected > gold);
-        }
     }
 }
