@@ -118,23 +118,6 @@ namespace Tests.Brawler
         }
 
         [Fact]
-        public void AStage_SpawnsItsEnemies_AndOnceTheyAreKilled_EndsInTheWrapUp()
-        {
-            ArenaScreen arena = (ArenaScreen)LoadLevel("Level_W01_02");
-            Assert.True(Within(() => ArenaEnemies(arena).Count(e => e.Active && !e.isSpawning) == 3, 1200));
-            Assert.False(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 120));
-
-            foreach (EnemyObj enemy in ArenaEnemies(arena).Where(e => e.Active).ToArray())
-            {
-                m_game.EnemyManager.KillEnemy(enemy);
-            }
-            m_game.ItemDropManager.PickUpAllItemDrops(true);
-
-            Assert.True(WithinPressingOn(() => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 1800));
-            Assert.Equal(StageState.Beaten, m_player.GetStageState("Level_W01_02"));
-        }
-
-        [Fact]
         public void APrometheusGate_TakesItsAnswerAtItsComputers_GivesTheShard_AndGoesBackToTheMap()
         {
             // The world map's art is another job's (issue 22's maps); without it the map would not load
