@@ -218,14 +218,19 @@ namespace Tests.Brawler
             Assert.True(Within(() => !Member<bool>(radio, "isOn")));
         }
 
+        // The map table loads the host's world map, whose own key (Tab) takes the host back into the camp once the map
+        // has come in.
         [Fact]
-        public void TheMapTable_LoadsTheHostsWorldMap()
+        public void TheMapTable_LoadsTheHostsWorldMap_WhoseTabLeadsBackToTheCamp()
         {
             ArenaScreen camp = LoadCamp();
             UseAt(camp, "MapTrigger");
 
             Assert.Equal("Map_World_01", m_game.ScreenManager.currentLevelName);
-            Assert.True(Within(() => m_game.ScreenManager.CurrentScreenType == ScreenType.Map && !m_game.ScreenManager.IsLoading(), 100));
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is MapScreen map && !m_game.ScreenManager.IsLoading()
+                && !Member<bool>(map, "m_cloudsTransitioning") && !Member<bool>(map, "m_visibilityAnimationRunning"), 200));
+            Press(Keys.Tab);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == "Camp_W01" && !m_game.ScreenManager.IsLoading(), 200));
         }
     }
 }

@@ -90,11 +90,13 @@ namespace Tests.Brawler
             }
         }
 
-        // Each story cutscene from the place that leads to it, loaded as the game loads it: a stage whose end script sets the
-        // cutscene as the stage to load after its wrap-up, or a map with a zone that acts with the cutscene, opened once
-        // another zone's stage is beaten (the last two arenas' ends are played in StoryEndTests).
+        // Each story cutscene from the place that leads to it, loaded as the game loads it: a stage whose script sets the
+        // cutscene as the stage to load after its wrap-up or its exit (not the EndStage trigger, which loads the map
+        // whatever the stage to load), or a map with a zone that acts with the cutscene, opened once another zone's stage
+        // is beaten (the last two arenas' ends are played in StoryEndTests).
         [Theory]
         [InlineData("Level_W01_05", "Cutscene_W01_MinotaurIntro_01")]
+        [InlineData("Level_W02_Interlude_02", "Cutscene_W02_TurtleGate_01")]
         [InlineData("Map_World_01", "Cutscene_ColdFeet_01")]
         [InlineData("Map_World_01", "Cutscene_VideoGameIntro_01")]
         [InlineData("Map_World_03", "Cutscene_W03_FindingLelantos_01")]
@@ -109,7 +111,9 @@ namespace Tests.Brawler
             }
             else
             {
-                Assert.Contains(Actions(m_game.ScreenManager.arenaScreen.globalZoneList[0].objectiveLS), action => action is SetStageToLoadAction && (string)GameKeys.Get(action, "m_stageName") == cutscene);
+                ArenaZone zone = m_game.ScreenManager.arenaScreen.globalZoneList[0];
+                Assert.Contains(Actions(zone.objectiveLS), action => action is SetStageToLoadAction && (string)GameKeys.Get(action, "m_stageName") == cutscene);
+                Assert.DoesNotContain(zone.triggerList, trigger => trigger.Tag == "EndStage");
             }
         }
 
