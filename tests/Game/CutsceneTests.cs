@@ -97,6 +97,7 @@ namespace Tests.Brawler
         [Theory]
         [InlineData("Level_W01_05", "Cutscene_W01_MinotaurIntro_01")]
         [InlineData("Level_W02_Interlude_02", "Cutscene_W02_TurtleGate_01")]
+        [InlineData("Level_W04_TitanBoss_01", "Cutscene_W04_StyxEnd_01")]
         [InlineData("Map_World_01", "Cutscene_ColdFeet_01")]
         [InlineData("Map_World_01", "Cutscene_VideoGameIntro_01")]
         [InlineData("Map_World_03", "Cutscene_W03_FindingLelantos_01")]
