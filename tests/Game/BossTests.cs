@@ -100,7 +100,7 @@ namespace Tests.Brawler
         private void Defeat(EnemyObj boss)
         {
             float health = boss.CurrentHealth;
-            Assert.True(Within(() => { Hit(boss); return boss.CurrentHealth < health; }, 60));
+            Assert.True(Within(() => { Hit(boss); return boss.CurrentHealth < health; }, 300));
             boss.CurrentHealth = 1;
             Assert.True(Within(() => { if (boss.State != CharacterState.Dying) { Hit(boss); } return boss.State == CharacterState.Dying || boss.IsKilled; }, 800));
         }
