@@ -187,6 +187,46 @@ namespace Tests.Brawler
             }
         }
 
+        // Plays the fight until the condition holds, for so many frames at most; whether it held. Each frame is GameInput's
+        // fight on the foe given while it can be hit, else on the nearest enemy, with the skills on their keys now and then
+        // (Space, E, the right button) and Tab: to swap to the class whose colour the enemy's shield has (that class alone
+        // breaks it), or held over the class that lies downed, to revive it.
+        public static bool Fight(GameController game, PlayerObj player, Func<bool> condition, int frames, EnemyObj foe = null)
+        {
+            try
+            {
+                for (int i = 0; i < frames && !condition(); i++)
+                {
+                    PlayerClassObj playerClass = player.currentPlayerClass;
+                    DoppleGangerObj downed = player.doppleGanger;
+                    if (downed.Active && !playerClass.IsKilled && game.ScreenManager.CurrentScreenType == ScreenType.Arena)
+                    {
+                        Vector2 to = downed.Position - playerClass.Position;
+                        HoldMouse(LeftButton, false);
+                        Hold(Keys.D, to.X > 10);
+                        Hold(Keys.A, to.X < -10);
+                        Hold(Keys.S, to.Y > 10);
+                        Hold(Keys.W, to.Y < -10);
+                        Hold(Keys.Tab, to.Length() < 40);
+                        game.RunOneFrame();
+                        continue;
+                    }
+                    EnemyObj target = foe != null && Enemies(game).Contains(foe) ? foe : NearestEnemy(game, player);
+                    ClassType other = player.firstSwappableClassType == playerClass.classType ? player.secondSwappableClassType : player.firstSwappableClassType;
+                    Hold(Keys.Tab, target != null && target.hasStatusEffect(StatusEffectEV.GetClassShieldType(other)) && i % 4 == 0);
+                    Hold(Keys.Space, i % 40 == 0);
+                    Hold(Keys.E, i % 40 == 13);
+                    HoldMouse(RightButton, i % 40 == 26);
+                    FightFrame(game, player, target, i);
+                }
+                return condition();
+            }
+            finally
+            {
+                Release();
+            }
+        }
+
         // The living enemies of the current arena that a player can hit.
         public static IEnumerable<EnemyObj> Enemies(GameController game)
         {
