@@ -1,0 +1,74 @@
+using System.IO;
+using System.Linq;
+using Brawler2D;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Tests.Brawler
+{
+    // The story's end, played by a new profile's player on easy mode: Cronus's arena, entered as the map enters it, plays
+    // his intro, which flies him in to his marker on the floor; he comes out there, the player's attacks beat him, and the
+    // wrap-up leads on to the end cutscene, the credits (whose ending dialogue is the false end), Act 8 and the camp.
+    [Collection("Game")]
+    public class StoryEndTests
+    {
+        private GameBoot m_boot;
+        private GameController m_game;
+
+        public StoryEndTests(GameBoot boot)
+        {
+            m_boot = boot;
+            m_game = boot.Game;
+        }
+
+        private string Screen
+        {
+            get { return m_game.ScreenManager.IsLoading() ? "" : m_game.ScreenManager.CurrentScreen.GetType().Name; }
+        }
+
+        // Runs the game as a player who presses on with Enter (every other frame: each line of dialogue, the wrap-up; held
+        // so half the time, it speeds the credits) until the screen named is up, for so many frames at most; whether it came.
+        private bool PressOnTo(string screen, int frames)
+        {
+            for (int i = 0; i < frames && Screen != screen; i++)
+            {
+                GameInput.Hold(Keys.Enter, i % 2 == 0);
+                m_game.RunOneFrame();
+            }
+            GameInput.Release();
+            return Screen == screen;
+        }
+
+        [Fact]
+        public void CronusArena_PlaysHisIntro_IsBeatenOnTheFloor_AndLeadsToTheEndAndTheCredits()
+        {
+            PlayerObj player = GameInput.NewProfile(m_boot, "END", ClassType.Tank, ClassType.Fighter);
+            GameInput.TakeEasyMode(m_game);
+            try
+            {
+                m_game.ScreenManager.LoadScreen("Level_W05_TitanBoss_01", 0);
+                Assert.True(PressOnTo("Level_W05_TitanBoss_01", 600));
+                ArenaScreen arena = m_game.ScreenManager.arenaScreen;
+                EnemyObj cronus = arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count).First(e => e is Boss_Cronus);
+                Assert.True(GameInput.Fight(m_game, player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.Versus, 900));
+                Assert.False(cronus.Active);
+                Assert.Equal(new Vector2(1300, 700), cronus.Position); // his marker, on the floor
+
+                Assert.True(GameInput.Fight(m_game, player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 9000, cronus));
+                Assert.True(cronus.IsKilled);
+                Assert.True(PressOnTo("Cutscene_W05_End_01", 600));
+                Assert.True(PressOnTo("CreditsScreen", 6000));
+                Assert.True(PressOnTo("Cutscene_Act8", 6000));
+                Assert.True(player.END_FALSE);
+                Assert.True(PressOnTo("Camp_W01", 1200));
+            }
+            finally
+            {
+                GameInput.Release();
+                GameKeys.BackToTitle(m_boot);
+                File.Delete(GameKeys.ProfileFile(m_boot, 1));
+            }
+        }
+    }
+}
