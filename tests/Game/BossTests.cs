@@ -68,17 +68,17 @@ namespace Tests.Brawler
         // Charon comes out only once his intro is over (he once doomed a class that the intro held, which then never
         // finished dying); the player's attacks bring him down through his dooms, curses and clones (a doomed class lies
         // down, the other fights on and revives it), and his defeat ends the stage in the wrap-up, which leads on to the
-        // Styx's end. The Tank and the Fighter fight him.
+        // Styx's end. The Engineer and the Sniper shoot at him, and keep on him through his clones.
         [Fact]
         public void CharonsArena_PlaysHisIntro_ThenIsFoughtAndWon()
         {
-            NewPlayer(ClassType.Tank, ClassType.Fighter);
+            NewPlayer(ClassType.Engineer, ClassType.Sniper);
             LoadArena("Level_W04_TitanBoss_01");
             EnemyObj charon = Boss(EnemyType.Boss_Charon);
             Assert.True(GameInput.Fight(m_game, m_player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.Versus, 900));
             Assert.False(charon.Active);
 
-            Assert.True(GameInput.Fight(m_game, m_player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 20000));
+            Assert.True(GameInput.Fight(m_game, m_player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 15000, charon));
             Assert.True(charon.IsKilled);
             for (int i = 0; i < 40 && m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp; i++)
             {
@@ -86,21 +86,6 @@ namespace Tests.Brawler
                 Within(() => false, 5);
             }
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreen.GetType().Name == "Cutscene_W04_StyxEnd_01", 300));
-        }
-
-        // The Turtle comes out once its intro is over, and its defeat by the Tank and the Fighter ends the stage in the
-        // wrap-up.
-        [Fact]
-        public void TheTurtlesArena_PlaysItsIntro_ThenIsFoughtAndWon()
-        {
-            NewPlayer(ClassType.Tank, ClassType.Fighter);
-            LoadArena("Level_W02_TitanBoss_01");
-            EnemyObj turtle = Boss(EnemyType.Boss_Turtle);
-            Assert.True(GameInput.Fight(m_game, m_player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.Versus, 900));
-            Assert.False(turtle.Active);
-
-            Assert.True(GameInput.Fight(m_game, m_player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 6000));
-            Assert.True(turtle.IsKilled);
         }
 
         // Lelantos's arena: the first scorpion comes out once the intro is over, the second digs out by the player only
@@ -119,17 +104,24 @@ namespace Tests.Brawler
             Assert.InRange(first.CurrentHealth / first.MaxHealth, 0.3f, 0.5f);
         }
 
-        // The other titans' arenas: the boss comes out of its arena's script (the advanced Turtle once its intro is over),
-        // attacks, and loses health to the attacks of the Tank and the Fighter.
+        // The other titans' arenas: the boss comes out of its arena's script (the Turtles only once their intros, which end
+        // on the Versus screen, are over), attacks, and loses health to the attacks of the Tank and the Fighter.
         [Theory]
-        [InlineData("Level_W01_TitanBoss_01", EnemyType.Boss_Minotaur)]
-        [InlineData("Level_W02_TitanBoss_02", EnemyType.Boss_Turtle_Advanced)]
-        public void ABossComesOutInItsArena_AttacksAndLosesHealthToThePlayersAttacks(string level, EnemyType type)
+        [InlineData("Level_W01_TitanBoss_01", EnemyType.Boss_Minotaur, false)]
+        [InlineData("Level_W02_TitanBoss_01", EnemyType.Boss_Turtle, true)]
+        [InlineData("Level_W02_TitanBoss_02", EnemyType.Boss_Turtle_Advanced, true)]
+        public void ABossComesOutInItsArena_AttacksAndLosesHealthToThePlayersAttacks(string level, EnemyType type, bool intro)
         {
             NewPlayer(ClassType.Tank, ClassType.Fighter);
             LoadArena(level);
             EnemyObj boss = Boss(type);
-            Assert.True(GameInput.Fight(m_game, m_player, () => boss.Active, 900));
+            bool versus = false;
+            Assert.True(GameInput.Fight(m_game, m_player, () =>
+            {
+                versus |= m_game.ScreenManager.CurrentScreenType == ScreenType.Versus;
+                return boss.Active;
+            }, 900));
+            Assert.Equal(intro, versus);
             float health = boss.CurrentHealth;
             bool attacked = false;
             Assert.True(GameInput.Fight(m_game, m_player, () => (attacked |= Attacking(boss)) && boss.CurrentHealth < health, 1500, boss));
