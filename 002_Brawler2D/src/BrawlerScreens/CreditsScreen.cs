@@ -299,6 +299,7 @@ namespace Brawler2D
 		public override void OnEnter()
 		{
             Net.AcceptTimeScale = true;
+            Game.PlayerManager.ResetAllPlayerStates(true);
 			FadeScreen(0.5f, 1f, 0f);
 			InitializeCreditsText();
 
