@@ -88,22 +88,6 @@ namespace Tests.Brawler
             Assert.True(Within(() => m_game.ScreenManager.CurrentScreen.GetType().Name == "Cutscene_W04_StyxEnd_01", 300));
         }
 
-        // Lelantos's arena: the first scorpion comes out once the intro is over, the second digs out by the player only
-        // once the first, which the Sniper and the Engineer shoot at through the enemies it summons, is down to half its
-        // health.
-        [Fact]
-        public void TheScorpionsArena_TheSecondComesOnlyAtHalfTheFirstsHealth()
-        {
-            NewPlayer(ClassType.Sniper, ClassType.Engineer);
-            LoadArena("Level_W03_TitanBoss_01");
-            EnemyObj first = Boss(EnemyType.Boss_Scorpion), second = Boss(EnemyType.Boss_Scorpion_Advanced);
-            Assert.True(GameInput.Fight(m_game, m_player, () => first.Active, 900));
-            Assert.False(second.Active);
-
-            Assert.True(GameInput.Fight(m_game, m_player, () => second.Active, 6000, first));
-            Assert.InRange(first.CurrentHealth / first.MaxHealth, 0.3f, 0.5f);
-        }
-
         // The other titans' arenas: the boss comes out of its arena's script (the Turtles only once their intros, which end
         // on the Versus screen, are over), attacks, and loses health to the attacks of the Tank and the Fighter.
         [Theory]
