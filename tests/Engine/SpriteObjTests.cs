@@ -29,7 +29,7 @@ namespace Tests.Engine
                     "<frame x='0' y='0' width='4' height='4' anchorX='2' anchorY='4' label='Start' />" +
                     "<frame x='4' y='0' width='4' height='4' anchorX='1' anchorY='4' />" +
                     "<frame x='8' y='0' width='4' height='4' anchorX='2' anchorY='3' label='Hit'><bounds x='-3' y='-3' width='2' height='3' /></frame>" +
-                    "<frame x='12' y='0' width='4' height='4' anchorX='0' anchorY='0' label='End' />" +
+                    "<frame x='12' y='0' width='4' height='4' anchorX='0' anchorY='0' label='End'><hitbox type='Weapon' x='-6' y='1' width='3' height='2' /></frame>" +
                     "</sprite></spritesheet>");
                 Texture2D texture = new Texture2D(Game.GraphicsDevice, 16, 4);
                 using (FileStream stream = File.Create(Path + ".png")) { texture.SaveAsPng(stream, 16, 4); }
@@ -108,6 +108,9 @@ namespace Tests.Engine
             Assert.Equal(new Rectangle(4, 0, 4, 4), obj.SpritesheetRect.ToRectangle());
             // without a bounds element, the frame's rectangle around its anchor
             Assert.Equal(new Rectangle(-1, -4, 4, 4), obj.Bounds.ToRectangle());
+            // nor a frame whose hitboxes reach past it: grown to hold them (the physics sorts objects by their bounds)
+            obj.GoToFrame(4);
+            Assert.Equal(new Rectangle(-6, 0, 10, 4), obj.Bounds.ToRectangle());
 
             obj.GoToFrame(obj.GetFrameFromLabel("Hit"));
             Assert.Equal((new Vector2(2, 3), "Hit"), (obj.SSAnchor, obj.CurrentLabel));

@@ -152,7 +152,7 @@ namespace Tests.Brawler
             EnemyObj teller = fighting && danger == Vector2.Zero ? Enemies(game).FirstOrDefault(e => e.pulseIndicator && Vector2.Distance(e.Position, playerClass.Position) < 700) : null;
             if (teller != null) { danger = Vector2.Normalize(playerClass.Position - teller.Position); }
             Vector2 step = new Vector2(-danger.Y, danger.X);
-            if (step.Y * (playerClass.Y - 380) > 0) { step = -step; } // towards the middle of the floor
+            if (danger != Vector2.Zero && step.Y * (playerClass.Y - game.ScreenManager.arenaScreen.playerStartingPos.Y) > 0) { step = -step; } // towards the floor's middle, where the stage starts the class
             bool shield = danger != Vector2.Zero && playerClass.classType == ClassType.Tank; // raised towards it
             bool dodging = danger != Vector2.Zero && !shield;
             bool shooter = playerClass.classType == ClassType.Engineer;

@@ -47,6 +47,7 @@ namespace Tests.Brawler
             GameInput.TakeEasyMode(m_game);
             try
             {
+                Net.Master.MapLoadLevel("Level_W05_TitanBoss_01", 0);
                 m_game.ScreenManager.LoadScreen("Level_W05_TitanBoss_01", 0);
                 Assert.True(PressOnTo("Level_W05_TitanBoss_01", 600));
                 ArenaScreen arena = m_game.ScreenManager.arenaScreen;

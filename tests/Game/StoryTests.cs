@@ -102,6 +102,32 @@ namespace Tests.Brawler
             Assert.True(Within(() => On("Camp_W01"), 200));
         }
 
+        // Lelantos's arena, entered as the map enters it and won by the Sniper and the Engineer, who shoot the nearest of
+        // the scorpions and the enemies they summon: the second scorpion comes out only at half the first's health, and
+        // the wrap-up leads on to the Act 6 card, which Enter takes on to the camp.
+        [Fact]
+        public void TheScorpionsArena_Won_WrapsUpIntoTheAct6Card_AndEnterGoesOnToTheCamp()
+        {
+            m_host = GameInput.NewProfile(m_boot, "HOST", ClassType.Sniper, ClassType.Engineer);
+            GameInput.TakeEasyMode(m_game);
+            Net.Master.MapLoadLevel("Level_W03_TitanBoss_01", 0);
+            m_game.ScreenManager.LoadScreen("Level_W03_TitanBoss_01", 0);
+            Assert.True(Within(() => m_game.ScreenManager.arenaScreen?.GetType().Name == "Level_W03_TitanBoss_01" && !m_game.ScreenManager.IsLoading(), 600));
+            ArenaScreen arena = m_game.ScreenManager.arenaScreen;
+            EnemyObj[] scorpions = arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count).Where(e => e is Boss_Scorpion).ToArray();
+            float firstsHealth = 0; // the first's share of its health when the second comes out
+            Assert.True(GameInput.Fight(m_game, m_host, () =>
+            {
+                if (firstsHealth == 0 && scorpions[1].Active) { firstsHealth = scorpions[0].CurrentHealth / scorpions[0].MaxHealth; }
+                return m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp;
+            }, 24000));
+            Assert.InRange(firstsHealth, 0.3f, 0.5f);
+            Assert.True(scorpions.All(e => e.IsKilled || e.State == CharacterState.Dying)); // dead or dying, as the arena counts them
+
+            Assert.True(PressUntil(Keys.Enter, () => On("Cutscene_Act6") && !m_game.ScreenManager.IsLoading(), 80));
+            Assert.True(PressUntil(Keys.Enter, () => On("Camp_W01"), 80));
+        }
+
         [Fact]
         public void TheWorldMap_MovesItsCursorBetweenOpenStages_AndEnterLoadsTheChosenOne()
         {

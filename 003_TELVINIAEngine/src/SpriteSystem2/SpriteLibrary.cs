@@ -18,6 +18,7 @@ namespace SpriteSystem2
     //   <sprite name="Hero_Run_Sprite">                        an animation, played by a SpriteObj
     //     <frame x="0" y="0" width="32" height="48" anchorX="16" anchorY="48" label="Start">
     //       <bounds x="-16" y="-48" width="32" height="48" />  optional: the frame's rectangle around its anchor
+    //                                                        (grown to hold its hitboxes)
     //       <hitbox type="Body" x="-8" y="-40" width="16" height="40" rotation="0" />
     //     </frame>
     //     <tween index="1" rotation="0" />                     key frames of the sprite's tween
@@ -194,6 +195,16 @@ namespace SpriteSystem2
             XElement bounds = frame.Element("bounds");
             data.BoundingBox = bounds != null ? ReadHitbox(bounds, HitboxType.Bounds)
                 : new Hitbox { Type = HitboxType.Bounds, X = -data.AnchorX, Y = -data.AnchorY, Width = data.SSWidth, Height = data.SSHeight };
+            // A frame given no bounds holds its hitboxes, as a drawn frame does: the physics sorts objects into its quadtree
+            // by their bounds before it tests their hitboxes.
+            foreach (Hitbox hitbox in bounds != null ? new Hitbox[0] : data.HitboxArray)
+            {
+                float left = Math.Min(data.BoundingBox.X, hitbox.X), top = Math.Min(data.BoundingBox.Y, hitbox.Y);
+                data.BoundingBox.Width = Math.Max(data.BoundingBox.X + data.BoundingBox.Width, hitbox.X + hitbox.Width) - left;
+                data.BoundingBox.Height = Math.Max(data.BoundingBox.Y + data.BoundingBox.Height, hitbox.Y + hitbox.Height) - top;
+                data.BoundingBox.X = left;
+                data.BoundingBox.Y = top;
+            }
             return data;
         }
 
