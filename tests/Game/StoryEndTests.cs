@@ -7,9 +7,10 @@ using Xunit;
 
 namespace Tests.Brawler
 {
-    // The story's end, played by a new profile's player on easy mode: Cronus's arena, entered as the map enters it, plays
+    // The story's ends, played by a new profile's player on easy mode: Cronus's arena, entered as the map enters it, plays
     // his intro, which flies him in to his marker on the floor; he comes out there, the player's attacks beat him, and the
     // wrap-up leads on to the end cutscene, the credits (whose ending dialogue is the false end), Act 8 and the camp.
+    // Prometheus's arena leads on to the true end.
     [Collection("Game")]
     public class StoryEndTests
     {
@@ -63,6 +64,39 @@ namespace Tests.Brawler
                 Assert.True(PressOnTo("Cutscene_Act8", 6000));
                 Assert.True(player.END_FALSE);
                 Assert.True(PressOnTo("Camp_W01", 1200));
+            }
+            finally
+            {
+                GameInput.Release();
+                GameKeys.BackToTitle(m_boot);
+                File.Delete(GameKeys.ProfileFile(m_boot, 1));
+            }
+        }
+
+        // The true end: Prometheus's arena, entered as the map enters it, plays his intro before he comes out; the player's
+        // attacks beat him on the floor, where he lands, teleports and summons, and the wrap-up leads on to the Act 10 card,
+        // the end cutscene, the parade to its end, the special credits and the camp.
+        [Fact]
+        public void PrometheusArena_IsWon_AndLeadsThroughTheParadeToTheSpecialCreditsAndTheCamp()
+        {
+            PlayerObj player = GameInput.NewProfile(m_boot, "END", ClassType.Tank, ClassType.Fighter);
+            GameInput.TakeEasyMode(m_game);
+            try
+            {
+                Net.Master.MapLoadLevel("Level_W99_TitanBoss_01", 0);
+                m_game.ScreenManager.LoadScreen("Level_W99_TitanBoss_01", 0);
+                Assert.True(PressOnTo("Level_W99_TitanBoss_01", 600));
+                ArenaScreen arena = m_game.ScreenManager.arenaScreen;
+                EnemyObj prometheus = arena.currentAndGlobalEnemyArray.data.Take(arena.currentAndGlobalEnemyArray_count).First(e => e is Boss_Prometheus);
+                Assert.True(GameInput.Fight(m_game, player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.Versus, 900));
+                Assert.False(prometheus.Active); // his intro plays before he comes out
+                Assert.True(GameInput.Fight(m_game, player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 20000, prometheus));
+                Assert.True(prometheus.IsKilled);
+                foreach (string screen in new[] { "Cutscene_Act10_Prometheus", "Cutscene_W99_End_01", "Cutscene_W01_Parade", "SpecialCreditsScreen", "Camp_W01" })
+                {
+                    Assert.True(PressOnTo(screen, 12000), screen);
+                }
+                Assert.True(player.END_TRUE);
             }
             finally
             {
