@@ -262,7 +262,7 @@ namespace Brawler2D
             else
             {
                 PlayerObj player = Game.PlayerManager.GetPlayerAtControllerIndex(hostControllerIndex);
-                inputMap = player.inputMap;
+                inputMap = player != null ? player.inputMap : Game.InputMap;
             }
 
             if (m_displayControllerDialog)
