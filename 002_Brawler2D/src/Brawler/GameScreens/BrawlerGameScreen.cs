@@ -190,7 +190,7 @@ namespace Brawler2D
                 return;
             }
 
-            for(int i = m_layerArray_count; i < insertAtLayer; i++)
+            for(int i = m_layerArray_count; i > insertAtLayer; i--)
             {
                 m_layerArray[i] = m_layerArray[i - 1];
             }
@@ -597,7 +597,7 @@ namespace Brawler2D
 
                 float cameraRelModX = cameraScrollX * layerList.parallaxX;
                 float cameraRelModY = cameraScrollY * layerList.parallaxY;
-                bool cameraMoved = cameraRelModX != 0 && cameraRelModY != 0;
+                bool cameraMoved = cameraRelModX != 0 || cameraRelModY != 0;
 
                 Color colourOverlay = layerList.layerOverlay;
 
@@ -889,6 +889,7 @@ namespace Brawler2D
                     Game.shaderManager.End();
 
                     toggledDayNightShader = false;
+                    continue;
                 }
                 else
                 {
