@@ -127,7 +127,7 @@ namespace Brawler2D
                 SpriteSystem2.Hitbox otherHitbox = hitboxes[i];
                 if (otherHitbox.Type == SpriteSystem2.HitboxType.Terrain)
                 {
-                    m_terrainBox = new CDGRect(otherHitbox.Left, otherHitbox.Right, otherHitbox.Width, otherHitbox.Height);
+                    m_terrainBox = new CDGRect(otherHitbox.Left, otherHitbox.Top, otherHitbox.Width, otherHitbox.Height);
                 }
             }
 
