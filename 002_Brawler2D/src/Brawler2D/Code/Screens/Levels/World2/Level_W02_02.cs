@@ -152,7 +152,7 @@ namespace Brawler2D
                     heatWaveLayerIndex = m_lastLayerIndex - 1;
                 }
 
-                for (int index = 0; index < heatWaveLayerIndex; index++)
+                for (int index = 0; index <= heatWaveLayerIndex; index++)
                 {
                     LayerList listLayer = m_layerArray[index];
                     m_singleLayerArray[0] = listLayer;
