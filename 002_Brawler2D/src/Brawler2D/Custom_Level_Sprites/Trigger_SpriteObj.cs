@@ -102,6 +102,8 @@ namespace Brawler2D
                 tag = tag.ToUpper();
                 //Remove all spaces
                 tag = Regex.Replace(tag, @"\s+", "");
+                if (tag.Length > 0 && !tag.EndsWith(";"))
+                    tag += ";";
 
                 //Now split the start code up based on the semicolons
                 for (
@@ -259,7 +261,7 @@ namespace Brawler2D
                         for (int k = 0; k < pm.activePlayerArray_count; k++)
                         {
                             PlayerObj p = pm.activePlayerArray[k];
-                            if (p.currentPlayerClass.Y - m_buffer > Y)
+                            if (p.currentPlayerClass.Y - m_buffer < Y)
                             {
                                 Trigger();
                                 break;
