@@ -156,7 +156,7 @@ namespace Brawler2D
                     }
                     else
                     {
-                        endOfGroundIndex = m_groundLayerIndex - 1;
+                        endOfGroundIndex = m_groundLayerIndex;
                     }
 
                     for(int i = 0; i < endOfGroundIndex; ++i)
