@@ -141,7 +141,7 @@ namespace Brawler2D
                 }
                 else
                 {
-                    iterations = m_lastLayerIndex - 1;
+                    iterations = m_lastLayerIndex;
                 }
 
                 for (int i = 0; i < iterations; i++)
