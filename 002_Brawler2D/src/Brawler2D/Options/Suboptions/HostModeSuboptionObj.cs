@@ -19,7 +19,7 @@ namespace Brawler2D
 
         public override void Initialize()
         {
-            m_selectionIndex = 0;
+            m_selectionIndex = (AutoHost ? 1 : 0);
             UpdateSelectionIndexText();
             base.Initialize();
         }
