@@ -17,7 +17,7 @@ namespace Brawler2D
 
         public TextSuboptionObj(OptionsObj parent, string titleText, byte filter) : base(parent, titleText)
         {
-            this.filter = filter;
+            this.filter = filter == ALL ? (byte)(ALPHA | NUMERIC | PERIOD) : filter;
         }
 
         public override IEnumerable<object> LoadContent()
