@@ -1441,7 +1441,7 @@ namespace Brawler2D
             }
 
             float gMod = tank.player.GetSkillAmount(SkillType.Tank_Block_Glance);
-            if (br.get(PlayerClassObj.B.glanceTimer) == true && br.get(PlayerClassObj.B.glanceMod) == true && br.get(PlayerClassObj.B.TankReflect) == true)
+            if (br.get(PlayerClassObj.B.glanceTimer) == true && br.get(PlayerClassObj.B.glanceMod) == true)
             {
                 if (dmgOverride == -1 || applyModsToDmgOverride == true)
                 {
