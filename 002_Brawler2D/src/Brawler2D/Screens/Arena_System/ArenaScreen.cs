@@ -259,7 +259,10 @@ namespace Brawler2D
             {
                 PlayerObj pytP = Game.PlayerManager.activePlayerArray[p];
                 PlayerClassObj player = pytP.currentPlayerClass;                
-                player.player.inputMap.SetAllLocks(false);
+                if (player != null)
+                {
+                    player.player.inputMap.SetAllLocks(false);
+                }
                 pytP.DestroyPlayerMinesAndSFX();
 
                 PlayerClassObj_Engineer engineer = player as PlayerClassObj_Engineer;
