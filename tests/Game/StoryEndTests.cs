@@ -59,6 +59,7 @@ namespace Tests.Brawler
 
                 Assert.True(GameInput.Fight(m_game, player, () => m_game.ScreenManager.CurrentScreenType == ScreenType.WrapUp, 9000, cronus));
                 Assert.True(cronus.IsKilled);
+                Assert.Equal(SongType.World5_Boss, arena.currentSongType); // his song, from the end of his intro
                 Assert.True(PressOnTo("Cutscene_W05_End_01", 600));
                 Assert.True(PressOnTo("CreditsScreen", 6000));
                 Assert.True(PressOnTo("Cutscene_Act8", 6000));

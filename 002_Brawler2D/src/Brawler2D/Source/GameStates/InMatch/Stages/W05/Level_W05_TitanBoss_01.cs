@@ -154,7 +154,7 @@ namespace Brawler2D
         {
             m_introPlaying = false;
             if (currentSongType != SongType.World5_Boss)
-                PlayMusic(m_defaultSongType);
+                PlayMusic(SongType.World5_Boss);
             BrawlerScreen.musicEvent.setParameterValue("bosshealth", 100);
 
             m_cronus.forceDrawRings = false;
