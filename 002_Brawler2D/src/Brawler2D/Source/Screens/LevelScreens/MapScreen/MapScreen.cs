@@ -1003,7 +1003,7 @@ namespace Brawler2D
             if (hostPlayer != null)
             {
                 hostPlayer.currentMap = stageName;
-                PositionPlayerAtLevel(hostPlayer, Game.PlayerManager.hostPlayer.currentStage);
+                PositionPlayerAtLevel(hostPlayer, hostPlayer.currentStage);
                 InitializeZoneStates(hostPlayer);
 
                 if (m_currentMapZone == null)
