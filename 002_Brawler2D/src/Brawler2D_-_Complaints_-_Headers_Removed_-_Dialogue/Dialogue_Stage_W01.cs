@@ -487,7 +487,7 @@ namespace Brawler2D
 
                         case "Note":
                             // Set dialogue text.
-                            dScreen.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "LOC_ID_NAME_C_1", "", "");
+                            dScreen.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "", "", "LOC_ID_NAME_C_1");
                             dScreen.AddCentreDialogue("LOC_ID_ITEM_POPUP_ROSETTA_UNTRANSLATED", 0.0f, true);
                             skillToUnlock = SkillType.W01_PromNote_02;
                             break;
@@ -495,7 +495,7 @@ namespace Brawler2D
                         case "All":
                             dScreen.SetPortraits("", "", "UI_PromFiller_Container", "", "", "LOC_ID_NAME_NOTE_1");
                             dScreen.AddCentreDialogue("LOC_ID_PROMNOTE_W01_CLUE_2", 0.0f, true);
-                            dScreen.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "LOC_ID_NAME_C_1", "", "");
+                            dScreen.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "", "", "LOC_ID_NAME_C_1");
                             dScreen.AddCentreDialogue("LOC_ID_PROMNOTE_W01_NOTE_3", 0.0f, true);
                             break;
 
