@@ -267,7 +267,7 @@ namespace Brawler2D
 					byte revives = player.totalRevives;
 					int enemDefeated = player.totalEnemiesDefeated;
 
-					ClassType classType = playerClass.classType;
+					ClassType classType = player.currentClassType;
 
 					int currentMasteryPoints_A =
 						player.GetCurrentMasteryPoints(
