@@ -183,7 +183,7 @@ namespace Brawler2D
         public void HitPrometheus()
         {
             m_timesHit++;
-            if (alreadyRun == false && m_timesHit >= 8)
+            if (alreadyRun == false && m_timesHit >= 8 && Game.ScreenManager.arenaScreen is Level_W99_Interlude_03)
             {
                 this.RunEnd();
             }
