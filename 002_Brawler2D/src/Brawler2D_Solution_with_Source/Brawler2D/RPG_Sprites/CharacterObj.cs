@@ -727,6 +727,8 @@ namespace Brawler2D
                 {
                     anchorX = m_anchor.X - m_shakeAmount * m_shakeSpeed * elapsedSeconds;
                 }
+
+                Anchor = new Vector2(anchorX, Anchor.Y);
                 #endregion
             }
 
