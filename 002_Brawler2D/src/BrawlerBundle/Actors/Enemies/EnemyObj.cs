@@ -3884,6 +3884,18 @@ namespace Brawler2D
                 totalDamage *= 7f;
             }
 
+            if (burnScope)
+            {
+                if (totalDamage >= CurrentHealth)
+                {
+                    totalDamage = CurrentHealth - 1;
+                }
+                if (totalDamage < 0)
+                {
+                    totalDamage = 0;
+                }
+            }
+
             Net.Master.HitEnemy(n_id, damageObj, bitfield, mastery, totalDamage, impactPt, pushAngle, pushAmount);
             HitCharacterSlave(this,
                               damageObj,
