@@ -495,7 +495,7 @@ namespace Brawler2D
             ProjectileObj otherProjectile = otherObj as ProjectileObj;
             if (otherProjectile != null)
             {
-                if (destroyedByProjectiles == true && otherProjectile.destroysProjectiles == true && otherObj.GetType() != this.SourceObj.GetType())
+                if (destroyedByProjectiles == true && otherProjectile.destroysProjectiles == true && (otherProjectile.SourceObj == null || otherProjectile.SourceObj.GetType() != this.SourceObj.GetType()))
                     RunDestroyAnimation();
                 else
                     return;
