@@ -449,7 +449,7 @@ namespace Brawler2D
             // Find the total distance from the two points on each side of the rect
             float dist1 = 0;
             float dist2 = 0;
-            int i2 = closestCorner2;
+            int i2 = closestCorner1;
             Vector2 firstPoint = corners[closestCorner1];
             while (closestCorner2 != i2)
             {
@@ -457,30 +457,30 @@ namespace Brawler2D
                 if (curCorner != Vector2.Zero)
                 {
                     dist1 += CDGMath.DistanceBetweenPts(curCorner, firstPoint);
-                    i2++;
+                }
+                i2++;
 
-                    // Looped back around
-                    if (i2 > corners.Length - 1)
-                    {
-                        i2 = 0;
-                    }
+                // Looped back around
+                if (i2 > corners.Length - 1)
+                {
+                    i2 = 0;
                 }
             }
 
-            i2 = closestCorner2;
+            i2 = closestCorner1;
             while (closestCorner2 != i2)
             {
                 Vector2 curCorner = corners[i2];
                 if (curCorner != Vector2.Zero)
                 {
                     dist2 += CDGMath.DistanceBetweenPts(curCorner, firstPoint);
-                    i2--;
+                }
+                i2--;
 
-                    // Looped back around
-                    if (i2 < 0)
-                    {
-                        i2 = corners.Length - 1;
-                    }
+                // Looped back around
+                if (i2 < 0)
+                {
+                    i2 = corners.Length - 1;
                 }
             }
 
