@@ -397,17 +397,20 @@ namespace Brawler2D
         {
             PlayerObj player = optionsScreen.Game.PlayerManager.GetPlayerAtControllerIndex(optionsScreen.hostControllerIndex);
 
-            if (!player.inputMap.useKeyboard)
-                PlayerObj.InitializeDefaultButtons(player.inputMap);
-            else
-                PlayerObj.InitializeDefaultKeys(player.inputMap);
+            if (player != null)
+            {
+                if (!player.inputMap.useKeyboard)
+                    PlayerObj.InitializeDefaultButtons(player.inputMap);
+                else
+                    PlayerObj.InitializeDefaultKeys(player.inputMap);
+            }
 
             this.InitializeInputButtons();
 
             this.HideResetDefaultsDialog();
             this.DeselectAllSuboptions(false);
 
-            SaveManager.SaveControls(player);
+            if (player != null) { SaveManager.SaveControls(player); }
         }
 
         public void CancelReset()
