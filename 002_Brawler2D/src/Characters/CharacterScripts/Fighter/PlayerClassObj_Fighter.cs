@@ -76,7 +76,7 @@ namespace Brawler2D
 
             if (HasEquippedEquipment(EquipmentType.FTR_RiskCounter))
             {
-                m_currentAttack = m_counterDefend;
+                m_currentAttack = m_riskCounterAttack;
             }
             else
             {
