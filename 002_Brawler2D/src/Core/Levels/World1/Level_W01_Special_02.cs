@@ -178,7 +178,7 @@ namespace Brawler2D
                         endLoopIndex = m_groundLayerIndex - 1;
                     }
 
-                    for (int i = 0; i < endLoopIndex; i++)
+                    for (int i = 0; i <= endLoopIndex; i++)
                     {
                         LayerList layer = m_layerArray[i];
                         m_singleLayerArray[0] = layer;
@@ -211,7 +211,7 @@ namespace Brawler2D
                         Game.shaderManager.ToggleGlobalShader(ShaderType.HeatWave, false);
                     }
 
-                    if (endLayerIndex > m_groundLayerIndex)
+                    if (endLayerIndex >= m_groundLayerIndex)
                     {
                         base.DrawStaticObjs(m_groundLayerIndex, endLayerIndex, elapsedSeconds, layers);
                     }
