@@ -161,7 +161,7 @@ namespace Brawler2D
                     }
                     else
                     {
-                        endLoopIndex = m_groundLayerIndex - 1;
+                        endLoopIndex = m_groundLayerIndex;
                     }
 
                     for (int i = 0; i < endLoopIndex; i++)
