@@ -172,7 +172,7 @@ namespace Brawler2D
                 {
                     lastIndex = (m_lastLayerIndex - 1);
                 }
-                for (int i = 0; i < lastIndex; i++)
+                for (int i = 0; i <= lastIndex; i++)
                 {
                     LayerList curLayer = m_layerArray[i];
                     m_singleLayerArray[0] = curLayer;
