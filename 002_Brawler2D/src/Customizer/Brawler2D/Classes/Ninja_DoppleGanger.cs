@@ -98,12 +98,14 @@ namespace Brawler2D
                     ArenaScreen arenaScreen = doppledClass.Game.ScreenManager.arenaScreen;
 
                     if (arenaScreen != null)
+                    {
                         arenaScreen.AddToDrawList(this);
 
-                    this.Layer = arenaScreen.getLayerValue(this.Y + shadowYOffset);
+                        this.Layer = arenaScreen.getLayerValue(this.Y + shadowYOffset);
 
 
-                    ConstrainToCamera(arenaScreen);
+                        ConstrainToCamera(arenaScreen);
+                    }
 
                     //Update the revival timer for the class
                     doppledClass.UpdateReviveTimers(elapsedSeconds);
@@ -284,7 +286,8 @@ namespace Brawler2D
                 float heightMod = 5 * ScaleX;
 
                 m_reviveIcon.Layer = this.Layer;
-                m_reviveIcon.Position = m_reviveHUDObj.Position;
+                m_reviveIcon.Position = (Position - camera.RelTopLeftCorner) * camera.Zoom;
+                m_reviveIcon.Y -= 5 * camera.Zoom + 7 * ScaleX;
                 m_reviveIcon.Y -= 10 * camera.Zoom;
                 m_reviveIcon.Y -= heightMod;
                 m_reviveIcon.Y += (float)(Math.Sin(m_totalElapsedTime * 15) * 3);
