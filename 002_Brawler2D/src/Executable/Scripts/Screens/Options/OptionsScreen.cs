@@ -238,7 +238,8 @@ namespace Brawler2D
             switch (screenType)
             {
                 case ScreenType.Dialogue:
-                    Net.Master.OptionsScreen(ScreenType.Dialogue, (sbyte)(-(player.playerIndex + 1)));
+                    if (player != null)
+                        Net.Master.OptionsScreen(ScreenType.Dialogue, (sbyte)(-(player.playerIndex + 1)));
                     m_displaySkipDialogue = true;
                     break;
                 case ScreenType.Arena:
@@ -271,7 +272,8 @@ namespace Brawler2D
                     m_resumeObj.ChangeTitleText("LOC_ID_OPTIONS_RESUME");
                     break;
                 case ScreenType.Cutscene:
-                    Net.Master.OptionsScreen(ScreenType.Cutscene, (sbyte)(-(player.playerIndex + 1)));
+                    if (player != null)
+                        Net.Master.OptionsScreen(ScreenType.Cutscene, (sbyte)(-(player.playerIndex + 1)));
                     m_displaySkipCutscene = true;
                     break;
                 case ScreenType.Map:
