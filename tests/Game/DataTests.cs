@@ -144,5 +144,28 @@ namespace Tests.Brawler
             Assert.Equal(new[] { "Level_W01_01", "Level_W01_02" }, names);
             Assert.Equal(names, zinNames);
         }
+
+        // VSync turned on in the config file stays on once the game saves its config (as every option change does).
+        [Fact]
+        public void TheConfigFile_KeepsVSyncThroughTheGamesSave()
+        {
+            SaveManager.SaveConfig();
+            string file = Path.Combine(SaveManager.configFile.configSaveDirectory, "GameConfig.ini");
+            string stored = File.ReadAllText(file);
+            try
+            {
+                File.WriteAllText(file, stored.Replace("[Screen Mode]", "[Screen Mode]\nEnableVSync=True").Replace("EnableVSync=False\n", ""));
+                SaveManager.LoadConfig(m_game.cultureInfo);
+                Assert.True(SaveManager.configFile.enableVsync);
+                SaveManager.SaveConfig();
+                SaveManager.LoadConfig(m_game.cultureInfo);
+                Assert.True(SaveManager.configFile.enableVsync);
+            }
+            finally
+            {
+                File.WriteAllText(file, stored);
+                SaveManager.LoadConfig(m_game.cultureInfo);
+            }
+        }
     }
 }

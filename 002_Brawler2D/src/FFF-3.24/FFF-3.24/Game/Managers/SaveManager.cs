@@ -345,7 +345,7 @@ namespace Brawler2D
         }
         public static bool ProfileTaken(int profileIndex)
         {
-            return m_game.PlayerManager.GetPlayerAtProfileIndex(profileIndex, true) == null;
+            return m_game.PlayerManager.GetPlayerAtProfileIndex(profileIndex, true) != null;
         }
         public static bool ProfileLoaded(int profileIndex)
         {
@@ -1085,7 +1085,7 @@ namespace Brawler2D
             int stageNum = m_game.ScreenManager.stageNameList.Count;
             for (int i = 0; i < stageNum; i++)
             {
-                data.Add("stageState" + i, LoadByte(profileIndex, "stageState" + i));
+                data.Add("stageState" + i, LoadByte(profileIndex, m_game.ScreenManager.stageNameList[i]));
             }
 
             BinaryFormatter formatter = new BinaryFormatter();
@@ -1129,6 +1129,7 @@ namespace Brawler2D
                 streamWriter.WriteLine("[Screen Mode]");
                 streamWriter.WriteLine("ScreenMode=" + configFile.screenMode);
                 streamWriter.WriteLine("ReduceGraphics=" + configFile.disableEffects);
+                streamWriter.WriteLine("EnableVSync=" + configFile.enableVsync);
                 streamWriter.WriteLine();
 
                 streamWriter.WriteLine("[Game Volume]");
