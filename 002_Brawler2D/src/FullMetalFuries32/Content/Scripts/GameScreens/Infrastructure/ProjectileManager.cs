@@ -104,11 +104,18 @@ namespace Brawler2D
             if (projectile == null)
             {
                 //Not found, this is a new projectile
-                projectile = m_projectilePool.CheckOut();
+                projectile = m_projectilePool.CheckOutReturnNull();
+                if (projectile == null)
+                {
+                    var projectileClone = CreateNewProjectile();
+                    m_projectilePool.AddToPool(projectileClone);
+                    m_poolSize++;
+                    projectile = m_projectilePool.CheckOut();
+                }
             }
 
             ResetProjectile(projectile);
-            projectile.Visible = true;
+            projectile.Visible = (state.flags & 2) > 0;
             projectile.Active = true;
             projectile.LifeSpan = 10;
             projectile.GUID = (uint)state.guid;
