@@ -114,7 +114,7 @@ namespace Brawler2D
                 {
                     lastIndex = (m_groundLayerIndex - 1);
                 }
-                for (int i = startLayerIndex; i < lastIndex; i++)
+                for (int i = startLayerIndex; i <= lastIndex; i++)
                 {
                     LayerList curLayer = m_layerArray[i];
                     m_singleLayerArray[0] = curLayer;
