@@ -999,6 +999,7 @@ namespace Brawler2D
             if (m_player.inputMap.JustPressed(PlayerAction.Menu_Cancel, BrawlerMap.Locking.LOCK_IGNORE) == true)
             {
                 CloseEquipmentShop();
+                return;
             }
 
             if (m_player.useKeyboard == true)
