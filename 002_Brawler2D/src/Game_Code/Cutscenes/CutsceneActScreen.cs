@@ -204,7 +204,7 @@ namespace Brawler2D
                     if (
                         Game.InputMap.JustPressed(PlayerAction.Menu_Confirm, BrawlerMap.Locking.LOCK_IGNORE) ||
                         Game.InputMap.JustPressed(PlayerAction.Menu_Cancel, BrawlerMap.Locking.LOCK_IGNORE) ||
-                        (player.IsLocal() && Game.InputManager.MouseLeftJustPressed()))
+                        Game.InputManager.MouseLeftJustPressed())
                     {
                         Net.Interceptor.SkipCutscene();
                     }
