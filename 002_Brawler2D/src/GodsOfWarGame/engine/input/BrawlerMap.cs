@@ -354,8 +354,9 @@ namespace Brawler2D
             }
             else
             {
-                Buttons button = GetActionAssignedButton(playerAction).Value;
-                return getButtonSpriteName(button);
+                Buttons? button = GetActionAssignedButton(playerAction);
+                if (!button.HasValue) return "";
+                return getButtonSpriteName(button.Value);
             }
         }
         #endregion
@@ -447,6 +448,12 @@ namespace Brawler2D
                 m_buttons[action] = button;
             else
                 m_buttons.Add(action, button);
+
+            int orderedIndex = m_buttonsOrdered.FindIndex(t => t.Item1 == action);
+            if (orderedIndex >= 0)
+                m_buttonsOrdered[orderedIndex] = Tuple.Create(action, button);
+            else
+                m_buttonsOrdered.Add(Tuple.Create(action, button));
         }
 
         /// <summary>
