@@ -156,7 +156,7 @@ namespace Brawler2D
             disableCharacterCameraBounds = false;
 
             if (currentSongType != SongType.World4_Boss)
-                PlayMusic(m_defaultSongType);
+                PlayMusic(SongType.World4_Boss);
             musicEvent.setParameterValue("bosshealth", 100);
             currentZone.ExecuteExternalResumeCall();
 
