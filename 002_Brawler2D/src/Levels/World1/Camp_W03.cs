@@ -142,7 +142,7 @@ namespace Brawler2D
                 }
                 else
                 {
-                    objBeforeGroundLayer = m_groundLayerIndex - 1;
+                    objBeforeGroundLayer = m_groundLayerIndex;
                 }
 
                 for (int i = 0; i < objBeforeGroundLayer; i++)
