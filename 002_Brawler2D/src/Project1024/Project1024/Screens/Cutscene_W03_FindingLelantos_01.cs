@@ -309,7 +309,7 @@ namespace Brawler2D
                 else
                     lastIndex = m_groundLayerIndex - 1;
 
-                for (int i = startLayerIndex; i < lastIndex; i++)
+                for (int i = startLayerIndex; i <= lastIndex; i++)
                 {
                     LayerList layer = m_layerArray[i];
                     m_singleLayerArray[0] = layer;
