@@ -396,7 +396,7 @@ namespace Brawler2D
                 LogicSet.Add(new DelayAction(m_summonExitDelay));
                 LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
 
-                LogicSet.Add(new AddLSCooldownAction(this, m_summonMoveCD, m_summonSupport));
+                LogicSet.Add(new AddLSCooldownAction(this, m_summonMoveCD, m_summonSupport2));
                 m_summonSupport2.Tag = "Tag_CD_Summon_UNBREAKABLE";
                 LogicSet.Add(new CallCooldownAction(this));
             }
