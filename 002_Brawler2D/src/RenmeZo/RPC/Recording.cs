@@ -146,7 +146,7 @@ namespace Brawler2D {
 
 
       public BinaryReader Record(ulong author, BinaryReader message) {
-         byte[] bytes = message.ReadBytes(256);
+         byte[] bytes = message.ReadBytes(byte.MaxValue);
          if (bytes.Length == 0)
             throw new Exception("Attempting to record message of size 0");
          writer.Write((byte) bytes.Length);
