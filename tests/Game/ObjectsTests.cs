@@ -102,6 +102,15 @@ namespace Tests.Brawler
             Assert.True(m_game.PhysicsManager.Contains(dummy));
         }
 
+
+        [Fact]
+        public void SpawnEnemy_OverridingTheSpawnLimitTwice_SpawnsBoth()
+        {
+            LoadArena("Level_ObjectsTest_SpawnOverrideTwice", "SpawnEnemy(Enemy_Dummy_Basic, 0, true); SpawnEnemy(Enemy_Dummy_Basic, 1, true);");
+            EnemyObj first = DummyAt(300), second = DummyAt(200);
+
+            Assert.True(Within(() => first.Active && second.Active));
+        }
         [Fact]
         public void SpawnEnemy_WaitsForRoomUnderTheSpawnLimit_UnlessItOverridesIt()
         {

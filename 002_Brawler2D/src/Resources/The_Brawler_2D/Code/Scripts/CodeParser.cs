@@ -897,9 +897,9 @@ namespace Brawler2D
                                 }
                                 
                                 //Add spawned enemy to dictionary if spawned enemy wants to be referenced later
-                                if (arguments.Count == 3)
+                                if (arguments.Count > 3)
                                 {
-                                    m_nameDict.Add(arguments[2], spawnEnemyAction.enemyCreated);
+                                    m_nameDict.Add(arguments[3], spawnEnemyAction.enemyCreated);
                                 }
                                 break;
                             }
