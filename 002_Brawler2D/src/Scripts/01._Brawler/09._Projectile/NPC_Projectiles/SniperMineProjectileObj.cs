@@ -257,7 +257,6 @@ namespace Brawler2D {
                             if (player2.currentRevive >= player2.maxRevive) {
                                 player2.currentRevive = player2.maxRevive - 1;
                             }
-                            break;
                         }
                     }
                 }
