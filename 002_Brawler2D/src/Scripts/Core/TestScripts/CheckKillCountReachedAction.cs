@@ -22,7 +22,7 @@ namespace Brawler2D
         //overriden over execute next to not slow down ActionSequenceController
         public override void Update(float elapsedSeconds)
         {
-            if (m_enemyManager.countedEnemiesKilled == m_numEnemiesToKill)
+            if (m_enemyManager.countedEnemiesKilled >= m_numEnemiesToKill)
             {
                 this.ParentLogicSet.ExecuteNext(this, false);
             }
