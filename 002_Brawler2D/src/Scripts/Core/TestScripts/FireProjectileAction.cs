@@ -35,8 +35,11 @@ namespace Brawler2D
                 {
                     target = playerClass.closestEnemyObj;
                 }
-                float angle = CDGMath.AngleBetweenPts(m_source.AbsPosition, target.AbsPosition);
-                m_data.Angle = new Microsoft.Xna.Framework.Vector2(angle, angle);
+                if (target != null)
+                {
+                    float angle = CDGMath.AngleBetweenPts(m_source.AbsPosition, target.AbsPosition);
+                    m_data.Angle = new Microsoft.Xna.Framework.Vector2(angle, angle);
+                }
             }
             if (m_chaseTarget)
             {
