@@ -500,6 +500,7 @@ namespace Brawler2D
                                 if (projVec.X < bounds.Left - 30 || projVec.X > bounds.Right + 40 || projVec.Y < bounds.Top - 30 || projVec.Y > bounds.Bottom + 60)
                                 {
                                     run = false;
+                                    startIndex++;
                                     continue;
                                 }
                                 else
