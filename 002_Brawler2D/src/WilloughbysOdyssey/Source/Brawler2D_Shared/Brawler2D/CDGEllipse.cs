@@ -465,7 +465,7 @@ namespace Brawler2D
             }
 
             // Top-right
-            if (this.x > rect.Center.X && this.y < rect.Center.Y)
+            if (this.x >= rect.Center.X && this.y <= rect.Center.Y)
             {
                 if (this.LineIntersection(new Vector2(rect.Right, rect.Top), new Vector2(rect.Right, rect.Bottom)).Length > 0)
                     return true;
@@ -474,7 +474,7 @@ namespace Brawler2D
             }
 
             // Bottom left
-            if (this.x < rect.Center.X && this.y > rect.Center.Y)
+            if (this.x <= rect.Center.X && this.y >= rect.Center.Y)
             {
                 if (this.LineIntersection(new Vector2(rect.Left, rect.Top), new Vector2(rect.Left, rect.Bottom)).Length > 0)
                     return true;
@@ -531,7 +531,7 @@ namespace Brawler2D
             }
 
             // Top-right
-            if (this.x > rect.Center.X && this.y < rect.Center.Y)
+            if (this.x >= rect.Center.X && this.y <= rect.Center.Y)
             {
                 if (this.LineIntersection(new Vector2(rect.Right, rect.Top), new Vector2(rect.Right, rect.Bottom)).Length > 0)
                     return true;
@@ -540,7 +540,7 @@ namespace Brawler2D
             }
 
             // Bottom left
-            if (this.x < rect.Center.X && this.y > rect.Center.Y)
+            if (this.x <= rect.Center.X && this.y >= rect.Center.Y)
             {
                 if (this.LineIntersection(new Vector2(rect.Left, rect.Top), new Vector2(rect.Left, rect.Bottom)).Length > 0)
                     return true;
