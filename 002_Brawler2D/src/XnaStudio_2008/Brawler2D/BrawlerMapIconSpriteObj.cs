@@ -127,6 +127,8 @@ namespace Brawler2D
                 {
 
                     m_iconSprite.Draw(camera, elapsedSeconds);
+                    m_stageCompleteSprite.Position = m_iconSprite.Position;
+                    m_stageCompleteSprite.Draw(camera, elapsedSeconds);
                     m_stageCompleteSpriteHalo.Position = m_iconSprite.Position;
                     m_stageCompleteSpriteHalo.Y -= 10;
                     m_stageCompleteSpriteHalo.Draw(camera, elapsedSeconds);
