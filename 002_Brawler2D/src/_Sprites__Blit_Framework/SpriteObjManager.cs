@@ -941,7 +941,7 @@ namespace Brawler2D
 				}
 				else
 				{
-					source.Game.SpriteManager.StopAllContaining(source, effectName);
+					source.Game.SpriteManager.StopAllContaining(source, effectName + shieldTag);
 				}
 			}
 		}
