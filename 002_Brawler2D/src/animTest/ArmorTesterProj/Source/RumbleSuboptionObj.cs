@@ -137,7 +137,10 @@ namespace Brawler2D
 
         public override void HandleConfirm()
         {
-            m_player.inputMap.disableRumble = m_disableGamepadRumble;
+            if (m_player != null)
+            {
+                m_player.inputMap.disableRumble = m_disableGamepadRumble;
+            }
             m_parentOptionObj.DeselectAllSuboptions(true);
             base.HandleConfirm();
         }
@@ -151,7 +154,7 @@ namespace Brawler2D
 
         public override void OnExit()
         {
-            if (m_storedDisableGamepadRumble != m_disableGamepadRumble) {
+            if (m_player != null && m_storedDisableGamepadRumble != m_disableGamepadRumble) {
                 SaveManager.SaveControls(m_player);
             }
             base.OnExit();
