@@ -40,7 +40,8 @@ namespace Brawler2D
                 rect.ToRectangle().Intersects(ref otherRectangle, out intersects);
                 if (intersects == true)
                 {
-                    return new CDGRect(otherRectangle);
+                    r = Rectangle.Intersect(rect.ToRectangle(), otherRectangle);
+                    return new CDGRect(r);
                 }
             }
 
@@ -153,9 +154,9 @@ namespace Brawler2D
                 if (rect.Intersects(value))
                 {
                     mtd = CDGMath.CalculateMTD(rect, value);
-                    if (Math.Abs(mtd.X) < lowestMTD.X)
+                    if (Math.Abs(mtd.X) < Math.Abs(lowestMTD.X))
                         lowestMTD.X = mtd.X;
-                    if (Math.Abs(mtd.Y) < lowestMTD.Y)
+                    if (Math.Abs(mtd.Y) < Math.Abs(lowestMTD.Y))
                         lowestMTD.Y = mtd.Y;
                 }
             }
