@@ -57,6 +57,8 @@ namespace CDGCore
         public void OnLoadContent()
         {
             m_font = SpriteLibrary.GetSpriteFont(m_fontName);
+            if (m_graphicsDevice == null)
+                return;
             m_background = new Texture2D(m_graphicsDevice, 1, 1);
             m_background.SetData(new[] { Color.White });
         }
