@@ -670,10 +670,14 @@ namespace JalmeVik
             m_ssWidth = data.SSWidth;
             m_ssHeight = data.SSHeight;
 
-            while (dt > 0)
+            while (dt > 0 && AnimationSpeed > 0 && dt >= AnimationSpeed && IsAnimating && !IsAnimationPaused && TotalFrames > 1)
             {
-                AdvanceFrames(dt);
-                dt -= m_elapsedFrameTime;
+                GoToNextFrame();
+                dt -= AnimationSpeed;
+            }
+            if (dt > 0 && IsAnimating && !IsAnimationPaused && TotalFrames > 1)
+            {
+                m_elapsedFrameTime = dt;
             }
         }
 
