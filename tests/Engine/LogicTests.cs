@@ -328,6 +328,28 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void A_networked_set_run_by_the_authoritys_message_still_waits_there_for_the_authoritys_next()
+        {
+            Probe probe = new Probe();
+            LogicSet logicSet;
+            using (LogicSet.NetworkedScope(() => false, () => false, null))
+            {
+                logicSet = Build("net", new RunFunctionAction(probe, "Mark", "start"), new MasterStepAction(), new RunFunctionAction(probe, "Mark", "end"));
+            }
+
+            LogicSet.NetExecute(logicSet, 0, new BinaryReader(new MemoryStream()));
+            Assert.Equal(new[] { "start" }, probe.Calls);
+            Assert.IsType<MasterStepAction>(logicSet.ActiveLogicAction);
+
+            MemoryStream next = new MemoryStream();
+            new BinaryWriter(next).Write((ushort)1);
+            next.Position = 0;
+            LogicSet.NetExecute(logicSet, 1, new BinaryReader(next));
+            Assert.Equal(new[] { "start", "end" }, probe.Calls);
+            Assert.True(logicSet.isComplete);
+        }
+
+        [Fact]
         public void Net_scopes_are_open_only_inside_their_using_and_uninterruptible_lasts_until_the_set_completes()
         {
             Assert.False(NetScope<Forced>.status);

@@ -230,11 +230,11 @@ namespace JalmeVik
             if (!action.IsActive || action.ParentLogicSet != this)
                 return;
 
-            if (action is MNetUpdateMaster && m_net != null && !forced && !m_receiving)
+            if (action is MNetUpdateMaster && m_net != null && !forced)
             {
                 if (!m_net.isAuthority())
                     return;
-                if (ShouldSend)
+                if (!m_receiving && ShouldSend)
                     Message(NET_NEXT).Put((ushort)IndexOf(action)).Send();
             }
 
