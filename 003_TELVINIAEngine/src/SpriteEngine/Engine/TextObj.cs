@@ -899,7 +899,7 @@ namespace JalmeVik
                 this.m_textHeight = textDim.Y;
                 if (WordWrap > 0)
                 {
-                    if (Width > WordWrap)
+                    if (Width * (ScaleX * internalFontScale.X) > WordWrap)
                     {
                         string tempString = string.Empty;
                         string outString = string.Empty;
