@@ -60,7 +60,7 @@ namespace JalmeVik
             get { return m_collisionBounds; }
             set 
             {
-                m_updateQuadTreeCollBounds = m_collisionBounds != value;
+                m_updateQuadTreeCollBounds |= m_collisionBounds != value;
                 m_collisionBounds = value; 
             }
         }
