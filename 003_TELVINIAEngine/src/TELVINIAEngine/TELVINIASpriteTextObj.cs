@@ -203,11 +203,13 @@ namespace JalmeVik
                     if (charHeight <= 0 || lineNum < 0) lineNum = 0;
 
                     int index = longerString[lineNum].IndexOf(shorterString[lineNum]);
+                    int charShift = 0;
 
                     if (index != -1)
                     {
                         float extraLengthNeeded = Font.MeasureString(longerString[lineNum].Substring(0, index)).X * internalFontScale.X * ScaleX;
                         pos.X += extraLengthNeeded;
+                        charShift = index;
                     }
                     else
                     {
@@ -215,11 +217,15 @@ namespace JalmeVik
                         if (index != -1)
                         {
                             pos.X -= index * charWidth;
+                            charShift = -index;
                         }
                     }
 
+                    for (int l = 0; l < lineNum; l++)
+                        charShift += longerString[l].Length - shorterString[l].Length;
+
                     m_spritePosOffset[i] = pos;
-                    m_spriteList[i].Orientation = index;
+                    m_spriteList[i].Orientation += charShift;
                 }
             }
             return newText;
