@@ -216,7 +216,7 @@ namespace Brawler2D
             }
 
             if (currentSongType != SongType.World3_Boss)
-                PlayMusic(m_defaultSongType);
+                PlayMusic(SongType.World3_Boss);
 
             // Setting the health parameter to full.
             BrawlerScreen.musicEvent.setParameterValue("bosshealth", 100);

@@ -427,7 +427,7 @@ namespace Brawler2D
             }
 
             if (currentSongType != SongType.World6_Boss)
-                this.PlayMusic(m_defaultSongType);
+                this.PlayMusic(SongType.World6_Boss);
 
             BrawlerScreen.musicEvent.setParameterValue("bosshealth", 100);
             currentZone.ExecuteExternalResumeCall();

@@ -147,7 +147,7 @@ namespace Brawler2D
         {
             if (currentSongType != SongType.World2_Boss)
             {
-                PlayMusic(m_defaultSongType);
+                PlayMusic(SongType.World2_Boss);
             }
 
             musicEvent.setParameterValue("bosshealth", 100f);
