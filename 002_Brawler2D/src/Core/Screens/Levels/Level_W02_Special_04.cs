@@ -200,7 +200,7 @@ namespace Brawler2D
                     Game.shaderManager.ToggleGlobalShader(ShaderType.HeatWave, false);
                 }
 
-                if (endLayerIndex > m_lastLayerIndex)
+                if (endLayerIndex >= m_lastLayerIndex)
                 {
                     base.DrawStaticObjs(m_lastLayerIndex, endLayerIndex, elapsedSeconds, layers);
                 }

@@ -338,7 +338,7 @@ namespace Brawler2D
                     Game.shaderManager.ToggleGlobalShader(ShaderType.HeatWave, false);
                 }
 
-                if (endLayerIndex > m_groundLayerIndex)
+                if (endLayerIndex >= m_groundLayerIndex)
                     base.DrawStaticObjs(m_groundLayerIndex, endLayerIndex, elapsedSeconds, layers);
             }
             else
