@@ -137,7 +137,7 @@ namespace Brawler2D
 
                 if (endLayerIndex < m_lastLayerIndex)
                 {
-                    iterations = endLayerIndex;
+                    iterations = endLayerIndex + 1;
                 }
                 else
                 {

@@ -138,7 +138,7 @@ namespace Brawler2D
                 int objBeforeGroundLayer = 0;
                 if (endLayerIndex < m_groundLayerIndex)
                 {
-                    objBeforeGroundLayer = endLayerIndex;
+                    objBeforeGroundLayer = endLayerIndex + 1;
                 }
                 else
                 {

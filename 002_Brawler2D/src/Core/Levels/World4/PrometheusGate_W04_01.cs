@@ -157,7 +157,7 @@ namespace Brawler2D
                     int endLoopIndex = 0;
                     if (endLayerIndex < m_groundLayerIndex)
                     {
-                        endLoopIndex = endLayerIndex;
+                        endLoopIndex = endLayerIndex + 1;
                     }
                     else
                     {

@@ -152,7 +152,7 @@ namespace Brawler2D
 
                     if(endLayerIndex < m_groundLayerIndex)
                     {
-                        endOfGroundIndex = endLayerIndex;
+                        endOfGroundIndex = endLayerIndex + 1;
                     }
                     else
                     {
