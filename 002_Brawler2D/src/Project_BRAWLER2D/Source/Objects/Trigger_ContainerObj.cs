@@ -114,6 +114,8 @@ namespace Brawler2D
 				string text = this.Tag;
 				text = text.ToUpper();
 				text = System.Text.RegularExpressions.Regex.Replace(text, "\\s+", "");
+				if (text.Length > 0 && !text.EndsWith(";"))
+					text += ";";
 				for (int num = text.IndexOf(';'); num != -1; text = text.Substring(num + 1), num = text.IndexOf(';'))
 				{
 					string text2 = text.Substring(0, num);
@@ -293,7 +295,7 @@ namespace Brawler2D
 					for (int i = 0; i < this.m_game.PlayerManager.activePlayerArray_count; i++)
 					{
 						PlayerObj playerObj = this.m_game.PlayerManager.activePlayerArray[i];
-						if (playerObj.currentPlayerClass.Y - this.m_buffer > base.Y)
+						if (playerObj.currentPlayerClass.Y - this.m_buffer < base.Y)
 						{
 							this.Trigger();
 							break;
