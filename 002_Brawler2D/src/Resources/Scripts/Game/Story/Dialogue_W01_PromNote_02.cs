@@ -13,7 +13,7 @@ namespace Brawler2D
             DialogueScreen ds = game.ScreenManager.getDialogueScreen();
             ds.addClouds = true;
             ds.ClearAllDialogue();
-            ds.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "LOC_ID_NAME_C_1", "", "");
+            ds.SetPortraits("", "", "UI_PromFull_W01_Note_02_Container", "", "", "LOC_ID_NAME_C_1");
             ds.AddCentreDialogue("LOC_ID_PROMNOTE_W01_NOTE_3", 0, true);
             game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
         }
