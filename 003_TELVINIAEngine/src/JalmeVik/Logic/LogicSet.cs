@@ -472,7 +472,7 @@ namespace JalmeVik
         /// <summary>True when this peer must wait for the authority's decisions in this set.</summary>
         internal bool AwaitsAuthority
         {
-            get { return m_net != null && !m_receiving && !m_net.isAuthority(); }
+            get { return m_net != null && !m_net.isAuthority(); }
         }
 
         internal void SendBranch(LogicAction action, bool branch)
