@@ -1674,7 +1674,7 @@ namespace Brawler2D
 
                     if ((companionPlayer != null) && (companionPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0))
                     {
-                        maxMasteryLevel = 3;
+                        maxMasteryLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
                     }
 
                     int currentLevel = 0;

@@ -4341,7 +4341,7 @@ namespace Brawler2D
 
                 if (host != null && host.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
                 {
-                    levelsAmount = 3;
+                    levelsAmount = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
                 }
             }
 

@@ -435,7 +435,7 @@ namespace Brawler2D
                     PlayerObj hostPlayer = m_player.game.PlayerManager.hostPlayer;
                     if (hostPlayer != null && hostPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
                     {
-                        masteryDifficultyLevel = 3;
+                        masteryDifficultyLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
                     }
 
                     if (startingLevel < masteryDifficultyLevel)
@@ -590,7 +590,7 @@ namespace Brawler2D
                 PlayerObj hostPlayer = m_player.game.PlayerManager.hostPlayer;
                 if (hostPlayer != null && hostPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
                 {
-                    masteryDifficultyLevel = 3;
+                    masteryDifficultyLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
                 }
 
                 float maxRunLoopTime = 0;
@@ -762,7 +762,7 @@ namespace Brawler2D
             PlayerObj hostPlayer = m_player.game.PlayerManager.hostPlayer;
             if (hostPlayer != null && hostPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
             {
-                masteryDifficultyLevel = 3;
+                masteryDifficultyLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
             }
 
             if (level < masteryDifficultyLevel)
@@ -788,7 +788,7 @@ namespace Brawler2D
             PlayerObj hostPlayer = m_player.game.PlayerManager.hostPlayer;
             if (hostPlayer != null && hostPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
             {
-                masteryDifficultyLevel = 3;
+                masteryDifficultyLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
             }
 
             SpriteObj fillBar = progressBar.GetChildAt(1) as SpriteObj;
@@ -858,7 +858,7 @@ namespace Brawler2D
             int masteryDifficultyLevel = EquipmentEV.MASTERY_PERCENT_LEVELS.Length;
             if (hostPlayer != null && hostPlayer.GetSkillLevel(SkillType.Base_Skills_All) <= 0)
             {
-                masteryDifficultyLevel = 3;
+                masteryDifficultyLevel = EquipmentEV.EQUIPMENT_MAX_MASTERY_BEFORE_UNLOCK;
             }
 
 
