@@ -421,7 +421,7 @@ namespace Brawler2D
             if (this.m_shakeText)
             {
                 Vector2 posOffset = this.m_narrationText.PositionNoOffset;
-                Vector2 vecOffset = new Vector2((float)cs.Blit.RNG.get(731).RandomInt(-2, 2), (float)cs.Blit.RNG.get(732).RandomInt(-2, 2));
+                Vector2 vecOffset = new Vector2(cs.Blit.RNG.get(731).RandomInt(-2, 2), cs.Blit.RNG.get(732).RandomInt(-2, 2));
                 this.m_narrationText.PositionNoOffset += vecOffset;
                 this.m_narrationText.Draw(this.Camera, elapsedSeconds);
                 this.m_narrationText.PositionNoOffset = posOffset;

@@ -1665,7 +1665,7 @@ namespace Brawler2D
                     statsText += LocaleBuilder.getString("LOC_ID_CAMP_MASTERY_TOTAL", m_masteryStatsTitleText);
                     statsText += LocaleBuilder.getString("LOC_ID_CAMP_MASTERY_STATS_BONUS_DETAILS", m_masteryStatsTitleText);
                     m_masteryStatsTitleText.Text = statsText;
-                    int maxMasteryLevel = (int)EquipmentEV.MASTERY_PERCENT_LEVELS.Length;
+                    int maxMasteryLevel = EquipmentEV.MASTERY_PERCENT_LEVELS.Length;
 
                     m_masteryStatsText1.TextureColor = Color.White;
                     m_masteryStatsText2.TextureColor = Color.White;

@@ -47,7 +47,7 @@ namespace InputSystem2
             if (k >= Keys.D0 && k <= Keys.D9)
                 return (shift ? ")!@#$%^&*(" : "0123456789")[k - Keys.D0].ToString();
             if (k >= Keys.NumPad0 && k <= Keys.NumPad9)
-                return ((int)(k - Keys.NumPad0)).ToString();
+                return (k - Keys.NumPad0).ToString();
             if (m_characters.TryGetValue(k, out text))
                 return text.Substring(shift ? 1 : 0, 1);
             return "";

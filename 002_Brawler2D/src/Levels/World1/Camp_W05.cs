@@ -52,8 +52,8 @@ namespace Brawler2D
                         gameObj.Orientation = gameObj.Y;
                         gameObj.AccelerationX = RNG.get(1111).RandomFloat(5, 10);
                         gameObj.AccelerationY = RNG.get(1112).RandomFloat(1, 5);
-                        gameObj.HeadingX = (float)RNG.get(1113).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
-                        gameObj.HeadingY = (float)RNG.get(1114).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
+                        gameObj.HeadingX = RNG.get(1113).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
+                        gameObj.HeadingY = RNG.get(1114).RandomInt(0, m_totalElapsedTimeArray.Length - 1);
 
                         m_floatingObjList.Add(gameObj);
                     }
