@@ -139,10 +139,10 @@ namespace Tests.Brawler
             ContentManager content = new ContentManager(new GameServiceContainer(), m_dir);
 
             List<string> names = LevelParser.ParseMapLevelNames(content, new List<string> { "Map_DataTest_01" });
-            List<string> zinNames = LevelParser.ParseMapLevelNamesZin(content).Where(n => n != null).ToList();
+            List<string> coroNames = LevelParser.ParseMapLevelNamesCoro(content).Where(n => n != null).ToList();
 
             Assert.Equal(new[] { "Level_W01_01", "Level_W01_02" }, names);
-            Assert.Equal(names, zinNames);
+            Assert.Equal(names, coroNames);
         }
 
         // VSync turned on in the config file stays on once the game saves its config (as every option change does).

@@ -672,10 +672,10 @@ namespace Brawler2D
 			m_stageNameList = LevelParser.ParseMapLevelNames(Game.nonDisposableContent, mapNameList);
 		}
 
-		public IEnumerable<Object> LoadLevelNameListZin(ContentManager content)
+		public IEnumerable<Object> LoadLevelNameListCoro(ContentManager content)
 		{
 			this.m_stageNameList = new List<String>();
-			foreach (string ret in LevelParser.ParseMapLevelNamesZin(content))
+			foreach (string ret in LevelParser.ParseMapLevelNamesCoro(content))
 			{
 				if (ret != null)
 				{

@@ -72,7 +72,7 @@ namespace Brawler2D
         /// As ParseMapLevelNames for every map in the level folder, a step at a time: yields each stage name as it is
         /// found and null after each map.
         /// </summary>
-        public static IEnumerable<string> ParseMapLevelNamesZin(ContentManager content)
+        public static IEnumerable<string> ParseMapLevelNamesCoro(ContentManager content)
         {
             List<string> stageNames = new List<string>();
             foreach (string file in Directory.GetFiles(LevelDirectory(content), "*.xml"))
