@@ -132,7 +132,7 @@ namespace Tests.Brawler
         [Fact]
         public void TheTurtleGateCutscene_RunsToItsEnd_IntoTheActCardNotYetSeen()
         {
-            // The act card's level is another job's (issue 21); without it the game would stay on the loading screen
+            // The act card's level must be there; without it the game would stay on the loading screen
             Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "Content", "Levels", "Compiled", "Cutscene_Blank.xml")), "Cutscene_Blank.xml is not there");
             CutsceneScreen cutscene = LoadCutscene("Cutscene_W02_TurtleGate_01");
             List<Keys> keysDown = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

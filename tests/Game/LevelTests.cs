@@ -120,7 +120,7 @@ namespace Tests.Brawler
         [Fact]
         public void APrometheusGate_TakesItsAnswerAtItsComputers_GivesTheShard_AndGoesBackToTheMap()
         {
-            // The world map's art is another job's (issue 22's maps); without it the map would not load
+            // The world map's art must be there; without it the map would not load
             Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "Content", "Art", "levels", "OW01_spritesheet.xml")), "Art/levels/OW01_spritesheet.xml is not there");
             PromGateScreen gate = (PromGateScreen)LoadLevel("PrometheusGate_W01_01");
             Assert.True(Within(() => ArenaEnemies(gate).OfType<Enemy_Prometheus_Computer>().Count() == 4, 300));
