@@ -1,7 +1,7 @@
 namespace Brawler2D
 {
     using JalmeVik;
-    using FMOD_.Studio;
+    using FMOD.Studio;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using System.Collections.Generic;

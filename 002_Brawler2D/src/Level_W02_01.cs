@@ -19,7 +19,7 @@ namespace Brawler2D
         List<SpriteObj> m_skyCrackerPosList;
         Dialogue_TurtleFromAfar_01 m_dialogueObj;
 
-        FMOD_.Studio.EventInstance m_explosionSFX;
+        FMOD.Studio.EventInstance m_explosionSFX;
         
         public Level_W02_01(GameController game) : base(game)
         {
@@ -277,7 +277,7 @@ namespace Brawler2D
                 m_explosionPosList.Clear();
                 m_explosionPosList = null;
 
-                GameController.soundManager.StopEvent(m_explosionSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_explosionSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_explosionSFX = null;
 
                 base.Dispose();

@@ -1,5 +1,5 @@
 // Stand-in for FMOD's ATTRIBUTES_3D (fmod.cs): where an event instance sounds from and how it is oriented.
-namespace FMOD_
+namespace FMOD
 {
     public struct ATTRIBUTES_3D
     {

@@ -1,5 +1,5 @@
 // Stand-in for FMOD's RESULT (fmod.cs): the result codes that the FMOD Studio stand-in returns.
-namespace FMOD_
+namespace FMOD
 {
     public enum RESULT
     {

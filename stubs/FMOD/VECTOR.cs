@@ -1,5 +1,5 @@
 // Stand-in for FMOD's VECTOR (fmod.cs): a position or direction in FMOD's 3D space (y up, z into the screen).
-namespace FMOD_
+namespace FMOD
 {
     public struct VECTOR
     {

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using Brawler2D;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Steamworks;

@@ -7,7 +7,7 @@ namespace Brawler2D
 {
     public class EngineerTurretAttack : BaseAttack
     {
-        FMOD_.Studio.EventInstance m_turretPrepSound;
+        FMOD.Studio.EventInstance m_turretPrepSound;
 
         Vector2 m_throwDirection;
 
@@ -35,7 +35,7 @@ namespace Brawler2D
             LogicSet.Add(new RunFunctionAction(this, "PlayTurretPrepSound"), SequenceType.Serial);
             LogicSet.Add(new PlayAnimationAction(source, source.GetFrameFromLabel("Spell2TellStart") + 1, source.GetFrameFromLabel("Spell2TellEnd") - 1, true), SequenceType.Serial);
             LogicSet.Add(new CheckButtonReleasedAction(source.player, m_playerAction), SequenceType.Serial);
-            LogicSet.Add(new RunFunctionAction(this, "StopTurretPrepSound", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "StopTurretPrepSound", FMOD.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
 
             LogicSet.Add(new ChangePropertyAction(source, "enableMouseAiming", false), SequenceType.Serial);
             LogicSet.Add(new ChangePropertyAction(source, "targetSpriteDistance", 0), SequenceType.Serial);
@@ -54,11 +54,11 @@ namespace Brawler2D
 
         public void PlayTurretPrepSound()
         {
-            StopTurretPrepSound(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopTurretPrepSound(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_turretPrepSound = GameController.soundManager.PlayEvent("event:/SFX/Characters/Engineer/Turret/sfx_char_eng_b_turret_prepare", source, false);
         }
 
-        public void StopTurretPrepSound(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopTurretPrepSound(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_turretPrepSound, stopMode);
         }
@@ -86,7 +86,7 @@ namespace Brawler2D
 
         public override void CancelAttack()
         {
-            StopTurretPrepSound(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopTurretPrepSound(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             source.player.inputMap.SetAllLocks(false);
             source.enableMouseAiming = false;
             source.targetSpriteDistance = 0;

@@ -9,7 +9,7 @@ using InputSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using FMOD_;
+using FMOD;
 using Tweener;
 using Ease = Tweener.Ease;
 using SpriteSystem2;
@@ -105,7 +105,7 @@ namespace Brawler2D
         private bool m_enableStatusEffect;
         private List<StatusEffect> m_zoneStatusEffectList;
         private float m_statusEffectApplyCounter;
-        private FMOD_.Studio.EventInstance m_artillerySFX;
+        private FMOD.Studio.EventInstance m_artillerySFX;
 
         public bool rainEnabled { get { return m_enableRain; } }
         public float maxCameraZoomOut { get; set; }
@@ -1987,7 +1987,7 @@ namespace Brawler2D
                 m_zoneStatusEffectList.Clear();
                 m_zoneStatusEffectList = null;
 
-                GameController.soundManager.StopEvent(m_artillerySFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_artillerySFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_artillerySFX = null;
 
                 m_isDisposed = true;

@@ -43,7 +43,7 @@ namespace Brawler2D
                 PlayerObj p = pm.activePlayerArray[i];
                 PlayerClassObj_Sniper sniper = p.currentPlayerClass as PlayerClassObj_Sniper;
                 if (sniper != null)
-                    sniper.StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    sniper.StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
 
             if (targetType == CameraTargetType.LastKilledEnemy)

@@ -257,7 +257,7 @@ namespace Brawler2D
         {
             PlayerClassObj_Sniper sniper = (PlayerClassObj_Sniper)GetClass(ClassType.Sniper);
             sniper.ForceDestroyMine();
-            sniper.StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            sniper.StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.IMMEDIATE);
         }
         #endregion
 

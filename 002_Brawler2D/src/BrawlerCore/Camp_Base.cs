@@ -79,8 +79,8 @@ namespace Brawler2D
         private OptionsDialogObj m_newGamePlusConfirmDialogObj;
         private bool m_displayNewGamePlusConfirmDialog;
 
-        protected FMOD_.Studio.EventInstance m_campfireEvent;
-        private FMOD_.Studio.EventInstance m_portalEvent;
+        protected FMOD.Studio.EventInstance m_campfireEvent;
+        private FMOD.Studio.EventInstance m_portalEvent;
 
         private Dialogue_Tutorial_Trophy_01 m_dialogueTreasury;
         private Dialogue_Tutorial_Equipment_01 m_dialogueEquipment;
@@ -647,17 +647,17 @@ namespace Brawler2D
 
         public void PlayPortal()
         {
-            GameController.soundManager.StopEvent(m_portalEvent, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_portalEvent, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_portalEvent = GameController.soundManager.PlayEvent("event:/SFX/Props/Portal/sfx_prop_portal", m_spriteList[(int)ShopType.Portal]);
         }
 
         public virtual void PlayCampfire()
         {
-            StopCampfire(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopCampfire(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_campfireEvent = GameController.soundManager.PlayEvent("event:/SFX/Props/FirePit/sfx_prop_campfire", m_campFire);
         }
 
-        public void StopCampfire(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopCampfire(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_campfireEvent, stopMode);
         }
@@ -818,7 +818,7 @@ namespace Brawler2D
             m_tank.PlayAnimation("SleepOpenStart", "SleepCloseEnd", true, false);
             m_tank.GoToFrame(cs.Blit.RNG.get(745).RandomInt(m_tank.GetFrameFromLabel("SleepOpenStart"), m_tank.GetFrameFromLabel("SleepCloseEnd")));
 
-            GameController.soundManager.StopEvent(BrawlerScreen.musicEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            GameController.soundManager.StopEvent(BrawlerScreen.musicEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             m_spriteList[(int)ShopType.Campfire].PlayAnimation("OnStart", "OnEnd", true, false);
             m_spriteList[(int)ShopType.SkillTree].StopAnimation();
@@ -1211,7 +1211,7 @@ namespace Brawler2D
         {
             ContextSensitiveObj.NetReset();
             StopCampfire();
-            GameController.soundManager.StopEvent(m_portalEvent, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_portalEvent, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             PlayerManager pm = Game.PlayerManager;
             for (int i = 0; i < pm.activePlayerArray_count; i++)
             {
@@ -2971,9 +2971,9 @@ namespace Brawler2D
                 m_newGamePlusConfirmDialogObj.Dispose();
                 m_newGamePlusConfirmDialogObj = null;
 
-                GameController.soundManager.StopEvent(m_campfireEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_campfireEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_campfireEvent = null;
-                GameController.soundManager.StopEvent(m_portalEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_portalEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_portalEvent = null;
 
                 m_dialogueTreasury = null;

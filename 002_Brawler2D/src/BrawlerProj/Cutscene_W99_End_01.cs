@@ -68,7 +68,7 @@ namespace Brawler2D
 			}
 			SaveManager.SaveConfig();
 			base.OnEnter();
-			this.StopAmbience(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+			this.StopAmbience(FMOD.Studio.STOP_MODE.IMMEDIATE);
 		}
 		public override void Initialize()
 		{
@@ -379,7 +379,7 @@ namespace Brawler2D
 		public void FadeCutscene()
 		{
 			this.PlayAmbience();
-			this.StopMusic(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+			this.StopMusic(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 			Tween.To(this.m_narrationText, 1f, Tween.EaseNone, new object[]
 			{
 				"Opacity",

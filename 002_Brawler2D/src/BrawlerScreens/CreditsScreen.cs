@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 using JalmeVik;
 using Tweener;
 using SpriteSystem2;
-using FMOD_.Studio;
+using FMOD.Studio;
 using static BlitNet;
 
 namespace Brawler2D

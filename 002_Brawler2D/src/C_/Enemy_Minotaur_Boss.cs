@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using JalmeVik;
-using FMOD_.Studio;
+using FMOD.Studio;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -115,10 +115,10 @@ namespace Brawler2D
         private FrameSound m_snortFrameSound;
         private FrameSound m_stampFrameSound;
 
-        private FMOD_.Studio.EventInstance m_jumpWhooshLoop;
-        private FMOD_.Studio.EventInstance m_dashLoop;
-        private FMOD_.Studio.EventInstance m_explosionSFX;
-        private FMOD_.Studio.EventInstance m_missileWhooshSFX;
+        private FMOD.Studio.EventInstance m_jumpWhooshLoop;
+        private FMOD.Studio.EventInstance m_dashLoop;
+        private FMOD.Studio.EventInstance m_explosionSFX;
+        private FMOD.Studio.EventInstance m_missileWhooshSFX;
 
         protected bool m_changingStates = false;
         private float[] m_goldDropHealthValues = new float[3] { 0.9f, 0.6f, 0.3f }; 

@@ -13,7 +13,7 @@ using static BlitNet;
 using SpriteSystem2;
 using cs.Blit;
 using System.Runtime.CompilerServices;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

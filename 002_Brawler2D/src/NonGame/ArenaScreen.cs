@@ -6,7 +6,7 @@ using Tweener;
 using Tweener.Ease;
 using SpriteSystem2;
 using Blit;
-using FMOD_;
+using FMOD;
 
 namespace Brawler2D
 {
@@ -727,7 +727,7 @@ namespace Brawler2D
 
         public void RunWarningSignAnimation()
         {
-            GameController.soundManager.StopEvent(m_warningLoop, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            GameController.soundManager.StopEvent(m_warningLoop, FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_warningLoop = GameController.soundManager.PlayEvent("event:/SFX/Front End/Gameplay/sfx_fe_gameplay_warning_on", null, false, false);
 
             m_warningBG.Visible = true;
@@ -766,7 +766,7 @@ namespace Brawler2D
             Tween.To(m_warningSign, 0.15f, Cubic.EaseIn, "ScaleX", 5, "ScaleY", 5, "Opacity", 0);
             Tween.To(m_warningText, 0.15f, Cubic.EaseIn, "ScaleX", 5, "ScaleY", 5, "Opacity", 0);
 
-            GameController.soundManager.StopEvent(m_warningLoop, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_warningLoop, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             GameController.soundManager.PlayEvent("event:/SFX/Front End/Gameplay/sfx_fe_gameplay_warning_off", null, false, false);
         }
 

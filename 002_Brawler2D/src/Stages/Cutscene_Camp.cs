@@ -8,8 +8,8 @@ using System.Collections.Generic;
 using Tweener;
 using Tweener.Ease;
 using Ease = Tweener.Ease;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

@@ -1,7 +1,7 @@
 // Stand-in for FMOD Studio's Bank (fmod_studio.cs): a loaded bank file, until it is unloaded.
 using System.Collections.Generic;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public class Bank
     {

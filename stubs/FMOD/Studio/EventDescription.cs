@@ -1,7 +1,7 @@
 // Stand-in for FMOD Studio's EventDescription (fmod_studio.cs): makes instances of an event, which the system updates.
 using System.Collections.Generic;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public class EventDescription
     {

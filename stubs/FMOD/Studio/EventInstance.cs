@@ -3,7 +3,7 @@
 // STOPPED, and destroys a released instance once it has stopped, after which every call reports an invalid handle.
 using System.Collections.Generic;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public class EventInstance
     {

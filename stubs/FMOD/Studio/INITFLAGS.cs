@@ -1,7 +1,7 @@
 // Stand-in for FMOD Studio's INITFLAGS (fmod_studio.cs): LIVEUPDATE opens the profiler connection in real FMOD.
 using System;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     [Flags]
     public enum INITFLAGS

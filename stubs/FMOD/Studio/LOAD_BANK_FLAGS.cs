@@ -2,7 +2,7 @@
 // NONBLOCKING load is complete at once, as FMOD allows.
 using System;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     [Flags]
     public enum LOAD_BANK_FLAGS

@@ -1,5 +1,5 @@
 // Stand-in for FMOD Studio's PLAYBACK_STATE (fmod_studio.cs).
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public enum PLAYBACK_STATE
     {

@@ -1,5 +1,5 @@
 // Stand-in for FMOD Studio's STOP_MODE (fmod_studio.cs).
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public enum STOP_MODE
     {

@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 using System.IO;
 
-namespace FMOD_.Studio
+namespace FMOD.Studio
 {
     public class System
     {

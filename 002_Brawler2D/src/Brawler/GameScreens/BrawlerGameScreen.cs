@@ -31,7 +31,7 @@ namespace Brawler2D
         private TimeOfDay m_timeOfDay = TimeOfDay.Day;
 
         // The ambience sound event
-        protected FMOD_.Studio.EventInstance m_ambienceEvent = null;
+        protected FMOD.Studio.EventInstance m_ambienceEvent = null;
         protected string m_ambienceEventName;
 
         //DEBUG!
@@ -250,7 +250,7 @@ namespace Brawler2D
 
         public void PlayAmbience()
         {
-            StopAmbience(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopAmbience(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             if ((m_ambienceEventName == "" || m_ambienceEventName == null))
             {
@@ -291,7 +291,7 @@ namespace Brawler2D
             m_ambienceEvent = GameController.soundManager.PlayEvent(m_ambienceEventName);
         }
 
-        public void StopAmbience(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopAmbience(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_ambienceEvent, stopMode);
         }
@@ -1007,7 +1007,7 @@ namespace Brawler2D
                 m_globalHullList = null;
 
                 // Stop the ambience
-                GameController.soundManager.StopEvent(m_ambienceEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_ambienceEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_ambienceEvent = null;
 
                 base.Dispose();

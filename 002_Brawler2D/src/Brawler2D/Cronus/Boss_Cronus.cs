@@ -2,7 +2,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using InputSystem2;
-using FMOD_;
+using FMOD;
 using System;
 using System.Collections.Generic;
 using Tweener;
@@ -302,20 +302,20 @@ namespace Brawler2D
         protected float m_smallDreamGlobalCD;
         protected float m_smallDreamSkillCD;
 
-        FMOD_.Studio.EventInstance m_lightningRecticleMarkSFX;
-        FMOD_.Studio.EventInstance m_lightningStrikeSFX;
+        FMOD.Studio.EventInstance m_lightningRecticleMarkSFX;
+        FMOD.Studio.EventInstance m_lightningStrikeSFX;
 
-        FMOD_.Studio.EventInstance m_sunCastSFX;
+        FMOD.Studio.EventInstance m_sunCastSFX;
         float m_sunCastCounter = 0;
         bool m_sunGoingAway;
 
-        List<FMOD_.Studio.EventInstance> m_sunFlareSFXList = new List<FMOD_.Studio.EventInstance>();
+        List<FMOD.Studio.EventInstance> m_sunFlareSFXList = new List<FMOD.Studio.EventInstance>();
         private List<ProjectileObj> m_sunFlareList = new List<ProjectileObj>();
 
-        FMOD_.Studio.EventInstance m_craterSFX;
-        FMOD_.Studio.EventInstance m_fireballSFX;
+        FMOD.Studio.EventInstance m_craterSFX;
+        FMOD.Studio.EventInstance m_fireballSFX;
 
-        FMOD_.Studio.EventInstance m_shrinkSFX;
+        FMOD.Studio.EventInstance m_shrinkSFX;
         float m_shrinkCounter = 0;
         float m_shrinkStartingValue = 0;
 
@@ -794,7 +794,7 @@ namespace Brawler2D
             // Execute Kill properly
             LogicSet.Add(new RunFunctionAction(this, "ExecuteExternalResumeCall"));
             // Kill sun flares here to avoid errors
-            LogicSet.Add(new RunFunctionAction(this, "KillAllSunFlares", false, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "KillAllSunFlares", false, FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new DelayAction(1));
 
             LogicSet.Add(new RunFunctionAction(this, "FadeFromWhite"));
@@ -988,7 +988,7 @@ namespace Brawler2D
         public void PlaySunCastSFX()
         {
             m_sunGoingAway = false;
-            GameController.soundManager.StopEvent(m_sunCastSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_sunCastSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_sunCastSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_sun_cast", null, false, false);
             m_sunCastSFX.setParameterValue("sun_on_screen", 0);
             m_sunCastCounter = m_sunMovementDuration;
@@ -1025,7 +1025,7 @@ namespace Brawler2D
             m_sunCastCounter = m_sunMovementDuration;
             if (m_sunCastSFX != null)
             {
-                Tween.RunFunction(m_sunMovementDuration, GameController.soundManager, "StopEvent", m_sunCastSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                Tween.RunFunction(m_sunMovementDuration, GameController.soundManager, "StopEvent", m_sunCastSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
             StopSunFlares();
         }
@@ -1102,14 +1102,14 @@ namespace Brawler2D
                     break;
             }
 
-            FMOD_.Studio.EventInstance sunSpotSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_sunspot_cast", sunSpot, true);
+            FMOD.Studio.EventInstance sunSpotSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_sunspot_cast", sunSpot, true);
 
             m_sunFlareSFXList.Add(sunSpotSFX);
             m_sunFlareList.Add(sunSpot);
-            Tween.AddEndHandlerToLastTween(this, "KillSunFlare", sunSpot, sunSpotSFX, true, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            Tween.AddEndHandlerToLastTween(this, "KillSunFlare", sunSpot, sunSpotSFX, true, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
 
-        public void KillSunFlare(ProjectileObj sunFlare, FMOD_.Studio.EventInstance sunFlareSFX, bool playSound, FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void KillSunFlare(ProjectileObj sunFlare, FMOD.Studio.EventInstance sunFlareSFX, bool playSound, FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             Game.ProjectileManager.DestroyProjectile(sunFlare);
             if (playSound)
@@ -1126,7 +1126,7 @@ namespace Brawler2D
                 m_sunFlareList.Remove(sunFlare);
             }
         }
-        public void KillAllSunFlares(bool playSound, FMOD_.Studio.STOP_MODE stopMode)
+        public void KillAllSunFlares(bool playSound, FMOD.Studio.STOP_MODE stopMode)
         {
             // KillSunFlare removes the entry, so the index stays at the front of the list.
             for (int i = 0; i < m_sunFlareList.Count; i-- , i++)
@@ -1665,7 +1665,7 @@ namespace Brawler2D
 
             m_shrinkStartingValue = duration;
             m_shrinkCounter = duration;
-            GameController.soundManager.StopEvent(m_shrinkSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_shrinkSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_shrinkSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_ring_shrink", this, false, false);
             m_shrinkSFX.setParameterValue("size", 0);
         }
@@ -1678,7 +1678,7 @@ namespace Brawler2D
             Tween.To(this, duration, Ease.Quad.EaseInOut, "innerRingRadiusX", m_innerRingEllipse.radiusX * growBy, "innerRingRadiusY", m_innerRingEllipse.radiusY * growBy).ID = DO_NOT_STOP_ID;
             m_shrinkStartingValue = duration;
             m_shrinkCounter = duration;
-            GameController.soundManager.StopEvent(m_shrinkSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_shrinkSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_shrinkSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Planet/sfx_boss_planet_ring_grow", this, false, false);
             m_shrinkSFX.setParameterValue("size", 0);
         }
@@ -1713,7 +1713,7 @@ namespace Brawler2D
                 }
                 else
                 {
-                    GameController.soundManager.StopEvent(m_shrinkSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    GameController.soundManager.StopEvent(m_shrinkSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                     m_shrinkSFX = null;
                 }
             }
@@ -2066,17 +2066,17 @@ namespace Brawler2D
                 m_lastMassiveLSExecuted = null;
 
                 // Stop any sounds still playing.
-                GameController.soundManager.StopEvent(m_lightningRecticleMarkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_lightningRecticleMarkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_lightningRecticleMarkSFX = null;
-                GameController.soundManager.StopEvent(m_lightningStrikeSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_lightningStrikeSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_lightningStrikeSFX = null;
 
-                GameController.soundManager.StopEvent(m_sunCastSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_sunCastSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_sunCastSFX = null;
 
                 for (int i = 0; i < m_sunFlareSFXList.Count; i++)
                 {
-                    GameController.soundManager.StopEvent(m_sunFlareSFXList[i], FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                    GameController.soundManager.StopEvent(m_sunFlareSFXList[i], FMOD.Studio.STOP_MODE.IMMEDIATE);
                     m_sunFlareSFXList[i] = null;
                 }
                 m_sunFlareSFXList.Clear();
@@ -2085,12 +2085,12 @@ namespace Brawler2D
                 m_sunFlareList.Clear();
                 m_sunFlareList = null;
 
-                GameController.soundManager.StopEvent(m_craterSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_craterSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_craterSFX = null;
 
-                GameController.soundManager.StopEvent(m_fireballSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_fireballSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_fireballSFX = null;
-                GameController.soundManager.StopEvent(m_shrinkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shrinkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shrinkSFX = null;
 
                 base.Dispose();

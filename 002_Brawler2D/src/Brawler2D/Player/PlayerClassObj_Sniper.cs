@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Tweener;
 using JalmeVik;
 using InputSystem2;
-using FMOD_.Studio;
+using FMOD.Studio;
 #endregion
 
 namespace Brawler2D
@@ -73,7 +73,7 @@ namespace Brawler2D
 
         public bool m_isEmpowered = false;
 
-        FMOD_.Studio.EventInstance m_slowTimeSnapshot;
+        FMOD.Studio.EventInstance m_slowTimeSnapshot;
 
         float m_mineTriggerDelayCounter = 0f;
         bool m_cancelAttackPressed = false;
@@ -736,7 +736,7 @@ namespace Brawler2D
 
         public void QuickResetTimeSlowdown()
         {
-            StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             Tween.StopAllContaining_Type(typeof(GameController), "TimeSlowDownScale");
             Tween.StopAllContaining(GameController.soundManager, "TimeSlowDownPitch");
@@ -752,12 +752,12 @@ namespace Brawler2D
 
         public void PlaySlowTimeSnapshot()
         {
-            StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             m_slowTimeSnapshot = GameController.soundManager.PlayEvent("snapshot:/gameplaye_slowtime", null, false, false);
         }
 
-        public void StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_slowTimeSnapshot, stopMode);
         }

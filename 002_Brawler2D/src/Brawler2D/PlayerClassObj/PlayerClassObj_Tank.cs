@@ -44,9 +44,9 @@ namespace Brawler2D
         private LogicSet m_survivedLS;
         private BrawlerSpriteObj m_titanShieldEffect;
 
-        private FMOD_.Studio.EventInstance m_shieldBlockSFX;
-        private FMOD_.Studio.EventInstance m_shieldUpSFX;
-        private FMOD_.Studio.EventInstance m_shieldDownSFX;
+        private FMOD.Studio.EventInstance m_shieldBlockSFX;
+        private FMOD.Studio.EventInstance m_shieldUpSFX;
+        private FMOD.Studio.EventInstance m_shieldDownSFX;
 
         public bool previousShieldState;
 
@@ -1227,7 +1227,7 @@ namespace Brawler2D
                 {
                     if (statesChanged == true)
                     {
-                        GameController.soundManager.StopEvent(m_flavourSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                        GameController.soundManager.StopEvent(m_flavourSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                         if (this.CurrentSpeed > 0)
                         {
                             PlayAnimation("RunShieldStart", "RunShieldEnd", true, false);
@@ -1921,7 +1921,7 @@ namespace Brawler2D
 
         public void ForceStopDashEvent()
         {
-            m_tankShieldRun.StopDashEvent(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            m_tankShieldRun.StopDashEvent(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
 
         public override GameObj Clone()
@@ -1958,11 +1958,11 @@ namespace Brawler2D
         {
             if (IsDisposed == false)
             {
-                GameController.soundManager.StopEvent(m_shieldBlockSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shieldBlockSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shieldBlockSFX = null;
-                GameController.soundManager.StopEvent(m_shieldUpSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shieldUpSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shieldUpSFX = null;
-                GameController.soundManager.StopEvent(m_shieldDownSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shieldDownSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shieldDownSFX = null;
 
                 base.Dispose();

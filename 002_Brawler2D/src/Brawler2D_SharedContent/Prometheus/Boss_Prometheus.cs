@@ -677,12 +677,12 @@ namespace Brawler2D
                 }
                 m_storedStatusEffects = null;
 
-                GameController.soundManager.StopEvent(m_lightningSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_lightningSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_lightningSFX = null;
-                GameController.soundManager.StopEvent(m_lightningMarkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_lightningMarkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_lightningMarkSFX = null;
 
-                this.StopFireballLoop(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                this.StopFireballLoop(FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_fireballLoopSFX = null;
 
                 m_previousDragonBullet = null;

@@ -22,8 +22,8 @@ namespace Brawler2D
 
         private BrawlerSpriteObj m_speechBubble;
         private LogicSet m_artilleryStrikeLS;
-        private FMOD_.Studio.EventInstance m_artilleryStrikeSFX;
-        private static FMOD_.Studio.EventInstance m_artilleryStrikeWhistleSFX;
+        private FMOD.Studio.EventInstance m_artilleryStrikeSFX;
+        private static FMOD.Studio.EventInstance m_artilleryStrikeWhistleSFX;
 
         #region Parameter Variables
 
@@ -693,7 +693,7 @@ namespace Brawler2D
                 m_speechBubble = null;
                 m_artilleryStrikeLS = null;
                 m_artilleryStrikeSFX = null;
-                GameController.soundManager.StopEvent(m_artilleryStrikeWhistleSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_artilleryStrikeWhistleSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_artilleryStrikeWhistleSFX = null;
 
                 base.Dispose();

@@ -3,7 +3,7 @@ using SpriteSystem2;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using FMOD_;
+using FMOD;
 using Tweener;
 using cs.Blit;
 
@@ -14,7 +14,7 @@ namespace Brawler2D
         protected LogicBlock m_meleeLB, m_projectileLB, m_wanderLB;
         protected LogicSet m_attackLogic;
 
-        private FMOD_.Studio.EventInstance m_attackEvent;
+        private FMOD.Studio.EventInstance m_attackEvent;
 
         protected Vector2 m_attackStartDelay = new Vector2(0, 0.1f);
         protected float m_attackTellDelay = 0.5f;
@@ -83,7 +83,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "Attack1ActionStart", "Attack1ActionEnd", true, false), SequenceType.Parallel);
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", m_AttackMoveSpeed), SequenceType.Serial);
             LogicSet.Add(new DelayAction(m_AttackMoveDistance / m_AttackMoveSpeed), SequenceType.Serial);
-            LogicSet.Add(new RunFunctionAction(this, "StopAttackEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
+            LogicSet.Add(new RunFunctionAction(this, "StopAttackEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
 
             //exit attack
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0), SequenceType.Serial);
@@ -179,7 +179,7 @@ namespace Brawler2D
             StopAttackEvent();
             m_attackEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Leeches/sfx_enemy_leech_attack", this, true, false);
         }
-        public void StopAttackEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.IMMEDIATE)
+        public void StopAttackEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.IMMEDIATE)
         {
             GameController.soundManager.StopEvent(m_attackEvent, stopMode);
         }

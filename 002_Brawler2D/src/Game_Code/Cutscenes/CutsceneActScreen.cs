@@ -143,7 +143,7 @@ namespace Brawler2D
 
             base.OnEnter();
 
-            StopAmbience(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopAmbience(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             musicEvent.setParameterValue("leave", 1);
             borderOpacityTween = 0;
         }

@@ -68,7 +68,7 @@ namespace Brawler2D
 
         public override void PlayCampfire()
         {
-            StopCampfire(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopCampfire(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_campfireEvent = GameController.soundManager.PlayEvent("event:/SFX/Props/Fan/sfx_prop_fan", m_campFire, false, false);
         }
 

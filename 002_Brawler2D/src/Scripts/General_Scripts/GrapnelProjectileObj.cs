@@ -17,7 +17,7 @@ namespace Brawler2D
         private GameObj m_grapnelTarget;
         private SpriteObj m_blankTarget;
         private PlayerClassObj_Sniper m_sniperObj;
-        private FMOD_.Studio.EventInstance m_grapnelSFXInstance;
+        private FMOD.Studio.EventInstance m_grapnelSFXInstance;
 
         private float m_grapnelCutoff;
         private float m_grapnelCutoffCounter;
@@ -298,7 +298,7 @@ namespace Brawler2D
 
         public void GrapnelTarget(GameObj target)
         {
-            GameController.soundManager.StopEvent(m_grapnelSFXInstance, FMOD_.Studio.STOP_MODE.IMMEDIATE); 
+            GameController.soundManager.StopEvent(m_grapnelSFXInstance, FMOD.Studio.STOP_MODE.IMMEDIATE); 
             m_grapnelCutoffCounter = 0;
             m_startingGrapnelPos = m_sniperObj.AbsPosition;
 
@@ -327,7 +327,7 @@ namespace Brawler2D
 
         public void StopGrapnel()
         {
-            GameController.soundManager.StopEvent(m_grapnelSFXInstance, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            GameController.soundManager.StopEvent(m_grapnelSFXInstance, FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             if (m_grapnelTarget != null)
             {

@@ -28,7 +28,7 @@ namespace Brawler2D
         FrameSound m_engineerWalk1;
         FrameSound m_engineerWalk2;
 
-        FMOD_.Studio.EventInstance m_radioSFXLoop;
+        FMOD.Studio.EventInstance m_radioSFXLoop;
 
         public Cutscene_W02_TurtleGate_01(GameController game)
             : base(game)
@@ -123,7 +123,7 @@ namespace Brawler2D
             LogicSet.Add(new DelayAction(2.0f));
             LogicSet.Add(new RunFunctionAction(m_megaphone, "StopAnimation"));
 
-            LogicSet.Add(new RunFunctionAction(this, "StopRadioLoop", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopRadioLoop", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
 
             LogicSet.Add(new DelayAction(0.5f));
             LogicSet.Add(new RunFunctionAction(this, "Dialogue2"));
@@ -151,11 +151,11 @@ namespace Brawler2D
 
         public void PlayRadioLoop()
         {
-            StopRadioLoop(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopRadioLoop(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_radioSFXLoop = GameController.soundManager.PlayEvent("event:/SFX/Front End/Radio/sfx_fe_radio_static_loop");
         }
 
-        public void StopRadioLoop(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopRadioLoop(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_radioSFXLoop, stopMode);
         }
@@ -360,7 +360,7 @@ namespace Brawler2D
                 m_fighterWalk1 = null;
                 m_fighterWalk2 = null;
 
-                StopRadioLoop(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                StopRadioLoop(FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_radioSFXLoop = null;
 
                 base.Dispose();

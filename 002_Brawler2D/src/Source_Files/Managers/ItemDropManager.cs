@@ -5,7 +5,7 @@ using cs.Blit;
 using CDGCore;
 using JalmeVik;
 using Microsoft.Xna.Framework.Audio;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

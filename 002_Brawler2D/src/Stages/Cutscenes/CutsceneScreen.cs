@@ -1,6 +1,6 @@
 using JalmeVik;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using InputSystem2;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

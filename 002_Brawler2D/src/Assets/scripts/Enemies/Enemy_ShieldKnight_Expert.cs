@@ -2,7 +2,7 @@ using JalmeVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using static BlitNet;
-using FMOD_;
+using FMOD;
 
 namespace Brawler2D
 {

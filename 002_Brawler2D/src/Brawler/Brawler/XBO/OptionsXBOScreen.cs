@@ -12,8 +12,7 @@ using Microsoft.Xna.Framework.Input;
 using System.Diagnostics;
 using JalmeVik;
 
-using FMOD = FMOD_;
-using FMOD_;
+using FMOD;
 using Tweener;
 
 namespace Brawler2D

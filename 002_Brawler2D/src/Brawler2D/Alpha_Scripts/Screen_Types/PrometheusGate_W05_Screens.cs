@@ -8,7 +8,7 @@ using Tweener.Ease;
 using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

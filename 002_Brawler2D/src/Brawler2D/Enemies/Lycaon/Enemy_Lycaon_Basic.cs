@@ -50,7 +50,7 @@ namespace Brawler2D
         protected float m_dodgeDistance = 250.0f;               //the distance the object dodges
         protected bool m_isDodging = false;                     //keeps track if the object is in his dodge stage (he is prone to attack if in that state)
         protected float m_dodgeDistanceCounter = 0.0f;          //keeps track of the distance travelled in the dodge
-        private FMOD_.Studio.EventInstance m_slashSFX;
+        private FMOD.Studio.EventInstance m_slashSFX;
 
         public bool isDodging
         {
@@ -442,7 +442,7 @@ namespace Brawler2D
                 DisposeHelper(m_lungeAttackLogic);
                 m_lungeAttackLogic = null;
 
-                Brawler2D.GameController.soundManager.StopEvent(m_slashSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                Brawler2D.GameController.soundManager.StopEvent(m_slashSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_slashSFX = null;
 
                 base.Dispose();

@@ -600,7 +600,7 @@ namespace Brawler2D
             LogicSet.Add(new RunFunctionAction(this, "PlayVocals", "event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_effort", false));
             LogicSet.Add(new RunFunctionAction(this, "CastSpell", SpellType.Spread));
             LogicSet.Add(new RunLogicSetAction(m_castSpellExitLogic));
-            LogicSet.Add(new RunFunctionAction(this, "StopFireballLoop", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopFireballLoop", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new AddLSCooldownAction(this, m_spellSpreadCD, m_castSpellSpreadLogic));
             m_castSpellSpreadLogic.Tag = "Tag_CD_spellSpreadCD_UNBREAKABLE";
             LogicSet.Add(new CallCooldownAction(this));

@@ -11,7 +11,7 @@ using System.Xml.Linq;
 using Tweener.Ease;
 using SpriteSystem2;
 using static BlitNet;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

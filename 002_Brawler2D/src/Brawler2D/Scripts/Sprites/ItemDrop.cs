@@ -34,7 +34,7 @@ namespace Brawler2D
         protected float m_lockLayerCounter;
         protected bool m_internalLockLayer;
 
-        private static FMOD_.Studio.EventInstance m_coinCollectSFX; 
+        private static FMOD.Studio.EventInstance m_coinCollectSFX; 
 
         public bool isCoin
         {

@@ -9,8 +9,8 @@ using Tweener.Ease;
 using Ease = Tweener.Ease;
 using JalmeVik;
 using InputSystem2;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using cs.Blit;
 
 namespace Brawler2D
@@ -47,7 +47,7 @@ namespace Brawler2D
 		private int m_mostEnemiesDefeated;
 		public int mostEnemiesDefeated { get { return m_mostEnemiesDefeated; } }
 
-		FMOD_.Studio.EventInstance m_snapshotEvent;
+		FMOD.Studio.EventInstance m_snapshotEvent;
 
 		float m_storedFailYPos;
 		float m_storedSuccessYPos;
@@ -201,7 +201,7 @@ namespace Brawler2D
 			m_firstInputAction = PlayerAction.Menu_Cancel;
 
 			//Kill the snapshot if it exists
-			GameController.soundManager.StopEvent(m_snapshotEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+			GameController.soundManager.StopEvent(m_snapshotEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
 			m_snapshotEvent = GameController.soundManager.PlayEvent("snapshot:/mission_complete");
 			//Reset/Zero out stuff
 			m_mostDmgDealt = 0;

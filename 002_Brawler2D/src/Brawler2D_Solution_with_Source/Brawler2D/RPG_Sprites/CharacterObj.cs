@@ -131,8 +131,8 @@ namespace Brawler2D
 
         #region FMOD
         private CharacterObj m_burnSource;
-        private FMOD_.Studio.EventInstance m_vocalEvent;
-        protected FMOD_.Studio.EventInstance m_hitSFX;
+        private FMOD.Studio.EventInstance m_vocalEvent;
+        protected FMOD.Studio.EventInstance m_hitSFX;
         protected FrameFunction m_waterFrameFunction;
         protected FrameSound m_waterFrameSound;
         protected FrameSound m_walkFrameSound;
@@ -780,7 +780,7 @@ namespace Brawler2D
         public void RunWaterSplashEffect()
         {
             //play effect for water
-            FMOD_.Studio.EventInstance splashInstance = GameController.soundManager.PlayEvent("event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land_wet", this, false, false);
+            FMOD.Studio.EventInstance splashInstance = GameController.soundManager.PlayEvent("event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land_wet", this, false, false);
             splashInstance.setParameterValue("Size", 1f);
 
             BrawlerSpriteObj splash = Game.SpriteManager.GetLayeredSprite("Jump_Attack");
@@ -1163,12 +1163,12 @@ namespace Brawler2D
 
         public void PlayVocals(string eventName, bool followSource = false)
         {
-            StopAllVocals(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopAllVocals(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             m_vocalEvent = GameController.soundManager.PlayEvent(eventName, this, followSource, false);
         }
 
-        public void StopAllVocals(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopAllVocals(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_vocalEvent, stopMode);
         }
@@ -1368,9 +1368,9 @@ namespace Brawler2D
                 #endregion
 
                 #region FMOD
-                GameController.soundManager.StopEvent(m_vocalEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_vocalEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_vocalEvent = null;
-                GameController.soundManager.StopEvent(m_hitSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_hitSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_hitSFX = null;
                 #endregion
 

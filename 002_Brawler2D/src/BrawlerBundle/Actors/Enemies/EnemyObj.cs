@@ -14,7 +14,7 @@ using static Brawler2D.CustomTypes;
 using cs.Blit;
 using System.Collections;
 using Steamworks;
-using FMOD_;
+using FMOD;
 
 namespace Brawler2D
 {
@@ -1763,7 +1763,7 @@ namespace Brawler2D
                 case CharacterState.KnockedDown:
 
 
-                    FMOD_.Studio.EventInstance instance;
+                    FMOD.Studio.EventInstance instance;
 
                     if ((m_currentLB == null || !m_currentLB.IsActive))
                     {

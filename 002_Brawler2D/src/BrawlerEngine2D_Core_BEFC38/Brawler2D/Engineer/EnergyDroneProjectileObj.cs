@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using FMOD_;
+using FMOD;
 using Tweener;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using FMOD_;
+using FMOD;
 using Tweener;
 using System;
 using System.Collections.Generic;
@@ -52,8 +52,8 @@ namespace Brawler2D
 
         Vector2 m_storedScale;
 
-        FMOD_.Studio.EventInstance m_shotSFX;
-        FMOD_.Studio.EventInstance m_turretActiveSFX;
+        FMOD.Studio.EventInstance m_shotSFX;
+        FMOD.Studio.EventInstance m_turretActiveSFX;
 
         public override float knockdownDistanceMod
         {
@@ -417,7 +417,7 @@ namespace Brawler2D
         public override void RunDestroyAnimation()
         {
             m_isDying = true;
-            GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             GameController.soundManager.PlayEvent("event:/SFX/Characters/Engineer/Turret/sfx_char_eng_b_turret_disabled", null, false, false);
             Tween.To(this, 1.0f, Tween.EaseNone, "delay", 1f, "Opacity", 0f);
             Tween.To(this, 2.0f, Tween.EaseNone, "storedJumpAnchorYOffset", 1000f);
@@ -442,7 +442,7 @@ namespace Brawler2D
             if (animate == false)
             {
                 Reset();
-                GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 this.Opacity = 1.0f;
                 this.Visible = false;
                 m_triggered = false;
@@ -454,7 +454,7 @@ namespace Brawler2D
                 RunDestroyAnimation();
         }
 
-        public void StopTurretSFX(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopTurretSFX(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_turretActiveSFX, stopMode);
         }
@@ -495,7 +495,7 @@ namespace Brawler2D
             base.Reset();
             Scale = m_storedScale;
             masteryEquipSlot = EquipmentSlotType.ButtonB;
-            GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_turretActiveSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
     }
 }

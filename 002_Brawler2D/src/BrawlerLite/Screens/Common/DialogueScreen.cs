@@ -62,13 +62,13 @@ namespace Brawler2D
         private ContainerObj m_centrePortraitCopyContainer;
         private float m_borderYTween;
         private float m_borderOpacityTween;
-        private FMOD_.Studio.EventInstance m_typeWriterSFXEvent;
+        private FMOD.Studio.EventInstance m_typeWriterSFXEvent;
         private bool m_soundsAlreadyPaused;
         private bool m_addClouds;
         private float m_storedPitch = 1.0f;
         private float m_inputDelayCounter;
         private BrawlerTextObj[] m_readIconArray;
-        private FMOD_.Studio.EventInstance m_lowerVolSnapshot;
+        private FMOD.Studio.EventInstance m_lowerVolSnapshot;
         private bool m_typewriterSFXPlaying;
         private string m_currentTypewriterSFXName;
         private string m_currentTypewriterSingleSFXName;
@@ -555,7 +555,7 @@ namespace Brawler2D
             m_previousVideoPlayer = null;
             m_videoPlayerList.Clear();
             addClouds = false;
-            GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_typewriterSFXPlaying = false;
             GameController.soundManager.StopEvent(m_lowerVolSnapshot);
             if (!m_soundsAlreadyPaused) { GameController.soundManager.ResumeAllSFX(); }
@@ -1092,7 +1092,7 @@ namespace Brawler2D
             Net.Master.AdvanceDialogue((byte)dialogueIndex);
             if (m_textObj.isTypewriting) //if host player is skipping, stop the typewriter, fix sound
             {
-                GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_textObj.StopTypewriting(true);
             }
             m_dialogueIndex = dialogueIndex;
@@ -1106,7 +1106,7 @@ namespace Brawler2D
             PlayerObj p = GameController.g_game.PlayerManager.GetPlayerAtPlayerIndex(playerIndex);
             if (hostControllerIndex == p.controllerIndex) //local host presses button
             {
-                GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_typeWriterSFXEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_textObj.StopTypewriting(true);
                 return;
             }

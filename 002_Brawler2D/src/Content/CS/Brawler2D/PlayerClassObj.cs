@@ -7,7 +7,7 @@ using Tweener;
 using Tweener.Ease;
 using Ease = Tweener.Ease;
 using JalmeVik;
-using FMOD_.Studio;
+using FMOD.Studio;
 using cs.Blit;
 using SpriteSystem2;
 

@@ -82,7 +82,7 @@ namespace Brawler2D
                 PlayerClassObj_Sniper sniper = player.currentPlayerClass as PlayerClassObj_Sniper;
                 if (sniper != null)
                 {
-                    sniper.StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    sniper.StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                 }
             }
 

@@ -1,6 +1,6 @@
 using InputSystem2;
 using System.Collections.Generic;
-using FMOD_;
+using FMOD;
 
 namespace Brawler2D
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using InputSystem2;
-using FMOD_;
+using FMOD;
 
 namespace Brawler2D
 {

@@ -6,7 +6,7 @@ using Steamworks;
 using Brawler2D;
 using Microsoft.Xna.Framework.Graphics;
 using cs.Blit;
-using FMOD_.Studio;
+using FMOD.Studio;
 using InputSystem2;
 using System.Collections;
 
@@ -550,7 +550,7 @@ namespace Brawler2D
                 DisposeHelper(m_turretExpandEvent);
                 m_turretExpandEvent = null;
 
-                GameController.soundManager.StopEvent(m_shotSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shotSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shotSFX = null;
 
                 base.Dispose();

@@ -85,7 +85,7 @@ namespace Brawler2D
 
         public void StopMusic()
         {
-            (Game.ScreenManager.CurrentScreen as BrawlerScreen).StopMusic(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            (Game.ScreenManager.CurrentScreen as BrawlerScreen).StopMusic(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
 
         public virtual void RunExplosion()

@@ -10,8 +10,8 @@ using InputSystem2;
 using Tweener.Ease;
 using Ease = Tweener.Ease;
 using Microsoft.Xna.Framework.Input;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 
 #endregion
 

@@ -9,7 +9,7 @@ using JalmeVik;
 using CDGCore;
 using Tweener;
 using Ease = Tweener.Ease;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

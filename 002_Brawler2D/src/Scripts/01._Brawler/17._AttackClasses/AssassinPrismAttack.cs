@@ -40,7 +40,7 @@ namespace Brawler2D {
             this.m_moddedDelay = new DelayAction(0.1f);
             LogicSet.Add(this.m_moddedDelay);
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Characters/Sniper/Mine/sfx_char_sni_y_mine_prep_finish", this.m_source));
-            LogicSet.Add(new RunFunctionAction(this.source, "StopMineSFX", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this.source, "StopMineSFX", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new RunFunctionAction(this.source, "DropMine"));//Drop Mine
 
             LogicSet.Add(new ChangePropertyAction(this.source, "LockFlip", false));
@@ -61,7 +61,7 @@ namespace Brawler2D {
         }
 
         public override void CancelAttack() {
-            (this.source as PlayerClassObj_Sniper).StopMineSFX(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            (this.source as PlayerClassObj_Sniper).StopMineSFX(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             this.source.player.inputMap.SetAllLocks(false);
             base.CancelAttack();
         }

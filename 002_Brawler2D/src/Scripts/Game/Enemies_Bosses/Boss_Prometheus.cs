@@ -273,14 +273,14 @@ namespace Brawler2D
             m_fireballLoopSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_fireball_cast_loop", null, false);
         }
 
-        public void StopFireballLoop(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopFireballLoop(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             m_fireballLoopTimer = 0f;
             m_fireballLoopCounter = 0f;
 
             GameController.soundManager.StopEvent(m_fireballLoopSFX, stopMode);
             m_fireballLoopSFX = null;
-            if (stopMode != FMOD_.Studio.STOP_MODE.IMMEDIATE)
+            if (stopMode != FMOD.Studio.STOP_MODE.IMMEDIATE)
                 GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Prometheus/sfx_boss_prom_fireball_cast_end", null, false);
         }
 

@@ -1,5 +1,5 @@
 using JalmeVik;
-using FMOD_.Studio;
+using FMOD.Studio;
 using Microsoft.Xna.Framework;
 using Steamworks;
 using System;

@@ -53,7 +53,7 @@ namespace Brawler2D
         public int enemiesDefeated { get; set; }
         public int goldCollected { get; set; }
 
-        FMOD_.Studio.EventInstance m_xpLoop;
+        FMOD.Studio.EventInstance m_xpLoop;
         float m_loopDuration = 0;
         float m_loopCounter = 0;
 
@@ -670,7 +670,7 @@ namespace Brawler2D
                 if (maxRunLoopTime > 0)
                 {
                     Tweener.Tween.RunFunction(delay + 0.25f, this, "PlayLoopSFX", maxRunLoopTime);
-                    Tweener.Tween.RunFunction(delay + 0.25f + maxRunLoopTime, this, "StopLoopSFX", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    Tweener.Tween.RunFunction(delay + 0.25f + maxRunLoopTime, this, "StopLoopSFX", FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                     Tweener.Tween.RunFunction(delay + 0.25f + maxRunLoopTime, this, "MasteryAnimationComplete");
                 }
                 else
@@ -692,7 +692,7 @@ namespace Brawler2D
             m_xpLoop = GameController.soundManager.PlayEvent("event:/SFX/Front End/Character Select/Equiptment/sfx_fe_equip_xp_gain_loop", null, false, false);
         }
 
-        public void StopLoopSFX(FMOD_.Studio.STOP_MODE stopMode= FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopLoopSFX(FMOD.Studio.STOP_MODE stopMode= FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_xpLoop, stopMode);
             m_xpLoop = null;

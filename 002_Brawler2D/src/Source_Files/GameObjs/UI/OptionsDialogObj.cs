@@ -4,8 +4,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CDGCore;
 using Microsoft.Xna.Framework.Input;
-using FMOD_.Studio;
-using FMOD_;
+using FMOD.Studio;
+using FMOD;
 
 namespace Brawler2D
 {

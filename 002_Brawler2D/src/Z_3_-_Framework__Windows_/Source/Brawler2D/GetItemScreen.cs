@@ -35,7 +35,7 @@ namespace Brawler2D
         private bool m_isAnimating;
 
         private bool m_soundsAlreadyPaused;
-        FMOD_.Studio.EventInstance m_lowerVolSnapshot;
+        FMOD.Studio.EventInstance m_lowerVolSnapshot;
 
         public GetItemScreen(GameController game)
             : base(game)

@@ -88,7 +88,7 @@ namespace Brawler2D
 
         #region Audio Data
         // Audio:
-        private FMOD_.Studio.EventInstance m_spinEvent;
+        private FMOD.Studio.EventInstance m_spinEvent;
 
         private FrameSound m_hammerFrameSound1;
         private FrameSound m_hammerFrameSound2;
@@ -101,7 +101,7 @@ namespace Brawler2D
         #region Protected Properties
         protected BrawlerSpriteObj m_sparkEffect;
 
-        private FMOD_.Studio.EventInstance m_sparkSFX;
+        private FMOD.Studio.EventInstance m_sparkSFX;
 
         private float m_sparkEffectDuration;
         private float m_sparkEffectCounter;
@@ -183,7 +183,7 @@ namespace Brawler2D
 
             LogicSet endAttackWithMoustache = new LogicSet(GetType().ToString() + ":endAttackWithMoustache");
             LogicSet.Begin(endAttackWithMoustache);
-            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Spinner/sfx_enemy_spinner_spin_exit", this, false));
             LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ExitMoustacheStart"), GetFrameFromLabel("Attack1ExitMoustacheStart") + 1, false, false, false));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
@@ -193,7 +193,7 @@ namespace Brawler2D
 
             LogicSet endAttackWithoutMoustache = new LogicSet(GetType().ToString() + ":endAttackWithoutMoustache");
             LogicSet.Begin(endAttackWithoutMoustache);
-            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Mobs/Spinner/sfx_enemy_spinner_spin_exit", this, false));
             LogicSet.Add(new PlayAnimationAction(this, GetFrameFromLabel("Attack1ExitStart"), GetFrameFromLabel("Attack1ExitStart") + 1, false, false, false));
             LogicSet.Add(new ChangePropertyAction(this, "CurrentSpeed", 0));
@@ -448,7 +448,7 @@ namespace Brawler2D
         #region Logic Action Functions
         public void RunSparkEffect(float duration)
         {
-            GameController.soundManager.StopEvent(m_sparkSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_sparkSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_sparkSFX = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Hoplite/Sword/sfx_enemy_hoplite_charge", this, false);
 
             m_sparkEffectCounter = 0f;
@@ -458,7 +458,7 @@ namespace Brawler2D
         }
         public void StopSparkEffect()
         {
-            GameController.soundManager.StopEvent(m_sparkSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_sparkSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_sparkSFX = null;
 
             m_sparkEffect.Visible = false;
@@ -536,12 +536,12 @@ namespace Brawler2D
 
         public void PlaySpinEvent()
         {
-            StopSpinEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSpinEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             // Spin sound:
             m_spinEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Spinner/sfx_enemy_spinner_spin", this, true);
         }
-        public void StopSpinEvent(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopSpinEvent(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_spinEvent, stopMode);
         }
@@ -644,7 +644,7 @@ namespace Brawler2D
         public override void Reset(bool resetDeathState, bool stopAllTweens)
         {
             StopSparkEffect();
-            StopSpinEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSpinEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             base.Reset(resetDeathState, stopAllTweens);
 
@@ -679,7 +679,7 @@ namespace Brawler2D
                 DisposeHelper(m_shootLogic);
                 m_shootLogic = null;
 
-                GameController.soundManager.StopEvent(m_spinEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_spinEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_spinEvent = null;
 
                 DisposeHelper(m_hammerFrameSound1);
@@ -691,7 +691,7 @@ namespace Brawler2D
                 DisposeHelper(m_sparkEffect);
                 m_sparkEffect = null;
 
-                GameController.soundManager.StopEvent(m_sparkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_sparkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_sparkSFX = null;
 
                 base.Dispose();

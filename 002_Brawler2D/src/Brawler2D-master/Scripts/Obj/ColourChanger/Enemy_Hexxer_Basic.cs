@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FMOD_.Studio;
+using FMOD.Studio;
 using Tweener.Ease;
 using Tweener;
 using JalmeVik;
@@ -86,16 +86,16 @@ namespace Brawler2D
         protected Color m_spellIndicatorColour = Color.White;
 
 
-        FMOD_.Studio.EventInstance m_castHexEvent;
-        FMOD_.Studio.EventInstance m_burnEvent;
-        FMOD_.Studio.EventInstance m_doomEvent;
+        FMOD.Studio.EventInstance m_castHexEvent;
+        FMOD.Studio.EventInstance m_burnEvent;
+        FMOD.Studio.EventInstance m_doomEvent;
 
         float m_doomEventCounter = 0;
 
         float m_lightningCounter;
 
-        FMOD_.Studio.EventInstance m_lightningSFX;
-        FMOD_.Studio.EventInstance m_lightningMarkSFX;
+        FMOD.Studio.EventInstance m_lightningSFX;
+        FMOD.Studio.EventInstance m_lightningMarkSFX;
 
         byte m_storedKnockdownDefense;
         byte m_storedStunDefense;
@@ -213,7 +213,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
             LogicSet.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
             LogicSet.Add(new DelayAction(1f));
-            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
             LogicSet.Add(new ChangePropertyAction(this, "isHexxing", true));
             LogicSet.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
@@ -242,7 +242,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "AttackLoopStart", "AttackLoopEnd", true, false, false));
             LogicSet.Add(new RunFunctionAction(this, "RunModdedHexDelay"));
             LogicSet.Add(new DelayAction(1f));
-            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopHexEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new RunFunctionAction(this, "CastHex", m_statusEffect));
             LogicSet.Add(new ChangePropertyAction(this, "isHexxing", true));
             LogicSet.Add(new PlayAnimationAction(this, "ChannelLoopStart", "ChannelLoopEnd", true, false, false));
@@ -354,7 +354,7 @@ namespace Brawler2D
             m_castHexEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_channel", this);
         }
 
-        public void StopHexEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopHexEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_castHexEvent, stopMode);
             StopBurnEvent(stopMode);
@@ -367,7 +367,7 @@ namespace Brawler2D
             m_burnEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Hex/sfx_enemy_hex_curse_burn", source, true);
         }
 
-        public void StopBurnEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopBurnEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_burnEvent, stopMode);
         }
@@ -382,7 +382,7 @@ namespace Brawler2D
             m_doomEvent.setParameterValue("doom_time", m_doomEventCounter);
         }
 
-        public void StopDoomEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopDoomEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_doomEvent, stopMode);
         }

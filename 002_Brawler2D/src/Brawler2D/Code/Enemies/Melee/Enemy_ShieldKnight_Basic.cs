@@ -104,7 +104,7 @@ namespace Brawler2D
 
 
         protected BrawlerSpriteObj m_sparkEffect;
-        FMOD_.Studio.EventInstance m_sparkSFX;
+        FMOD.Studio.EventInstance m_sparkSFX;
         float m_sparkEffectDuration;
         float m_sparkEffectCounter;
        
@@ -742,7 +742,7 @@ namespace Brawler2D
                 m_dashAttackFrameSound1 = null;
                 DisposeHelper(m_dashAttackFrameSound2);
                 m_dashAttackFrameSound2 = null;
-                GameController.soundManager.StopEvent(m_sparkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_sparkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_sparkSFX = null;
 
                 base.Dispose();

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Brawler2D;
 using JalmeVik;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using InputSystem2;
 using Microsoft.Xna.Framework;
 using SpriteSystem2;
@@ -262,8 +262,8 @@ namespace Brawler2D
         protected LogicBlock m_switchLogicLB;
 
         private Boss_Prometheus.SymbolType m_currentSymbolType;
-        private FMOD_.Studio.EventInstance m_lightningSFX;
-        private FMOD_.Studio.EventInstance m_lightningMarkSFX;
+        private FMOD.Studio.EventInstance m_lightningSFX;
+        private FMOD.Studio.EventInstance m_lightningMarkSFX;
         protected LogicBlock m_castFourSymbolLogicLB;
 
         private float m_symbolCastCounter = 0;
@@ -289,7 +289,7 @@ namespace Brawler2D
         private ProjectileObj m_previousDragonBullet;
         private ProjectileData m_dragonBulletProjData;
         private List<int> m_wallsList;
-        private FMOD_.Studio.EventInstance m_fireballLoopSFX;
+        private FMOD.Studio.EventInstance m_fireballLoopSFX;
         private float m_fireballLoopCounter = 0;
         private float m_fireballLoopTimer = 0;
         private FrameSound m_stickSlamFrameSound;

@@ -9,7 +9,7 @@ using Ease = Tweener.Ease;
 using cs.Blit;
 using System.Collections.Generic;
 using System.Linq;
-using FMOD_.Studio;
+using FMOD.Studio;
 using static BlitNet;
 
 namespace Brawler2D

@@ -71,7 +71,7 @@ namespace Brawler2D
         protected float m_summonShieldHP = .05f;
         #endregion
 
-        private FMOD_.Studio.EventInstance m_grenadeSFX = null;
+        private FMOD.Studio.EventInstance m_grenadeSFX = null;
 
         public Enemy_Grenadier_Basic(GameController game)
              : base(game, "Enemy_Grenadier_Basic")
@@ -512,7 +512,7 @@ namespace Brawler2D
                     m_summonShield.Dispose();
                 m_summonShield = null;
 
-                GameController.soundManager.StopEvent(m_grenadeSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_grenadeSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_grenadeSFX = null;
 
                 base.Dispose();

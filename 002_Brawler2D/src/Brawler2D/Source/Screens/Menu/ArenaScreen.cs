@@ -2,7 +2,7 @@ namespace Brawler2D
 {
     using Blit;
     using JalmeVik;
-    using FMOD_;
+    using FMOD;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
@@ -116,7 +116,7 @@ namespace Brawler2D
         private SongType? m_beforeDeathSongType;
         private float m_arenaTriggerUnlockCounter;
         private bool awaitingRunMissionFailed;
-        private FMOD_.Studio.EventInstance m_warningLoop;
+        private FMOD.Studio.EventInstance m_warningLoop;
         private OptionsDialogObj m_lastClientLeave;
         private PlayerArcadeHUDObj[] m_playerArcadeHUD;
 

@@ -8,7 +8,7 @@ using SpriteSystem2;
 using JalmeVik;
 using Microsoft.Xna.Framework.Graphics;
 using CDGCore;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

@@ -110,7 +110,7 @@ namespace Brawler2D
             LogicSet.Add(new DelayAction(2f));
             LogicSet.Add(new RunFunctionAction(this, "Dialogue2", null));
             LogicSet.Add(new DelayAction(1f));
-            LogicSet.Add(new RunFunctionAction(this, "StopRumble", new object[] { FMOD_.Studio.STOP_MODE.ALLOWFADEOUT }));
+            LogicSet.Add(new RunFunctionAction(this, "StopRumble", new object[] { FMOD.Studio.STOP_MODE.ALLOWFADEOUT }));
             LogicSet.Add(new RunFunctionAction(this, "DropPlayers", null));
             LogicSet.Add(new DelayAction(1f));
             LogicSet.Add(new RunFunctionAction(this, "FadeScreen", new object[] { 0.25f, 0, 1 }));
@@ -184,13 +184,13 @@ namespace Brawler2D
             dScreen.AddLeftDialogue("LOC_ID_CUTSCENE_END_FALSE_FALL_15", 0f, true);
             Game.ScreenManager.DisplayScreen(ScreenType.Dialogue, hostControllerIndex);
         }
-        private FMOD_.Studio.EventInstance m_rumbleSFX;
+        private FMOD.Studio.EventInstance m_rumbleSFX;
         public void PlayRumble()
         {
             StopRumble();
             m_rumbleSFX = GameController.soundManager.PlayEvent("event:/SFX/Front End/Cut Scenes/End/sfx_cutscene_end_falling_start");
         }
-        public void StopRumble(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.IMMEDIATE)
+        public void StopRumble(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.IMMEDIATE)
         {
             GameController.soundManager.StopEvent(m_rumbleSFX, stopMode);
         }
@@ -243,7 +243,7 @@ namespace Brawler2D
             m_ambienceEventName = "event:/SFX/Environments/Grasslands/sfx_env_grasslands_night";
             m_rainSFX = GameController.soundManager.PlayEvent("event:/SFX/Environments/Rain/sfx_env_rain");
             PlayAmbience();
-            StopMusic(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopMusic(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
         public void StartScene2()
         {
@@ -291,7 +291,7 @@ namespace Brawler2D
         }
         public override void OnExit()
         {
-            GameController.soundManager.StopEvent(m_rainSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_rainSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             base.OnExit();
         }
         public override void EndCutscene()
@@ -323,7 +323,7 @@ namespace Brawler2D
             m_fighterWalk2.Update(elapsedSeconds);
             base.Update(elapsedSeconds);
         }
-        private FMOD_.Studio.EventInstance m_rainSFX;
+        private FMOD.Studio.EventInstance m_rainSFX;
         protected override void DrawStaticObjs(int startLayerIndex, int endLayerIndex, float elapsedSeconds, LayerList[] layers = null)
         {
             int count = endLayerIndex;
@@ -397,9 +397,9 @@ namespace Brawler2D
                 m_rainList.Clear();
                 m_rainList = null;
 
-                GameController.soundManager.StopEvent(m_rumbleSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_rumbleSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_rumbleSFX = null;
-                GameController.soundManager.StopEvent(m_rainSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_rainSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_rainSFX = null;
 
                 base.Dispose();

@@ -76,8 +76,8 @@ namespace Brawler2D
 
         private List<EnemyObj> m_targetList;
 
-        private FMOD_.Studio.EventInstance m_hornBlowEvent;
-        private FMOD_.Studio.EventInstance m_hornHealEvent;
+        private FMOD.Studio.EventInstance m_hornBlowEvent;
+        private FMOD.Studio.EventInstance m_hornHealEvent;
         private float m_genericHornDurationCounter = 0;
         private float m_genericHornDuration;
 
@@ -157,9 +157,9 @@ namespace Brawler2D
             else
                 LogicSet.Add(new PlayAnimationAction(this, "PoseHold1Start", "PoseHold1End", true));
             LogicSet.Add(new DelayAction(0.25f));
-            LogicSet.Add(new RunFunctionAction(this, "StopGenericHornEvent", false, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopGenericHornEvent", false, FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new DelayAction(m_hornBlowDuration - 0.25f));
-            LogicSet.Add(new RunFunctionAction(this, "StopSpecialHornEvent", false, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopSpecialHornEvent", false, FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new RunFunctionAction(this, "StopSpeechBubble"));
             LogicSet.Add(new ChangePropertyAction(this, "LockFlip", false));
             LogicSet.Add(new ChangePropertyAction(this, "bufferActive", false));
@@ -845,7 +845,7 @@ namespace Brawler2D
 
         public void PlayGenericHornEvent(float duration)
         {
-            StopGenericHornEvent(false, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopGenericHornEvent(false, FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_hornBlowEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Buffer/sfx_enemy_buffer_honk", null);
             m_hornBlowEvent.setParameterValue("honker", 0);
             m_hornBlowEvent.setParameterValue("interupt", 0);
@@ -853,13 +853,13 @@ namespace Brawler2D
             m_genericHornDurationCounter = duration;
         }
 
-        public void StopGenericHornEvent(bool interrupted, FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopGenericHornEvent(bool interrupted, FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             if (interrupted)
             {
                 if(m_hornBlowEvent != null)
                     m_hornBlowEvent.setParameterValue("interupt", 1);
-                GameController.soundManager.StopEvent(m_hornBlowEvent, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                GameController.soundManager.StopEvent(m_hornBlowEvent, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                 GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Buffer/sfx_enemy_buffer_interupted", this);
                 m_genericHornDurationCounter = 0;
             }
@@ -875,14 +875,14 @@ namespace Brawler2D
                 case HornType.HealClosest:
                 case HornType.HealLowest:
                 case HornType.BuffClosest:
-                    StopSpecialHornEvent(false, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                    StopSpecialHornEvent(false, FMOD.Studio.STOP_MODE.IMMEDIATE);
                     m_hornHealEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/Buffer/sfx_enemy_buffer_channel_heal", this);
                     m_hornHealEvent.setParameterValue("interupt", 0);
                     break;
             }
         }
 
-        public void StopSpecialHornEvent(bool interrupt, FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopSpecialHornEvent(bool interrupt, FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             switch (currentHornType)
             {
@@ -894,7 +894,7 @@ namespace Brawler2D
                     {
                         if (m_hornHealEvent != null)
                             m_hornHealEvent.setParameterValue("interupt", 1);
-                        GameController.soundManager.StopEvent(m_hornHealEvent, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                        GameController.soundManager.StopEvent(m_hornHealEvent, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
                     }
                     else
                         GameController.soundManager.StopEvent(m_hornHealEvent, stopMode);
@@ -924,8 +924,8 @@ namespace Brawler2D
         {
             if (bufferActive)
             {
-                StopGenericHornEvent(true, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
-                StopSpecialHornEvent(true, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                StopGenericHornEvent(true, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+                StopSpecialHornEvent(true, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
             displayOrbIndicator = false;
             StopSpeechBubble();
@@ -985,9 +985,9 @@ namespace Brawler2D
                 m_targetList.Clear();
                 m_targetList = null;
 
-                GameController.soundManager.StopEvent(m_hornBlowEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_hornBlowEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_hornBlowEvent = null;
-                GameController.soundManager.StopEvent(m_hornHealEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_hornHealEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_hornHealEvent = null;
 
                 m_poseSpinFrameSound.Dispose();

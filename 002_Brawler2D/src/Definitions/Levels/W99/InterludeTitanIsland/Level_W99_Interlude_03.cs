@@ -44,12 +44,12 @@ namespace Brawler2D
 		private Dialogue_ChooseTurtle_01 m_chooseTurtleDialogue;
 		private Dialogue_ChooseScorpion_01 m_chooseScorpionDialogue;
 
-		public FMOD_.Studio.EventInstance ambience
+		public FMOD.Studio.EventInstance ambience
 		{
 			get { return this.m_ambienceEvent; }
 		}
 
-		private FMOD_.Studio.EventInstance m_rumbleSFX;
+		private FMOD.Studio.EventInstance m_rumbleSFX;
 
 		public Level_W99_Interlude_03(GameController game)
 			: base(game)
@@ -214,7 +214,7 @@ namespace Brawler2D
 		{
 			this.ShakeScreen(5f, new Vector2(2f));
 			this.m_rumbleSFX = GameController.soundManager.PlayEvent( "event:/SFX/Front End/Cut Scenes/End/sfx_cutscene_end_falling_start", null, false, false);
-			Tween.RunFunction( 2.5f, GameController.soundManager, "StopEvent", new object[] { m_rumbleSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT } );
+			Tween.RunFunction( 2.5f, GameController.soundManager, "StopEvent", new object[] { m_rumbleSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT } );
 			for (int i = 0; i < this.m_layerArray_count; i++)
 			{
 				LayerList layerList = this.m_layerArray[i];
@@ -345,7 +345,7 @@ namespace Brawler2D
 		{
 			if (!this.IsDisposed)
 			{
-				GameController.soundManager.StopEvent( m_rumbleSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE );
+				GameController.soundManager.StopEvent( m_rumbleSFX, FMOD.Studio.STOP_MODE.IMMEDIATE );
 				this.m_rumbleSFX = null;
 
 				this.m_confirmDialog.Dispose();

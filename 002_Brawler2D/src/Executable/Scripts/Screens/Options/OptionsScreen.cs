@@ -5,7 +5,7 @@ using Ease = Tweener.Ease;
 using JalmeVik;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
-using FMOD_.Studio;
+using FMOD.Studio;
 using InputSystem2;
 
 namespace Brawler2D

@@ -16,7 +16,7 @@ namespace Brawler2D
         private Camp_Base m_screen;
         private PlayerObj m_player;
 
-        private FMOD_.Studio.EventInstance m_beepsSFX;
+        private FMOD.Studio.EventInstance m_beepsSFX;
 
         private SpriteObj m_redLine;
         private BrawlerTextObj m_songNameText;
@@ -467,7 +467,7 @@ namespace Brawler2D
                 m_redLine = null;
                 m_player = null;
 
-                GameController.soundManager.StopEvent(m_beepsSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_beepsSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_beepsSFX = null;
 
                 m_songTypeList.Clear();

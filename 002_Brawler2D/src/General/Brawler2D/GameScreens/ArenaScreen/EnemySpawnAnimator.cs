@@ -80,7 +80,7 @@ namespace Brawler2D
 
         public static void JumpAnimation2(EnemyObj enemy, BrawlerContainerObj jumpInSprite, BrawlerSpriteObj shadow)
         {
-            FMOD_.Studio.EventInstance voiceInstance = null;
+            FMOD.Studio.EventInstance voiceInstance = null;
             voiceInstance = GameController.soundManager.PlayEvent("event:/SFX/Characters/Generic/Hits/sfx_char_gen_hit_knockup_land", enemy, false, false);
             voiceInstance.setParameterValue("Size", enemy.landSize);
 

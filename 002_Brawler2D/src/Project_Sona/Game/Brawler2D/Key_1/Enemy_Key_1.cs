@@ -4,7 +4,7 @@ using JalmeVik;
 using Tweener;
 using Tweener.Ease;
 using cs.Blit;
-using FMOD_.Studio;
+using FMOD.Studio;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -17,7 +17,7 @@ namespace Brawler2D
 
         private DelayAction m_moddedDelay;
 
-        private FMOD_.Studio.EventInstance m_dashEvent;
+        private FMOD.Studio.EventInstance m_dashEvent;
 
 
         public TankShieldRun(PlayerClassObj_Tank source, String name, PlayerAction playerAction)
@@ -47,7 +47,7 @@ namespace Brawler2D
 
                 LogicSet.Add(new PlayAnimationAction(this.source, "Spell2ActionStart", "Spell2ActionEnd", false, false, false));
 
-                LogicSet.Add(new RunFunctionAction(this, "StopDashEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+                LogicSet.Add(new RunFunctionAction(this, "StopDashEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
                 LogicSet.Add(new RunFunctionAction(this, "RunShieldSlamEffect"));
                 m_moddedDelay = new DelayAction(0.3f);
                 LogicSet.Add(new RunFunctionAction(this, "ChangeDelay"));
@@ -245,11 +245,11 @@ namespace Brawler2D
 
         public void PlayDashEvent()
         {
-            StopDashEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopDashEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_dashEvent = GameController.soundManager.PlayEvent("event:/SFX/Characters/Tank/Shield/Dash/sfx_char_tank_a_dash", source, true);
         }
 
-        public void StopDashEvent(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopDashEvent(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_dashEvent, stopMode);
         }
@@ -260,7 +260,7 @@ namespace Brawler2D
             {
                 this.source.RemoveStatusEffect(StatusEffect.Invincible, true);
             }
-            StopDashEvent(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopDashEvent(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             this.source.player.inputMap.SetAllLocks(false);
             this.source.canBeStunned = true;
             this.source.knockdownDistanceMod = 1f;

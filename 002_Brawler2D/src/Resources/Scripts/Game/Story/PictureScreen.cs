@@ -14,7 +14,7 @@ namespace Brawler2D
     {
         private BrawlerSpriteObj m_pictureSprite;
         private BrawlerContainerObj m_pictureContainer;
-        private FMOD_.Studio.EventInstance m_lowerVolSnapshot;
+        private FMOD.Studio.EventInstance m_lowerVolSnapshot;
 
         private bool m_isTransitioning = false;
 
@@ -120,7 +120,7 @@ namespace Brawler2D
         public override void OnExit()
         {
             //Resume screens
-            GameController.soundManager.StopEvent(m_lowerVolSnapshot, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_lowerVolSnapshot, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 
             if (!m_soundsAlreadyPaused)
             {

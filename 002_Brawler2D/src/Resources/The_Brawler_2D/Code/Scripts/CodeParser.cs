@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using JalmeVik;
 using CDGCore;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 
 using Microsoft.Xna.Framework;
 using static BlitNet;
@@ -562,7 +562,7 @@ namespace Brawler2D
                                 if (!arenaScreen.disableEndZoom)
                                     LogicSet.Add(new RunFunctionAction(arenaScreen, "StartCameraZoomEffect", 0.15f, 1.5f, CameraTargetType.LastKilledEnemy));
 
-                                LogicSet.Add(new RunFunctionAction(arenaScreen, "StopMusic", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+                                LogicSet.Add(new RunFunctionAction(arenaScreen, "StopMusic", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
 
                                 LogicSet.Add(new DelayAction(2.5f));
                                 if (dialogueToLoad != "")

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using JalmeVik;
 using Microsoft.Xna.Framework;
 
@@ -24,7 +24,7 @@ namespace Brawler2D
         }
 
         private int m_maxChannels;
-        private FMOD_.Studio.System m_system;
+        private FMOD.Studio.System m_system;
         private Dictionary<string, Bank> m_bankDict = new Dictionary<string, Bank>();
 
         private List<PlayingEvent> m_musicGroup = new List<PlayingEvent>();
@@ -50,7 +50,7 @@ namespace Brawler2D
 
         public void LoadEngine(Camera2D camera, bool profiling)
         {
-            Check(FMOD_.Studio.System.create(out m_system), "create the FMOD Studio system");
+            Check(FMOD.Studio.System.create(out m_system), "create the FMOD Studio system");
             Check(m_system.initialize(m_maxChannels, profiling ? INITFLAGS.LIVEUPDATE : INITFLAGS.NORMAL), "initialize FMOD Studio");
             positionListener = camera;
         }

@@ -45,7 +45,7 @@ namespace Brawler2D
         protected int m_shotsPer180 = 30;  // The number of shots that will be fired in 180 degrees throughout the entire attacking
         ////////////////////////////////////////////
 
-        FMOD_.Studio.EventInstance m_shotSFX;
+        FMOD.Studio.EventInstance m_shotSFX;
 
         CDGRect m_projectileNavMesh;
         bool m_forceFire = false;
@@ -493,7 +493,7 @@ namespace Brawler2D
                 m_fireStraightLogic = null;
 
                 // If the user chooses to warp out instead of waiting for the boss to die, the sound won't stop.
-                GameController.soundManager.StopEvent(m_shotSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shotSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shotSFX = null;
 
                 base.Dispose();

@@ -91,7 +91,7 @@ namespace Brawler2D
         private bool m_movingRight;
         private bool m_isAnimating;
 
-        private FMOD_.Studio.EventInstance m_grainLoop;
+        private FMOD.Studio.EventInstance m_grainLoop;
 
         private BrawlerTextObj m_versionNumberText;
 
@@ -102,7 +102,7 @@ namespace Brawler2D
         private BrawlerSpriteObj m_messageBG;
         private float m_messageTextDisplayCounter;
 
-        private FMOD_.Studio.EventInstance m_menuSwitchSFX;
+        private FMOD.Studio.EventInstance m_menuSwitchSFX;
 
         private SpriteObj m_tankCrown;
         private SpriteObj m_sniperCrown;
@@ -478,7 +478,7 @@ namespace Brawler2D
             Tween.To(m_boilerInfoText, .5f, Tween.EaseNone, "delay", 2, "Opacity", 1);
 
             this.PlayMusic(SongType.Title);
-            GameController.soundManager.StopEvent(m_grainLoop, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            GameController.soundManager.StopEvent(m_grainLoop, FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_grainLoop = GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_tape_on");
 
             Game.PlayerManager.DeactivateAllPlayers();
@@ -545,7 +545,7 @@ namespace Brawler2D
 
         public override void OnExit()
         {
-            GameController.soundManager.StopEvent(m_grainLoop, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_grainLoop, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             GameController.soundManager.PlayEvent("event:/SFX/Front End/Title Screen/sfx_title_tape_off");
             StopMusic();
 
@@ -1508,7 +1508,7 @@ namespace Brawler2D
                 m_gameScreenBackdrop.Dispose();
                 m_gameScreenBackdrop = null;
 
-                GameController.soundManager.StopEvent(m_grainLoop, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_grainLoop, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_grainLoop = null;
 
                 m_versionNumberText.Dispose();
@@ -1517,7 +1517,7 @@ namespace Brawler2D
                 m_boilerInfoText.Dispose();
                 m_boilerInfoText = null;
 
-                GameController.soundManager.StopEvent(m_menuSwitchSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_menuSwitchSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_menuSwitchSFX = null;
 
                 m_messageText.Dispose();

@@ -13,7 +13,7 @@ namespace Brawler2D
         private LayerList[] m_singleLayerArray;
         private int m_singleLayerArray_count = 0;
 
-        FMOD_.Studio.EventInstance m_rainSFX;
+        FMOD.Studio.EventInstance m_rainSFX;
 
         public Level_W02_02(GameController game)
             : base(game)
@@ -60,7 +60,7 @@ namespace Brawler2D
 
         public override void OnExit()
         {
-            GameController.soundManager.StopEvent(m_rainSFX, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(m_rainSFX, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             base.OnExit();
         }
 
@@ -201,7 +201,7 @@ namespace Brawler2D
                 m_singleLayerArray_count = 0;
                 m_singleLayerArray = null;
 
-                GameController.soundManager.StopEvent(m_rainSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_rainSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_rainSFX = null;
 
                 base.Dispose();

@@ -1,4 +1,4 @@
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

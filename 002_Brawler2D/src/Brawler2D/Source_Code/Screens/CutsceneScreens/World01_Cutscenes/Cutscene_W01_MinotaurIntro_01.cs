@@ -43,7 +43,7 @@ namespace Brawler2D
         FrameSound m_engineerWalk2;
 
         //Minotaur jump wind handler
-        FMOD_.Studio.EventInstance m_minotaurWhooshSFX;
+        FMOD.Studio.EventInstance m_minotaurWhooshSFX;
 
         public Cutscene_W01_MinotaurIntro_01(GameController game): base(game)
         {

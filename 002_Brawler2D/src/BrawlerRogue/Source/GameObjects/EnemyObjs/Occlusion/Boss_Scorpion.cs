@@ -1,6 +1,6 @@
 using JalmeVik;
 using cs.Blit;
-using FMOD_;
+using FMOD;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SpriteSystem2;
@@ -123,14 +123,14 @@ namespace Brawler2D
         private List<PlayerClassObj> m_playersToHit;
         private bool m_reticleFollowPlayer;
         private Color m_reticleColour = Color.Red;
-        private FMOD_.Studio.EventInstance m_rumbleSingleEvent;
-        private FMOD_.Studio.EventInstance m_rumbleMultiEvent;
-        private FMOD_.Studio.EventInstance m_singleElectricityEvent;
-        private FMOD_.Studio.EventInstance m_multiElectricityEvent;
+        private FMOD.Studio.EventInstance m_rumbleSingleEvent;
+        private FMOD.Studio.EventInstance m_rumbleMultiEvent;
+        private FMOD.Studio.EventInstance m_singleElectricityEvent;
+        private FMOD.Studio.EventInstance m_multiElectricityEvent;
         private FrameSound m_walkFrameSound1;
 
         private CDGRect m_spikePositionRect;
-        private FMOD_.Studio.EventInstance m_singleSpikeSFX;
+        private FMOD.Studio.EventInstance m_singleSpikeSFX;
 
         protected LogicSet m_summonSupport;
         protected float m_invulnShieldDuration;
@@ -702,47 +702,47 @@ namespace Brawler2D
         }
 
         public void PlayRumbleSingleEvent() {
-            StopRumbleSingleEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopRumbleSingleEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_rumbleSingleEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_rumble_single");
             m_rumbleSingleEvent.setParameterValue("rumble_single", 0f);
         }
 
-        public void StopRumbleSingleEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
-            if (m_rumbleSingleEvent != null && stopMode == FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
+        public void StopRumbleSingleEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
+            if (m_rumbleSingleEvent != null && stopMode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
                 m_rumbleSingleEvent.setParameterValue("rumble_single", 1f);
             }
             GameController.soundManager.StopEvent(m_rumbleSingleEvent, stopMode);
         }
 
         public void PlayRumbleMultiEvent() {
-            StopRumbleMultiEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopRumbleMultiEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_rumbleMultiEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_rumble_multi");
             m_rumbleMultiEvent.setParameterValue("rumble_multi", 0);
         }
 
-        public void StopRumbleMultiEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
-            if (m_rumbleMultiEvent != null && stopMode == FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
+        public void StopRumbleMultiEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
+            if (m_rumbleMultiEvent != null && stopMode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
                 m_rumbleMultiEvent.setParameterValue("rumble_multi", 1);
             }
             GameController.soundManager.StopEvent(m_rumbleMultiEvent, stopMode);
         }
 
         public void PlaySingleElectricityEvent() {
-            StopSingleElectricityEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSingleElectricityEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_singleElectricityEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_activate_single", m_dummyTarget, true);
             m_singleElectricityEvent.setParameterValue("electrified_spikes", 0);
         }
 
-        public void StopSingleElectricityEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
+        public void StopSingleElectricityEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
             GameController.soundManager.StopEvent(m_singleElectricityEvent, stopMode);
         }
 
         public void PlayMultiElectricityEvent() {
-            StopMultiElectricityEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopMultiElectricityEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
             m_multiElectricityEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Scorpion/sfx_boss_scorpion_spike_activate_multi", m_dummyTarget, true);
         }
 
-        public void StopMultiElectricityEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT) {
+        public void StopMultiElectricityEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT) {
             GameController.soundManager.StopEvent(m_multiElectricityEvent, stopMode);
         }
         #endregion
@@ -1375,17 +1375,17 @@ namespace Brawler2D
                 }
                 m_playersToHit.Clear();
                 m_playersToHit = null;
-                GameController.soundManager.StopEvent(m_rumbleSingleEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_rumbleSingleEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_rumbleSingleEvent = null;
-                GameController.soundManager.StopEvent(m_rumbleMultiEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_rumbleMultiEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_rumbleMultiEvent = null;
-                GameController.soundManager.StopEvent(m_singleElectricityEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_singleElectricityEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_singleElectricityEvent = null;
-                GameController.soundManager.StopEvent(m_multiElectricityEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_multiElectricityEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_multiElectricityEvent = null;
                 DisposeHelper(m_walkFrameSound1);
                 m_walkFrameSound1 = null;
-                GameController.soundManager.StopEvent(m_singleSpikeSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_singleSpikeSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_singleSpikeSFX = null;
                 m_previousWaypoint = null;
                 DisposeHelper(m_blankProjectileObj);

@@ -82,8 +82,8 @@ namespace Brawler2D
         private byte m_storedKnockdownDefense;
         private byte m_storedStunDefense;
 
-        private FMOD_.Studio.EventInstance m_shotSFX;
-        private FMOD_.Studio.EventInstance m_sparkSFX;
+        private FMOD.Studio.EventInstance m_shotSFX;
+        private FMOD.Studio.EventInstance m_sparkSFX;
 
         private float m_sparkEffectDuration;
         private float m_sparkEffectCounter;
@@ -591,10 +591,10 @@ namespace Brawler2D
                 DisposeHelper(m_dodgeMBLogic); m_dodgeMBLogic = null;
                 DisposeHelper(m_dodgeMultiDashMBAttackLogic); m_dodgeMultiDashMBAttackLogic = null;
 
-                GameController.soundManager.StopEvent(m_shotSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_shotSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_shotSFX = null;
 
-                GameController.soundManager.StopEvent(m_sparkSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_sparkSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_sparkSFX = null;
 
                 DisposeHelper(m_sparkEffect); m_sparkEffect = null;

@@ -148,7 +148,7 @@ namespace Brawler2D
         {
             var floatingTurretProjectileObj = projectile as FloatingTurretProjectileObj;
             if (floatingTurretProjectileObj != null)
-                floatingTurretProjectileObj.StopTurretSFX(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                floatingTurretProjectileObj.StopTurretSFX(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 
             m_projectilePool.ActiveObjList.Remove(projectile);
         }

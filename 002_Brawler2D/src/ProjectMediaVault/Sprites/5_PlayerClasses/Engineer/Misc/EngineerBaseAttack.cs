@@ -36,7 +36,7 @@ namespace Brawler2D
 
         DelayAction m_prefireDelayAction;
         DelayAction m_postfireDelayAction;
-        FMOD_.Studio.EventInstance m_currentShotSFX;
+        FMOD.Studio.EventInstance m_currentShotSFX;
 
         public override void InitializeLogic()
         {

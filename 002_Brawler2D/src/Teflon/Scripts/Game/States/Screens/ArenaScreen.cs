@@ -5,7 +5,7 @@ using JalmeVik;
 using InputSystem2;
 using Tweener;
 using Ease = Tweener.Ease;
-using FMOD_;
+using FMOD;
 using static BlitNet;
 using Steamworks;
 
@@ -538,7 +538,7 @@ namespace Brawler2D
             // Need to destroy player x things that persists
             ForceStopScreenShake();
 
-            GameController.soundManager.StopEvent(BrawlerScreen.musicEvent, FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            GameController.soundManager.StopEvent(BrawlerScreen.musicEvent, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 
             for (int i = 0; i < Game.PlayerManager.activePlayerArray_count; i++)
             {
@@ -795,7 +795,7 @@ namespace Brawler2D
                 PlayerObj player = Game.PlayerManager.activePlayerArray[i];
                 PlayerClassObj_Sniper sniperClass = player.currentPlayerClass as PlayerClassObj_Sniper;
                 if (sniperClass != null) // Stop SlowTime Snapshot if sniper
-                    sniperClass.StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    sniperClass.StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
             GameController.soundManager.PlayEvent("event:/SFX/Front End/Gameplay/sfx_fe_gameplay_last_death", null);
             GameController.timeScaleMod = timeScale;
@@ -815,7 +815,7 @@ namespace Brawler2D
                 PlayerObj player = Game.PlayerManager.activePlayerArray[i];
                 PlayerClassObj_Sniper sniperClass = player.currentPlayerClass as PlayerClassObj_Sniper; 
                 if(sniperClass != null)
-                    sniperClass.StopSlowTimeSnapshot(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+                    sniperClass.StopSlowTimeSnapshot(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
             if (target is EnemyObj)
                 GameController.soundManager.PlayEvent("event:/SFX/Front End/Gameplay/sfx_fe_gameplay_last_death_enemy", null);

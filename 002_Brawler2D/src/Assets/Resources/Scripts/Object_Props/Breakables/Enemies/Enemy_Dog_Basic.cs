@@ -46,7 +46,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "LickStart", "LickEnd", false, false, true), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(this, "StopAllVocals", new object[]
             {
-                FMOD_.Studio.STOP_MODE.ALLOWFADEOUT
+                FMOD.Studio.STOP_MODE.ALLOWFADEOUT
             }), SequenceType.Serial);
             LogicSet.Add(new CallCooldownAction(this), SequenceType.Serial);
             this.m_lickLogic.Tag = "Tag_UNBREAKABLE";
@@ -65,7 +65,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "PetStart", "PetEnd", false, false, true), SequenceType.Serial);
             LogicSet.Add(new RunFunctionAction(this, "StopAllVocals", new object[]
             {
-                FMOD_.Studio.STOP_MODE.ALLOWFADEOUT
+                FMOD.Studio.STOP_MODE.ALLOWFADEOUT
             }), SequenceType.Serial);
             LogicSet.End();
         }

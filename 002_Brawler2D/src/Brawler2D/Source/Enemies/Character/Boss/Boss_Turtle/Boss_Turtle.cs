@@ -227,10 +227,10 @@ namespace Brawler2D
 
         private float m_previousSpeed;
 
-        private FMOD_.Studio.EventInstance m_spinEvent;
-        private FMOD_.Studio.EventInstance m_fireballEvent;
-        private FMOD_.Studio.EventInstance m_artillerySFX;
-        private FMOD_.Studio.EventInstance m_fireballSFX;
+        private FMOD.Studio.EventInstance m_spinEvent;
+        private FMOD.Studio.EventInstance m_fireballEvent;
+        private FMOD.Studio.EventInstance m_artillerySFX;
+        private FMOD.Studio.EventInstance m_fireballSFX;
 
         public bool isShooting { get; set; }
 
@@ -351,7 +351,7 @@ namespace Brawler2D
             // Spin attack end
             LogicSet.Add(new PropertyValueReachedAction(this, "isShooting", Convert.ToSingle(false)));
             LogicSet.Add(new RunFunctionAction(this, "UpdateExitFlip"));
-            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopSpinEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_spin_end", this));
 
             LogicSet.Add(new PlayAnimationAction(this, "SpinTellEnd", "SpinTellStart", false, false, false), SequenceType.Parallel);
@@ -776,7 +776,7 @@ namespace Brawler2D
             LogicSet.Add(new RunFunctionAction(this, "RunSpreadBulletLogic"));
             // Bullet spread attack end
             LogicSet.Add(new DelayAction(m_bulletSpreadExitDelay));
-            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_fireball_close", this));
             LogicSet.Add(new PlayAnimationAction(this, "OpenTellEnd", "OpenTellStart", false, false, false));
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
@@ -809,7 +809,7 @@ namespace Brawler2D
             LogicSet.Add(new PropertyValueReachedAction(this, "isShooting", Convert.ToSingle(false)));
             // Bullet Focus attack end
             LogicSet.Add(new DelayAction(m_bulletFocusExitDelay));
-            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_fireball_close", this));
             LogicSet.Add(new PlayAnimationAction(this, "OpenTellEnd", "OpenTellStart", false, false, false));
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
@@ -879,7 +879,7 @@ namespace Brawler2D
             LogicSet.Begin(m_bulletSuperSpreadExit);
             // Bullet spread attack end
             LogicSet.Add(new DelayAction(m_bulletSuperSpreadExitDelay));
-            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT));
+            LogicSet.Add(new RunFunctionAction(this, "StopFireballEvent", FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
             LogicSet.Add(new PlayEventAction(GameController.soundManager, "event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_fireball_close", this));
             LogicSet.Add(new PlayAnimationAction(this, "OpenTellEnd", "OpenTellStart", false, false, false));
             LogicSet.Add(new ChangePropertyAction(this, "AnimationSpeed", m_storedAnimSpeed));
@@ -1108,12 +1108,12 @@ namespace Brawler2D
 
         public void PlaySpinEvent()
         {
-            StopSpinEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopSpinEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             m_spinEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_spin", this, true);
         }
 
-        public void StopSpinEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopSpinEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_spinEvent, stopMode);
         }
@@ -1125,12 +1125,12 @@ namespace Brawler2D
 
         public void PlayFireballEvent()
         {
-            StopFireballEvent(FMOD_.Studio.STOP_MODE.IMMEDIATE);
+            StopFireballEvent(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             m_fireballEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Bosses/Turtle/sfx_boss_turtle_fireball_prep", this, true);
         }
 
-        public void StopFireballEvent(FMOD_.Studio.STOP_MODE stopMode = FMOD_.Studio.STOP_MODE.ALLOWFADEOUT)
+        public void StopFireballEvent(FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
         {
             GameController.soundManager.StopEvent(m_fireballEvent, stopMode);
         }
@@ -1661,8 +1661,8 @@ namespace Brawler2D
         public override void Reset(bool resetDeathState, bool stopAllTweens)
         {
             isShooting = false;
-            StopSpinEvent(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
-            StopFireballEvent(FMOD_.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopSpinEvent(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+            StopFireballEvent(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             base.Reset(resetDeathState, stopAllTweens);
         }
 
@@ -1797,16 +1797,16 @@ namespace Brawler2D
                 DisposeHelper(m_summonBeepFrameSound);
                 m_summonBeepFrameSound = null;
 
-                GameController.soundManager.StopEvent(m_spinEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_spinEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_spinEvent = null;
 
-                GameController.soundManager.StopEvent(m_fireballEvent, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_fireballEvent, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_fireballEvent = null;
 
-                GameController.soundManager.StopEvent(m_artillerySFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_artillerySFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_artillerySFX = null;
 
-                GameController.soundManager.StopEvent(m_fireballSFX, FMOD_.Studio.STOP_MODE.IMMEDIATE);
+                GameController.soundManager.StopEvent(m_fireballSFX, FMOD.Studio.STOP_MODE.IMMEDIATE);
                 m_fireballSFX = null;
 
                 m_artilleryTarget = null;

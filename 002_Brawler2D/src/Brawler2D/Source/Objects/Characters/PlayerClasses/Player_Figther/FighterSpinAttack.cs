@@ -12,7 +12,7 @@ namespace Brawler2D
         LogicSet m_breakEarlyLS;
         DelayAction m_moddedDelay;
         PlayerAction m_playerAction;
-        FMOD_.Studio.EventInstance m_spinLoopInstance;
+        FMOD.Studio.EventInstance m_spinLoopInstance;
 
         public override int pushEnemyAmount
         {

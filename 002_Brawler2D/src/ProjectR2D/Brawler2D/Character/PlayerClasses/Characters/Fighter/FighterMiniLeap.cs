@@ -1,7 +1,7 @@
 using System;
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

@@ -1,6 +1,6 @@
 using JalmeVik;
 using Microsoft.Xna.Framework;
-using FMOD_.Studio;
+using FMOD.Studio;
 
 namespace Brawler2D
 {
@@ -33,7 +33,7 @@ namespace Brawler2D
 
                 LogicSet.Add(new DelayAction(0.15f), SequenceType.Serial);
                 LogicSet.Add(new ChangePropertyAction(source, "aimingAnimComplete", true), SequenceType.Serial);
-                LogicSet.Add(new RunFunctionAction(this, "StopEmpowerSound", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
+                LogicSet.Add(new RunFunctionAction(this, "StopEmpowerSound", FMOD.Studio.STOP_MODE.ALLOWFADEOUT), SequenceType.Serial);
                 LogicSet.Add(new RunFunctionAction(source, "StartTimeSlowdown"), SequenceType.Serial);
                 
                 LogicSet.Add(new CheckButtonReleasedAction(source.player, PlayerAction.SpellB), SequenceType.Serial);

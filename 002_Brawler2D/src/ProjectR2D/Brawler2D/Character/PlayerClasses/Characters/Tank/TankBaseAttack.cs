@@ -1,5 +1,5 @@
 using JalmeVik;
-using FMOD_.Studio;
+using FMOD.Studio;
 using cs.Blit;
 namespace Brawler2D
 {

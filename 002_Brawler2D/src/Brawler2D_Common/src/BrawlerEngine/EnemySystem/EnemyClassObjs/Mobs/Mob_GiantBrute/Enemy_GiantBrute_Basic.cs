@@ -2,8 +2,8 @@ using System;
 using Microsoft.Xna.Framework;
 
 using JalmeVik;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 using Tweener;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -203,7 +203,7 @@ namespace Brawler2D
             LogicSet.Add(new PlayAnimationAction(this, "Attack1ExitStart", "Attack1ExitEnd", false, false, false));
             
             //SFX
-            LogicSet.Add(new RunFunctionAction(this, "StopRumbleEvent", new object[] { FMOD_.Studio.STOP_MODE.ALLOWFADEOUT }));
+            LogicSet.Add(new RunFunctionAction(this, "StopRumbleEvent", new object[] { FMOD.Studio.STOP_MODE.ALLOWFADEOUT }));
 
             LogicSet.Add(new DelayAction(m_smashExitDelay));
             LogicSet.Add(new ChangePropertyAction(this, "State", CharacterState.Idle));
@@ -340,7 +340,7 @@ namespace Brawler2D
             this.m_rumbleEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/GiantBrute/sfx_enemy_brute_smash_active", this, false, false);
         }
 
-        public void StopRumbleEvent(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopRumbleEvent(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_rumbleEvent, stopMode);
         }
@@ -351,7 +351,7 @@ namespace Brawler2D
             this.m_moveEvent = GameController.soundManager.PlayEvent("event:/SFX/Enemies/Mobs/GiantBrute/Movement/sfx_enemy_brute_move", this, false, false);
         }
 
-        public void StopMoveEvent(FMOD_.Studio.STOP_MODE stopMode)
+        public void StopMoveEvent(FMOD.Studio.STOP_MODE stopMode)
         {
             GameController.soundManager.StopEvent(m_moveEvent, stopMode);
         }

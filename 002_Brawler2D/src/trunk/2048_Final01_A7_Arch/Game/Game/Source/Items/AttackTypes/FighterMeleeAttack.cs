@@ -1,8 +1,8 @@
 using System;
 using JalmeVik;
 using cs.Blit;
-using FMOD_;
-using FMOD_.Studio;
+using FMOD;
+using FMOD.Studio;
 
 namespace Brawler2D
 {

@@ -131,7 +131,7 @@ public class Enemy_Cat_Basic : EnemyObj, IPettableObj
             LogicSet.Add( new ChangePropertyAction( this, "CurrentSpeed", 0 ) );
             LogicSet.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
             LogicSet.Add( new PlayAnimationAction( this, "LickStart", "LickEnd", false, false, true ) );
-            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
+            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD.Studio.STOP_MODE.ALLOWFADEOUT ) );
             LogicSet.Add( new CallCooldownAction( this ) );
             m_lickLogic.Tag = "Tag_UNBREAKABLE";
         LogicSet.End();
@@ -143,7 +143,7 @@ public class Enemy_Cat_Basic : EnemyObj, IPettableObj
             LogicSet.Add( new RunFunctionAction( this, "PlayVocals", "event:/SFX/Props/Other/sfx_prop_cat_idle", false ) );  
             LogicSet.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
             LogicSet.Add( new PlayAnimationAction( this, "PetStart", "PetEnd", false, false, true ) );
-            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD_.Studio.STOP_MODE.ALLOWFADEOUT ) );
+            LogicSet.Add( new RunFunctionAction( this, "StopAllVocals", FMOD.Studio.STOP_MODE.ALLOWFADEOUT ) );
         LogicSet.End();
 
         //Knockdown Response
