@@ -114,6 +114,14 @@ namespace Tests.Engine
             Assert.Equal(30, jumped.X);
             Assert.Equal(0, dropped.X);
             Assert.Equal(2, done.Calls);
+
+            Thing called = new Thing();
+            Tween.RunFunction(0.5f, called, "Hit");
+            Tween.AddEndHandlerToLastTween(done, "Hit");
+            Tween.Update(0.5f);
+            Tween.Update(0.5f);
+            Assert.Equal(1, called.Calls);
+            Assert.Equal(3, done.Calls);
         }
 
         [Fact]

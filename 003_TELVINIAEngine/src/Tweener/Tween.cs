@@ -93,7 +93,7 @@ namespace Tweener
         {
             TweenObj tween = Create(target, 0, EaseNone, false);
             tween.AddProperties(new object[] { "delay", delay });
-            tween.SetEndHandler(target, methodName, args);
+            tween.AddEndHandler(target, methodName, args);
             return tween;
         }
 
@@ -103,12 +103,13 @@ namespace Tweener
         }
 
         /// <summary>
-        /// The handler runs when the last tween made ends; if that one has already stopped or ended, on the next update.
+        /// The handler runs when the last tween made ends, after the ones it has already; if that one has already stopped
+        /// or ended, on the next update.
         /// </summary>
         public static void AddEndHandlerToLastTween(object target, string methodName, params object[] args)
         {
             if (m_lastTween.IsActive)
-                m_lastTween.SetEndHandler(target, methodName, args);
+                m_lastTween.AddEndHandler(target, methodName, args);
             else
                 RunFunction(0, target, methodName, args);
         }
@@ -132,7 +133,7 @@ namespace Tweener
         #region Stop, Pause, Resume
 
         /// <summary>
-        /// Stops every tween; with jumpToEnd each takes its end values and runs its end handler.
+        /// Stops every tween; with jumpToEnd each takes its end values and runs its end handlers.
         /// </summary>
         public static void StopAll(bool jumpToEnd)
         {

@@ -8,7 +8,7 @@ namespace Tweener
     /// <summary>
     /// One tween made by Tween: after its delay, eases numeric members of its target (an object, or a Type for its
     /// static members) from their values at that moment, or moves X/Y along a quadratic Bézier path, then calls its
-    /// end handler once.
+    /// end handlers once, in the order they were added.
     /// </summary>
     public class TweenObj
     {
@@ -37,9 +37,7 @@ namespace Tweener
         private bool m_orientToPath;
         private Vector2 m_control;
 
-        private object m_endHandlerTarget;
-        private string m_endHandlerName;
-        private object[] m_endHandlerArgs;
+        private List<Action> m_endHandlers = new List<Action>();
 
         #endregion Private Attributes
 
@@ -93,7 +91,7 @@ namespace Tweener
             m_members.Clear();
             m_startValues.Clear();
             m_changes.Clear();
-            SetEndHandler(null, null, null);
+            m_endHandlers.Clear();
         }
 
         /// <summary>
@@ -131,11 +129,9 @@ namespace Tweener
             AddMember("Y", end.Y);
         }
 
-        internal void SetEndHandler(object target, string methodName, object[] args)
+        internal void AddEndHandler(object target, string methodName, object[] args)
         {
-            m_endHandlerTarget = target;
-            m_endHandlerName = methodName;
-            m_endHandlerArgs = args;
+            m_endHandlers.Add(() => Invoke(target, methodName, args));
         }
 
         private void AddMember(string name, float value)
@@ -171,7 +167,7 @@ namespace Tweener
         }
 
         /// <summary>
-        /// Stops the tween; with jumpToEnd its members take their end values and its end handler runs.
+        /// Stops the tween; with jumpToEnd its members take their end values and its end handlers run.
         /// </summary>
         internal void Stop(bool jumpToEnd)
         {
@@ -229,8 +225,8 @@ namespace Tweener
         private void End()
         {
             m_isActive = false;
-            if (m_endHandlerName != null)
-                Invoke(m_endHandlerTarget, m_endHandlerName, m_endHandlerArgs);
+            foreach (Action handler in m_endHandlers)
+                handler();
         }
 
         #endregion Update
