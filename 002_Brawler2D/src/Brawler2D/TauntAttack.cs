@@ -44,5 +44,11 @@ namespace Brawler2D
 
             LogicSet.End();
         }
+
+        public override void CancelAttack()
+        {
+            source.player.inputMap.SetAllLocks(false);
+            base.CancelAttack();
+        }
     }
 }
