@@ -9,7 +9,7 @@ namespace Brawler2D
         public Breakable_WallTileTown_Basic(GameController game)
             : base(game)
         {
-            m_objType = (int)EnemyType.Breakable_WallTile2_Basic;
+            m_objType = (int)EnemyType.Breakable_WallTileTown_Basic;
             this.ChangeSprite("WallTileTown_Container");
         }
     }

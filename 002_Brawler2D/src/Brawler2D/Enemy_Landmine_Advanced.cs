@@ -40,7 +40,7 @@ namespace Brawler2D
 		{
 			this.Name = "Landmine_Advanced";
 			
-			m_objType = 112;
+			m_objType = 110;
 		}
 
 		protected override void InitializeData()
