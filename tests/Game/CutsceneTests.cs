@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Brawler2D;
 using JalmeVik;
@@ -88,6 +89,39 @@ namespace Tests.Brawler
             {
                 GameKeys.Hold(Keys.Enter, false);
             }
+        }
+
+        // A Hoplite miniboss that the host kills (spawned by a stage's script; his hits, through the damage entry that a
+        // weapon box reaches, a quarter of a second apart while it has health) is one more kill on the parade's stat of
+        // that miniboss, which counts his kills of both hoplite minibosses (the shared game keeps earlier tests' kills).
+        [Fact]
+        public void TheParade_ShowsTheHostsHopliteMinibossKill()
+        {
+            string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "Level_ParadeTest.xml");
+            File.WriteAllText(file, @"<Level>
+  <Start X='520' Y='370'/>
+  <Layer layerName='Game' gameLayer='true'/>
+  <GlobalZone X='0' Y='0' Width='960' Height='540'>Wait(3.2); MakePlayersInvincible(true); SpawnEnemy(Enemy_Hoplite_Miniboss, 0);</GlobalZone>
+  <Marker Name='0' X='700' Y='370'/>
+</Level>");
+            int before = m_player.GetNumEnemiesKilled((int)EnemyType.Enemy_Hoplite_Miniboss) + m_player.GetNumEnemiesKilled((int)EnemyType.Enemy_Hoplite_Miniboss2);
+            m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
+            Func<EnemyObj> spawned = () => m_game.ScreenManager.arenaScreen?.currentAndGlobalEnemyArray.data.Take(m_game.ScreenManager.arenaScreen.currentAndGlobalEnemyArray_count).FirstOrDefault(e => e.objType == (int)EnemyType.Enemy_Hoplite_Miniboss && e.Active && !e.isSpawning);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen && spawned() != null, 900));
+            EnemyObj miniboss = spawned();
+            for (int i = 0; i < 900 && !miniboss.IsKilled; i++)
+            {
+                if (i % 8 == 0 && miniboss.CurrentHealth > 0) { miniboss.HitCharacter(m_player.currentPlayerClass, miniboss.Position, miniboss.MaxHealth); }
+                m_game.RunOneFrame();
+            }
+            Assert.True(miniboss.IsKilled);
+            Directory.Delete(Path.GetDirectoryName(file), true);
+
+            CutsceneScreen parade = LoadCutscene("Cutscene_W01_Parade");
+            EnemyObj shown = ((List<EnemyObj>)GameKeys.Get(parade, "m_hopliteList")).First(e => e.objType == (int)EnemyType.Enemy_Hoplite_Miniboss);
+            Func<BrawlerContainerObj> stat = () => ((System.Collections.IEnumerable)GameKeys.Get(parade, "m_paradeStatsList")).Cast<BrawlerContainerObj>().FirstOrDefault(s => s.Active && s.target == shown);
+            Assert.True(Within(() => stat() != null, 600));
+            Assert.Equal(before + 1 + "\n", ((BrawlerTextObj)GameKeys.Get(stat(), "m_playerStats")).Text);
         }
 
         // Each story cutscene from the place that leads to it, loaded as the game loads it: a stage whose script sets the

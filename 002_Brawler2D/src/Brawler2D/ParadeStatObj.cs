@@ -78,8 +78,8 @@ namespace Brawler2D
                     for (int i = 0; i < activePlayerArray_count; i++)
                     {
                         PlayerObj playerObj = playerManager.activePlayerArray[i];
-                        int numEnemiesKilled = playerObj.GetNumEnemiesKilled(14);
-                        int numEnemiesKilled2 = playerObj.GetNumEnemiesKilled(14);
+                        int numEnemiesKilled = playerObj.GetNumEnemiesKilled((int)EnemyType.Enemy_Hoplite_Miniboss);
+                        int numEnemiesKilled2 = playerObj.GetNumEnemiesKilled((int)EnemyType.Enemy_Hoplite_Miniboss2);
                         m_playerNames.Text = m_playerNames.Text + playerObj.playerName + "\n";
                         m_playerStats.Text = m_playerStats.Text + (numEnemiesKilled + numEnemiesKilled2) + "\n";
                     }
