@@ -248,5 +248,35 @@ namespace Tests.Brawler
             failures.AddRange(ConsoleLines().Where(line => line.StartsWith("Failed to change")).Distinct().Select(line => string.Join(", ", types) + ": " + line));
             return failures;
         }
+
+        // The grenadier miniboss, spawned by a stage's script beside the host, both throws grenades and lays mines (its
+        // projectiles that a player triggers) within thirty seconds, as its logic blocks choose among them.
+        [Fact]
+        public void GrenadierMiniboss_ThrowsGrenadesAndLaysMines()
+        {
+            string file = Path.Combine(m_dir, "Level_EnemiesTest_GrenadierMiniboss.xml");
+            File.WriteAllText(file, @"<Level>
+  <Start X='520' Y='370'/>
+  <Layer layerName='Game' gameLayer='true'/>
+  <GlobalZone X='0' Y='0' Width='960' Height='540'>Wait(3.2); MakePlayersInvincible(true); SpawnEnemy(Enemy_Grenadier_Miniboss, 0); </GlobalZone>
+  <Marker Name='0' X='220' Y='370'/>
+</Level>");
+            m_game.PlayerManager.ResetAllPlayerStates(true);
+            m_game.ScreenManager.LoadScreen(ScreenType.Arena, file);
+            Assert.True(Within(() => m_game.ScreenManager.CurrentScreen is ArenaScreen arena && arena.stageName == file));
+            int grenade = SpriteSystem2.SpriteLibrary.GetIndexFromSpriteName("Projectile_Grenade_Sprite");
+            bool grenades = false, mines = false;
+            Within(() =>
+            {
+                foreach (ProjectileObj shot in m_game.ProjectileManager.activeObjList.Where(shot => shot.SourceObj is Enemy_Grenadier_Miniboss))
+                {
+                    grenades |= shot.objType == grenade;
+                    mines |= shot.projectileType == ProjectileType.MineRadius_TriggerPlayer;
+                }
+                return grenades && mines;
+            }, 60 * 30);
+            Assert.True(grenades, "it throws no grenade");
+            Assert.True(mines, "it lays no mine");
+        }
     }
 }

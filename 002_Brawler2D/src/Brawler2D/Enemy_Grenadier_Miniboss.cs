@@ -50,19 +50,19 @@ namespace Brawler2D
             SetKnockdownResponseLB(m_knockdownLB, new int[] { 10, 90 });
 
             m_cooldownLB = new LogicBlock(m_rng);
-            m_cooldownLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_grenadeAttackLogic);
+            m_cooldownLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_mineAttackLogic);
             SetCooldownResponseLB(m_cooldownLB, new int[] {5, 10, 10, 20, 30, 25});
 
             m_wanderLB = new LogicBlock(m_rng);
-            m_wanderLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_grenadeAttackLogic);
+            m_wanderLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_mineAttackLogic);
             SetWanderRangeLogic(m_wanderLB, new int[] { 5, 0, 20, 25, 25, 25 });
 
             m_projectileLB = new LogicBlock(m_rng);
-            m_projectileLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_grenadeAttackLogic);
+            m_projectileLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_mineAttackLogic);
             SetProjectileRangeLogic(m_projectileLB, new int[] { 5, 0, 20, 20, 30, 25 });
 
             m_meleeLB = new LogicBlock(m_rng);
-            m_meleeLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_grenadeAttackLogic);
+            m_meleeLB.AddLogicSet(m_idleLogic, m_walkToMeleeLogic, m_walkToProjectileLogic, m_bossDodge, m_grenadeAttackLogic, m_mineAttackLogic);
             SetMeleeRangeLogic(m_meleeLB, new int[] { 0, 5, 5, 35, 25, 30 });
         }
 
